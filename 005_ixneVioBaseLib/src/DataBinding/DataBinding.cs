@@ -1,0 +1,3 @@
+namespace ixneVio.BaseLib.DataBinding
+{
+}

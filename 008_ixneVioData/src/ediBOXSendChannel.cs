@@ -1,0 +1,169 @@
+using System;
+using Quavito.Goma;
+using Quavito.Eva;
+using Quavito.Goma.Attributes;
+using Quavito.Eva.Attributes;
+using Quavito.Eva.Core;
+using Quavito.Eva.Core.Persistence;
+using Quavito.Goma.SqlClient;
+using Quavito.Eva.Core.PersistenceService;
+using Quavito.Types;
+using ixneVio.BaseLib;
+using ixneVio.Api;
+namespace ixneVio.Data
+{
+	/// <summary>
+	/// Persistent settings of a sending mailbox channel; it mirrors the receive channel except for
+	/// its fixed Direction.
+	/// </summary>
+	[Table("ediBOXSendChannel", typeof(ediBOXSendChannel))]
+	[Quavito.Eva.Attributes.ManagedClassAttribute(Application=typeof(Application))]
+	[Quavito.Goma.Attributes.PersistentClassAttribute("ediBOXSendChannel", typeof(Quavito.Goma.InstanceTable))]
+	public class ediBOXSendChannel:
+		ixneVio.Api.IChannel
+	{
+		
+		/// <summary>
+		/// Field-name keys for the _data store; each constant must equal the key string used in the
+		/// matching property.
+		/// </summary>
+		public class Fields
+		{
+			
+			internal const string Oid = "Oid";
+			
+			public const string CoreChannel = "CoreChannel";			
+			
+			public const string Direction = "Direction";			
+			
+			public const string Name = "Name";			
+			
+			public const string SlotType = "SlotType";			
+			
+			public const string SlotName = "SlotName";			
+			
+			public const string AddressType = "AddressType";			
+		}
+		
+		[Quavito.Goma.Attributes.DataFieldAttribute()]
+		private Quavito.Eva.Core.IData _data;
+
+		/// <summary>
+		/// Primary key; the cast to Guid throws if the store holds no value for it.
+		/// </summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute(Mandatory=true)]
+		[PersistentField("Oid")]
+		[Column("Oid", Oid=true, Mandatory=true)]
+		private System.Guid Oid
+		{
+			get {				
+				System.Guid retVal= (System.Guid) _data["Oid"];				
+				return retVal;
+			}
+			set {
+				_data["Oid"] = value;
+			}
+		}
+
+		public Application Application
+		{
+			get {
+				// The cast throws if the backing data object does not also implement
+				// IApplicationBoundObject.
+				return (Application) ((Quavito.Eva.Core.IApplicationBoundObject)_data).Application;
+			}
+		}
+		
+		/// <summary>
+		/// Stored as CoreChannel_oid; this class holds the reference one way only.
+		/// </summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute]
+		[PersistentField("CoreChannel")]
+		[Column("CoreChannel_oid")]
+		[Reference("ediBOXSendChannelediBOXSendChannelCoreChannelCoreChannel", typeof(ixneVio.Api.CoreChannel), Association=true, First=true, Bidirectional=false)]
+		[Relationship(typeof(ixneVio.Api.CoreChannel), Reference=true)]
+		public ixneVio.Api.CoreChannel CoreChannel
+		{
+			get {								
+				ixneVio.Api.CoreChannel retVal= (ixneVio.Api.CoreChannel) _data["CoreChannel"];				
+				return retVal;
+			}
+			set {
+				_data["CoreChannel"] = value;
+			}
+		}
+		
+		///<summary>Valid Send-Channel Directiones: Sending</summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute(ProxyField=true)]
+		public ixneVio.Api.ChannelDirection Direction
+		{
+			get{
+				// Constant for this type, so a send channel can never report Receiving.
+				return ixneVio.Api.ChannelDirection.Sending;
+			}
+		}
+
+		///<summary>The name of the Send-Channel</summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute(ReferenceField="CoreChannel", ViewedField="Name")]
+		[VisibilityContext("Default", 1)]
+		[VisibilityContext("Detailed", 1)]
+		public string Name
+		{
+			// Read-only view of the referenced CoreChannel's Name; there is no setter here.
+			get {				
+				string retVal= (string) _data["Name"];				
+				return retVal;
+			}
+		}
+
+		///<summary>Type of the Organisation's id used for identification of ediBOX-Addresses</summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute]
+		[PersistentField("SlotType")]
+		[Column("SlotType")]
+		[VisibilityContext("Default", 2)]
+		[VisibilityContext("Detailed", 2)]
+		public ixneVio.Api.ediBOXSlotType SlotType
+		{
+			// The cast fails if the stored value is not an ediBOXSlotType.
+			get {
+				ixneVio.Api.ediBOXSlotType retVal= (ixneVio.Api.ediBOXSlotType) _data["SlotType"];				
+				return retVal;
+			}
+			set {
+				_data["SlotType"] = value;
+			}
+		}
+		
+		///<summary>The Slot name of the Organisation</summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute]
+		[PersistentField("SlotName")]
+		[Column("SlotName")]
+		[VisibilityContext("Default", 3)]
+		[VisibilityContext("Detailed", 3)]
+		public string SlotName
+		{
+			get {				
+				string retVal= (string) _data["SlotName"];				
+				return retVal;
+			}
+			set {
+				_data["SlotName"] = value;
+			}
+		}
+		
+		///<summary>Type of the Organisation's id used for identification of ediBOX-Addresses</summary>
+		[Quavito.Eva.Attributes.ManagedFieldAttribute(ProxyField=true, Default=default(ixneVio.Api.AddressType))]
+		public ixneVio.Api.AddressType AddressType
+		{
+			// Derived, not stored: ID2 gives ediBOX2, and any other slot type gives ediBOX, so a
+			// change of SlotType changes AddressType at once.
+			get{
+				if(this.SlotType == ixneVio.Api.ediBOXSlotType.ID2)
+				{
+					return ixneVio.Api.AddressType.ediBOX2;
+				}
+				return ixneVio.Api.AddressType.ediBOX;
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Quavito.Eva.Core
+{
+	/// <summary>
+	/// Represents the method that will handle the <see cref="Application">Application</see> event.
+	/// </summary>
+	public delegate void CommittingEventHandler(object sender, CommittingEventArgs e);
+}

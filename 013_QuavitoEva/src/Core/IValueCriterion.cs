@@ -1,0 +1,10 @@
+namespace Quavito.Eva.Core
+{
+	/// <summary>
+	/// Predicate deciding whether a value belongs to a set.
+	/// </summary>
+	public interface IValueCriterion : IApplicationBoundObject
+	{
+		bool Accept(object value);
+	}
+}

@@ -1,0 +1,6 @@
+namespace Quavito.Eva.Gui.Utilities {
+  /// <summary>
+  /// Signature of events raised with a ReconnectorEventArgs.
+  /// </summary>
+  public delegate void ReconnectorEventHandler(object sender, ReconnectorEventArgs e);
+}

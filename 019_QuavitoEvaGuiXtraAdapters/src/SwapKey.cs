@@ -1,0 +1,25 @@
+namespace Quavito.Eva.Gui.XtraAdapters
+{
+  /// <summary>
+  /// Describe SwapKey values
+  /// </summary>
+  public enum SwapKey
+  {
+    /// <summary>
+    /// No key associated
+    /// </summary>
+    None,
+    /// <summary>
+    /// Control-Enter key
+    /// </summary>
+    CtrlEnter,
+    /// <summary>
+    /// Backspace key
+    /// </summary>
+    Backspace,
+    /// <summary>
+    /// Delete key
+    /// </summary>
+    Delete
+  }
+}
