@@ -29,7 +29,7 @@ namespace Quavito.Resources
 		/// <param name="culture">current culture</param>
 		/// <returns>an appropriate resource manager for the given culture</returns>
 		/// <seealso cref="Quavito.Resources.IResourceConfigEntry.GetResourceManager"/>
-		public abstract ResourceManager GetResourceManager(CultureInfo culture);
+		public abstract System.Resources.ResourceManager GetResourceManager(CultureInfo culture);
 
 		#endregion
 	

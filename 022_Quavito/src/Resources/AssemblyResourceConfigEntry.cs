@@ -86,7 +86,7 @@ namespace Quavito.Resources
 		/**
 		 * @see Quavito.Resources.IResourceConfigEntry
 		 */
-		public override ResourceManager GetResourceManager( CultureInfo culture )
+		public override System.Resources.ResourceManager GetResourceManager( CultureInfo culture )
 		{
 			// default culture resource manager
 			ResourceManager result = null;
