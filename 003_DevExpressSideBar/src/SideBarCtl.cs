@@ -333,7 +333,7 @@ namespace DevExpress.SideBar
 			}
 			if (pressed == button) 
 			{
-				state |= ButtonState.Pressed;
+				state |= ButtonState.Pushed;
 			}
 			ScrollButton bt = (button == SideBarScrollButton.Up) ? ScrollButton.Up : ScrollButton.Down;
 			ControlPaint.DrawScrollButton(g, GetScrollButtonRect(button), bt, state);

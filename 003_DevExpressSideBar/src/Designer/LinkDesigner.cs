@@ -373,11 +373,13 @@ namespace DevExpress.SideBar.Designer {
 			timer1.Stop();
 			this.Cursor = Cursors.Default;
 		}
+		private void lvItems_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+			mDown = new Point(e.X, e.Y);
+		}
 		private void lvItems_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
 		}
 		private void lvItems_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
-			// mDown is compared here but never set in this class, so it stays at its default
-			// position.
+			// mDown is where the button went down (lvItems_MouseDown).
 			if(Math.Abs(e.X - mDown.X) > SystemInformation.DragSize.Width || Math.Abs(e.Y - mDown.Y) > SystemInformation.DragSize.Height) {
 				int count = lvItems.SelectedItems.Count;
 				if(count < 0 || e.Button != MouseButtons.Left)
@@ -415,6 +417,18 @@ namespace DevExpress.SideBar.Designer {
 
 		private void tvBar_AfterCollapse(object sender, System.Windows.Forms.TreeViewEventArgs e) {
 			if(e.Node.Parent == null) SetNodeExpand(tvBar.Nodes.IndexOf(e.Node), false);
+		}
+
+		/// <summary>
+		/// Remembers the pressed link node for a move drag (tvBar_MouseMove) and for the
+		/// "Delete Link" menu, which the right button opens over a link.
+		/// </summary>
+		private void tvBar_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+			TreeNode node = tvBar.GetNodeAt(e.X, e.Y);
+			clickedNode = (node != null && node.Parent != null) ? node : null;
+			clickedPoint = new Point(e.X, e.Y);
+			if(clickedNode != null && e.Button == MouseButtons.Right)
+				contextMenu1.Show(tvBar, clickedPoint);
 		}
 
 		private void tvBar_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {

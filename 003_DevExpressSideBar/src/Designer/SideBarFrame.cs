@@ -4,6 +4,9 @@ namespace DevExpress.SideBar.Designer
 	using System.Windows.Forms;
 	using DevExpress.SideBar;
 
+	// SideBarFrameInit is built from SideBarFrameInit.cs, the fuller copy whose EditingObject the
+	// designers read; this repeat stays out of the build.
+#if SIDEBARFRAMEINIT_REPEAT
 	/// <summary>
 	/// Carries the owner, caption and bitmap that a page receives from the editor.
 	/// </summary>
@@ -23,6 +26,7 @@ namespace DevExpress.SideBar.Designer
 		public Bitmap ImgBitmap { get { return imgBitmap; } }
 		public object Owner { get { return owner; } set { owner = value; } }
 	}
+#endif
 
 	[System.ComponentModel.ToolboxItem(false)]
 	public class SideBarFrame : System.Windows.Forms.UserControl

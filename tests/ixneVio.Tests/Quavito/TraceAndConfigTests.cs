@@ -1,0 +1,47 @@
+using System.Diagnostics;
+using System.IO;
+using Quavito.Configuration;
+using Quavito.Services.Tracing;
+using Xunit;
+
+namespace ixneVio.Tests.Quavito
+{
+	public class TraceAndConfigTests
+	{
+		[Fact]
+		public void TraceLineCarriesCategoryMessageAndCaller()
+		{
+			StringWriter output = new StringWriter();
+			TextWriterTraceListener listener = new TextWriterTraceListener(output);
+			Trace.Listeners.Add(listener);
+			try
+			{
+				QuavitoTrace.IncrIndent();
+				QuavitoTrace.WriteLine("hello", "cat");
+				QuavitoTrace.DecrIndent();
+			}
+			finally
+			{
+				Trace.Listeners.Remove(listener);
+			}
+			Assert.Contains(" ; cat ;   hello ; " + typeof(TraceAndConfigTests).Assembly.FullName + " ; ", output.ToString());
+		}
+
+		[Fact]
+		public void ConfigurationManagerReadsAppSettingsAndSections()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<configuration><appSettings><add key='k' value='v'/></appSettings><other/></configuration>");
+			try
+			{
+				ConfigurationManager config = new ConfigurationManager(file);
+				Assert.Equal("v", config.AppSettings["k"]);
+				Assert.True(config.ConfigurationSections.Contains("other"));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+	}
+}
