@@ -25,6 +25,9 @@ namespace ixneVio.Api
 		Http = 2004,
 		EdiInt = 2005,
 		Ftp = 2006,
+		ediBOX = 2007,
+		ediBOX2 = 2008,
+		SHOE = 2009,
 		CustomCommunication = 2901,
 		ComIdentificationMax = 2999
 	}
@@ -41,7 +44,8 @@ namespace ixneVio.Api
 	{
 		None = 0,
 		Incoming = 1000,
-		Outgoing = 2000
+		Outgoing = 2000,
+		Private = 3000
 	}
 
 	public enum ChannelAddressValidation
@@ -54,6 +58,7 @@ namespace ixneVio.Api
 
 	public enum ChannelDirection
 	{
+		NotInitialized = 0,
 		Send = 10,
 		Receive = 20
 	}
@@ -194,7 +199,8 @@ namespace ixneVio.Api
 	public enum MessageDirection
 	{
 		Inbound = 10,
-		Outbound = 20
+		Outbound = 20,
+		Both = 30
 	}
 
 	/// <summary>
@@ -243,6 +249,7 @@ namespace ixneVio.Api
 		ByBackendReference = 20,
 		ByTeilnehmerNummer = 30,
 		ByGlobalIdentificationNumber = 40,
+		SubjectBased = 50,
 		SetToDefaultSystemPartner = 110,
 		SetToMessageCommunicationPartner = 120
 	}
@@ -251,7 +258,11 @@ namespace ixneVio.Api
 	{
 		SystemPartner = 100,
 		Template = 150,
-		TradingPartner = 200
+		TradingPartner = 200,
+		BankingPartner = 250,
+		UserInstance = 300,
+		MessageBox = 400,
+		Parent = 500
 	}
 
 	public enum PositionAction
@@ -260,7 +271,8 @@ namespace ixneVio.Api
 		Add = 1,
 		Delete = 2,
 		Change = 3,
-		AutoDetect = 4
+		AutoDetect = 4,
+		DeliverBackend = 5
 	}
 
 	public enum PreislinienSelectionStretegy
@@ -274,6 +286,7 @@ namespace ixneVio.Api
 	public enum ProcessingState
 	{
 		None = 0,
+		Scheduled = 5,
 		Preparing = 10,
 		InitializedAndReady = 15,
 		Running = 20,
@@ -386,6 +399,11 @@ namespace ixneVio.Api
 		ReceivedNewMessages = 1100,
 		NewLookupValuesAdded = 1011,
 		NewCounterInstanceAdded = 1012,
+		New = 1200,
+		Started = 1210,
+		Pending = 1220,
+		Completed = 1230,
+		ExportAck = 1240,
 		NotificationEnd = 1499,
 		WarningStart = 1500,
 		ResultingDocumentErrorWarning = 1501,
@@ -421,6 +439,8 @@ namespace ixneVio.Api
 		CustomError3 = 2953,
 		CustomError4 = 2954,
 		CustomError5 = 2955,
+		Correction = 2980,
+		Failed = 2990,
 		ErrorEnd = 2999,
 		ExceptionStart = 3000,
 		UnableToAnalyseContent = 3001,
@@ -465,6 +485,7 @@ namespace ixneVio.Api
 		inet = 2,
 		hdsk = 3,
 		tlbx = 4,
-		ibmn = 5
+		ibmn = 5,
+		ID2 = 6
 	}
 }

@@ -67,6 +67,13 @@ namespace ixneVio.Api
 	/// Passed back into IEntityContainerizer.AppendObject as the prevHint of the next call. This
 	/// lets the containerizer continue from the counts it recorded before.
 	/// </summary>
+	/// <summary>
+	/// A channel's sender or recipient address; it carries exactly the IAddress members.
+	/// </summary>
+	public interface IChannelAddress : IAddress
+	{
+	}
+
 	public interface IContainerizationHint
 	{
 		int NumDocsWritten { get; }
@@ -153,6 +160,14 @@ namespace ixneVio.Api
 		bool CheckBytes(byte[] input);
 	}
 
+	/// <summary>
+	/// An interchange's sender or recipient; it carries exactly the IAddress members, and the
+	/// containerizers cast it to IAddress.
+	/// </summary>
+	public interface IInterchangeAddress : IAddress
+	{
+	}
+
 	public interface IJob
 	{
 		string Name { get; }
@@ -167,6 +182,13 @@ namespace ixneVio.Api
 	/// are paired with EndProgressAction in the same way. The min/max overloads set the range that
 	/// Progress values are measured against.
 	/// </summary>
+	/// <summary>
+	/// Marker for what a listener hands to the event manager, which reads only its type name.
+	/// </summary>
+	public interface IListenerEvent
+	{
+	}
+
 	public interface ILogContext
 	{
 		void Log(LogMsgType logLevel, string msg, params object[] args);
@@ -229,6 +251,29 @@ namespace ixneVio.Api
 		object Instance { get; }
 	}
 
+	/// <summary>
+	/// Marker for plug-in classes whose [MappingFunction] methods a mapping may call. It is looked
+	/// up by its full name as a string.
+	/// </summary>
+	public interface IMapFunctionExtender
+	{
+	}
+
+	/// <summary>
+	/// Placeholder element type of a list whose item type is only known at run time.
+	/// </summary>
+	public interface IMapMetaDynamicType
+	{
+	}
+
+	/// <summary>
+	/// Marker for a record (segment, group or composite) of a map object. Callers find it by the
+	/// simple name "IMapObjectItem", so the name must stay as it is.
+	/// </summary>
+	public interface IMapObjectItem
+	{
+	}
+
 	public interface IMapObjectMeta
 	{
 		string Name { get; }
@@ -239,6 +284,14 @@ namespace ixneVio.Api
 	{
 		string[] GetAvailableSelections();
 		IMapObjectRoot ProvideObject(string selection);
+	}
+
+	/// <summary>
+	/// Marker for the root class of a map object (a whole document). Callers find it by the
+	/// simple name "IMapObjectRoot".
+	/// </summary>
+	public interface IMapObjectRoot
+	{
 	}
 
 	public interface IMapping

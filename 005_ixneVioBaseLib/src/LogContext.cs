@@ -136,7 +136,7 @@ namespace ixneVio.BaseLib
 
 			Enter("PA ["+name+"]");
 			LogInfo("Starting progress counter. Min={0}, Max={1}", min, max);
-			InternalProgressChanged(ProgressInfo.ACTION, _ProgressPercent, name);
+			InternalProgressChanged(ProgressInfo.Start, _ProgressPercent, name);
 		}
 
 		public void EndProgressAction()
@@ -144,7 +144,7 @@ namespace ixneVio.BaseLib
 			double tw = (DateTime.Now.Ticks - _ProgressStartTS) / 10000000.0;
 			LogInfo("Ending progress counter. Execution took {0}s", tw.ToString());
 			Leave();
-			InternalProgressChanged(ProgressInfo.UNKNOWN);
+			InternalProgressChanged(ProgressInfo.End);
 		}
 
 		// Progress in the context Min-Max
@@ -167,7 +167,7 @@ namespace ixneVio.BaseLib
 				bool hasChanged = (_ProgressPercent != value);
 				_ProgressPercent = value;
 				if (hasChanged)
-					InternalProgressChanged(ProgressInfo.PROGRESSUPDATE, _ProgressPercent, null);
+					InternalProgressChanged(ProgressInfo.PercentChanged, _ProgressPercent, null);
 			}
 		}
 
