@@ -6,7 +6,7 @@ namespace Quavito.Eva
 	/// <summary>
 	/// Specifies the type of change that is or has occurred.
 	/// </summary>
-	public enum ChangeType{Set, Reset, Add, Remove};
+	public enum ChangeType{Set, Reset, Add, Remove, Initialize};
 
 	/// <summary>
 	/// Defines the modes of concurrency checking.

@@ -39,7 +39,7 @@ namespace Quavito.Eva.Core
 
 		#region Collections
     private readonly System.Collections.Hashtable _type2Class = new System.Collections.Hashtable();
-    private Set _pendingCreations = new Set();
+    private Quavito.Collections.Set _pendingCreations = new Quavito.Collections.Set();
         
     #endregion
 
@@ -387,7 +387,7 @@ namespace Quavito.Eva.Core
       {
         // ParentSetting defers to the space, so changing the space's setting changes this value
         // without touching this instance.
-        return _eventEmitType == EventEmitType.Always ||
+        return _eventEmitType == EventEmitType.EmitEvents ||
           (_eventEmitType == EventEmitType.ParentSetting && this.ApplicationSpace.IsEmittingEvents);
       }
     }
@@ -651,7 +651,7 @@ namespace Quavito.Eva.Core
       Persistence.Caching.IUserCache cache = _context.CreateUserCache();
       ICacheService service = new CacheService(this, cache);
 
-      return new UniversalCache(this, service, type);
+      return new Cache(this, service, type);
     }
 
 		public ICache CreateCache()
@@ -661,7 +661,7 @@ namespace Quavito.Eva.Core
 			Persistence.Caching.IUserCache cache = _context.CreateUserCache();
 			ICacheService service = new CacheService(this, cache);
 
-			return new UniversalCache(this, service);
+			return new Cache(this, service);
 		}
 
     /// <summary>

@@ -120,17 +120,17 @@ namespace Quavito.Eva.Core
 		/// _applications holds every application created in this space and is the list that commit
 		/// notices are relayed to.
 		/// </summary>
-		private readonly Set _applications = new Set();
+		private readonly Quavito.Collections.Set _applications = new Quavito.Collections.Set();
 		/// <summary>
 		/// _committingContexts guards against re-entry while a commit notice is being relayed for a
 		/// context.
 		/// </summary>
-		private readonly Set _committingContexts = new Set();
+		private readonly Quavito.Collections.Set _committingContexts = new Quavito.Collections.Set();
 		/// <summary>
 		/// _monioredContexts holds each context once, so every one is subscribed to MetaClassAdded
 		/// a single time.
 		/// </summary>
-		private readonly Set _monioredContexts = new Set();
+		private readonly Quavito.Collections.Set _monioredContexts = new Quavito.Collections.Set();
 
 		private ServiceContainer _services = new ServiceContainer();
 

@@ -10,7 +10,6 @@ namespace Quavito.Eva.Core
 	using Quavito.Services.Commands;
 	using Quavito.Goma.Attributes;
 	using Quavito.Eva.Attributes;
-	using Quavito.Eva.Exceptions;
 
 	/// <summary>
 	/// Abstract base class for all meta fields.
@@ -943,14 +942,14 @@ namespace Quavito.Eva.Core
 		}
 
 		/// <summary>
-		/// ParentSetting defers to the owning meta class; only On enables events regardless of the
+		/// ParentSetting defers to the owning meta class; only EmitEvents enables events regardless of the
 		/// class setting.
 		/// </summary>
 		public bool IsEmittingEvents
 		{
 			get
 			{
-				return this.EventEmitType == EventEmitType.On || (this.EventEmitType == EventEmitType.ParentSetting && this.MetaClass.IsEmittingEvents);
+				return this.EventEmitType == EventEmitType.EmitEvents || (this.EventEmitType == EventEmitType.ParentSetting && this.MetaClass.IsEmittingEvents);
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace Quavito.Eva.Core
 				// The attribute's configuration string is applied only when it is not empty.
 				if (formatterAttribute.Configuration != null && formatterAttribute.Configuration.Length > 0)
 				{
-                    global::Services.Configure(formatter, formatterAttribute.Configuration);
+                    Services.Configure(formatter, formatterAttribute.Configuration);
 				}
 			}
 
@@ -87,7 +87,7 @@ namespace Quavito.Eva.Core
 				formatter = (IFieldFormatter) Activator.CreateInstance(formatterAttribute.FormattingClass, new object[] {context});
 				if (formatterAttribute.Configuration != null && formatterAttribute.Configuration.Length > 0)
 				{
-                    global::Services.Configure(formatter, formatterAttribute.Configuration);
+                    Services.Configure(formatter, formatterAttribute.Configuration);
 				}
 			}
 

@@ -2,7 +2,6 @@ using System;
 using Quavito.Services;
 using Quavito.Eva;
 using Quavito.Reflection;
-using Quavito.Eva.Constraints;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core.Persistence;
 

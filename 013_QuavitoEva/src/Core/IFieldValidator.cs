@@ -1,5 +1,4 @@
 using Quavito;
-using Quavito.Runtime;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 

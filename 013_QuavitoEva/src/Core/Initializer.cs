@@ -71,7 +71,7 @@ namespace Quavito.Eva.Core
 			{
 				if (ee.InnerException != null)
 				{
-					Quavito.ExceptionServices.SetInnerStackTrace(ee);
+					Quavito.Eva.ExceptionServices.SetInnerStackTrace(ee);
 					throw ee.InnerException;
 				}
 				else

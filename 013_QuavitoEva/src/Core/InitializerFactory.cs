@@ -40,7 +40,7 @@ namespace Quavito.Eva.Core
 					initializer = (IInitializer) Activator.CreateInstance(initializerAttribute.InitializingClass, new object[] {context});
 					if (initializerAttribute.Configuration != null && initializerAttribute.Configuration.Length > 0)
 					{
-                        global::Services.Configure(initializer, initializerAttribute.Configuration);
+                        Services.Configure(initializer, initializerAttribute.Configuration);
 					}
 				}
 

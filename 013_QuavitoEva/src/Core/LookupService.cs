@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Text.RegularExpressions;
 
-using Quavito.Eva.Core.Services;
 using Quavito.Eva.Core.Persistence;
 using Quavito.Eva.Core.Persistence.Criterions;
 

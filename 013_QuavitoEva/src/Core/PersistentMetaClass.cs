@@ -117,7 +117,7 @@ namespace Quavito.Eva.Core {
 
 			switch(internalConstraint.ConstraintType) {
 				case MetaConstraintTypes.Unique:
-					constraintType = Eva.Core.ConstraintType.Unique;
+					constraintType = Eva.ConstraintType.Unique;
 					break;
 				default:
 					throw new ArgumentException("The unknown Persistence.ConstraintType of name '" + internalConstraint.ConstraintType + "' must be mapped to Eva.", "internalConstraint");

@@ -1,6 +1,4 @@
 using Quavito.Eva.Attributes;
-using Quavito.Eva.Services;
-using Quavito.Expressions;
 using Quavito.Reflection;
 using Quavito.Services;
 

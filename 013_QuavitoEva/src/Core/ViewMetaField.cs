@@ -1,8 +1,6 @@
 using System;
 
 using Quavito.Eva.Attributes;
-using Quavito.Eva.Services;
-using Quavito.Expressions;
 using Quavito.Reflection;
 
 namespace Quavito.Eva.Core

@@ -9,6 +9,10 @@ namespace Quavito.Reflection
 	public abstract class Reflector: IReflector
 	{
 		/// <summary>
+		/// Binds the public and non-public instance members.
+		/// </summary>
+		public const System.Reflection.BindingFlags AllFlags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		/// <summary>
 		/// Gets the attributes as an array of <see cref="Attribute"/> instances.
 		/// </summary>
 		/// <param name="attributeType">The attribute type to search for.</param>

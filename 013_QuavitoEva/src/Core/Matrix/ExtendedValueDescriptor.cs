@@ -48,7 +48,7 @@ namespace Quavito.Eva.Core.Matrix
             {
                 if (ee.InnerException != null)
                 {
-                    Quavito.ExceptionServices.SetInnerStackTrace(ee);
+                    Quavito.Eva.ExceptionServices.SetInnerStackTrace(ee);
                     throw ee.InnerException;
                 }
                 else
@@ -88,7 +88,7 @@ namespace Quavito.Eva.Core.Matrix
             {
                 if (ee.InnerException != null)
                 {
-                    Quavito.ExceptionServices.SetInnerStackTrace(ee);
+                    Quavito.Eva.ExceptionServices.SetInnerStackTrace(ee);
                     throw ee.InnerException;
                 }
                 else
@@ -197,7 +197,7 @@ namespace Quavito.Eva.Core.Matrix
                 {
                     if (ee.InnerException != null)
                     {
-                        Quavito.ExceptionServices.SetInnerStackTrace(ee);
+                        Quavito.Eva.ExceptionServices.SetInnerStackTrace(ee);
                         throw ee.InnerException;
                     }
                     else

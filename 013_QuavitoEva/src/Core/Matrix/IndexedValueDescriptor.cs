@@ -34,7 +34,7 @@ namespace Quavito.Eva.Core.Matrix
 			{
 				if (ee.InnerException != null)
 				{
-					Quavito.ExceptionServices.SetInnerStackTrace(ee);
+					Quavito.Eva.ExceptionServices.SetInnerStackTrace(ee);
 					throw ee.InnerException;
 				}
 				else
@@ -61,7 +61,7 @@ namespace Quavito.Eva.Core.Matrix
 			{
 				if (ee.InnerException != null)
 				{
-					Quavito.ExceptionServices.SetInnerStackTrace(ee);
+					Quavito.Eva.ExceptionServices.SetInnerStackTrace(ee);
 					throw ee.InnerException;
 				}
 				else

@@ -3,9 +3,8 @@ using System.Collections;
 using Quavito.Goma.Attributes;
 using Quavito.Services.Exceptions;
 using Quavito.Eva.Core.Persistence.DbAdapter;
-using Quavito.Eva.Core.Persistence.DbAdapter.SqlBuilders;
-using Quavito.Eva.Core.Persistence.Structure;
 using Quavito.Services.Tracing;
+using Quavito.Eva.Core.Persistence.Common;
 
 namespace Quavito.Eva.Core.Persistence
 {

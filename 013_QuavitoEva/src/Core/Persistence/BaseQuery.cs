@@ -4,8 +4,6 @@ using System.Collections;
 using System.Text;
 using Quavito.Eva.Core.Persistence.DbAdapter;
 using Quavito.Eva.Core.Persistence.Criterions;
-using Quavito.Eva.Core.Pool;
-using Quavito.Diagnostics.Pool;
 using Quavito.Eva.Core.Persistence.Common;
 
 namespace Quavito.Eva.Core.Persistence {
@@ -375,7 +373,7 @@ namespace Quavito.Eva.Core.Persistence {
 		Criterion criterion = null;
 		bool isSimpleOidCriterion = true;
 		_criterion.GetSimpleOidCriterion(ref criterion, ref isSimpleOidCriterion);
-		if (isSimpleOidCriterion && criterion!=null && criterion.CriterionType == CriterionType.Equal) {
+		if (isSimpleOidCriterion && !ReferenceEquals(criterion, null) && criterion.CriterionType == CriterionType.Equal) {
 		    // Nur auf dieser Metaklasse muss geprüft werden, weil Oid und alle nummerischen Attribute nur einmal definiert werden können,
 		    // und zwar auf der Basisklasse, welche gleich der Metaklasse zu diesem Feld ist.
 		    Data instance = criterion.Field.MetaClass.LookupLoadedData(criterion.Value);

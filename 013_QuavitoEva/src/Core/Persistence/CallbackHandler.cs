@@ -29,7 +29,7 @@ namespace Quavito.Eva.Core.Persistence {
 		    CallbackAttribute callbackAttrib = attrib as CallbackAttribute;
 		    if (callbackAttrib != null) {
 			if (mei.GetParameters().Length > 0) {
-			    throw new Quavito.Eva.Core.Exception(ExceptionType.Error, "Callback method '" + mei.Name + "' of type '" + type.FullName + "' must not " + " have a parameter.");
+			    throw new Quavito.Eva.Core.Persistence.Exception(ExceptionType.Error, "Callback method '" + mei.Name + "' of type '" + type.FullName + "' must not " + " have a parameter.");
 			}
 		
 			switch(callbackAttrib.CallbackType) {

@@ -13,7 +13,7 @@ namespace Quavito.Eva.Core.Persistence
 		private ChangedDataManager		_changedDataManager;
 		private ChangedData				_changedData;
 		private Boolean					_cacheReads = false;
-		private Cache					_cache = null;
+		private Caching.Cache			_cache = null;
 		private CacheManager			_cacheManager;
 
 		public void Commit() 

@@ -145,7 +145,7 @@ namespace Quavito.Eva.Core.Persistence
 
                     // Immediate mode opens the database transaction now. Other modes wait for the
                     // first TxCheck.
-                    if (openMode == TXMode.Immediate)
+                    if (openMode == TXMode.Immediately)
                         CheckStartDbTransaction();
                 }
                 catch

@@ -1,7 +1,6 @@
 using System;
 
 using Quavito.Services.Exceptions;
-using Quavito.Eva.Core.Persistence.Interface;
 
 namespace Quavito.Eva.Core.Persistence
 {

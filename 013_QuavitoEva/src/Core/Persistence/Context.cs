@@ -8,7 +8,6 @@ using Quavito.Eva.Core.Persistence.Common;
 using Quavito.Goma.Attributes;
 using Quavito.Services;
 using Quavito.Services.Exceptions;
-using Quavito.Eva.Core.Persistence.Query;
 
 namespace Quavito.Eva.Core.Persistence
 {
@@ -490,7 +489,7 @@ namespace Quavito.Eva.Core.Persistence
           }
           Session.Connection.Execute(command, suppressException);
         }
-        catch (Services.Exceptions.Exception ex)
+        catch (Quavito.Services.Exceptions.Exception ex)
         {
           // Tries to close the transaction with the failure. Any error from closing is swallowed
           // on purpose, so the rethrow below always reports the original exception.

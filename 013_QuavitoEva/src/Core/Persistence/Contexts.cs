@@ -58,7 +58,7 @@ namespace Quavito.Eva.Core.Persistence
       // would not be found here.
       if (!_contexts.Contains(context.Name))
       {
-        throw new Services.Exceptions.Exception(Services.Exceptions.ExceptionType.PreConditionFails,
+        throw new Quavito.Services.Exceptions.Exception(Quavito.Services.Exceptions.ExceptionType.PreConditionFails,
           "Try to remove a not attached context named '" + context.Name + "'.");
       }
       _contexts.Remove(context.Name);
@@ -76,8 +76,8 @@ namespace Quavito.Eva.Core.Persistence
       // Names are unique. A second context with the same name is rejected, not replaced.
       if (_contexts.Contains(context.Name))
       {
-        throw new Services.Exceptions.Exception(
-          Services.Exceptions.ExceptionType.PreConditionFails,
+        throw new Quavito.Services.Exceptions.Exception(
+          Quavito.Services.Exceptions.ExceptionType.PreConditionFails,
           "A context named '" + context.Name + "' is already attached.");
       }
       _contexts[context.Name] = context;

@@ -282,7 +282,7 @@ namespace Quavito.Eva.Core.Persistence
     public void Delete()
     {
       // Deletion always goes through InternalDelete. This public method always throws.
-      throw new Services.Exceptions.Exception("Internal persistent data should not be deleted directly");
+      throw new Quavito.Services.Exceptions.Exception("Internal persistent data should not be deleted directly");
     }
     #endregion
 
@@ -572,8 +572,8 @@ namespace Quavito.Eva.Core.Persistence
             error += GetHashCode().ToString(System.Globalization.CultureInfo.CurrentCulture);
           }
           error += ".";
-          Services.Exceptions.Exception exception =
-            new Services.Exceptions.Exception(Services.Exceptions.ExceptionType.RuntimeError, error);
+          Exception exception =
+            new Exception(Quavito.Services.Exceptions.ExceptionType.RuntimeError, error);
           // Error number 2 together with the attached constraint lets callers recognise a
           // mandatory violation without parsing the message.
           exception.Number = 2;

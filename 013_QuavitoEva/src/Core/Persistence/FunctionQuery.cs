@@ -100,7 +100,7 @@ namespace Quavito.Eva.Core.Persistence
 	/// <summary>
 	/// Loosely listed list of results for a query on function, e.g. count, sum, min, max
 	/// </summary>
-	public sealed class FunctionQueryResults : ReadSet
+	public sealed class FunctionQueryResults : Quavito.Collections.ReadSet
 	{
 		private readonly Persistence.FunctionQuery _query;
 		private readonly MetaClass metaClass_;

@@ -6,7 +6,6 @@ namespace Quavito.Eva.Core.Persistence
     using System.Globalization;
     using System.Text;    
     using Quavito.Eva.Core;
-    using Quavito.Eva.Core.Persistence.Collections;
     using Quavito.Eva.Core.Persistence.Common;
     using Quavito.Eva.Core.Persistence.DbAdapter;
     using Quavito.Services.Exceptions;
@@ -1208,9 +1207,9 @@ namespace Quavito.Eva.Core.Persistence
             MetaRelation relation = field.MetaRelation;
             if (relation != null)
             {
-                Relation value = null;
+                InstanceRelation value = null;
                 if (_relations != null)
-                    value = (Relation)_relations[field];
+                    value = (InstanceRelation)_relations[field];
                 if (value != null)
                 {
                     modified = value.IsModified();

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Text;
 using Quavito.Services.Exceptions;
+using Quavito.Eva.Core.Persistence.Common;
 
 namespace Quavito.Eva.Core.Persistence
 {
@@ -137,7 +138,7 @@ namespace Quavito.Eva.Core.Persistence
 
 		internal void DeleteDataInDB( InstanceRow removedRow )
 		{
-			using( IDeletor deletor = Context.Session.Connection.CreateDeletor( this,
+			using( DbAdapter.IDeletor deletor = Context.Session.Connection.CreateDeletor( this,
 				KeyClause ) )
 			{
 				if( Context.AccessAdapterRegistered )

@@ -98,7 +98,7 @@ namespace Quavito.Eva.Core.Persistence
 
             if (deleteRows.Count > 0)
             {
-                IDeletor deletor = connection.CreateDeletor(this, this.KeyClause);
+                DbAdapter.IDeletor deletor = connection.CreateDeletor(this, this.KeyClause);
                 if (this.Context.AccessAdapterRegistered)
                 {
                     var args = new AdapterAccessEventArgs(AdapterAccessType.Delete, "MappingTable");
@@ -137,7 +137,7 @@ namespace Quavito.Eva.Core.Persistence
 
             if (deleteRows.Count > 0)
             {
-                IDeletor deletor = connection.CreateDeletor(this, this.KeyClause);
+                DbAdapter.IDeletor deletor = connection.CreateDeletor(this, this.KeyClause);
                 if (this.Context.AccessAdapterRegistered)
                 {
                     var args = new AdapterAccessEventArgs(AdapterAccessType.Delete, "MappingTable");
@@ -279,7 +279,7 @@ namespace Quavito.Eva.Core.Persistence
                 criterion = new Criterion(this.columns_[1]);
             }
             criterion.CriterionType = CriterionType.Equal;
-            using (IDeletor deletor = this.Context.Session.Connection.CreateDeletor(this, criterion))
+            using (DbAdapter.IDeletor deletor = this.Context.Session.Connection.CreateDeletor(this, criterion))
             {
                 if (this.Context.AccessAdapterRegistered)
                 {
@@ -350,7 +350,7 @@ namespace Quavito.Eva.Core.Persistence
 
             if (existInDB)
             {
-                IDeletor deletor = this.Context.Session.Connection.CreateDeletor(this, this.KeyClause);
+                DbAdapter.IDeletor deletor = this.Context.Session.Connection.CreateDeletor(this, this.KeyClause);
                 if (this.Context.AccessAdapterRegistered)
                 {
                     var args = new AdapterAccessEventArgs(AdapterAccessType.Delete, "MappingTable");

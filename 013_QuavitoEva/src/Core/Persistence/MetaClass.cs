@@ -20,18 +20,9 @@ using Quavito.Eva.Attributes;
 using Quavito.Eva.Core.Persistence;
 using Quavito.Eva.Core.Persistence.Common;
 using Quavito.Eva.Core.Persistence.DbAdapter;
-using Quavito.Eva.Core.Persistence.Queries;
 using Quavito.Eva.Core.Persistence.Criterions;
-using Quavito.Eva.Core.Persistence.Relationships;
-using Quavito.Eva.Core.Persistence.Relations;
-using Quavito.Eva.Core.Persistence.References;
-using Relationships = Quavito.Eva.Core.Persistence.Relations;
-using Quavito.Eva.Core.Persistence.Constraints;
 using Quavito.Eva.Core.Persistence.Caching;
-using Quavito.Eva.Core.Persistence.ChangedData;
-using Quavito.Eva.Core.Persistence.DataTrace;
 
-using Quavito.Eva.Core.TransactionManagement;
 
 using Exception = Quavito.Services.Exceptions.Exception;
 

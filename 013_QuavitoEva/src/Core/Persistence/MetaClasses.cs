@@ -24,7 +24,7 @@ namespace Quavito.Eva.Core.Persistence
 			// Duplicate full names throw, so each type can be attached only once.
 			if( this.classes_.Contains( metaClass.Type.FullName ) )
 			{
-				throw new Exceptions.Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass,  "MetaClass with name '" + metaClass.Name + "' is already registered" );
+				throw new Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass,  "MetaClass with name '" + metaClass.Name + "' is already registered" );
 			}
 			this.classes_.Add( metaClass.Type.FullName, metaClass );
 		}

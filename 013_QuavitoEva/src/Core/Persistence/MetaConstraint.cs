@@ -21,7 +21,7 @@ namespace Quavito.Eva.Core.Persistence
 		{
 			if( constraints_.Contains( constraint.Name ) )
 			{
-				throw new Exceptions.Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MetaConstraint with name '" + constraint.Name + "' is already registered" );
+				throw new Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MetaConstraint with name '" + constraint.Name + "' is already registered" );
 			}
 			MetaConstraint[] oldConstraints = constraintsArray_;
 			// The array grows by one on each attach, so attaching n constraints costs O(n²)
@@ -123,7 +123,7 @@ namespace Quavito.Eva.Core.Persistence
 		{
 			if( fields_.Contains( field.Name ) )
 			{
-				throw new Exceptions.Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MetaField with name '" + field.Name + "' is already registered" );
+				throw new Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MetaField with name '" + field.Name + "' is already registered" );
 			}
 			// The array grows only when the field's index is past its end. The field is always
 			// written to the last slot, not to its own index.
@@ -246,7 +246,7 @@ namespace Quavito.Eva.Core.Persistence
 		{
 			if( metaReferences_.Contains( metaReference.Name ) )
 			{
-				throw new Exceptions.Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MetaMetaReference with name '" + metaReference.Name + "' is already registered" );
+				throw new Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MetaMetaReference with name '" + metaReference.Name + "' is already registered" );
 			}
 			metaReferences_.Add( metaReference.Name, metaReference );
 		}
@@ -288,7 +288,7 @@ namespace Quavito.Eva.Core.Persistence
 				// class equals the new one's second class; otherwise it throws.
 				if( ( metaRelations_[ metaRelation.Name ] as MetaRelation ).Relationship.FirstClass != metaRelation.Relationship.SecondClass )
 				{
-					throw new Exceptions.Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MultipleMetaReference with name '" + metaRelation.Name + "' is already registered" );
+					throw new Exception( Quavito.Services.Exceptions.ExceptionType.LoadClass, "MultipleMetaReference with name '" + metaRelation.Name + "' is already registered" );
 				}
 			}
 			else

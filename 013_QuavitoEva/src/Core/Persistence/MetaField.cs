@@ -84,7 +84,7 @@ namespace Quavito.Eva.Core.Persistence
                 // constraint that spans several fields.
                 foreach (MetaConstraint constraint in this.MetaClass.Constraints)
                 {
-                    if (constraint.ConstraintType == ConstraintType.Unique &&
+                    if (constraint.ConstraintType == MetaConstraintTypes.Unique &&
                         constraint.MetaFields.Contains(this))
                     {
                         unique = true;
@@ -141,7 +141,7 @@ namespace Quavito.Eva.Core.Persistence
 
                 // Truncate wins even when the dimension is zero or less. With dimension 5,
                 // "abcdefg" becomes "abcde".
-                if (this._columnInfo.OversizeAction == OversizeAction.Truncate)
+                if (this._columnInfo.OversizeAction == OversizeActionType.Cut)
                 {
                     val = sval.Substring(0, this._columnInfo.DimensionOne);
                 }

@@ -61,7 +61,7 @@ namespace Quavito.Eva.Core.Persistence {
     }
 
     public override void Attach(Data source, Data target) {
-      Relation relation = source[Field] as Relation;
+      InstanceRelation relation = source[Field] as InstanceRelation;
       relation.Insert(target.Instance);
     }
 
@@ -71,7 +71,7 @@ namespace Quavito.Eva.Core.Persistence {
     /// </summary>
     public override bool Detach(Data source, Data target) {
       bool result = false;
-      Relation relation = source[Field] as Relation;
+      InstanceRelation relation = source[Field] as InstanceRelation;
       if (relation.Count > 0) {
         relation.Remove(target.Instance);
         result = true;

@@ -74,7 +74,7 @@ namespace Quavito.Eva.Core.Persistence {
       for (int i=0; i<sortByFields_.Length; i++) {
         int result = sortByFields_[i].Compare(xData, yData);
         if (result != 0) {
-          if ((SequenceOrder) sequenceOrderList_[i] == SequenceOrder.DESCENDING) {
+          if ((SequenceOrder) sequenceOrderList_[i] == SequenceOrder.Descend) {
             result = result * -1;
           }
 

@@ -18,7 +18,7 @@ namespace Quavito.Eva.Core.Persistence
 			_context = null;
 		}
 
-		void IDisposable.Dispose()
+		public void Dispose()
 		{
 			// Without an earlier CloseWithException, disposal raises the event with a null
 			// exception.

@@ -30,7 +30,11 @@ namespace Quavito.Services.Commands {
 	 /// <summary>
 	 /// Command will be used frequently.
 	 /// </summary>
-		Often
+		Often,
+		/// <summary>
+		/// Kinds the Eva meta commands give: standard, menu only, common.
+		/// </summary>
+		Standard, Menu, Common
 	}
  
 	/// <summary>

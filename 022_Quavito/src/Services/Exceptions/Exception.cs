@@ -40,6 +40,16 @@ namespace Quavito.Services.Exceptions
 		public Exception( string message )
 		: base( message )
 		{}
+		public Exception( ExceptionType exceptionType, string message )
+		: base( message )
+		{
+			this._exceptionType = exceptionType;
+		}
+		public Exception( ExceptionType exceptionType, int number, string message )
+		: this( exceptionType, message )
+		{
+			this._number = number;
+		}
 
 		#region Properties
 

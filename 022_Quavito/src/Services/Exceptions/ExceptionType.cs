@@ -20,7 +20,12 @@ namespace Quavito.Services.Exceptions {
 		/// An internal software error has occurred. Such an event is useful in 
 		/// library classes for example.
 		/// </summary>
-		Internal
-		
+		Internal,
+		/// <summary>
+		/// The kinds the Eva framework and its adapters raise (by layer and cause).
+		/// </summary>
+		Warn, Info, Error, General, Technical, System, Kernel, Usage, Persistence, PersistenceError,
+		InvalidArguments, InvalidOperation, LoadClass, DuplicateElement, RuleBroken, PreConditionFails,
+		RuntimeError, BadInput, LOGIC, APPLICATION, SYSTEM, INVALID_PARAM, INTERNAL, GENERIC_ERROR
 	}
 }

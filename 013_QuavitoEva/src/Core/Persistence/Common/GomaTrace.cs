@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text;
 using System.Diagnostics;
 using System.Globalization;
@@ -19,6 +20,73 @@ namespace Quavito.Eva.Core.Persistence.Common
     private GomaTrace()
     {
     }
+
+    #region Switches and tags
+
+    private static readonly Hashtable _switches = Hashtable.Synchronized(new Hashtable());
+
+    /// <summary>
+    /// The switch "Quavito.Eva.Core.Persistence.<name>", created on first use; a switch without a
+    /// configured level takes the level of its nearest configured parent name.
+    /// </summary>
+    private static QuavitoTraceSwitch GetSwitch(string name, string description)
+    {
+      QuavitoTraceSwitch traceSwitch = (QuavitoTraceSwitch)_switches[name];
+      if (traceSwitch == null)
+      {
+        traceSwitch = new QuavitoTraceSwitch("Quavito.Eva.Core.Persistence." + name, description, name);
+        _switches[name] = traceSwitch;
+      }
+      return traceSwitch;
+    }
+
+    public static QuavitoTraceSwitch TraceSwitch { get { return GetSwitch("Trace", "Persistence"); } }
+    public static QuavitoTraceSwitch StartupSwitch { get { return GetSwitch("Startup", "Start of the persistence layer"); } }
+    public static QuavitoTraceSwitch TraceHashCode { get { return GetSwitch("Trace.HashCode", "Hash codes of data and queries"); } }
+    public static QuavitoTraceSwitch CallbackCall { get { return GetSwitch("Trace.Callback", "Callback calls"); } }
+    public static QuavitoTraceSwitch CommitDataSwitch { get { return GetSwitch("Commit.Data", "Data of a commit"); } }
+    public static QuavitoTraceSwitch TransactionChangeSetSwitch { get { return GetSwitch("Transaction.ChangeSet", "Change sets of transactions"); } }
+    public static QuavitoTraceSwitch ChangeLogSwitch { get { return GetSwitch("ChangeLog", "Change log"); } }
+    public static QuavitoTraceSwitch ChangeLogDeletorSwitch { get { return GetSwitch("ChangeLog.Deletor", "Deletion in the change log"); } }
+    public static QuavitoTraceSwitch ChangeLogEvaluatorSwitch { get { return GetSwitch("ChangeLog.Evaluator", "Evaluation of the change log"); } }
+    public static QuavitoTraceSwitch CachingSwitch { get { return GetSwitch("Caching", "Caching"); } }
+    public static QuavitoTraceSwitch CachingUserCacheSwitch { get { return GetSwitch("Caching.UserCache", "User caches"); } }
+    public static QuavitoTraceSwitch CachingTimedCacheSwitch { get { return GetSwitch("Caching.TimedCache", "Timed caches"); } }
+    public static QuavitoTraceSwitch CachingReloadInstanceSwitch { get { return GetSwitch("Caching.ReloadInstance", "Reload of cached instances"); } }
+    public static QuavitoTraceSwitch CacheAccessQuerySwitch { get { return GetSwitch("CacheAccess.Query", "Queries answered from the cache"); } }
+    public static QuavitoTraceSwitch AdapterAccessReadSwitch { get { return GetSwitch("AdapterAccess.Read", "Reads through the adapter"); } }
+    public static QuavitoTraceSwitch AdapterAccessInsertSwitch { get { return GetSwitch("AdapterAccess.Insert", "Inserts through the adapter"); } }
+    public static QuavitoTraceSwitch AdapterAccessUpdateSwitch { get { return GetSwitch("AdapterAccess.Update", "Updates through the adapter"); } }
+    public static QuavitoTraceSwitch AdapterAccessDeleteSwitch { get { return GetSwitch("AdapterAccess.Delete", "Deletes through the adapter"); } }
+
+    public const string AdapterAccessTag = "AdapterAccess";
+    public const string ChangeLogDeletorTag = "Deletor";
+
+    /// <summary>
+    /// Every this many created objects a commit writes a progress line; 0 writes none.
+    /// </summary>
+    public static int TraceCreatedObjectNumber { get; set; }
+
+    /// <summary>
+    /// The oid of the data, with its hash code when TraceHashCode is verbose.
+    /// </summary>
+    public static string TraceIdValue(Data data)
+    {
+      string id = data.OidValue != null ? data.OidValue.ToString() : "";
+      if (TraceHashCode.TraceVerbose)
+        id = id + " (" + data.GetHashCode().ToString(CultureInfo.CurrentCulture) + ")";
+      return id;
+    }
+
+    /// <summary>
+    /// Class name and id of the data.
+    /// </summary>
+    public static string TraceObject(Data data)
+    {
+      return data.MetaClass.Name + " " + TraceIdValue(data);
+    }
+
+    #endregion
 
     /// <summary>
     /// Write data after calling Data.Update() or Data.Insert() with the query object.
@@ -73,7 +141,7 @@ namespace Quavito.Eva.Core.Persistence.Common
     /// <summary>
     /// Trace an exception
     /// </summary>
-    public static void TraceError(string message, Exception ex)
+    public static void TraceError(string message, System.Exception ex)
     {
       // Only exceptions of this exact family get the inner exception message traced; any other
       // exception shows its own message only.
@@ -110,7 +178,7 @@ namespace Quavito.Eva.Core.Persistence.Common
     {
       string name = "Type: " + data.MetaClass.Name;
       // The hash code is added only when the verbose flag of the switch is set.
-      if (Persistence.GomaTrace.TraceHashCode.TraceVerbose)
+      if (GomaTrace.TraceHashCode.TraceVerbose)
         name = name + "; Data HashCode/Oid: " + data.GetHashCode().ToString(CultureInfo.CurrentCulture);
 
 

@@ -143,7 +143,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
     public override void SetValues(IRow row)
     {
       if (this.column_ == null)
-        throw new Quavito.Services.Exceptions.Exception(Services.Exceptions.ExceptionType.InvalidOperation, "Column not set");
+        throw new Quavito.Services.Exceptions.Exception(Quavito.Services.Exceptions.ExceptionType.InvalidOperation, "Column not set");
 
       // Throws before reading the row when no column is set.
       this.Value = row[this.column_];
@@ -611,7 +611,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
     {
       // A criterion already used as the right side of a field compare cannot also take a value.
       if (isFieldCompare_)
-        throw new Quavito.Services.Exceptions.Exception(Services.Exceptions.ExceptionType.InvalidOperation, "The criterion is used in a field compare operation and in a value compare operation, e.g.: query.Field(\"Int16Value\") == query.Field(\"Int32Value\") == 20");
+        throw new Quavito.Services.Exceptions.Exception(Quavito.Services.Exceptions.ExceptionType.InvalidOperation, "The criterion is used in a field compare operation and in a value compare operation, e.g.: query.Field(\"Int16Value\") == query.Field(\"Int32Value\") == 20");
 
       if (this.field_ != null && this.field_.MetaRelation != null)
       {
@@ -931,9 +931,9 @@ namespace Quavito.Eva.Core.Persistence.Criterions
             break;
         }
       }
-      catch (Services.Exceptions.Exception)
+      catch (Quavito.Services.Exceptions.Exception)
       {
-        throw new Services.Exceptions.Exception(default(Services.Exceptions.ExceptionType), "Invalid value '" + this.Value.ToString() + "' of type '" + this.Value.GetType().FullName + "' for field '" + this.column_.MetaField.MetaClass.Type.FullName + "." + this.column_.MetaField.Name + "'. Expect type of: " + this.column_.Type.ToString());
+        throw new Quavito.Services.Exceptions.Exception(default(Quavito.Services.Exceptions.ExceptionType), "Invalid value '" + this.Value.ToString() + "' of type '" + this.Value.GetType().FullName + "' for field '" + this.column_.MetaField.MetaClass.Type.FullName + "." + this.column_.MetaField.Name + "'. Expect type of: " + this.column_.Type.ToString());
       }
     }
 

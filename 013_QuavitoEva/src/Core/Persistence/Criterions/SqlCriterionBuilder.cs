@@ -167,7 +167,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 				bool closeBraceAfterValue;
 				// When there is no criterion, NotEqual gives IN and otherwise NOT IN, the reverse
 				// of the case with a criterion.
-				if (criterion == null)
+				if (ReferenceEquals(criterion, null))
 				{
 					if(subQuery.NotEqual)
 					{
@@ -208,7 +208,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 			}
 			else if (subQuery.FKeySubquery)
 			{
-				if (criterion == null)
+				if (ReferenceEquals(criterion, null))
 				{
 					if (subQuery.NotEqual)
 					{
@@ -283,7 +283,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 			{
 				queryBuilder.Append(Build(subSelectQuery.Criterion,HostVariableContainer));
 			}
-			else if(selectColumn != null && criterion == null && subQuery.FKeySubquery)
+			else if(selectColumn != null && ReferenceEquals(criterion, null) && subQuery.FKeySubquery)
 			{
 				queryBuilder.Append(" WHERE ");
 				queryBuilder.Append(selectColumn.Name);
@@ -380,7 +380,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 					break;
 
 				default :
-					throw new Exception(Services.Exceptions.ExceptionType.General, "Unknown Type in Criterion");
+					throw new Exception(Quavito.Services.Exceptions.ExceptionType.General, "Unknown Type in Criterion");
 			}
 		}
 
@@ -463,7 +463,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 							break;
 
 						default :
-							throw new Exception(Services.Exceptions.ExceptionType.General, "Unknown Type in Criterion");
+							throw new Exception(Quavito.Services.Exceptions.ExceptionType.General, "Unknown Type in Criterion");
 					}
 				}
 			}

@@ -6,7 +6,7 @@ using Quavito.Services.Exceptions;
 using Quavito.Eva.Core.Persistence.Criterions;
 using Quavito.Eva.Core.Persistence.DbAdapter;
 using Quavito.Eva.Core.Persistence.Rdb.ChangeLog;
-using Quavito.Eva.Core.Persistence.Structure;
+using Quavito.Eva.Core.Persistence.Common;
 
 namespace Quavito.Eva.Core.Persistence.Rdb
 	{
@@ -257,7 +257,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 							msg.Append(metaRelation.Name);
 							GomaTrace.WriteData (data, msg.ToString(), GomaTrace.ChangeLogDeletorTag);
 						}
-						Quavito.Eva.Core.Persistence.Structure.MetaRelationship relationship=metaRelation.Relationship;
+						Quavito.Eva.Core.Persistence.MetaRelationship relationship=metaRelation.Relationship;
 						if(null!=relationship.MappingTable)
 						{
 							if(object.ReferenceEquals(relationship.FirstClass, relationship.SecondClass))
@@ -294,8 +294,8 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 
 		private void EvalUnidirectionalReferenceToOtherObjects(MetaReference metaReference, Data data)
 		{
-			Quavito.Eva.Core.Persistence.Structure.MetaField field=metaReference.Field;
-			Quavito.Eva.Core.Persistence.Structure.MetaClass metaClass=field.MetaClass;
+			Quavito.Eva.Core.Persistence.MetaField field=metaReference.Field;
+			Quavito.Eva.Core.Persistence.MetaClass metaClass=field.MetaClass;
 			bool cascadingDelete=(false);
 			bool restricted=(false);
 			switch(metaReference.OppositeConstraint)
@@ -317,7 +317,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 			}
 			if(restricted || cascadingDelete)
 			{
-				Quavito.Eva.Core.Persistence.Criterions.Query query=metaClass.CreateQuery();
+				Quavito.Eva.Core.Persistence.Query query=metaClass.CreateQuery();
 				query.Criterion = query.Field(field.Name)==data.Instance;
 				if(cascadingDelete)
 				{
@@ -335,9 +335,9 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 
 		private void EvalUnidirectionalReferenceToThisObject(MetaReference metaReference, Data data)
 		{
-			Quavito.Eva.Core.Persistence.Structure.MetaField field=metaReference.Field;
-			Quavito.Eva.Core.Persistence.Structure.MetaClass metaClass=field.MetaClass;
-			Quavito.Eva.Core.Persistence.Criterions.Query query=metaClass.CreateQuery();
+			Quavito.Eva.Core.Persistence.MetaField field=metaReference.Field;
+			Quavito.Eva.Core.Persistence.MetaClass metaClass=field.MetaClass;
+			Quavito.Eva.Core.Persistence.Query query=metaClass.CreateQuery();
 			if(field.IsEmbeddedField)
 			{
 				EmbeddedMetaField embeddedField=field as EmbeddedMetaField;

@@ -33,7 +33,7 @@ namespace Quavito.Goma.Attributes
 	/// Instanzspalte, im anderen Fall wird das Feld mit "FinId" angehängt.
 	/// </para>
 	/// </remarks>
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple=false)]
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple=false)]
 	public sealed class PersistentFieldAttribute : Attribute
 	{
 		/// <summary>

@@ -12,7 +12,7 @@ namespace Quavito.Goma.Attributes
 	/// Beziehungen modelliert werden. Als Wert muss der Fremdschlüsselwert 
 	/// mit dem Namen mit dem Zusatz "FPID" angelegt werden.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Field,AllowMultiple=false)]
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property,AllowMultiple=false)]
 	public sealed class ReferenceAttribute : Attribute
 	{
 		private readonly string _name;		

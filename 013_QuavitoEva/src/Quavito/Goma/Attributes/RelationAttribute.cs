@@ -23,7 +23,7 @@ namespace Quavito.Goma.Attributes
 	/// mit dem Namen mit dem Zusatz "List" angelegt werden.
 	/// </para>
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple=false)]
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple=false)]
 	public sealed class RelationAttribute : Attribute
 	{
 		private readonly string _relationshipName;

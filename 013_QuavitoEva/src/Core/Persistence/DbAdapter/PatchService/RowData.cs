@@ -8,7 +8,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.PatchService
     /// A single row whose values are looked up by column name; when columns share a name, the later
     /// value wins.
     /// </summary>
-    public class RowData : Quavito.Eva.Core.Persistence.DbAdapter.IRowData
+    public class RowData : Quavito.Eva.Core.Persistence.DbAdapter.PatchService.IRowData
     {
         private Hashtable _values = new Hashtable();
         private List<IColumn> _cols = new List<IColumn>();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Text;
+using Quavito.Eva.Core.Persistence.Common;
 
 namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 {

@@ -1,0 +1,50 @@
+using System;
+
+namespace Quavito.Eva.Core
+{
+	/// <summary>
+	/// Names the object type that the meta repository stores for an interface of the framework.
+	/// Nothing in the framework reads it.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Interface, AllowMultiple=false)]
+	public sealed class RepositoryObjectTypeAttribute : Attribute
+	{
+		private string _name;
+		private Type _objectType;
+
+		public RepositoryObjectTypeAttribute(string name, Type objectType)
+		{
+			_name = name;
+			_objectType = objectType;
+		}
+
+		public string Name
+		{
+			get { return _name; }
+		}
+
+		public Type ObjectType
+		{
+			get { return _objectType; }
+		}
+	}
+
+	internal sealed class Constants
+	{
+		private Constants() {}
+
+		/// <summary>
+		/// Repository name of the object types given by <see cref="RepositoryObjectTypeAttribute"/>.
+		/// </summary>
+		public const string ObjectName = "ObjectName";
+	}
+
+	// The meta repository's object types named by the interfaces; the repository is not part of
+	// this assembly, only the names are held.
+	internal sealed class RepositoryFieldFormatter {}
+	internal sealed class RepositoryFieldNavigator {}
+	internal sealed class RepositoryFieldParser {}
+	internal sealed class RepositoryFormatStringProvider {}
+	internal sealed class RepositoryMaskStringProvider {}
+	internal sealed class FieldInitializer {}
+}
