@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Collections.Specialized;
 
 
-using Quavito.Eva.Core.Persistence.Compound;
 using Quavito.Eva.Core.Persistence;
 
 

@@ -5,8 +5,6 @@ using Quavito.Eva.Core.Persistence;
 
 using Quavito.Eva.Core.Persistence.Criterions;
 using Quavito.Services;
-using Quavito.Eva.Core.Persistence.Compound;
-using Quavito.Eva.Core.Persistence.SimpleCompounds;
 
 
 namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate

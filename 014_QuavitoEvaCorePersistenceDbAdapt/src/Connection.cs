@@ -444,19 +444,19 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 				// Function kinds outside these four produce no text.
 				switch(dataFunction.QueryFunction)
 				{
-					case QueryFunction.FunctionMin:
+					case QueryFunction.Min:
 						sqlCommandString.Append("min(" + dataFunction.MetaField.Name +")");
 						first = true;
 						break;
-					case QueryFunction.FunctionMax:
+					case QueryFunction.Max:
 						sqlCommandString.Append("max(" + dataFunction.MetaField.Name +")");
 						first = true;
 						break;		
-					case QueryFunction.FunctionSum:
+					case QueryFunction.Sum:
 						sqlCommandString.Append("sum(" + dataFunction.MetaField.Name +")");
 						first = true;
 						break;
-					case QueryFunction.FunctionCount:
+					case QueryFunction.Count:
 						sqlCommandString.Append("count(" + dataFunction.MetaField.Name +")");
 						first = true;
 						break;
@@ -500,7 +500,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
          }
       }
 
-      public CriterionBuilder Builder
+      public virtual CriterionBuilder Builder
       {
          get
          {

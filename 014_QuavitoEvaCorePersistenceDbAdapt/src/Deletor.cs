@@ -97,7 +97,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 					{
 						// Relies on GetValues returning exactly the parameters created by the
 						// first build, in the same order.
-						_sqlCommand.Parameters[parameterIndex] = parameterObject;
+						((IDataParameter)_sqlCommand.Parameters[parameterIndex]).Value = parameterObject;
 						parameterIndex++;
 					}
 				}

@@ -145,7 +145,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 						_dataValues[0] = _dataReader[0];
 						break;
 
-					case QueryFunctionType.None:
+					case QueryFunctionType.Query:
 						// wenn _selectedSpaltenanzahl != _gomaQuery.Columns().Length
 						// dann den wert manuell setzen, wie es nach dem import in _dataValues steht, so dass es bei datareader.move der wert
 						// nicht erneut vom server geholt wird. dabei darauf achten, dass der default wert der spalten eng mit dem abgeleiteten typ überein stimmt.

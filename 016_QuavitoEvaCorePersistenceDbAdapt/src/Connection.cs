@@ -98,7 +98,14 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
 
     public class Connection : AdoTemplate.Connection
     {
-        protected override AdoTemplate.Capabilities CreateCapabilities()
+        private readonly CriterionBuilder _builder = new SqLiteCriterionBuilder();
+
+        public override CriterionBuilder Builder
+        {
+            get { return _builder; }
+        }
+
+        protected override Capabilities CreateCapabilities()
         {
             Capabilities capabilities = new Capabilities();
             capabilities.SupportsDefaultValues = true;
@@ -196,6 +203,65 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
         {
             if (DbTransaction == null)
                 base.BeginTransaction(false);
+        }
+    }
+
+    /// <summary>
+    /// The SQL Server builder's text in SQLite's dialect: "SELECT TOP n ..." becomes "SELECT ... LIMIT n"
+    /// and "CONVERT(char, col)" becomes "CAST(col AS TEXT)".
+    /// </summary>
+    public class SqLiteCriterionBuilder : SqlCriterionBuilder
+    {
+        private const string Top = "SELECT TOP ";
+
+        public override string BuildSelect(BaseQuery baseQuery, IHostVariableContainer hostVariableContainer)
+        {
+            return TopToLimit(base.BuildSelect(baseQuery, hostVariableContainer));
+        }
+
+        public override void VisitSubQuery(SubQuery subQuery)
+        {
+            int start = Builder.Length;
+            base.VisitSubQuery(subQuery);
+            string sql = TopToLimit(Builder.ToString(start, Builder.Length - start));
+            Builder.Length = start;
+            Builder.Append(sql);
+        }
+
+        public override void VisitIsLikeCriterion(IsLikeCriterion isLikeCriterion)
+        {
+            int start = Builder.Length;
+            base.VisitIsLikeCriterion(isLikeCriterion);
+            string column = isLikeCriterion.Column.Name;
+            Builder.Replace("CONVERT(char, " + column + ")", "CAST(" + column + " AS TEXT)", start, Builder.Length - start);
+        }
+
+        /// <summary>
+        /// The LIMIT goes to the end of its select: the end of the text, or the bracket that closes
+        /// the sub-select.
+        /// </summary>
+        private static string TopToLimit(string sql)
+        {
+            int start;
+            while ((start = sql.IndexOf(Top)) >= 0)
+            {
+                int count = start + Top.Length;
+                int end = sql.IndexOf(" ", count);
+                int depth = 0;
+                int close = end;
+                while (close < sql.Length && depth >= 0)
+                {
+                    if (sql[close] == '(')
+                        depth++;
+                    else if (sql[close] == ')')
+                        depth--;
+                    if (depth >= 0)
+                        close++;
+                }
+                sql = sql.Substring(0, start + 7) + sql.Substring(end + 1, close - end - 1)
+                    + " LIMIT " + sql.Substring(count, end - count) + sql.Substring(close);
+            }
+            return sql;
         }
     }
 
@@ -318,11 +384,11 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
             if (sql.Length == 0)
                 return;
 
-            // A definition with no space after the name has no type to read, and the scan of the
-            // remaining text stops.
-            int pos = sql.IndexOf(" ");
+            // The name ends at the first space, or at the comma or end of a column written without
+            // a type (as SQLite records BLOB columns of a copied table). Quotes are not part of it.
+            int pos = sql.IndexOfAny(new char[] { ' ', ',' });
             if (pos == -1)
-                return;
+                pos = sql.Length;
 
             string colName = sql.Substring(0, pos);
             if (colName.ToLower() == "constraint")
@@ -333,17 +399,18 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
             }
             else
             {
-                ReadNextColumn(columns, colName, sql.Substring(pos).Trim());
+                ReadNextColumn(columns, colName.Trim('"', '[', ']', '`'), sql.Substring(pos).Trim());
             }
         }
 
         private void ReadNextColumn(ArrayList columns, string colName, string sql)
         {
-            if (sql.Length == 0)
-                return;
-
-            int pos = sql.IndexOf(" ");
-            int comma = sql.IndexOf(",");
+            // The type ends at a space or bracket, the definition at the next comma outside
+            // brackets, so DECIMAL(10,3) is read as the type DECIMAL.
+            int pos = sql.IndexOfAny(new char[] { ' ', '(' });
+            int comma = EndOfDefinition(sql);
+            if (comma == sql.Length)
+                comma = -1;
             int end = -1;
 
             if (pos > -1)
@@ -381,10 +448,23 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
 
         private string EatConstraint(string sql)
         {
+            int pos = EndOfDefinition(sql);
+            string rest = "";
+
+            // When no comma or unmatched parenthesis is found, the whole text was one constraint
+            // and the empty remainder ends the column scan.
+            if (pos < sql.Length)
+            {
+                rest = sql.Substring(pos + 1);
+            }
+            return rest.Trim();
+        }
+
+        private static int EndOfDefinition(string sql)
+        {
             int pos = 0;
             bool done = false;
             int parens = 0;
-            string rest = "";
 
             // The parenthesis depth keeps commas inside a constraint's column list, as in "PRIMARY
             // KEY (a, b)", from ending the constraint early; a depth below zero means the closing
@@ -412,14 +492,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
                 if (!done)
                     pos++;
             }
-
-            // When no comma or unmatched parenthesis is found, the whole text was one constraint
-            // and the empty remainder ends the column scan.
-            if (pos < sql.Length)
-            {
-                rest = sql.Substring(pos);
-            }
-            return rest.Trim();
+            return pos;
         }
 
         private static string EscapeIdentifier(string name)

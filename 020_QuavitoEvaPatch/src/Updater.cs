@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Persist = Quavito.Eva.Core.Persistence;
 
 using TX = Quavito.Eva.Core.Persistence.Transaction;
-using TXMode = Quavito.Eva.Core.Persistence.TransactionMode;
+using TXMode = Quavito.Eva.TXMode;
 using Quavito.Eva.Core.Persistence.DbAdapter;
 using Quavito.Eva.Core.Persistence.DbAdapter.PatchService;
 
@@ -37,7 +37,7 @@ namespace Quavito.Eva.Patch
 			
 			try
 			{
-                using (TX tx = _session.DefaultContext.WriteTransaction(TXMode.Normal))
+                using (TX tx = _session.DefaultContext.WriteTransaction(TXMode.Immediately))
                 {
                     IConnectionEx connEx = _session.Connection as IConnectionEx;
                     if (connEx == null)

@@ -1,0 +1,162 @@
+using System;
+using System.Collections;
+using System.IO;
+using Quavito.Collections;
+using Quavito.Eva;
+using Quavito.Eva.Attributes;
+using Quavito.Eva.Core;
+using Quavito.Eva.Core.Persistence;
+using Quavito.Eva.Core.Persistence.Criterions;
+using Quavito.Goma.Attributes;
+using Xunit;
+using Application = Quavito.Eva.Core.Application;
+using IData = Quavito.Eva.Core.IData;
+using MetaClass = Quavito.Eva.Core.Persistence.MetaClass;
+
+namespace ixneVio.Tests.Eva
+{
+	[ManagedClass(Application = typeof(DbApp))]
+	public class DbApp : Application
+	{
+		[DataField] IData _data;
+		public DbApp(string name, ApplicationSpace space) : base(name, space) {}
+	}
+
+	[ManagedClass(Application = typeof(DbApp)), PersistentClass("Folder", typeof(Quavito.Goma.InstanceTable)), Table("Folder", typeof(Folder))]
+	[Validator(typeof(MethodClassValidator), ValidatorType.Commit, "Method=Check")]
+	public class Folder
+	{
+		[DataField] IData _data;
+		private Folder() {}
+
+		[ManagedField, PersistentField("Oid"), Column("Oid", Oid = true, Mandatory = true)]
+		public Guid Oid { get { return (Guid)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[ManagedField(Mandatory = true), PersistentField("Name"), Column("Name", Mandatory = true, DimensionOne = 5, OversizeAction = OversizeActionType.Cut), Constraint("UNIQUE_Folder_Name", ConstraintTypes.Unique)]
+		public string Name { get { return (string)_data["Name"]; } set { _data["Name"] = value; } }
+
+		[ManagedField, PersistentField("Parent"), Column("Parent_oid"), Reference("FolderChildrenFolderParent", typeof(Folder), Part = true), Relationship(typeof(Folder), Part = true, Reference = true, PairField = "Children")]
+		public Folder Parent { get { return (Folder)_data["Parent"]; } set { _data["Parent"] = value; } }
+
+		[ManagedField, PersistentField("Children"), Relation("FolderChildrenFolderParent", typeof(Folder), Aggregation = true), Relationship(typeof(Folder), Container = true, Relation = true, PairField = "Parent")]
+		public IReadSet Children { get { return (IReadSet)_data["Children"]; } }
+
+		[ManagedField, PersistentField("Tags"), Relation("FolderTagsTagFolders", typeof(Tag), "Folder_Tag", Association = true, First = true), Relationship(typeof(Tag), Relation = true)]
+		public IReadSet Tags { get { return (IReadSet)_data["Tags"]; } }
+
+		public void Check() { if (Name == "bad") throw new ValidateException("bad"); }
+	}
+
+	[ManagedClass(Application = typeof(DbApp)), PersistentClass("Tag", typeof(Quavito.Goma.InstanceTable)), Table("Tag", typeof(Tag))]
+	public class Tag
+	{
+		[DataField] IData _data;
+		private Tag() {}
+
+		[ManagedField, PersistentField("Oid"), Column("Oid", Oid = true, Mandatory = true)]
+		public Guid Oid { get { return (Guid)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[ManagedField, PersistentField("Folders"), Relation("FolderTagsTagFolders", typeof(Folder), "Folder_Tag", Association = true, Second = true), Relationship(typeof(Folder), Relation = true)]
+		public IReadSet Folders { get { return (IReadSet)_data["Folders"]; } }
+	}
+
+	/// <summary>Persistent classes over the SQLite adapter: the meta model from the attributes, criteria as SQL, loading of query results and relations.</summary>
+	public class PersistentTests : IDisposable
+	{
+		readonly string _file = Path.Combine(Path.GetTempPath(), "eva-" + Guid.NewGuid().ToString("N") + ".db");
+		readonly Application _app;
+
+		public PersistentTests()
+		{
+			ApplicationSpace space = new ApplicationSpace("Data Source=" + _file + ";New=True;Version=3", "test", "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite");
+			_app = space.GetApplication(typeof(DbApp));
+		}
+
+		public void Dispose()
+		{
+			_app.Logout();
+			File.Delete(_file);
+		}
+
+		static string[] Names(IMetaFieldCollection fields)
+		{
+			ArrayList names = new ArrayList();
+			foreach (IMetaField f in fields) names.Add(f.Name);
+			return (string[])names.ToArray(typeof(string));
+		}
+
+		[Fact]
+		public void MetaModelFollowsTheAttributes()
+		{
+			IMetaClass mc = _app[typeof(Folder)];
+			Assert.True(mc.IsPersistent);
+			Assert.Equal(new[] { "Oid", "Name", "Parent", "Children", "Tags" }, Names(mc.MetaFields));
+			Assert.Equal(new[] { "Oid" }, Names(mc.ObjectIdFields));
+
+			IMetaField name = mc.MetaFields["Name"];
+			Assert.True(name.IsMandatory && name.IsUnique && name.IsString);
+			Assert.Equal("UNIQUE_Folder_Name", mc.MetaConstraints[0].Name);
+
+			IMetaField parent = mc.MetaFields["Parent"], children = mc.MetaFields["Children"];
+			Assert.True(parent.IsReference && parent.Relationship.IsPart);
+			Assert.Same(mc, parent.Relationship.TargetClass);
+			Assert.True(children.IsRelation && children.Relationship.IsContainer);
+			Assert.Single(mc.Validators.GetValidatorsByType(ValidatorType.Commit));
+
+			MetaClass internalClass = _app.Context.Classes[typeof(Folder)];
+			Assert.Equal("Folder", internalClass.Table.Name);
+			MetaRelationship tags = internalClass.Relationships["FolderTagsTagFolders"], children2 = internalClass.Relationships["FolderChildrenFolderParent"];
+			Assert.Same(internalClass, tags.FirstClass);
+			Assert.Same(_app.Context.Classes[typeof(Tag)], tags.SecondClass);
+			Assert.Equal("Folder_Tag", tags.Table.Name);
+			Assert.Same(internalClass, children2.FirstClass);
+			Assert.Null(children2.Table);
+			Assert.Equal("abcde", internalClass.Fields["Name"].Validate("abcdefgh"));
+		}
+
+		[Fact]
+		public void CriteriaBecomeSql()
+		{
+			Query q = _app.CreateQuery(typeof(Folder));
+			q.Criterion = q.Bracket(q.Field("Name") == "a" | q.Field("Name").IsLike("b%")) & q.Field("Parent") == null;
+			q.OrderByFields.AddOrderBy("Name", SortType.Descending);
+			CriterionBuilder builder = _app.Context.Session.Connection.Builder;
+			Assert.Equal("SELECT Oid, Name, Parent_oid FROM Folder  WHERE (Name = 'a' OR Name LIKE 'b%') AND Parent_oid is null  Order By Name Desc",
+				builder.BuildSelect(q, null));
+		}
+
+		static string Blob(Guid g) { return "X'" + BitConverter.ToString(g.ToByteArray()).Replace("-", "") + "'"; }
+
+		[Fact]
+		public void QueryResultsAndRelationsLoadLazily()
+		{
+			Guid root = Guid.NewGuid(), child = Guid.NewGuid(), tag = Guid.NewGuid();
+			using (ITransaction tx = _app.WriteTransaction())
+			{
+				_app.Context.Execute("CREATE TABLE Folder (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(5) NOT NULL, Parent_oid GUID);" +
+					"CREATE TABLE Tag (Oid GUID NOT NULL PRIMARY KEY);CREATE TABLE Folder_Tag (Folder_oid GUID, Tag_oid GUID);" +
+					"INSERT INTO Folder VALUES (" + Blob(root) + ", 'root', NULL);INSERT INTO Folder VALUES (" + Blob(child) + ", 'child', " + Blob(root) + ");" +
+					"INSERT INTO Tag VALUES (" + Blob(tag) + ");INSERT INTO Folder_Tag VALUES (" + Blob(root) + ", " + Blob(tag) + ");", false);
+				tx.Commit();
+			}
+			using (_app.ReadTransaction())
+			{
+				Query q = _app.CreateQuery(typeof(Folder));
+				q.Criterion = q.Field("Name") == "root";
+				IQuerySet result = q.Execute();
+				Assert.False(result.IsExecuted);
+				Assert.Equal(1, result.CountOnly);
+				Folder r = (Folder)result.SingleResult;
+				Assert.True(result.IsExecuted);
+				Assert.Equal(root, r.Oid);
+
+				Folder c = (Folder)r.Children[0];
+				Assert.Equal(child, c.Oid);
+				Assert.Same(r, c.Parent);
+				Assert.Single(r.Children);
+				Assert.Equal(tag, ((Tag)r.Tags.Head).Oid);
+				Assert.Same(r, ((Tag)r.Tags.Head).Folders.Head);
+			}
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Data;
+using System.IO;
+using Finisar.SQLite;
+using Quavito.Eva.Patch;
+using Xunit;
+
+namespace ixneVio.Tests.Persistence
+{
+	public class UpdaterTests
+	{
+		[Fact]
+		public void UpdaterTakesTheDatabaseToTheNewDdlAndKeepsTheDataOfStayingColumns()
+		{
+			string cs = EvaSqliteTests.NewDatabase(
+				"CREATE TABLE Node (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50), Data BLOB, Gone INTEGER, Level INTEGER);"
+				+ "CREATE TABLE Dropped (Oid GUID);"
+				+ "INSERT INTO Node VALUES (X'00112233445566778899AABBCCDDEEFF', 'root', X'0102', 7, 3)");
+			string ddl = Path.GetTempFileName();
+			File.WriteAllText(ddl, "-- new schema\nCREATE TABLE Node (Oid GUID NOT NULL PRIMARY KEY, Amount DECIMAL(10,3) DEFAULT 1.5,\n"
+				+ "  Name VARCHAR(80) NOT NULL, Data BLOB, Level INTEGER DEFAULT -1, CONSTRAINT UNIQUE_Node_Name UNIQUE (Name));\nGO\n"
+				+ "CREATE TABLE Added (Oid GUID NOT NULL PRIMARY KEY)\n");
+
+			new Updater(EvaSqliteTests.Adapter, cs, ddl).Update();
+
+			using (IDbConnection conn = new SQLiteConnection(cs))
+			{
+				conn.Open();
+				IDbCommand cmd = conn.CreateCommand();
+				cmd.CommandText = "SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name)";
+				Assert.Equal("Added,Node", cmd.ExecuteScalar());
+				cmd.CommandText = "SELECT hex(Oid) || Name || hex(Data) || Level || Amount FROM Node";
+				Assert.Equal("00112233445566778899AABBCCDDEEFFroot010231.5", cmd.ExecuteScalar());
+			}
+		}
+	}
+}
