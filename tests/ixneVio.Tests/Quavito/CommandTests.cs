@@ -3,7 +3,7 @@ using System.Collections;
 using Quavito.Services.Commands;
 using Xunit;
 
-namespace ixneVio.Tests.Quavito
+namespace ixneVio.Tests.Framework
 {
 	/// <summary>A command that appends its context targets to the root list, undoable.</summary>
 	public class AppendCommand : Command

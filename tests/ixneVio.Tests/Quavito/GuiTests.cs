@@ -6,7 +6,7 @@ using Quavito.Gui.Menu;
 using Quavito.Services.Commands;
 using Xunit;
 
-namespace ixneVio.Tests.Quavito
+namespace ixneVio.Tests.Framework
 {
 	public class GroupCommand : AppendCommand, ICommandContainer
 	{

@@ -2,7 +2,7 @@ using System;
 using Quavito.Reflection;
 using Xunit;
 
-namespace ixneVio.Tests.Quavito
+namespace ixneVio.Tests.Framework
 {
 	public interface IMarked {}
 	public class MarkedBase : IMarked {}

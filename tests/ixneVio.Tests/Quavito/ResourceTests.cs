@@ -3,7 +3,7 @@ using System.Xml;
 using Quavito.Resources;
 using Xunit;
 
-namespace ixneVio.Tests.Quavito
+namespace ixneVio.Tests.Framework
 {
 	public class ResourceTests
 	{

@@ -2,7 +2,7 @@ using System.Collections;
 using Quavito.Collections;
 using Xunit;
 
-namespace ixneVio.Tests.Quavito
+namespace ixneVio.Tests.Framework
 {
 	public class SetTests
 	{

@@ -4,7 +4,7 @@ using Quavito.Configuration;
 using Quavito.Services.Tracing;
 using Xunit;
 
-namespace ixneVio.Tests.Quavito
+namespace ixneVio.Tests.Framework
 {
 	public class TraceAndConfigTests
 	{
