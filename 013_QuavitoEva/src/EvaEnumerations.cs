@@ -68,7 +68,7 @@ namespace Quavito.Eva
 	/// <summary>
 	/// Defines the possible format types.
 	/// </summary>
-	public enum FormatType{Display, Edit, Value}
+	public enum FormatType{Display, Edit, Value, Text, Default, Storage, Internal, External, String}
 
 	/// <summary>
 	/// Defines the initializer types in the framework.
