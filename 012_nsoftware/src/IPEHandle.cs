@@ -9,7 +9,7 @@ namespace core {
 internal struct NativeHandle
 {
   internal int Size;
-  internal nint Pointer;
+  internal IntPtr Pointer;
 }
 
 internal struct ByteHandle
@@ -43,9 +43,9 @@ internal struct CallbackInfo
 {
   internal int Id;
   internal int Flags;
-  internal nint Target;
+  internal IntPtr Target;
   internal ipe67b0.ec Callback;
-  internal nint Context;
+  internal IntPtr Context;
 }
 
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using nsoftware.core;
 using nsoftware.core.j2cs;
+using ipe67a = nsoftware.core.j2cs.ipe67a;
 using nsoftware.SynoVel;
 
 namespace nsoftware.SynoVel {
@@ -63,40 +64,40 @@ namespace nsoftware.SynoVel {
 				obj.d(ipe67d.a(""));
 				obj.k(ipe67d.a(""));
 				obj.e(ipe67d.a("1.0"));
-				((ipe67au)obj).d(0);
-				obj.n(0);
-				((ipe67au)obj).h(new byte[0]);
-				obj.ai(ipe67d.a(""));
-				obj.an(ipe67d.a("application/edi-x12"));
-				obj.ad(ipe67d.a("3DES"));
+				((ipe67au)obj).SetAttachmentCount(0);
+				obj.SetCompressionFormat(0);
+				((ipe67au)obj).SetEDIData(new byte[0]);
+				obj.SetEDIFile(ipe67d.a(""));
+				obj.SetEDIType(ipe67d.a("application/edi-x12"));
+				obj.SetEncryptionAlgorithm(ipe67d.a("3DES"));
 				obj.o(ipe67d.a(""));
 				obj.m(ipe67d.a(""));
 				obj.i(0);
 				obj.h(0);
 				obj.n(ipe67d.a(""));
-				obj.aa(ipe67d.a(""));
-				obj.aj(ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
-				obj.ab(ipe67d.a(""));
-				obj.z(ipe67d.a(""));
+				obj.SetLogDirectory(ipe67d.a(""));
+				obj.SetMDNOptions(ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
+				obj.SetMDNTo(ipe67d.a(""));
+				obj.SetMIC(ipe67d.a(""));
 				obj.b(false);
 				obj.g(ipe67d.a(""));
-				((ipe67au)obj).g(new byte[0]);
+				((ipe67au)obj).SetReceiptContent(new byte[0]);
 				obj.r(ipe67d.a(""));
-				obj.aq(ipe67d.a(""));
-				((ipe67au)obj).f(new byte[0]);
+				obj.SetMDNReport(ipe67d.a(""));
+				((ipe67au)obj).SetReceiptSignerCert(new byte[0]);
 				obj.u(ipe67d.a(""));
 				obj.t(ipe67d.a(""));
-				((ipe67au)obj).i(ipe67b5.b(ipe67d.a("MY")));
+				((ipe67au)obj).SetSigningCertStore(ipe67b5.b(ipe67d.a("MY")));
 				obj.am(ipe67d.a(""));
-				obj.e(0);
-				obj.ae(ipe67d.a(""));
+				obj.SetSigningCertStoreType(0);
+				obj.SetSigningCertSubject(ipe67d.a(""));
 				obj.c(ipe67b5.b(ipe67d.a("MY")));
 				obj.p(ipe67d.a(""));
 				obj.g(0);
 				obj.q(ipe67d.a(""));
 				// This is the only non-zero integer default in the list.
 				obj.f(3);
-				obj.al(ipe67d.a(""));
+				obj.SetSubject(ipe67d.a(""));
 				obj.f(ipe67d.a(""));
 			} catch (ipe67y ee) {}
 
@@ -189,14 +190,14 @@ namespace nsoftware.SynoVel {
 			public String this[int index] {
 				get {
 					try {
-						return ipe67d.a(obj.o(index));
+						return ipe67d.a(obj.GetAttachment(index));
 					}catch (ipe67y ee) { 
 						throw new SynoVelAs3senderException(ee);
 					}
 				}
 				set {
 					try {
-						obj.e(index, ipe67d.a(value));
+						obj.SetAttachment(index, ipe67d.a(value));
 					}catch (ipe67y ee) { 
 						throw new SynoVelAs3senderException(ee);
 					}
@@ -311,12 +312,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(0),Category("AS3Sender"),Description("The number of attachments to the EDI data."),Browsable(true)]
 		public int AttachmentCount {
 			get {
-				int retVal = obj.cd();
+				int retVal = obj.GetAttachmentCount();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).d(value);
+					((ipe67au)obj).SetAttachmentCount(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -341,12 +342,12 @@ namespace nsoftware.SynoVel {
 			get {
 				// The engine's integer is cast straight to the enum. An out-of-range value becomes
 				// an unnamed enum value rather than an error.
-				As3senderCompressionFormats retVal = (As3senderCompressionFormats) obj.b8();
+				As3senderCompressionFormats retVal = (As3senderCompressionFormats) obj.GetCompressionFormat();
 				return retVal;
 			}
 			set {
 				try { 
-					obj.n((int)value);
+					obj.SetCompressionFormat((int)value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -377,12 +378,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The EDI or other data to be sent."),Browsable(false)]
 		public byte[] EDIDataB {
 			get {
-				byte[] retVal = obj.bs();
+				byte[] retVal = obj.GetEDIData();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).h(value);
+					((ipe67au)obj).SetEDIData(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -394,12 +395,12 @@ namespace nsoftware.SynoVel {
 		[Description("The EDI or other data to be sent."),Browsable(true)]
 		public string EDIData {
 			get {
-				string retVal = ipe67a.a(obj.bs());
+				string retVal = ipe67a.a(obj.GetEDIData());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).h(ipe67a.a(value));
+					((ipe67au)obj).SetEDIData(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -414,7 +415,7 @@ namespace nsoftware.SynoVel {
 		public void SetEDIData(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.f(value, offset, length);
+				obj.SetEDIData(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -425,12 +426,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The name of the file containing the EDI or other data to be sent."),Browsable(true)]
 		public string EDIFile {
 			get {
-				string retVal = ipe67d.a(obj.ch());
+				string retVal = ipe67d.a(obj.GetEDIFile());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.ai(ipe67d.a(value));
+					obj.SetEDIFile(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -442,12 +443,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue("application/edi-x12"),Category("AS3Sender"),Description("The MIME type of the data to be sent."),Browsable(true)]
 		public string EDIType {
 			get {
-				string retVal = ipe67d.a(obj.bz());
+				string retVal = ipe67d.a(obj.GetEDIType());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.an(ipe67d.a(value));
+					obj.SetEDIType(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -459,12 +460,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue("3DES"),Category("AS3Sender"),Description("The algorithm, if any, used to encrypt the EDI data."),Browsable(true)]
 		public string EncryptingAlgorithm {
 			get {
-				string retVal = ipe67d.a(obj.ce());
+				string retVal = ipe67d.a(obj.GetEncryptionAlgorithm());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.ad(ipe67d.a(value));
+					obj.SetEncryptionAlgorithm(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -589,12 +590,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The path to a directory for logging."),Browsable(true)]
 		public string LogDirectory {
 			get {
-				string retVal = ipe67d.a(obj.bx());
+				string retVal = ipe67d.a(obj.GetLogDirectory());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.aa(ipe67d.a(value));
+					obj.SetLogDirectory(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -606,7 +607,7 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The log file written."),Browsable(true),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string LogFile {
 			get {
-				string retVal = ipe67d.a(obj.b6());
+				string retVal = ipe67d.a(obj.GetLogFile());
 				return retVal;
 			}
 		}
@@ -615,12 +616,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"),Category("AS3Sender"),Description("Used to indicate the options requested for the MDN receipt."),Browsable(true)]
 		public string MDNOptions {
 			get {
-				string retVal = ipe67d.a(obj.bp());
+				string retVal = ipe67d.a(obj.GetMDNOptions());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.aj(ipe67d.a(value));
+					obj.SetMDNOptions(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -632,12 +633,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The system to which an MDN should be directed."),Browsable(true)]
 		public string MDNTo {
 			get {
-				string retVal = ipe67d.a(obj.bl());
+				string retVal = ipe67d.a(obj.GetMDNTo());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.ab(ipe67d.a(value));
+					obj.SetMDNTo(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -649,12 +650,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The Id of the message."),Browsable(false),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string MessageId {
 			get {
-				string retVal = ipe67d.a(obj.bk());
+				string retVal = ipe67d.a(obj.GetMessageId());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.y(ipe67d.a(value));
+					obj.messageId = ipe67d.a(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -666,12 +667,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The Message Integrity Check(s) (one-way hash) of the outgoing message."),Browsable(true)]
 		public string OriginalContentMIC {
 			get {
-				string retVal = ipe67d.a(obj.bw());
+				string retVal = ipe67d.a(obj.GetMIC());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.z(ipe67d.a(value));
+					obj.SetMIC(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -717,12 +718,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The entire content of the receipt returned from the server."),Browsable(false)]
 		public byte[] ReceiptContentB {
 			get {
-				byte[] retVal = obj.b4();
+				byte[] retVal = obj.GetReceiptContent();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).g(value);
+					((ipe67au)obj).SetReceiptContent(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -734,12 +735,12 @@ namespace nsoftware.SynoVel {
 		[Description("The entire content of the receipt returned from the server."),Browsable(true)]
 		public string ReceiptContent {
 			get {
-				string retVal = ipe67a.a(obj.b4());
+				string retVal = ipe67a.a(obj.GetReceiptContent());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).g(ipe67a.a(value));
+					((ipe67au)obj).SetReceiptContent(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -753,7 +754,7 @@ namespace nsoftware.SynoVel {
 		public void SetReceiptContent(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.e(value, offset, length);
+				obj.SetReceiptContent(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -781,12 +782,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The MDN returned in the receipt."),Browsable(true)]
 		public string ReceiptMDN {
 			get {
-				string retVal = ipe67d.a(obj.by());
+				string retVal = ipe67d.a(obj.GetMDNReport());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.aq(ipe67d.a(value));
+					obj.SetMDNReport(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -798,7 +799,7 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The human-readable message returned in the receipt."),Browsable(true),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string ReceiptMessage {
 			get {
-				string retVal = ipe67d.a(obj.b1());
+				string retVal = ipe67d.a(obj.GetReceiptMessage());
 				return retVal;
 			}
 		}
@@ -807,12 +808,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The full text of the encoded certificate of the receipt signer."),Browsable(false)]
 		public byte[] ReceiptSignerCertB {
 			get {
-				byte[] retVal = obj.cc();
+				byte[] retVal = obj.GetReceiptSignerCert();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).f(value);
+					((ipe67au)obj).SetReceiptSignerCert(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -824,12 +825,12 @@ namespace nsoftware.SynoVel {
 		[Description("The full text of the encoded certificate of the receipt signer."),Browsable(true)]
 		public string ReceiptSignerCert {
 			get {
-				string retVal = ipe67a.a(obj.cc());
+				string retVal = ipe67a.a(obj.GetReceiptSignerCert());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).f(ipe67a.a(value));
+					((ipe67au)obj).SetReceiptSignerCert(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -843,7 +844,7 @@ namespace nsoftware.SynoVel {
 		public void SetReceiptSignerCert(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.d(value, offset, length);
+				obj.SetReceiptSignerCert(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -854,7 +855,7 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("Indicates the protocol used to sign the receipt."),Browsable(true),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string ReceiptSigningProtocol {
 			get {
-				string retVal = ipe67d.a(obj.cf());
+				string retVal = ipe67d.a(obj.GetReceiptSigningProtocol());
 				return retVal;
 			}
 		}
@@ -863,12 +864,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The (full) certificate of the recipient."),Browsable(false),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public byte[] RecipientCertB {
 			get {
-				byte[] retVal = obj.bu();
+				byte[] retVal = obj.GetRecipientCert();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).j(value);
+					((ipe67au)obj).SetRecipientCert(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -880,12 +881,12 @@ namespace nsoftware.SynoVel {
 		[Description("The (full) certificate of the recipient."),Browsable(false),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string RecipientCert {
 			get {
-				string retVal = ipe67a.a(obj.bu());
+				string retVal = ipe67a.a(obj.GetRecipientCert());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).j(ipe67a.a(value));
+					((ipe67au)obj).SetRecipientCert(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -899,7 +900,7 @@ namespace nsoftware.SynoVel {
 		public void SetRecipientCert(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.h(value, offset, length);
+				obj.SetRecipientCert(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -961,12 +962,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The certificate store to search for signing certificates."),Browsable(false)]
 		public byte[] SigningCertStoreB {
 			get {
-				byte[] retVal = obj.b7();
+				byte[] retVal = obj.GetSigningCertStore();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).i(value);
+					((ipe67au)obj).SetSigningCertStore(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -978,12 +979,12 @@ namespace nsoftware.SynoVel {
 		[Description("The certificate store to search for signing certificates."),Browsable(true)]
 		public string SigningCertStore {
 			get {
-				string retVal = ipe67a.a(obj.b7());
+				string retVal = ipe67a.a(obj.GetSigningCertStore());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).i(ipe67a.a(value));
+					((ipe67au)obj).SetSigningCertStore(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -998,7 +999,7 @@ namespace nsoftware.SynoVel {
 		public void SetSigningCertStore(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.g(value, offset, length);
+				obj.SetSigningCertStore(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -1026,12 +1027,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(As3senderSigningCertStoreTypes.cstUser),Category("AS3Sender"),Description("The type of certificate store for SigningCertStore ."),Browsable(true)]
 		public As3senderSigningCertStoreTypes SigningCertStoreType {
 			get {
-				As3senderSigningCertStoreTypes retVal = (As3senderSigningCertStoreTypes) obj.bv();
+				As3senderSigningCertStoreTypes retVal = (As3senderSigningCertStoreTypes) obj.GetSigningCertStoreType();
 				return retVal;
 			}
 			set {
 				try { 
-					obj.e((int)value);
+					obj.SetSigningCertStoreType((int)value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -1043,12 +1044,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The subject of the signing certificate."),Browsable(true)]
 		public string SigningCertSubject {
 			get {
-				string retVal = ipe67d.a(obj.bm());
+				string retVal = ipe67d.a(obj.GetSigningCertSubject());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.ae(ipe67d.a(value));
+					obj.SetSigningCertSubject(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -1297,12 +1298,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The subject of the message."),Browsable(true)]
 		public string Subject {
 			get {
-				string retVal = ipe67d.a(obj.b9());
+				string retVal = ipe67d.a(obj.GetSubject());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.al(ipe67d.a(value));
+					obj.SetSubject(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -1349,7 +1350,7 @@ namespace nsoftware.SynoVel {
 		/* AddAttachment Method (AS3Sender Class) */
 		public void AddAttachment(string attachmentFile) {
 			try {
-				obj.ag(ipe67d.a(attachmentFile));
+				obj.AddAttachment(ipe67d.a(attachmentFile));
 			}catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
 			}
@@ -1439,7 +1440,7 @@ namespace nsoftware.SynoVel {
 		/* VerifyReceipt Method (AS3Sender Class) */
 		public void VerifyReceipt() {
 			try {
-				obj.bt();
+				obj.VerifyReceipt();
 			}catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
 			}

@@ -18,9 +18,9 @@ namespace nsoftware.SynoVel {
     /// </summary>
     [LicenseProviderAttribute(typeof(As1receiverExtraValues))]
     [DefaultEvent("OnSSLStatus")]
-     public class As1receiver : System.ComponentModel.Component, core.IDelegateIP {
+     public class As1receiver : System.ComponentModel.Component, core.ipe67c5 {
         #region Private
-        internal core.Synovel obj;
+        internal core.ipe67gi obj;
         private static readonly Object licenseManagerLock = new Object();
         #endregion
 
@@ -124,7 +124,7 @@ namespace nsoftware.SynoVel {
             // still reaches the license step; some properties may then hold the core's own values
             // instead of those set here.
             try {
-                obj = new core.Synovel(this, this);
+                obj = new core.ipe67gi(this, this);
 
                 // The indexers share the same core object, so they read attachments of whatever
                 // request that object last handled.
@@ -133,47 +133,47 @@ namespace nsoftware.SynoVel {
 
                 // Both certificate stores start as the byte form of the string "MY"; the string
                 // properties CertStore and SSLCertStore show the same value.
-                obj.SetCertStoreB(core.JNILocator.BytesOf(j2cs.synovel.fromNETString("MY")));
-                obj.SetCertStoreType(0);
-                obj.SetCertStorePassword(j2cs.synovel.fromNETString(""));
-                obj.SetCertSubject(j2cs.synovel.fromNETString(""));
-                obj.SetErrorProcessingFlags(0);
-                obj.SetErrorReportingFlags(0);
-                obj.SetFirewallHost(j2cs.synovel.fromNETString(""));
-                obj.SetFirewallPassword(j2cs.synovel.fromNETString(""));
-                obj.SetFirewallPort(0);
-                obj.SetFirewallType(0);
-                obj.SetFirewallUser(j2cs.synovel.fromNETString(""));
-                obj.SetFrom(j2cs.synovel.fromNETString(""));
-                obj.SetLogDirectory(j2cs.synovel.fromNETString(""));
-                obj.SetMailServer(j2cs.synovel.fromNETString(""));
-                obj.SetMDNMICAlgorithm(0);
-                obj.SetMDNReportingUA(j2cs.synovel.fromNETString(""));
-                obj.SetMDNSendingMode(0);
-                obj.SetMDNWarning(j2cs.synovel.fromNETString(""));
-                obj.SetPassword(j2cs.synovel.fromNETString(""));
-                obj.SetReceiptHeaders(j2cs.synovel.fromNETString(""));
-                obj.SetReceiptMessage(j2cs.synovel.fromNETString(""));
+                obj.f(core.ipe67b5.b(j2cs.ipe67d.a("MY")));
+                obj.o(0);
+                obj.ad(j2cs.ipe67d.a(""));
+                obj.w(j2cs.ipe67d.a(""));
+                obj.f(0);
+                obj.n(0);
+                obj.f(j2cs.ipe67d.a(""));
+                obj.e(j2cs.ipe67d.a(""));
+                obj.b(0);
+                obj.a(0);
+                obj.g(j2cs.ipe67d.a(""));
+                obj.l(j2cs.ipe67d.a(""));
+                obj.ab(j2cs.ipe67d.a(""));
+                obj.i(j2cs.ipe67d.a(""));
+                obj.m(0);
+                obj.x(j2cs.ipe67d.a(""));
+                obj.h(0);
+                obj.ae(j2cs.ipe67d.a(""));
+                obj.m(j2cs.ipe67d.a(""));
+                obj.af(j2cs.ipe67d.a(""));
+                obj.z(j2cs.ipe67d.a(""));
                 // An empty array, not null, so the byte-array getters return a zero-length request
                 // before anything is read.
-                obj.SetRequestB(new byte[0]);
-                obj.SetRequestHeaders(j2cs.synovel.fromNETString(""));
-                obj.SetSendTo(j2cs.synovel.fromNETString(""));
-                obj.SetSSLCertStoreB(core.JNILocator.BytesOf(j2cs.synovel.fromNETString("MY")));
-                obj.SetSSLCertStorePassword(j2cs.synovel.fromNETString(""));
-                obj.SetSSLCertStoreType(0);
-                obj.SetSSLCertSubject(j2cs.synovel.fromNETString(""));
+                obj.h(new byte[0]);
+                obj.y(j2cs.ipe67d.a(""));
+                obj.c(j2cs.ipe67d.a(""));
+                obj.c(core.ipe67b5.b(j2cs.ipe67d.a("MY")));
+                obj.k(j2cs.ipe67d.a(""));
+                obj.c(0);
+                obj.h(j2cs.ipe67d.a(""));
                 // This start mode is set as a raw number; the SSLStartMode property maps it to its
                 // enum.
-                obj.SetSSLStartMode(3);
-                obj.SetUser(j2cs.synovel.fromNETString(""));
-            } catch ( core.SynoVelException e ) {
+                obj.d(3);
+                obj.j(j2cs.ipe67d.a(""));
+            } catch ( core.ipe67y e ) {
             }
 
             // An init string, when one is given, takes the place of the license-manager checks
             // below; the local-host test runs only when it is null.
             if (iss != null)
-                core.SynoVelActivator.CreateInstance(96, typeof(As1receiver), iss);
+                core.ipe67a2.a(96, typeof(As1receiver), iss);
             else if (!FromLocalHost()) {
                 // The context swap is used only under ASP.NET and at runtime; at design time or
                 // outside a web request the plain Validate call below runs and its license is kept
@@ -186,7 +186,7 @@ namespace nsoftware.SynoVel {
                         // swap out the CurrentContext
                         LicenseContext oldContext = LicenseManager.CurrentContext;
                         try {
-                            LicenseManager.CurrentContext = new core.RuntimeLicenseContext();
+                            LicenseManager.CurrentContext = new core.ipe67c8();
                             // Validate re-enters the license provider named on this class; locking
                             // the context with a private key object lets that nested call proceed,
                             // and only the same key can unlock it.
@@ -195,7 +195,7 @@ namespace nsoftware.SynoVel {
                         }
                         catch (Exception ex) {
                             int res = 0;
-                            core.SynoVelActivator.CreateInstance(96, typeof(As1receiver), ref res);
+                            core.ipe67a2.a(96, typeof(As1receiver), ref res);
                         } finally {
                             // Unlocking in finally releases the context even when Validate throws,
                             // so later constructions in the process are not blocked by a leftover
@@ -288,20 +288,20 @@ namespace nsoftware.SynoVel {
         /// Each Fire method builds its event args only when a handler is attached, and any
         /// exception thrown by the handler is swallowed so it never propagates back into the core.
         /// </summary>
-        void core.IDelegateIP.FireConnectionStatus(j2cs.synovel connectionEvent, int statusCode, j2cs.synovel description) {
+        void core.ipe67c5.a(j2cs.ipe67d connectionEvent, int statusCode, j2cs.ipe67d description) {
             if (OnConnectionStatus != null) {
                 As1receiverConnectionStatusEventArgs e = new As1receiverConnectionStatusEventArgs();
-                e._ConnectionEvent = j2cs.synovel.toNETString(connectionEvent);
+                e._ConnectionEvent = j2cs.ipe67d.a(connectionEvent);
                 // The box-and-cast only converts the primitive; it does not alter the value.
                 e._StatusCode = (System.Int32)((object)statusCode);
-                e._Description = j2cs.synovel.toNETString(description);
+                e._Description = j2cs.ipe67d.a(description);
                 try {
                     OnConnectionStatus(this, e);
                 } catch(Exception) {}
             }
         }
         
-        void core.IDelegateIP.FireEndTransfer() {
+        void core.ipe67c5.a() {
             if (OnEndTransfer != null) {
                 As1receiverEndTransferEventArgs e = new As1receiverEndTransferEventArgs();
                 try {
@@ -310,40 +310,40 @@ namespace nsoftware.SynoVel {
             }
         }
         
-        void core.IDelegateIP.FireError(int errorCode, j2cs.synovel description) {
+        void core.ipe67c5.b(int errorCode, j2cs.ipe67d description) {
             if (OnError != null) {
                 As1receiverErrorEventArgs e = new As1receiverErrorEventArgs();
                 e._ErrorCode = (System.Int32)((object)errorCode);
-                e._Description = j2cs.synovel.toNETString(description);
+                e._Description = j2cs.ipe67d.a(description);
                 try {
                     OnError(this, e);
                 } catch(Exception) {}
             }
         }
         
-        void core.IDelegateIP.FireHeader(j2cs.synovel field, j2cs.synovel value) {
+        void core.ipe67c5.a(j2cs.ipe67d field, j2cs.ipe67d value) {
             if (OnHeader != null) {
                 As1receiverHeaderEventArgs e = new As1receiverHeaderEventArgs();
-                e._Field = j2cs.synovel.toNETString(field);
-                e._Value = j2cs.synovel.toNETString(value);
+                e._Field = j2cs.ipe67d.a(field);
+                e._Value = j2cs.ipe67d.a(value);
                 try {
                     OnHeader(this, e);
                 } catch(Exception) {}
             }
         }
 
-        void core.IDelegateIP.FirePITrail(int direction, j2cs.synovel message) {
+        void core.ipe67c5.a(int direction, j2cs.ipe67d message) {
             if (OnPITrail != null) {
                 As1receiverPITrailEventArgs e = new As1receiverPITrailEventArgs();
                 e._Direction = (System.Int32)((object)direction);
-                e._Message = j2cs.synovel.toNETString(message);
+                e._Message = j2cs.ipe67d.a(message);
                 try {
                     OnPITrail(this, e);
                 } catch(Exception) {}
             }
         }
         
-        void core.IDelegateIP.FireStartTransfer() {
+        void core.ipe67c5.b() {
             if (OnStartTransfer != null) {
                 As1receiverStartTransferEventArgs e = new As1receiverStartTransferEventArgs();
                 try {
@@ -352,7 +352,7 @@ namespace nsoftware.SynoVel {
             }
         }
         
-        void core.IDelegateIP.FireTransfer(long bytesTransferred) {
+        void core.ipe67c5.a(long bytesTransferred) {
             if (OnTransfer != null) {
                 As1receiverTransferEventArgs e = new As1receiverTransferEventArgs();
                 e._BytesTransferred = (System.Int64)((object)bytesTransferred);
@@ -366,13 +366,13 @@ namespace nsoftware.SynoVel {
         /// accept is a one-element array used as an out slot: its current value seeds e.Accept, and
         /// whatever the handler leaves there is written back.
         /// </summary>
-        void core.IDelegateIP.FireSSLServerAuthentication(byte[] certEncoded, j2cs.synovel certSubject, j2cs.synovel certIssuer, j2cs.synovel status, bool[] accept) {
+        void core.ipe67c5.a(byte[] certEncoded, j2cs.ipe67d certSubject, j2cs.ipe67d certIssuer, j2cs.ipe67d status, bool[] accept) {
             if (OnSSLServerAuthentication != null) {
                 As1receiverSSLServerAuthenticationEventArgs e = new As1receiverSSLServerAuthenticationEventArgs();
                 e._CertEncodedB = (byte[])((object)certEncoded);
-                e._CertSubject = j2cs.synovel.toNETString(certSubject);
-                e._CertIssuer = j2cs.synovel.toNETString(certIssuer);
-                e._Status = j2cs.synovel.toNETString(status);
+                e._CertSubject = j2cs.ipe67d.a(certSubject);
+                e._CertIssuer = j2cs.ipe67d.a(certIssuer);
+                e._Status = j2cs.ipe67d.a(status);
                 // When no handler is attached, accept[0] is left exactly as the core passed it.
                 e._Accept = (bool)((object)accept[0]);
                 try {
@@ -384,10 +384,10 @@ namespace nsoftware.SynoVel {
             }
         }
         
-        void core.IDelegateIP.FireSSLStatus(j2cs.synovel message) {
+        void core.ipe67c5.a(j2cs.ipe67d message) {
             if (OnSSLStatus != null) {
                 As1receiverSSLStatusEventArgs e = new As1receiverSSLStatusEventArgs();
-                e._Message = j2cs.synovel.toNETString(message);
+                e._Message = j2cs.ipe67d.a(message);
                 try {
                     OnSSLStatus(this, e);
                 } catch(Exception) {}
@@ -401,11 +401,11 @@ namespace nsoftware.SynoVel {
         /// Connects to the mail server.
         /// </summary>			
         public void Connect() {
-            // Every service method forwards to the core and rewraps core.SynoVelException as
+            // Every service method forwards to the core and rewraps core.ipe67y as
             // SynoVelAs1receiverException; other exception types pass through unchanged.
             try {
-                obj.connect();
-            } catch (core.SynoVelException e) {
+                obj.a6();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -416,8 +416,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void CreateMDNReceipt() {
             try {
-                obj.createMDNReceipt();
-            } catch (core.SynoVelException e) {
+                obj.a2();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -428,8 +428,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void DeleteMessage() {
             try {
-                obj.deleteMessage();
-            } catch (core.SynoVelException e) {
+                obj.aa();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -440,8 +440,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void Disconnect() {
             try {
-                obj.disconnect();
-            } catch (core.SynoVelException e) {
+                obj.af();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -452,8 +452,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ParseHeaders() {
             try {
-                obj.parseHeaders();
-            } catch (core.SynoVelException e) {
+                obj.bv();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -464,8 +464,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ParseRequest() {
             try {
-                obj.parseRequest();
-            } catch (core.SynoVelException e) {
+                obj.ch();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -476,8 +476,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ProcessRequest() {
             try {
-                obj.processRequest();
-            } catch (core.SynoVelException e) {
+                obj.a3();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -488,8 +488,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ReadRequest() {
             try {
-                obj.readRequest();
-            } catch (core.SynoVelException e) {
+                obj.aw();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -500,8 +500,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void SendResponse() {
             try {
-                obj.sendResponse();
-            } catch (core.SynoVelException e) {
+                obj.ay();
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -518,8 +518,8 @@ namespace nsoftware.SynoVel {
             // call both sets and reads depending on the string passed.
             string retval;
             try {
-                retval = j2cs.synovel.toNETString(obj.config(j2cs.synovel.fromNETString(configurationString)));
-            } catch (core.SynoVelException e) {
+                retval = j2cs.ipe67d.a(obj.bi(j2cs.ipe67d.a(configurationString)));
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
             return retval;
@@ -534,9 +534,9 @@ namespace nsoftware.SynoVel {
         /// core's state at the moment it is read.
         /// </summary>
         public class AttachmentIndexer {
-            private nsoftware.core.Synovel obj;
+            private nsoftware.core.ipe67gi obj;
             internal AttachmentIndexer(Object obj) {
-                this.obj = (nsoftware.core.Synovel) obj;
+                this.obj = (nsoftware.core.ipe67gi) obj;
             }
             
             /// <summary>
@@ -546,8 +546,8 @@ namespace nsoftware.SynoVel {
             public string this[int index] {
                 get {
                     try {
-                        return j2cs.synovel.toNETString(obj.getAttachment(index));
-                    } catch (core.SynoVelException e) {
+                        return j2cs.ipe67d.a(obj.p(index));
+                    } catch (core.ipe67y e) {
                         throw new SynoVelAs1receiverException(e);
                     }
                 }
@@ -572,23 +572,23 @@ namespace nsoftware.SynoVel {
             // rewrapped.
             get {
                 int retval =
-                    obj.getAttachmentCount();
+                    obj.b9();
                 return retval;
             }
         }
 
 
         public class AttachmentTypeIndexer {
-            private nsoftware.core.Synovel obj;
+            private nsoftware.core.ipe67gi obj;
             internal AttachmentTypeIndexer(Object obj) {
-                this.obj = (nsoftware.core.Synovel) obj;
+                this.obj = (nsoftware.core.ipe67gi) obj;
             }
             
             public string this[int index] {
                 get {
                     try {
-                        return j2cs.synovel.toNETString(obj.getAttachmentType(index));
-                    } catch (core.SynoVelException e) {
+                        return j2cs.ipe67d.a(obj.k(index));
+                    } catch (core.ipe67y e) {
                         throw new SynoVelAs1receiverException(e);
                     }
                 }
@@ -607,13 +607,13 @@ namespace nsoftware.SynoVel {
         public byte[] CertStoreB {
             get {
                 byte[] retval =
-                    obj.getCertStoreB();
+                    obj.bq();
                 return retval;
             }
             set {
                 try {
-                    obj.SetCertStoreB(value);
-                } catch (core.SynoVelException e) {
+                    obj.f(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -629,13 +629,13 @@ namespace nsoftware.SynoVel {
             // what the other returns.
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getCertStoreB());
+                    j2cs.ipe67a.a(obj.bq());
                 return retval;
             }
             set {
                 try {
-                    obj.SetCertStoreB(j2cs.Bytes.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.f(j2cs.ipe67a.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -647,8 +647,8 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void SetCertStore(byte[] value, int offset, int length) {
             try {
-                obj.setCertStoreB(value, offset, length);
-            } catch (core.SynoVelException e) {
+                obj.e(value, offset, length);
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -664,13 +664,13 @@ namespace nsoftware.SynoVel {
         public string CertStorePassword {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getCertStorePassword());
+                    j2cs.ipe67d.a(obj.b7());
                 return retval;
             }
             set {
                 try {
-                    obj.SetCertStorePassword(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.ad(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -688,13 +688,13 @@ namespace nsoftware.SynoVel {
             get {
                 // The core integer is cast straight to the enum; a value with no named member
                 // still comes back as that number.
-                As1receiverCertStoreTypes retval = (As1receiverCertStoreTypes) ((int)obj.getCertStoreType());
+                As1receiverCertStoreTypes retval = (As1receiverCertStoreTypes) ((int)obj.bn());
                 return retval;
             }
             set {
                 try {
-                    obj.SetCertStoreType((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.o((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -711,13 +711,13 @@ namespace nsoftware.SynoVel {
         public string CertSubject {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getCertSubject());
+                    j2cs.ipe67d.a(obj.bz());
                 return retval;
             }
             set {
                 try {
-                    obj.SetCertSubject(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.w(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -734,7 +734,7 @@ namespace nsoftware.SynoVel {
         [DefaultValue(As1receiverCompressionFormats.cfNone)]
         public As1receiverCompressionFormats CompressionFormat {
             get {
-                As1receiverCompressionFormats retval = (As1receiverCompressionFormats) ((int)obj.getCompressionFormat());
+                As1receiverCompressionFormats retval = (As1receiverCompressionFormats) ((int)obj.ca());
                 return retval;
             }
         }
@@ -751,15 +751,15 @@ namespace nsoftware.SynoVel {
         public bool Connected {
             get {
                 bool retval =
-                    obj.getConnected();
+                    obj.a7();
                 return retval;
             }
             // Setting Connected goes to the core like any other property, so it can fail with a
             // rewrapped core exception.
             set {
                 try {
-                    obj.SetConnected(value);
-                } catch (core.SynoVelException e) {
+                    obj.a(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -776,7 +776,7 @@ namespace nsoftware.SynoVel {
         public byte[] EDIDataB {
             get {
                 byte[] retval =
-                    obj.getEDIDataB();
+                    obj.bi();
                 return retval;
             }
         }
@@ -792,7 +792,7 @@ namespace nsoftware.SynoVel {
             // j2cs.Bytes on each read.
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getEDIDataB());
+                    j2cs.ipe67a.a(obj.bi());
                 return retval;
             }
         }
@@ -809,7 +809,7 @@ namespace nsoftware.SynoVel {
         public string EDIType {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getEDIType());
+                    j2cs.ipe67d.a(obj.bm());
                 return retval;
             }
         }
@@ -826,7 +826,7 @@ namespace nsoftware.SynoVel {
         public string EncryptionType {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getEncryptionType());
+                    j2cs.ipe67d.a(obj.bx());
                 return retval;
             }
         }
@@ -842,13 +842,13 @@ namespace nsoftware.SynoVel {
         public int ErrorProcessingFlags {
             get {
                 int retval =
-                    obj.getErrorProcessingFlags();
+                    obj.be();
                 return retval;
             }
             set {
                 try {
-                    obj.SetErrorProcessingFlags(value);
-                } catch (core.SynoVelException e) {
+                    obj.f(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -865,13 +865,13 @@ namespace nsoftware.SynoVel {
         public int ErrorReportingFlags {
             get {
                 int retval =
-                    obj.getErrorReportingFlags();
+                    obj.cd();
                 return retval;
             }
             set {
                 try {
-                    obj.SetErrorReportingFlags(value);
-                } catch (core.SynoVelException e) {
+                    obj.n(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -888,13 +888,13 @@ namespace nsoftware.SynoVel {
         public string FirewallHost {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getFirewallHost());
+                    j2cs.ipe67d.a(obj.am());
                 return retval;
             }
             set {
                 try {
-                    obj.SetFirewallHost(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.f(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -911,13 +911,13 @@ namespace nsoftware.SynoVel {
         public string FirewallPassword {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getFirewallPassword());
+                    j2cs.ipe67d.a(obj.al());
                 return retval;
             }
             set {
                 try {
-                    obj.SetFirewallPassword(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.e(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -934,13 +934,13 @@ namespace nsoftware.SynoVel {
         public int FirewallPort {
             get {
                 int retval =
-                    obj.getFirewallPort();
+                    obj.ak();
                 return retval;
             }
             set {
                 try {
-                    obj.SetFirewallPort(value);
-                } catch (core.SynoVelException e) {
+                    obj.b(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -956,13 +956,13 @@ namespace nsoftware.SynoVel {
         [Browsable(true)]
         public As1receiverFirewallTypes FirewallType {
             get {
-                As1receiverFirewallTypes retval = (As1receiverFirewallTypes) ((int)obj.getFirewallType());
+                As1receiverFirewallTypes retval = (As1receiverFirewallTypes) ((int)obj.ah());
                 return retval;
             }
             set {
                 try {
-                    obj.SetFirewallType((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.a((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -979,13 +979,13 @@ namespace nsoftware.SynoVel {
         public string FirewallUser {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getFirewallUser());
+                    j2cs.ipe67d.a(obj.aj());
                 return retval;
             }
             set {
                 try {
-                    obj.SetFirewallUser(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.g(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1002,13 +1002,13 @@ namespace nsoftware.SynoVel {
         public string From {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getFrom());
+                    j2cs.ipe67d.a(obj.a9());
                 return retval;
             }
             set {
                 try {
-                    obj.SetFrom(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.l(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1025,13 +1025,13 @@ namespace nsoftware.SynoVel {
         public string LogDirectory {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getLogDirectory());
+                    j2cs.ipe67d.a(obj.b0());
                 return retval;
             }
             set {
                 try {
-                    obj.SetLogDirectory(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.ab(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1049,7 +1049,7 @@ namespace nsoftware.SynoVel {
         public string LogFile {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getLogFile());
+                    j2cs.ipe67d.a(obj.by());
                 return retval;
             }
         }
@@ -1066,7 +1066,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageCc {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageCc());
+                    j2cs.ipe67d.a(obj.ae());
                 return retval;
             }
         }
@@ -1083,7 +1083,7 @@ namespace nsoftware.SynoVel {
         public int MailMessageCount {
             get {
                 int retval =
-                    obj.getMailMessageCount();
+                    obj.t();
                 return retval;
             }
         }
@@ -1100,7 +1100,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageDate {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageDate());
+                    j2cs.ipe67d.a(obj.ap());
                 return retval;
             }
         }
@@ -1117,7 +1117,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageFrom {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageFrom());
+                    j2cs.ipe67d.a(obj.ao());
                 return retval;
             }
         }
@@ -1134,7 +1134,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageHeaders {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageHeaders());
+                    j2cs.ipe67d.a(obj.c());
                 return retval;
             }
         }
@@ -1153,13 +1153,13 @@ namespace nsoftware.SynoVel {
             // DeleteMessage refer to.
             get {
                 int retval =
-                    obj.getMailMessageNumber();
+                    obj.aq();
                 return retval;
             }
             set {
                 try {
-                    obj.SetMailMessageNumber(value);
-                } catch (core.SynoVelException e) {
+                    obj.e(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1177,7 +1177,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageReplyTo {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageReplyTo());
+                    j2cs.ipe67d.a(obj.au());
                 return retval;
             }
         }
@@ -1194,7 +1194,7 @@ namespace nsoftware.SynoVel {
         public int MailMessageSize {
             get {
                 int retval =
-                    obj.getMailMessageSize();
+                    obj.@as();
                 return retval;
             }
         }
@@ -1211,7 +1211,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageSubject {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageSubject());
+                    j2cs.ipe67d.a(obj.e());
                 return retval;
             }
         }
@@ -1228,7 +1228,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageText {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageText());
+                    j2cs.ipe67d.a(obj.ar());
                 return retval;
             }
         }
@@ -1245,7 +1245,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageTo {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageTo());
+                    j2cs.ipe67d.a(obj.ba());
                 return retval;
             }
         }
@@ -1262,7 +1262,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageUID {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailMessageUID());
+                    j2cs.ipe67d.a(obj.ag());
                 return retval;
             }
         }
@@ -1278,13 +1278,13 @@ namespace nsoftware.SynoVel {
         public string MailServer {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMailServer());
+                    j2cs.ipe67d.a(obj.av());
                 return retval;
             }
             set {
                 try {
-                    obj.SetMailServer(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.i(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1302,15 +1302,15 @@ namespace nsoftware.SynoVel {
         public string MDN {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMDN());
+                    j2cs.ipe67d.a(obj.bo());
                 return retval;
             }
             // MDN is settable as well as readable, so a caller may overwrite what the component
             // generated before it is sent.
             set {
                 try {
-                    obj.SetMDN(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.aa(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1326,13 +1326,13 @@ namespace nsoftware.SynoVel {
         [Description("The algorithm used to sign the outgoing MDN.")]
         public As1receiverMDNMICAlgorithms MDNMICAlgorithm {
             get {
-                As1receiverMDNMICAlgorithms retval = (As1receiverMDNMICAlgorithms) ((int)obj.getMDNMICAlgorithm());
+                As1receiverMDNMICAlgorithms retval = (As1receiverMDNMICAlgorithms) ((int)obj.b5());
                 return retval;
             }
             set {
                 try {
-                    obj.SetMDNMICAlgorithm((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.m((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1350,7 +1350,7 @@ namespace nsoftware.SynoVel {
         public string MDNMICValue {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMDNMICValue());
+                    j2cs.ipe67d.a(obj.bw());
                 return retval;
             }
         }
@@ -1366,7 +1366,7 @@ namespace nsoftware.SynoVel {
         public byte[] MDNReceiptB {
             get {
                 byte[] retval =
-                    obj.getMDNReceiptB();
+                    obj.bk();
                 return retval;
             }
         }
@@ -1380,7 +1380,7 @@ namespace nsoftware.SynoVel {
         public string MDNReceipt {
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getMDNReceiptB());
+                    j2cs.ipe67a.a(obj.bk());
                 return retval;
             }
         }
@@ -1396,13 +1396,13 @@ namespace nsoftware.SynoVel {
         public string MDNReportingUA {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMDNReportingUA());
+                    j2cs.ipe67d.a(obj.cf());
                 return retval;
             }
             set {
                 try {
-                    obj.SetMDNReportingUA(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.x(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1418,13 +1418,13 @@ namespace nsoftware.SynoVel {
         [Category("AS1Receiver")]
         public As1receiverMDNSendingModes MDNSendingMode {
             get {
-                As1receiverMDNSendingModes retval = (As1receiverMDNSendingModes) ((int)obj.getMDNSendingMode());
+                As1receiverMDNSendingModes retval = (As1receiverMDNSendingModes) ((int)obj.b4());
                 return retval;
             }
             set {
                 try {
-                    obj.SetMDNSendingMode((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.h((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1442,7 +1442,7 @@ namespace nsoftware.SynoVel {
         public string MDNTo {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMDNTo());
+                    j2cs.ipe67d.a(obj.bu());
                 return retval;
             }
         }
@@ -1458,13 +1458,13 @@ namespace nsoftware.SynoVel {
         public string MDNWarning {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMDNWarning());
+                    j2cs.ipe67d.a(obj.bh());
                 return retval;
             }
             set {
                 try {
-                    obj.SetMDNWarning(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.ae(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1482,7 +1482,7 @@ namespace nsoftware.SynoVel {
         public string MessageId {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getMessageId());
+                    j2cs.ipe67d.a(obj.bf());
                 return retval;
             }
         }
@@ -1498,13 +1498,13 @@ namespace nsoftware.SynoVel {
         public string Password {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getPassword());
+                    j2cs.ipe67d.a(obj.s());
                 return retval;
             }
             set {
                 try {
-                    obj.SetPassword(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.m(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1521,13 +1521,13 @@ namespace nsoftware.SynoVel {
         public string ReceiptHeaders {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getReceiptHeaders());
+                    j2cs.ipe67d.a(obj.b6());
                 return retval;
             }
             set {
                 try {
-                    obj.SetReceiptHeaders(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.af(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1544,13 +1544,13 @@ namespace nsoftware.SynoVel {
         public string ReceiptMessage {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getReceiptMessage());
+                    j2cs.ipe67d.a(obj.br());
                 return retval;
             }
             set {
                 try {
-                    obj.SetReceiptMessage(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.z(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1567,13 +1567,13 @@ namespace nsoftware.SynoVel {
         [Category("AS1Receiver")]
         public As1receiverReceiptSigningProtocols ReceiptSigningProtocol {
             get {
-                As1receiverReceiptSigningProtocols retval = (As1receiverReceiptSigningProtocols) ((int)obj.getReceiptSigningProtocol());
+                As1receiverReceiptSigningProtocols retval = (As1receiverReceiptSigningProtocols) ((int)obj.cc());
                 return retval;
             }
             set {
                 try {
-                    obj.SetReceiptSigningProtocol((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.l((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1589,15 +1589,15 @@ namespace nsoftware.SynoVel {
         public byte[] RequestB {
             get {
                 byte[] retval =
-                    obj.getRequestB();
+                    obj.b2();
                 return retval;
             }
             // RequestB, Request and SetRequest all write the same request buffer; the last one
             // called wins.
             set {
                 try {
-                    obj.SetRequestB(value);
-                } catch (core.SynoVelException e) {
+                    obj.h(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1611,15 +1611,15 @@ namespace nsoftware.SynoVel {
         public string Request {
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getRequestB());
+                    j2cs.ipe67a.a(obj.b2());
                 return retval;
             }
             // Setting the string form encodes it through j2cs.Bytes; a request with raw binary
             // content should go through RequestB or SetRequest.
             set {
                 try {
-                    obj.SetRequestB(j2cs.Bytes.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.h(j2cs.ipe67a.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1631,8 +1631,8 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void SetRequest(byte[] value, int offset, int length) {
             try {
-                obj.setRequestB(value, offset, length);
-            } catch (core.SynoVelException e) {
+                obj.g(value, offset, length);
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1649,7 +1649,7 @@ namespace nsoftware.SynoVel {
         public string RequestedMICAlgorithms {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getRequestedMICAlgorithms());
+                    j2cs.ipe67d.a(obj.cg());
                 return retval;
             }
         }
@@ -1666,7 +1666,7 @@ namespace nsoftware.SynoVel {
         public string RequestedSigningProtocol {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getRequestedSigningProtocol());
+                    j2cs.ipe67d.a(obj.b3());
                 return retval;
             }
         }
@@ -1682,13 +1682,13 @@ namespace nsoftware.SynoVel {
         public string RequestHeaders {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getRequestHeaders());
+                    j2cs.ipe67d.a(obj.bs());
                 return retval;
             }
             set {
                 try {
-                    obj.SetRequestHeaders(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.y(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1708,7 +1708,7 @@ namespace nsoftware.SynoVel {
             // core keeps that default.
             get {
                 int retval =
-                    obj.getScanResult();
+                    obj.bl();
                 return retval;
             }
         }
@@ -1724,13 +1724,13 @@ namespace nsoftware.SynoVel {
         public string SendTo {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getSendTo());
+                    j2cs.ipe67d.a(obj.i());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSendTo(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.c(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1748,7 +1748,7 @@ namespace nsoftware.SynoVel {
         public string SignatureType {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getSignatureType());
+                    j2cs.ipe67d.a(obj.bg());
                 return retval;
             }
         }
@@ -1764,15 +1764,15 @@ namespace nsoftware.SynoVel {
         public byte[] SignerCertB {
             get {
                 byte[] retval =
-                    obj.getSignerCertB();
+                    obj.cb();
                 return retval;
             }
             // SignerCertB and SignerCert write the same certificate in the core; either one
             // replaces the other.
             set {
                 try {
-                    obj.SetSignerCertB(value);
-                } catch (core.SynoVelException e) {
+                    obj.d(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1787,13 +1787,13 @@ namespace nsoftware.SynoVel {
         public string SignerCert {
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getSignerCertB());
+                    j2cs.ipe67a.a(obj.cb());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSignerCertB(j2cs.Bytes.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.d(j2cs.ipe67a.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1801,8 +1801,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSignerCert(byte[] value, int offset, int length) {
             try {
-                obj.setSignerCertB(value, offset, length);
-            } catch (core.SynoVelException e) {
+                obj.d(value, offset, length);
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1818,15 +1818,15 @@ namespace nsoftware.SynoVel {
         public byte[] SSLAcceptServerCertB {
             get {
                 byte[] retval =
-                    obj.getSSLAcceptServerCertB();
+                    obj.ai();
                 return retval;
             }
             // SSLAcceptServerCertB and SSLAcceptServerCert share one value; setting either changes
             // what both return.
             set {
                 try {
-                    obj.SetSSLAcceptServerCertB(value);
-                } catch (core.SynoVelException e) {
+                    obj.b(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1841,13 +1841,13 @@ namespace nsoftware.SynoVel {
         public string SSLAcceptServerCert {
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getSSLAcceptServerCertB());
+                    j2cs.ipe67a.a(obj.ai());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSSLAcceptServerCertB(j2cs.Bytes.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.b(j2cs.ipe67a.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1855,8 +1855,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSSLAcceptServerCert(byte[] value, int offset, int length) {
             try {
-                obj.setSSLAcceptServerCertB(value, offset, length);
-            } catch (core.SynoVelException e) {
+                obj.a(value, offset, length);
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1872,14 +1872,14 @@ namespace nsoftware.SynoVel {
         public byte[] SSLCertEncodedB {
             get {
                 byte[] retval =
-                    obj.getSSLCertEncodedB();
+                    obj.a8();
                 return retval;
             }
             // The byte and string forms of the encoded certificate share one value in the core.
             set {
                 try {
-                    obj.SetSSLCertEncodedB(value);
-                } catch (core.SynoVelException e) {
+                    obj.a(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1896,13 +1896,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getSSLCertEncodedB());
+                    j2cs.ipe67a.a(obj.a8());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSSLCertEncodedB(j2cs.Bytes.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.a(j2cs.ipe67a.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1910,8 +1910,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSSLCertEncoded(byte[] value, int offset, int length) {
             try {
-                obj.setSSLCertEncodedB(value, offset, length);
-            } catch (core.SynoVelException e) {
+                obj.b(value, offset, length);
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1926,15 +1926,15 @@ namespace nsoftware.SynoVel {
         public byte[] SSLCertStoreB {
             get {
                 byte[] retval =
-                    obj.getSSLCertStoreB();
+                    obj.z();
                 return retval;
             }
             // The byte and string forms of the SSL store share one value; both start as "MY" from
             // the constructor.
             set {
                 try {
-                    obj.SetSSLCertStoreB(value);
-                } catch (core.SynoVelException e) {
+                    obj.c(value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1950,13 +1950,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getSSLCertStoreB());
+                    j2cs.ipe67a.a(obj.z());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSSLCertStoreB(j2cs.Bytes.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.c(j2cs.ipe67a.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1964,8 +1964,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSSLCertStore(byte[] value, int offset, int length) {
             try {
-                obj.setSSLCertStoreB(value, offset, length);
-            } catch (core.SynoVelException e) {
+                obj.c(value, offset, length);
+            } catch (core.ipe67y e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1983,13 +1983,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getSSLCertStorePassword());
+                    j2cs.ipe67d.a(obj.g());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSSLCertStorePassword(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.k(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2009,14 +2009,14 @@ namespace nsoftware.SynoVel {
             // number.
             get
             {
-                As1receiverSSLCertStoreTypes retval = (As1receiverSSLCertStoreTypes)((int)obj.getSSLCertStoreType());
+                As1receiverSSLCertStoreTypes retval = (As1receiverSSLCertStoreTypes)((int)obj.at());
                 return retval;
             }
             set
             {
                 try {
-                    obj.SetSSLCertStoreType((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.c((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2035,13 +2035,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getSSLCertSubject());
+                    j2cs.ipe67d.a(obj.ac());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSSLCertSubject(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.h(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2058,7 +2058,7 @@ namespace nsoftware.SynoVel {
         public byte[] SSLServerCertB {
             get {
                 byte[] retval =
-                    obj.getSSLServerCertB();
+                    obj.an();
                 return retval;
             }
         }
@@ -2072,7 +2072,7 @@ namespace nsoftware.SynoVel {
         public string SSLServerCert {
             get {
                 string retval =
-                    j2cs.Bytes.toNETString(obj.getSSLServerCertB());
+                    j2cs.ipe67a.a(obj.an());
                 return retval;
             }
         }
@@ -2089,7 +2089,7 @@ namespace nsoftware.SynoVel {
         public string SSLServerCertStatus {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getSSLServerCertStatus());
+                    j2cs.ipe67d.a(obj.y());
                 return retval;
             }
         }
@@ -2105,13 +2105,13 @@ namespace nsoftware.SynoVel {
         public As1receiverSSLStartModes SSLStartMode {
             // The value written in the constructor is read back through this cast.
             get {
-                As1receiverSSLStartModes retval = (As1receiverSSLStartModes) ((int)obj.getSSLStartMode());
+                As1receiverSSLStartModes retval = (As1receiverSSLStartModes) ((int)obj.ab());
                 return retval;
             }
             set {
                 try {
-                    obj.SetSSLStartMode((int)value);
-                } catch (core.SynoVelException e) {
+                    obj.d((int)value);
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2128,13 +2128,13 @@ namespace nsoftware.SynoVel {
         public string User {
             get {
                 string retval =
-                    j2cs.synovel.toNETString(obj.getUser());
+                    j2cs.ipe67d.a(obj.ad());
                 return retval;
             }
             set {
                 try {
-                    obj.SetUser(j2cs.synovel.fromNETString(value));
-                } catch (core.SynoVelException e) {
+                    obj.j(j2cs.ipe67d.a(value));
+                } catch (core.ipe67y e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }

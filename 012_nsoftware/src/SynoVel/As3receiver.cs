@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using nsoftware.core;
+using j2cs = nsoftware.core.j2cs;
 
 namespace nsoftware.SynoVel{
 [DefaultEventAttribute("OnSSLStatus")]

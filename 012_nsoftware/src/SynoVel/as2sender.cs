@@ -96,15 +96,15 @@ AttachmentFile = new AttachmentFileIndexer(obj);
 
         // These calls put the defaults into the core; each must match the DefaultValue attribute
         // on its property, or the designer will serialize values that were never changed.
-        obj.ah(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.af(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.ap(nsoftware.core.j2cs.ipe67d.a("1.1"));
-        obj.d(0);
-        obj.n(0);
-        obj.h(new byte[0]);
-        obj.ai(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.an(nsoftware.core.j2cs.ipe67d.a("application/edi-x12"));
-        obj.ad(nsoftware.core.j2cs.ipe67d.a("3DES"));
+        obj.SetAS2From(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetAS2To(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetAS2Version(nsoftware.core.j2cs.ipe67d.a("1.1"));
+        obj.SetAttachmentCount(0);
+        obj.SetCompressionFormat(0);
+        obj.SetEDIData(new byte[0]);
+        obj.SetEDIFile(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetEDIType(nsoftware.core.j2cs.ipe67d.a("application/edi-x12"));
+        obj.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a("3DES"));
         obj.o(nsoftware.core.j2cs.ipe67d.a(""));
         obj.m(nsoftware.core.j2cs.ipe67d.a(""));
         ((nsoftware.core.ipe67c3)obj).i(0);
@@ -119,26 +119,26 @@ AttachmentFile = new AttachmentFileIndexer(obj);
         obj.a0(nsoftware.core.j2cs.ipe67d.a(""));
         obj.q(0);
         obj.a1(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.aa(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.ao(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetLogDirectory(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetMDNDeliveryOption(nsoftware.core.j2cs.ipe67d.a(""));
         // The default MDN options ask for an optional pkcs7 signed receipt using sha1 or md5, the
         // same text as the MDNOptions DefaultValue.
-        obj.aj(nsoftware.core.j2cs.ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
-        obj.ab(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.z(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.g(new byte[0]);
-        obj.aq(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.f(new byte[0]);
-        obj.ak(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.i(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
+        obj.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
+        obj.SetMDNTo(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetMIC(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetReceiptContent(new byte[0]);
+        obj.SetMDNReport(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetReceiptSignerCert(new byte[0]);
+        obj.SetReceiptHeaders(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetSigningCertStore(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
         obj.am(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.e(0);
-        obj.ae(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetSigningCertStoreType(0);
+        obj.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(""));
         ((nsoftware.core.ipe67c3)obj).c(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
         obj.p(nsoftware.core.j2cs.ipe67d.a(""));
         ((nsoftware.core.ipe67c3)obj).g(0);
         obj.q(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.al(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.SetSubject(nsoftware.core.j2cs.ipe67d.a(""));
         obj.av(nsoftware.core.j2cs.ipe67d.a(""));
         obj.a4(nsoftware.core.j2cs.ipe67d.a("IP*Works! V6 EDI Component - www.componentvendor.example"));
       } catch (nsoftware.core.ipe67y) {
@@ -374,12 +374,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string AS2From {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.ca());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetAS2From());
       return s;
     }
     set {
       try {
-        obj.ah(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetAS2From(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -393,12 +393,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string AS2To {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.cb());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetAS2To());
       return s;
     }
     set {
       try {
-        obj.af(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetAS2To(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -412,12 +412,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string AS2Version {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.b0());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetAS2Version());
       return s;
     }
     set {
       try {
-        obj.ap(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetAS2Version(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -432,12 +432,12 @@ accept[0] = e._Accept;
   public int AttachmentCount
   {
     get {
-      int i = obj.cd();
+      int i = obj.GetAttachmentCount();
       return i;
     }
     set {
       try {
-        obj.d(value);
+        obj.SetAttachmentCount(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -465,7 +465,7 @@ accept[0] = e._Accept;
     public string this[int index] {
       get {
         try {
-          return nsoftware.core.j2cs.ipe67d.a(obj.o(index));
+          return nsoftware.core.j2cs.ipe67d.a(obj.GetAttachment(index));
         }
         catch(nsoftware.core.ipe67y e){
           throw new SynoVelAs2senderException(e);
@@ -473,7 +473,7 @@ accept[0] = e._Accept;
       }
       set {
         try {
-          obj.e(index,nsoftware.core.j2cs.ipe67d.a(value));
+          obj.SetAttachment(index,nsoftware.core.j2cs.ipe67d.a(value));
         }
         catch(nsoftware.core.ipe67y e){
           throw new SynoVelAs2senderException(e);
@@ -493,12 +493,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public As2senderCompressionFormats CompressionFormat {
     get {
-      As2senderCompressionFormats ret = (As2senderCompressionFormats) obj.b8();
+      As2senderCompressionFormats ret = (As2senderCompressionFormats) obj.GetCompressionFormat();
       return ret;
     }
     set {
       try {
-        obj.n((int) value);
+        obj.SetCompressionFormat((int) value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -511,12 +511,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] EDIDataB {
     get {
-      byte[] b = obj.bs();
+      byte[] b = obj.GetEDIData();
       return b;
     }
     set {
       try {
-        obj.h(value);
+        obj.SetEDIData(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -531,12 +531,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EDIData {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.bs());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetEDIData());
       return s;
     }
     set {
       try {
-        obj.h(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.SetEDIData(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -548,7 +548,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void SetEDIData(byte[] value, int offset, int length) {
     try {
-      obj.f(value,offset,length);
+      obj.SetEDIData(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -561,12 +561,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EDIFile {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.ch());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetEDIFile());
       return s;
     }
     set {
       try {
-        obj.ai(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetEDIFile(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -580,12 +580,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EDIType {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bz());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetEDIType());
       return s;
     }
     set {
       try {
-        obj.an(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetEDIType(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -599,12 +599,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EncryptingAlgorithm {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.ce());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetEncryptionAlgorithm());
       return s;
     }
     set {
       try {
-        obj.ad(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -948,12 +948,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string LogDirectory {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bx());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetLogDirectory());
       return s;
     }
     set {
       try {
-        obj.aa(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetLogDirectory(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -971,7 +971,7 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string LogFile {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.b6());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetLogFile());
       return s;
     }
   }
@@ -982,12 +982,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string MDNDeliveryOption {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bn());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNDeliveryOption());
       return s;
     }
     set {
       try {
-        obj.ao(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetMDNDeliveryOption(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1001,12 +1001,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string MDNOptions {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bp());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNOptions());
       return s;
     }
     set {
       try {
-        obj.aj(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1020,12 +1020,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string MDNTo {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bl());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNTo());
       return s;
     }
     set {
       try {
-        obj.ab(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetMDNTo(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1040,12 +1040,12 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string MessageId {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bk());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMessageId());
       return s;
     }
     set {
       try {
-        obj.y(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.messageId = nsoftware.core.j2cs.ipe67d.a(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1059,12 +1059,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string OriginalContentMIC {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bw());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMIC());
       return s;
     }
     set {
       try {
-        obj.z(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetMIC(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1077,12 +1077,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] ReceiptContentB {
     get {
-      byte[] b = obj.b4();
+      byte[] b = obj.GetReceiptContent();
       return b;
     }
     set {
       try {
-        obj.g(value);
+        obj.SetReceiptContent(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1096,12 +1096,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReceiptContent {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.b4());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetReceiptContent());
       return s;
     }
     set {
       try {
-        obj.g(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.SetReceiptContent(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1110,7 +1110,7 @@ accept[0] = e._Accept;
   }
   public void SetReceiptContent(byte[] value, int offset, int length) {
     try {
-      obj.e(value,offset,length);
+      obj.SetReceiptContent(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1123,12 +1123,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReceiptMDN {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.by());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNReport());
       return s;
     }
     set {
       try {
-        obj.aq(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetMDNReport(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1143,7 +1143,7 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string ReceiptMessage {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.b1());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetReceiptMessage());
       return s;
     }
   }
@@ -1153,12 +1153,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] ReceiptSignerCertB {
     get {
-      byte[] b = obj.cc();
+      byte[] b = obj.GetReceiptSignerCert();
       return b;
     }
     set {
       try {
-        obj.f(value);
+        obj.SetReceiptSignerCert(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1172,12 +1172,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReceiptSignerCert {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.cc());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetReceiptSignerCert());
       return s;
     }
     set {
       try {
-        obj.f(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.SetReceiptSignerCert(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1186,7 +1186,7 @@ accept[0] = e._Accept;
   }
   public void SetReceiptSignerCert(byte[] value, int offset, int length) {
     try {
-      obj.d(value,offset,length);
+      obj.SetReceiptSignerCert(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1200,7 +1200,7 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string ReceiptSigningProtocol {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.cf());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetReceiptSigningProtocol());
       return s;
     }
   }
@@ -1211,12 +1211,12 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public byte[] RecipientCertB {
     get {
-      byte[] b = obj.bu();
+      byte[] b = obj.GetRecipientCert();
       return b;
     }
     set {
       try {
-        obj.j(value);
+        obj.SetRecipientCert(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1232,12 +1232,12 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string RecipientCert {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.bu());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetRecipientCert());
       return s;
     }
     set {
       try {
-        obj.j(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.SetRecipientCert(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1246,7 +1246,7 @@ accept[0] = e._Accept;
   }
   public void SetRecipientCert(byte[] value, int offset, int length) {
     try {
-      obj.h(value,offset,length);
+      obj.SetRecipientCert(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1259,12 +1259,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReplyHeaders {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.b3());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetReceiptHeaders());
       return s;
     }
     set {
       try {
-        obj.ak(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetReceiptHeaders(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1277,12 +1277,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] SigningCertStoreB {
     get {
-      byte[] b = obj.b7();
+      byte[] b = obj.GetSigningCertStore();
       return b;
     }
     set {
       try {
-        obj.i(value);
+        obj.SetSigningCertStore(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1297,12 +1297,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string SigningCertStore {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.b7());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetSigningCertStore());
       return s;
     }
     set {
       try {
-        obj.i(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.SetSigningCertStore(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1311,7 +1311,7 @@ accept[0] = e._Accept;
   }
   public void SetSigningCertStore(byte[] value, int offset, int length) {
     try {
-      obj.g(value,offset,length);
+      obj.SetSigningCertStore(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1343,12 +1343,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public As2senderSigningCertStoreTypes SigningCertStoreType {
     get {
-      As2senderSigningCertStoreTypes ret = (As2senderSigningCertStoreTypes) obj.bv();
+      As2senderSigningCertStoreTypes ret = (As2senderSigningCertStoreTypes) obj.GetSigningCertStoreType();
       return ret;
     }
     set {
       try {
-        obj.e((int) value);
+        obj.SetSigningCertStoreType((int) value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1362,12 +1362,12 @@ accept[0] = e._Accept;
   [DefaultValue("")]
   public string SigningCertSubject {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.bm());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetSigningCertSubject());
       return s;
     }
     set {
       try {
-        obj.ae(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1598,12 +1598,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string Subject {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.b9());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetSubject());
       return s;
     }
     set {
       try {
-        obj.al(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.SetSubject(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1665,7 +1665,7 @@ accept[0] = e._Accept;
   }
   public void AddAttachment(string attachmentFile) {
     try {
-      obj.ag(nsoftware.core.j2cs.ipe67d.a(attachmentFile));
+      obj.AddAttachment(nsoftware.core.j2cs.ipe67d.a(attachmentFile));
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1688,7 +1688,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void Post() {
     try {
-      obj.bq();
+      obj.Send();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1700,7 +1700,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void ProcessAsyncReceipt() {
     try {
-      obj.b2();
+      obj.ReadAsyncReceipt();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1712,7 +1712,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void Reset() {
     try {
-      obj.cg();
+      obj.Reset();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1720,7 +1720,7 @@ accept[0] = e._Accept;
   }
   public void SetRequestHeader(string headerName, string headerValue) {
     try {
-      obj.d(nsoftware.core.j2cs.ipe67d.a(headerName),nsoftware.core.j2cs.ipe67d.a(headerValue));
+      obj.SetHeader(nsoftware.core.j2cs.ipe67d.a(headerName),nsoftware.core.j2cs.ipe67d.a(headerValue));
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1728,7 +1728,7 @@ accept[0] = e._Accept;
   }
   public void VerifyReceipt() {
     try {
-      obj.bt();
+      obj.VerifyReceipt();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);

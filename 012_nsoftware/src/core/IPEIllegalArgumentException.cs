@@ -1,45 +1,45 @@
 namespace nsoftware.core
 {
-internal class IPEIllegalArgumentException : IPEException
+internal class IPEIllegalArgumentException : ipe67y
 {
 	  internal IPEIllegalArgumentException(int errorCode) : base(errorCode, null) {}
 
-	  public override nsoftware.core.j2cs.JString getErrorMessage()
+	  public override nsoftware.core.j2cs.ipe67d a()
 	  {
      // A message already set is kept, so the code is looked up only once.
-     if (ErrorMessage == null) {
-	       switch(ErrorCode) {
+     if (na == null) {
+	       switch(mz) {
 	case 280 : {
-			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Invalid PartIdx index.");
+			na = nsoftware.core.j2cs.ipe67d.a("Invalid PartIdx index.");
 			break;
 		}
 	case 281 : {
-			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Unknown MIME type.");
+			na = nsoftware.core.j2cs.ipe67d.a("Unknown MIME type.");
 			break;
 		}
 	case 282 : {
-			ErrorMessage = nsoftware.core.j2cs.JString.FromString("No MIME-boundary found.");
+			na = nsoftware.core.j2cs.ipe67d.a("No MIME-boundary found.");
 			break;
 		}
 	case 283 : {
-			ErrorMessage = nsoftware.core.j2cs.JString.FromString("No file given.");
+			na = nsoftware.core.j2cs.ipe67d.a("No file given.");
 			break;
 		}
 	case 284 : {
-			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Busy performing current action.");
+			na = nsoftware.core.j2cs.ipe67d.a("Busy performing current action.");
 			break;
 		}
 	case 286 : {
-			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Can\'t read from Message file.");
+			na = nsoftware.core.j2cs.ipe67d.a("Can\'t read from Message file.");
 			break;
 		}
 	// Codes not listed here, 285 included, go to the base class; its return value is unused, so
-	// the result is whatever ErrorMessage holds afterwards.
-	default: base.getErrorMessage();
+	// the result is whatever na holds afterwards.
+	default: base.a();
 		break;
 	}
 }
-     nsoftware.core.j2cs.JString retVal = ErrorMessage;
+     nsoftware.core.j2cs.ipe67d retVal = na;
 	  	return retVal;
 	  }
 }

@@ -68,7 +68,7 @@ internal class ipe67at : ipe67du, ipe67fc {
     return retVal;
   }
 
-  int ipe67fc.c() {
+  int ipe67fc.cInt() {
     return y();
   }
 
@@ -85,7 +85,7 @@ internal class ipe67at : ipe67du, ipe67fc {
     return retVal;
   }
 
-  byte[] ipe67fc.c() {
+  byte[] ipe67fc.cBytes() {
     return t();
   }
 
@@ -123,7 +123,7 @@ internal class ipe67at : ipe67du, ipe67fc {
     return retVal;
   }
 
-  byte[] ipe67fc.s() {
+  byte[] ipe67fc.sBytes() {
     return ac();
   }
 
@@ -286,7 +286,7 @@ internal class ipe67at : ipe67du, ipe67fc {
     vx = nsoftware.core.j2cs.ipe67d.a(vx, nsoftware.core.j2cs.ipe67d.a(am() ? "Content-Transfer-Encoding: base64\r\n" : "Content-Transfer-Encoding: binary\r\n"));
   }
 
-  void ipe67fc.c() {
+  void ipe67fc.cVoid() {
     aa();
   }
 
@@ -312,7 +312,7 @@ internal class ipe67at : ipe67du, ipe67fc {
 
   }
 
-  void ipe67fc.s() {
+  void ipe67fc.sVoid() {
     a();
   }
 

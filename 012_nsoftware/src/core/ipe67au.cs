@@ -346,11 +346,14 @@ namespace nsoftware.core {
 		public void SetSigningCertSubject(nsoftware.core.j2cs.ipe67d value) {
 			smime.e(value);
 		}
-		public void SetSigningCertStore(nsoftware.core.j2cs.ipe67d value) {
+		public void SetSigningCertStore(byte[] value) {
 			smime.c(value);
 		}
-		public nsoftware.core.j2cs.ipe67d GetSigningCertStore() {
-			nsoftware.core.j2cs.ipe67d result = smime.ae();
+		public void SetSigningCertStore(byte[] buffer, int offset, int length) {
+			this.SetSigningCertStore(ipe67b5.d(buffer, offset, length));
+		}
+		public byte[] GetSigningCertStore() {
+			byte[] result = smime.ae();
 			return result;
 		}
 		public int GetSigningCertStoreType() {

@@ -19,7 +19,7 @@ namespace nsoftware.core
 
 		public ipe67bi(object owner, object settings) : base(new ipe67d5(), settings)
 		{
-			ap(ipe67d.a("1.0"));
+			SetAS2Version(ipe67d.a("1.0"));
 			this.transport = new ipe67gg(this, settings);
 			// Any failure while setting up the transport is ignored so that construction still
 			// completes.
@@ -41,17 +41,17 @@ namespace nsoftware.core
 		/// <summary>
 		/// Sets the header names before the base setup runs, so that setup sees them.
 		/// </summary>
-		protected internal override void ab()
+		protected internal override void InitReservedHeaders()
 		{
-			this.lo = ipe67d.a("AS3-From");
-			this.lp = ipe67d.a("AS3-To");
-			this.lq = ipe67d.a("AS3-Version");
-			base.ab();
+			this.as2FromHeader = ipe67d.a("AS3-From");
+			this.as2ToHeader = ipe67d.a("AS3-To");
+			this.as2VersionHeader = ipe67d.a("AS3-Version");
+			base.InitReservedHeaders();
 		}
 
 		/// <summary>
 		/// With a filename, the receipt is downloaded and the connection is opened first if needed.
-		/// Without one, it uses the ld content already supplied.
+		/// Without one, it uses the receiptContent content already supplied.
 		/// </summary>
 		public void x(ipe67d fileName)
 		{
@@ -65,26 +65,26 @@ namespace nsoftware.core
 			}
 			else
 			{
-				if (ld == null)
+				if (receiptContent == null)
 				{
 					throw new ipe67ap(901, ipe67d.a("You must specify ReceiptContent or a filename."));
 				}
-				// Raw ld is split into headers and body only when headers were not set separately,
+				// Raw receiptContent is split into headers and body only when headers were not set separately,
 				// which stops the body from being split twice.
-				if (base.x == null || base.x.c(""))
+				if (base.receiptHeaders == null || base.receiptHeaders.c(""))
 				{
-					ipe67b7 parsed = new ipe67b7(ld);
-					base.x = parsed.mo;
-					ld = parsed.b;
+					ipe67b7 parsed = new ipe67b7(receiptContent);
+					base.receiptHeaders = parsed.mo;
+					receiptContent = parsed.b;
 				}
 			}
-			b2();
+			ReadAsyncReceipt();
 		}
 
 		/// <summary>
 		/// Downloads the receipt through a temp file and stores its parsed headers and body.
 		/// </summary>
-		protected internal override void ac()
+		protected internal override void ReadReceiptFromInput()
 		{
 			if (!transport.ao())
 			{
@@ -92,12 +92,12 @@ namespace nsoftware.core
 			}
 			// A log directory in r replaces q with a new "-received-mdn" log, so the downloaded
 			// receipt is kept next to the other logs.
-			if (!base.r.c(""))
+			if (!base.logDirectory.c(""))
 			{
-				base.q = new ipe67cd(ipe67d.a("-received-mdn"));
-				base.q.c(base.r);
+				base.logger = new ipe67cd(ipe67d.a("-received-mdn"));
+				base.logger.c(base.logDirectory);
 			}
-			ipe67d tempFile = ipe67az.a(base.q, ipe67d.a(".as3-mdn"));
+			ipe67d tempFile = ipe67az.a(base.logger, ipe67d.a(".as3-mdn"));
 			transport.bc(tempFile);
 			transport.ak();
 			byte[] data = null;
@@ -108,7 +108,7 @@ namespace nsoftware.core
 				data = new byte[checked((uint)reader.f())];
 				reader.a(data, 0, data.Length);
 				reader.c();
-				if (!base.q.e())
+				if (!base.logger.e())
 				{
 					new ipe67x(ipe67d.a(tempFile)).d();
 				}
@@ -118,8 +118,8 @@ namespace nsoftware.core
 				throw new ipe67ap(902, ipe67d.a("Could not read temporary file."));
 			}
 			ipe67b7 parsed = new ipe67b7(data);
-			base.x = parsed.mo;
-			ld = parsed.b;
+			base.receiptHeaders = parsed.mo;
+			receiptContent = parsed.b;
 		}
 
 		/// <summary>
@@ -135,18 +135,18 @@ namespace nsoftware.core
 			try
 			{
 				// bo must run before the headers ly and the body a1 are written.
-				bo();
+				PrepareRequest();
 				if (!transport.ao())
 				{
 					c();
 				}
-				ipe67d tempFile = ipe67az.a(base.q, ipe67d.a(".as3"));
+				ipe67d tempFile = ipe67az.a(base.logger, ipe67d.a(".as3"));
 				try
 				{
 					ipe67c writer = new ipe67c(ipe67d.a(tempFile));
-					writer.a(ipe67b5.b(ly));
+					writer.a(ipe67b5.b(requestHeaders));
 					writer.a(ipe67d9.k);
-					writer.a(a1);
+					writer.a(postData);
 					writer.c();
 				}
 				catch (System.IO.IOException)
@@ -156,18 +156,18 @@ namespace nsoftware.core
 				transport.bc(tempFile);
 				transport.j(remoteFile);
 				transport.ad();
-				if (!base.q.e())
+				if (!base.logger.e())
 				{
 					new ipe67x(ipe67d.a(tempFile)).d();
 				}
 			}
 			catch (ipe67y ex)
 			{
-				lm = ipe67d.a(lm, ipe67d.a(ipe67d.a(ipe67d.a("[AS3Sender] ERROR: "), (ex.a()), ipe67d.a("\r\n"))));
-				if (base.q.e())
+				debugInfo = ipe67d.a(debugInfo, ipe67d.a(ipe67d.a(ipe67d.a("[AS3Sender] ERROR: "), (ex.a()), ipe67d.a("\r\n"))));
+				if (base.logger.e())
 				{
-					base.q.a((ipe67d.a(".log")), (ipe67d.a(ipe67d.a("\r\n\r\nFAILURE: "), (ex.a()))));
-					base.q.a((ipe67d.a(".err")), (ipe67d.a(ipe67d.a("FAILURE: "), (ex.a()))));
+					base.logger.a((ipe67d.a(".log")), (ipe67d.a(ipe67d.a("\r\n\r\nFAILURE: "), (ex.a()))));
+					base.logger.a((ipe67d.a(".err")), (ipe67d.a(ipe67d.a("FAILURE: "), (ex.a()))));
 				}
 				throw ex;
 			}
@@ -175,34 +175,34 @@ namespace nsoftware.core
 
 		public void e(ipe67d value)
 		{
-			ap(value);
+			SetAS2Version(value);
 		}
 
 		public ipe67d s()
 		{
-			ipe67d result = base.b0();
+			ipe67d result = base.GetAS2Version();
 			return result;
 		}
 
 		public ipe67d g()
 		{
-			ipe67d result = base.b3();
+			ipe67d result = base.GetReceiptHeaders();
 			return result;
 		}
 
 		public void r(ipe67d value)
 		{
-			ak(value);
+			SetReceiptHeaders(value);
 		}
 
 		public void d(ipe67d value)
 		{
-			ah(value);
+			SetAS2From(value);
 		}
 
 		public void k(ipe67d value)
 		{
-			af(value);
+			SetAS2To(value);
 		}
 
 		public void a(ipe67d name, int code, ipe67d text)
@@ -228,13 +228,13 @@ namespace nsoftware.core
 
 		public ipe67d t()
 		{
-			ipe67d result = base.ca();
+			ipe67d result = base.GetAS2From();
 			return result;
 		}
 
 		public ipe67d aa()
 		{
-			ipe67d result = base.cb();
+			ipe67d result = base.GetAS2To();
 			return result;
 		}
 

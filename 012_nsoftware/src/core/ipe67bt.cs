@@ -105,7 +105,7 @@ namespace nsoftware.core
                 mode = 1;
                 // When owner.qh is 1, incoming line ends are replaced with k; otherwise no
                 // separator is used.
-                m((owner.qh == 1) ? k : ipe67d9.b);
+                m((owner.qh == 1) ? ipe67d9.k : ipe67d9.b);
                 RunTransfer();
             }
             finally
@@ -117,7 +117,7 @@ namespace nsoftware.core
         internal void a(int newMode)
         {
             mode = newMode;
-            m(k);
+            m(ipe67d9.k);
             RunTransfer();
         }
 
@@ -141,10 +141,10 @@ namespace nsoftware.core
                     {
                         if (toLocalFile)
                         {
-                            base.a(data, lineEnd ? n : ipe67d9.b);
+                            base.a(data, lineEnd ? ipe67d9.n : ipe67d9.b);
                             if (lineEnd)
                             {
-                                qq += k.Length;
+                                qq += ipe67d9.k.Length;
                             }
                             owner.a(qq, ipe67d9.b);
                         }
@@ -153,8 +153,8 @@ namespace nsoftware.core
                             owner.a(qq, data);
                             if (lineEnd)
                             {
-                                qq += k.Length;
-                                owner.a(qq, k);
+                                qq += ipe67d9.k.Length;
+                                owner.a(qq, ipe67d9.k);
                             }
                         }
                     }
@@ -201,7 +201,7 @@ namespace nsoftware.core
             var isDirectory = false;
             try
             {
-                ipe67b tokens = new ipe67b(line);
+                j2cs.ipe67b tokens = new j2cs.ipe67b(line);
                 char ch = line.b(0);
                 // A leading digit marks the Windows style "date time <DIR>|size name"; anything
                 // else is taken as the Unix style "perms links owner group size month day
@@ -216,8 +216,8 @@ namespace nsoftware.core
                         // Only the digits of the size field are kept, so a grouped size such as
                         // "1,234,567" parses as 1234567. A field with no digits gives an empty
                         // string and long.Parse throws, which the outer catch swallows.
-                        ipe67s digits = 
-                        new ipe67s();
+                        j2cs.ipe67s digits = 
+                        new j2cs.ipe67s();
                         int fieldLength = field.d();
                         for (int index = 0;index < fieldLength;index++)
                         {
@@ -949,6 +949,12 @@ namespace nsoftware.core
         private sbyte[] quad;
         private int count = 0;
 
+        public ipe67bx(ipe67l target)
+        {
+            this.target = target;
+            quad = new sbyte[4];
+        }
+
         public override void b(byte[] data, int offset, int length)
         {
             for (var index = offset; index < offset + length; index++)
@@ -1037,7 +1043,7 @@ namespace nsoftware.core
      */
         public static byte[] a(byte[] data, int start, int length)
         {
-            var output = new ipe67h();
+            var output = new j2cs.ipe67h();
             a(output, data, start, length);
             return output.a();
         }
@@ -1093,6 +1099,12 @@ namespace nsoftware.core
 
         private ipe67l target;
         private byte[] group;
+
+        public ipe67e6(ipe67l target)
+        {
+            this.target = target;
+            group = new byte[3];
+        }
         private int groupLength;
         private int lineLength = 0;
 
@@ -1179,7 +1191,7 @@ namespace nsoftware.core
      */
         public static byte[] a(byte[] data, int start, int length)
         {
-            var output = new ipe67h();
+            var output = new j2cs.ipe67h();
             a(output, data, start, length);
             return output.a();
         }

@@ -57,7 +57,7 @@ namespace nsoftware.core {
             }
             this.ResetFields();
             this.m(ipe67d9.k);
-            base.m = 21;
+            ((ipe67c3)this).m = 21;
         }
         internal override bool a(byte[] reply, bool flag, byte[][] response) {
             bool result;

@@ -80,7 +80,7 @@ namespace nsoftware.core
 			System.Threading.Monitor.Enter(lockObject = t);
 			try {
 				b = A_0;
-				ipe67r.a(t);
+				j2cs.ipe67r.a(t);
 			}
 			finally {
 				System.Threading.Monitor.Exit(lockObject);
@@ -116,7 +116,7 @@ namespace nsoftware.core
 			System.Threading.Monitor.Enter(lockObject = t);
 			try {
 				this.g(new ipe67y(301));
-				ipe67r.a(t);
+				j2cs.ipe67r.a(t);
 			}
 			finally {
 			  System.Threading.Monitor.Exit(lockObject);
@@ -207,7 +207,7 @@ namespace nsoftware.core
 				try {
 					// Each wait is capped at 20 ms so errors and UI events are checked often;
 					// callers loop until finished.
-					ipe67r.a(t, (A_0 > 20) ? 20 : A_0);
+					j2cs.ipe67r.a(t, (A_0 > 20) ? 20 : A_0);
 				}
 				catch(System.Exception) {
 				}

@@ -7,7 +7,7 @@ namespace nsoftware.core
 	/// Wraps the ipe67gg transport in mp and passes its events on to the owner, but only when the
 	/// owner implements ipe67r.
 	/// </summary>
-	internal class ipe67dp : ipe67fg, ipe67ca, ipe67gh
+	internal class ipe67dp : ipe67fg, ipe67ca, ipe67gh, ipe67c9
 	{
 		internal ipe67gg mp = null;
 

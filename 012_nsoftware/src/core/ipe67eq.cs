@@ -22,7 +22,7 @@ namespace nsoftware.core
 			catch (ipe67y)
 			{
 			}
-			base.m = 80;
+			((ipe67c3)this).m = 80;
 			this.ResetProperties();
 		}
 		
@@ -232,7 +232,7 @@ namespace nsoftware.core
 				}
 				if ((base.h.d() > 0))
 				{
-					base.a(ipe67c0.c, 2);
+					base.a(ipe67c0.cField, 2);
 				}
 				if ((this.redirectLocation.d() == 0))
 				{

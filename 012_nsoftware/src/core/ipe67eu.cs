@@ -17,7 +17,7 @@ namespace nsoftware.core
 		/// </summary>
 		internal ipe67eu()
 		{
-			encodedOutput = new ipe67h();
+			encodedOutput = new j2cs.ipe67h();
 		}
 		
 		/// <summary>
@@ -575,7 +575,7 @@ namespace nsoftware.core
 		{
 			int i = value.Length;
 			int o = 0;
-			ipe67h tempStream = new ipe67h();
+			j2cs.ipe67h tempStream = new j2cs.ipe67h();
 	
 			if (i < 2) {
 				tempStream.b(0);
@@ -656,7 +656,7 @@ namespace nsoftware.core
 			// A nonzero packet code wraps all added elements in one outer header. Zero returns the
 			// elements as they are.
 			if (packetCode != 0) {
-				ipe67h tmpStream = new ipe67h();
+				j2cs.ipe67h tmpStream = new j2cs.ipe67h();
  				try {
 					writeHeader(tmpStream, packetCode, (int)encodedOutput.b());
 					tmpStream.a(encodedOutput.a());
@@ -703,7 +703,7 @@ namespace nsoftware.core
 		/// <summary>
 		/// Stores the encoded structure.
 		/// </summary>
-		ipe67h encodedOutput;
+		j2cs.ipe67h encodedOutput;
 		/// <summary>
 		/// Stream to hold the entire decoded object.
 		/// </summary>

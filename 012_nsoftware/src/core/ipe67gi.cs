@@ -2,7 +2,7 @@ using nsoftware.core.j2cs;
 
 
 namespace nsoftware.core {
-    internal class ipe67gi : ipe67fg, ipe67ch, ipe67eg, ipe67gh {
+    internal class ipe67gi : ipe67fg, ipe67ch, ipe67eg, ipe67gh, ipe67c9 {
         // ************************************************************************
         // Fields
         // ************************************************************************
