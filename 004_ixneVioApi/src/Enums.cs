@@ -28,6 +28,7 @@ namespace ixneVio.Api
 		ediBOX = 2007,
 		ediBOX2 = 2008,
 		SHOE = 2009,
+		VPAA = 2010,
 		CustomCommunication = 2901,
 		ComIdentificationMax = 2999
 	}
@@ -193,11 +194,13 @@ namespace ixneVio.Api
 	{
 		Error = 1,
 		CutRight = 2,
-		CutLeft = 3
+		CutLeft = 3,
+		None = 0
 	}
 
 	public enum MessageDirection
 	{
+		Unknown = 0,
 		Inbound = 10,
 		Outbound = 20,
 		Both = 30
@@ -225,6 +228,7 @@ namespace ixneVio.Api
 		Processed = 200,
 		ProcessedUser1 = 206,
 		ProcessedUser2 = 207,
+		Scheduled = 300,
 		Converted = 500,
 		ConvertedUser1 = 506,
 		ConvertedUser2 = 507,
@@ -238,6 +242,7 @@ namespace ixneVio.Api
 		ComittedUser1 = 906,
 		ComittedUser2 = 907,
 		ComittedUser3 = 908,
+		Failed = 990,
 		Discarded = 998,
 		Max = 999
 	}
@@ -256,7 +261,9 @@ namespace ixneVio.Api
 
 	public enum PartnerType
 	{
+		Unknown = 0,
 		SystemPartner = 100,
+		NodeAdministration = 120,
 		Template = 150,
 		TradingPartner = 200,
 		BankingPartner = 250,
@@ -299,6 +306,7 @@ namespace ixneVio.Api
 	{
 		None = 0,
 		Start = 10,
+		Step = 20,
 		PercentChanged = 50,
 		End = 99
 	}
@@ -408,6 +416,7 @@ namespace ixneVio.Api
 		WarningStart = 1500,
 		ResultingDocumentErrorWarning = 1501,
 		ChannelWarningOccured = 1510,
+		ONLINEJOB_ALREADY_EXISTS = 1601,
 		WarningEnd = 1999,
 		ErrorStart = 2000,
 		CannotFindPartner = 2001,
@@ -446,6 +455,7 @@ namespace ixneVio.Api
 		UnableToAnalyseContent = 3001,
 		FailureInBackendObjectTransmitter = 3002,
 		ChannelExceptionOccured = 3003,
+		BackendSenderFailed = 3004,
 		GenericException = 3998,
 		ExceptionEnd = 3999,
 		FatalStart = 9000,

@@ -14,6 +14,7 @@ namespace ixneVio.ClassLib
 	using ixneVio.Data;
 	using Quavito.Eva.Core;
 	using Quavito.Eva.Core.Persistence;
+	using Exception = System.Exception;
 	using Quavito.Collections;
 
     using ICSharpCode.SharpZipLib.GZip ;
@@ -133,7 +134,7 @@ namespace ixneVio.ClassLib
 			}
 		}
 
-		MessageState _stateToSet = MessageState.Unloaded;
+		MessageState _stateToSet = MessageState.InboundReceived;
 
 		NotificationMessageHandling _notificationHandling = NotificationMessageHandling.ForwardToEventAndForget;
 
@@ -174,7 +175,7 @@ namespace ixneVio.ClassLib
 					int rc = 0;
 					while (_channelReceiver.HasMoreMessages)
 					{
-						Data.Message im = null;
+						ixneVio.Data.Message im = null;
 						IChannelMessage cm = null;
 						try
 						{
@@ -215,7 +216,7 @@ namespace ixneVio.ClassLib
 							}
 							// One failing message marks the whole run as Error but does not stop
 							// reception.
-							Job.Environment.AddTask(TaskMessage.ChannelReceiveError, x.Message, im, _coreChannel);
+							Job.Environment.AddTask(TaskMessage.ChannelErrorOccured, x.Message, im, _coreChannel);
 							fr = ActionState.Error;
 						}
 					}
@@ -223,7 +224,7 @@ namespace ixneVio.ClassLib
 				catch(Exception x)
 				{
 					lc .Exception( x);
-					Job.Environment.AddTask(TaskMessage.ChannelReceiveError, x.Message, null, _coreChannel);
+					Job.Environment.AddTask(TaskMessage.ChannelErrorOccured, x.Message, null, _coreChannel);
 					fr = ActionState.Error;
 				}
 				finally
@@ -320,7 +321,7 @@ namespace ixneVio.ClassLib
 			// The message is created in the channel's box, or in the same-named local box when a
 			// routed channel was reconfigured and localizing is enabled. If no local box with that
 			// name exists, the channel's box is kept.
-			Data.Message m = mbx .CreateMessage();
+			ixneVio.Data.Message m = mbx .CreateMessage();
 			importMessage = m;
 			m.Direction = _coreChannel .MessageDirection;
 			if (msg .Sender != null)
@@ -384,7 +385,7 @@ namespace ixneVio.ClassLib
 			// State is assigned last, after attachments exist, so later steps never see a
 			// state-bearing message without its content. Unchanged keeps the state from
 			// CreateMessage.
-			if (MessageStateToSet != MessageState.Unchanged)
+			if (MessageStateToSet != MessageState.None)
 				m.State = MessageStateToSet;
 
 			return true;
@@ -421,7 +422,7 @@ namespace ixneVio.ClassLib
 				// With StrictSingle, an archive holding anything other than exactly one entry is
 				// passed through still compressed. In other modes an archive with several entries
 				// yields only entry 0.
-				if (zip.Size != 1 && handling == AutoUncompressHandling .StrictSingle)
+				if (zip.Size != 1 && handling == AutoUncompressHandling.UncompressIfSingleFileContent)
 				{
 					lc .Warning( "Will not uncompress {0}. It has {1} entries (more than one)", zip .Name, zip.Size);
 					zip .Close();
@@ -436,21 +437,21 @@ namespace ixneVio.ClassLib
 			return s;
 		}
 
-		void ConnectPartners(Data.Message m, IChannelMessage cm)
+		void ConnectPartners(ixneVio.Data.Message m, IChannelMessage cm)
 		{
 			// A missing address under MustFind stops partner matching entirely, so neither partner
 			// nor own location is set.
 			if (cm.Recipient == null && 
-				_coreChannel.RecipientValidation == ChannelAddressValidation .MustFind )
+				_coreChannel.RecipientValidation == ChannelAddressValidation.Required )
 			{
-				Job.Environment.AddTask(TaskMessage.AddressIsNull, "Recipient address is null", m, m);
+				Job.Environment.AddTask(TaskMessage.CannotFindAddress, "Recipient address is null", m, m);
 				return ;
 			}
 
 			if (cm.Sender == null && 
-				_coreChannel.SenderValidation == ChannelAddressValidation .MustFind )
+				_coreChannel.SenderValidation == ChannelAddressValidation.Required )
 			{
-				Job.Environment.AddTask(TaskMessage.AddressIsNull, "Sender address is null", m, m);
+				Job.Environment.AddTask(TaskMessage.CannotFindAddress, "Sender address is null", m, m);
 				return ;
 			}
 
@@ -464,7 +465,7 @@ namespace ixneVio.ClassLib
 
 
 			// perform role exchange
-			if (m.Direction == MessageDirection.Output)
+			if (m.Direction == MessageDirection.Outbound)
 			{
 				recAddr = cm.Sender;
 				senAddr = cm.Recipient;
@@ -481,17 +482,17 @@ namespace ixneVio.ClassLib
 				// UseDefault skips the lookup when a default exists. Otherwise the address is
 				// looked up, and the default is used only when nothing matches and the mode is not
 				// MustFind.
-				if (RecVal == ChannelAddressValidation.UseDefault && DefRecp != null)
+				if (RecVal == ChannelAddressValidation.FixedPartner && DefRecp != null)
 					RecValue = DefRecp;
 				else if (recAddr != null)
-					RecValue = FindPartner( PartnerType.Customer, recAddr.Type, recAddr.Uri );
+					RecValue = FindPartner( PartnerType.SystemPartner, recAddr.Type, recAddr.Uri );
 				
 				if (RecValue == null)
 				{
 					// MustFind records a task but still leaves the message without an own
 					// location. Processing continues.
-					if (RecVal == ChannelAddressValidation.MustFind)
-						Job.Environment.AddTask(TaskMessage.PartnerNotFound, recAddr.Uri + "[" + recAddr.Type.ToString () + "]", m, m);
+					if (RecVal == ChannelAddressValidation.Required)
+						Job.Environment.AddTask(TaskMessage.CannotFindPartner, recAddr.Uri + "[" + recAddr.Type.ToString () + "]", m, m);
 					else
 						RecValue = DefRecp;
 				}
@@ -501,15 +502,15 @@ namespace ixneVio.ClassLib
 			Partner SenValue = null;
 			if (SenVal != ChannelAddressValidation.None)
 			{
-				if (SenVal == ChannelAddressValidation.UseDefault && DefSend != null)
+				if (SenVal == ChannelAddressValidation.FixedPartner && DefSend != null)
 					SenValue = DefSend;
 				else if (senAddr != null)
-					SenValue = FindPartner( PartnerType.Commission, senAddr.Type, senAddr.Uri );
+					SenValue = FindPartner( PartnerType.TradingPartner, senAddr.Type, senAddr.Uri );
 				
 				if (SenValue == null)
 				{
-					if (SenVal == ChannelAddressValidation.MustFind)
-						Job.Environment.AddTask(TaskMessage.SenderNotFound, senAddr.Uri + "[" + senAddr.Type.ToString () + "]", m, m);
+					if (SenVal == ChannelAddressValidation.Required)
+						Job.Environment.AddTask(TaskMessage.CannotFindPartner, senAddr.Uri + "[" + senAddr.Type.ToString () + "]", m, m);
 					else
 						SenValue = DefSend;
 				}
@@ -618,7 +619,7 @@ namespace ixneVio.ClassLib
 
 	public class ReceiveChannelTypeConverter : ChannelTypeConverter 
 	{
-		public ReceiveChannelTypeConverter():base (ChannelDirection.In)
+		public ReceiveChannelTypeConverter():base (ChannelDirection.Receive)
 		{}
 	}
 

@@ -88,7 +88,7 @@ namespace ixneVio.ClassLib
 				throw new Exception("Missing entry for channel");
 			}
 
-			if (Channel.ChannelDirection == ChannelDirection.Receiving)
+			if (Channel.ChannelDirection == ChannelDirection.Receive)
 			{
 				// The created receiver or sender must also implement IProxyableChannel; if it does
 				// not, the cast yields null and the check below throws before any logging or
@@ -165,7 +165,7 @@ namespace ixneVio.ClassLib
 				lc.Exception(ex);
 				// Any failure during initialization or routing is recorded as a channel task and
 				// ends the job instead of propagating.
-				Job.Environment.AddTask(TaskMessage.ChannelError, ex.Message);
+				Job.Environment.AddTask(TaskMessage.ChannelErrorOccured, ex.Message);
 				ret = ActionState.ExitJob;
 				if (_proxy is IDisposable)
 				{

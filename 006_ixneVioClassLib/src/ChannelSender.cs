@@ -163,7 +163,7 @@ namespace ixneVio.ClassLib
 						this.lc.Exception(ex);
 						// A failure on one channel is recorded against all of its messages and the
 						// loop continues with the next channel.
-						this.Job.Environment.AddTask(TaskMessage.ChannelError, ex.Message, GetDataMessages(cms2.Messages), cms2.Channel);
+						this.Job.Environment.AddTask(TaskMessage.ChannelErrorOccured, ex.Message, GetDataMessages(cms2.Messages), cms2.Channel);
 					}
 					finally
 					{
@@ -270,11 +270,11 @@ namespace ixneVio.ClassLib
 				IChannelMessageStateInfo stateInfo = retVals[cm] as IChannelMessageStateInfo;
 				if (stateInfo == null)
 				{
-					this.Job.Environment.AddTask(TaskMessage.MessageError, "Unexpected problem sending the message", cm.Mesage, cm.Mesage);
+					this.Job.Environment.AddTask(TaskMessage.ChannelSendError, "Unexpected problem sending the message", cm.Mesage, cm.Mesage);
 				}
 				else if (!stateInfo.Success)
 				{
-					this.Job.Environment.AddTask(TaskMessage.MessageError, "Code: " + stateInfo.ErrorCode + "  Info: " + stateInfo.ErrorText, cm.Mesage, cm.Mesage);
+					this.Job.Environment.AddTask(TaskMessage.ChannelSendError, "Code: " + stateInfo.ErrorCode + "  Info: " + stateInfo.ErrorText, cm.Mesage, cm.Mesage);
 				}
 				else
 				{
@@ -349,7 +349,7 @@ namespace ixneVio.ClassLib
 
 			msg.Subject = cm.Mesage.Subject;
 			msg.SystemUniqueId = cm.Mesage.Oid.ToString("N");
-			ZipType zipType = ZipType.NotZip;
+			ZipType zipType = ZipType.None;
 
 			if (cm.Sender != null)
 			{
@@ -375,7 +375,7 @@ namespace ixneVio.ClassLib
 				Stream attchCont = null;
 				string attchName = attch.Filename;
 
-				if (zipType == ZipType.NotZip)
+				if (zipType == ZipType.None)
 				{
 					attchCont = attch.OpenReadStream();
 				}
@@ -400,7 +400,7 @@ namespace ixneVio.ClassLib
 			fileName = attch.Filename;
 			switch ((ZipType) zipType)
 			{
-				case ZipType.NotZip:
+				case ZipType.None:
 					return attch.OpenReadStream();
 
 				case ZipType.GZip:
@@ -411,7 +411,6 @@ namespace ixneVio.ClassLib
 						// The memory stream must stay open after the compressor is closed so its
 						// bytes can still be read.
 						gzip.IsStreamOwner = false;
-						gzip.Password = null;
 
 						Stream rOutput = attch.OpenReadStream();
 
@@ -472,7 +471,7 @@ namespace ixneVio.ClassLib
 				{
 					// An unresolvable fixed name is reported for each message and the message is
 					// skipped.
-					Job.Environment.AddTask(TaskMessage.ProgramIntegritiyError, "ChannelName " + _fixedChannelName, m, m);
+					Job.Environment.AddTask(TaskMessage.CannotFindChannel, "ChannelName " + _fixedChannelName, m, m);
 
 				}
 			}
@@ -481,7 +480,7 @@ namespace ixneVio.ClassLib
 
 				if (m.Recipient == null)
 				{
-					Job.Environment.AddTask(TaskMessage.ProgramIntegritiyError, "Message has no recipient", m, m);
+					Job.Environment.AddTask(TaskMessage.CannotFindAddress, "Message has no recipient", m, m);
 				}
 				else
 				{
@@ -498,7 +497,7 @@ namespace ixneVio.ClassLib
 
 					if (cc == null)
 					{
-						Job.Environment.AddTask(TaskMessage.AddressNotFound, m.Recipient.Name + ": No default channel", m, m.Recipient);
+						Job.Environment.AddTask(TaskMessage.CannotFindAddress, m.Recipient.Name + ": No default channel", m, m.Recipient);
 					}
 				}
 			}
@@ -531,7 +530,7 @@ namespace ixneVio.ClassLib
 					// settnings
 					// If sender needs not to be separeted - take the default address for this
 					// configured channel
-					if (cc.SenderValidation == ChannelAddressValidation.IgnoreSender)
+					if (cc.SenderValidation == ChannelAddressValidation.FixedPartner)
 					{
 						// With IgnoreSender, the channel's default sender always overrides the
 						// message's sender.
@@ -542,9 +541,9 @@ namespace ixneVio.ClassLib
 						// if the Sender is configured to have and it is not specified in the
 						// messsage (m.Sender == null) then Failed, else take the default address
 						// for this configured channel.
-						if (cc.SenderValidation == ChannelAddressValidation.FailIfNoSender)
+						if (cc.SenderValidation == ChannelAddressValidation.Required)
 						{
-							Job.Environment.AddTask(TaskMessage.NoSenderAddress, m.ToString(), m, m);
+							Job.Environment.AddTask(TaskMessage.CannotFindAddress, m.ToString(), m, m);
 							// The message is dropped from sending; only the task records it.
 							continue;
 						}
@@ -558,7 +557,7 @@ namespace ixneVio.ClassLib
 					AddressType ct_recipient = cc.Channel.AddressType;
 
 					// Validation of recipient's address according to the configuration
-					if (cc.RecipientValidation == ChannelAddressValidation.IgnoreSender)
+					if (cc.RecipientValidation == ChannelAddressValidation.FixedPartner)
 					{
 						// if the IgnoreSender Validation is configured - then the Recipient is
 						// ignored also.
@@ -569,9 +568,9 @@ namespace ixneVio.ClassLib
 						// if the Recipient has not been specified in the Message and if the
 						// configuration demands the address, then fail, elso take the
 						// DefaultRecipient from the configured Channel.						
-						if (cc.RecipientValidation == ChannelAddressValidation.FailIfNoSender)
+						if (cc.RecipientValidation == ChannelAddressValidation.Required)
 						{
-							Job.Environment.AddTask(TaskMessage.NoSenderAddress, m.ToString(), m, m);
+							Job.Environment.AddTask(TaskMessage.CannotFindAddress, m.ToString(), m, m);
 							continue;
 						}
 						else
@@ -606,9 +605,9 @@ namespace ixneVio.ClassLib
 						}
 						// A missing address fails the message only under FailIfNoSender; otherwise
 						// it is sent with a null address.
-						if (abRecipient == null && cc.RecipientValidation == ChannelAddressValidation.FailIfNoSender)
+						if (abRecipient == null && cc.RecipientValidation == ChannelAddressValidation.Required)
 						{
-							Job.Environment.AddTask(TaskMessage.AddressNotFound, "Type: " + ct_recipient + " for " + m.Recipient.Name, m, m.Recipient);
+							Job.Environment.AddTask(TaskMessage.CannotFindAddress, "Type: " + ct_recipient + " for " + m.Recipient.Name, m, m.Recipient);
 							continue;
 						}
 					}
@@ -617,9 +616,9 @@ namespace ixneVio.ClassLib
 						// The sender's address is looked up with the same address type as the
 						// recipient's.
 						abSender = m.Sender.FindAddress(ct_recipient);
-						if (abSender == null && cc.SenderValidation == ChannelAddressValidation.FailIfNoSender)
+						if (abSender == null && cc.SenderValidation == ChannelAddressValidation.Required)
 						{
-							Job.Environment.AddTask(TaskMessage.AddressNotFound, "Type: " + ct_recipient + " for " + m.Sender.Name, m, m.Sender);
+							Job.Environment.AddTask(TaskMessage.CannotFindAddress, "Type: " + ct_recipient + " for " + m.Sender.Name, m, m.Sender);
 							continue;
 						}
 					}
@@ -691,7 +690,7 @@ namespace ixneVio.ClassLib
 	public class SendChannelTypeConverter : ChannelTypeConverter
 	{
 		public SendChannelTypeConverter()
-			: base(ChannelDirection.Sending) { }
+			: base(ChannelDirection.Send) { }
 	}
 
 	#endregion ChannelTypeConverter SendChannelTypeConverter

@@ -9,8 +9,6 @@ using ixneVio.ClassLib.Jobs;
 using Quavito.Goma;
 using Quavito.Collections;
 using Quavito.Eva.Core;
-using Quavito.Misc;
-using Quavito.Goma.Collections;
 
 namespace ixneVio.ClassLib
 {
@@ -36,7 +34,7 @@ namespace ixneVio.ClassLib
                 // The log context is created on first use.
                 if (_lc == null)
                 {
-                    _lc = LogMan.CreateLogContext("EventRouteResultSetter");
+                    _lc = LogMan.CreateLogContext("EventRouteResultSetter", "");
                 }
                 return _lc;
             }

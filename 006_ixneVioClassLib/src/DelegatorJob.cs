@@ -28,12 +28,12 @@ namespace ixneVio.ClassLib
 		/// By default only messages whose task state is at or below this warning level are
 		/// delegated.
 		/// </summary>
-		TaskMessage _maxTaskState = TaskMessage.Warning_1999;
+		TaskMessage _maxTaskState = TaskMessage.WarningEnd;
 		DelegateStartCriterion _startCriterion = DelegateStartCriterion.IfMessagesAvailable;
 
 		string _msgBoxName;
 		MessageBox _messageBox;
-		MessageState _messageState = MessageState.CheckedOut_0999;
+		MessageState _messageState = MessageState.Max;
 
 		bool _useOutputMessages;
 
@@ -147,7 +147,7 @@ namespace ixneVio.ClassLib
 			{
 				using (ITransaction trans = this.Job.LocalApp.WriteTransaction())
 				{
-					this.Job.Environment.AddTask(TaskMessage.JobError, "Unable to find Job " + DelegateJob, this.Job.Environment.RunningMainJob, this.Job.Environment.RunningMainJob);
+					this.Job.Environment.AddTask(TaskMessage.MissingJobDefinition, "Unable to find Job " + DelegateJob, this.Job.Environment.RunningMainJob, this.Job.Environment.RunningMainJob);
 					trans.Commit();
 				}
 				return null;
@@ -211,7 +211,7 @@ namespace ixneVio.ClassLib
 		protected int SetActualDelegaterJob(ArrayList msgs)
 		{
 			int count = 0;
-			using (App.WriteTransaction())
+			using (ITransaction tx = App.WriteTransaction())
 			{
 				foreach (Message m in msgs)
 				{
@@ -228,7 +228,7 @@ namespace ixneVio.ClassLib
 						}
 					}
 				}
-				App.Commit();
+				tx.Commit();
 			}
 			return count;
 		}

@@ -5,6 +5,7 @@ using ixneVio.Api;
 using ixneVio.ClassLib;
 using ixneVio.BaseLib;
 using ixneVio.Data;
+using Quavito.Eva.Core;
 using ixneVio.ClassLib.Maps;
 
 namespace ixneVio.ClassLib

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using ixneVio.Api;
 using ixneVio.ClassLib;
 using ixneVio.Data;
+using Quavito.Eva.Core;
 
 using ixneVio.ClassLib.Analyzers;
 using ixneVio.BaseLib;
@@ -162,7 +163,7 @@ namespace ixneVio.ClassLib
 							catch(Exception exc)
 							{
 								_logContext.Exception(exc);
-								Job.Environment.AddTask(ixneVio.Api.TaskMessage.GenericAnalyserError,exc.Message,m,m);
+								Job.Environment.AddTask(ixneVio.Api.TaskMessage.UnableToAnalyseContent,exc.Message,m,m);
 							}
 							// Closed outside the inner try, so it runs after a caught error but
 							// not if logging the error throws.
@@ -171,7 +172,7 @@ namespace ixneVio.ClassLib
 
 						// set that the message is analysed
 						// ( this can be inheriden and overwritten in derived classes)
-						if (m.TaskState < Api.TaskMessage.EntityAnalyzerErrors)
+						if (m.TaskState < Api.TaskMessage.ErrorStart)
 						{
 							m.Analyzed = true;
 						}
@@ -179,7 +180,7 @@ namespace ixneVio.ClassLib
 					catch(Exception exc)
 					{
 						_logContext.Exception(exc);
-						Job.Environment.AddTask(ixneVio.Api.TaskMessage.GenericAnalyserError,exc.Message,m,m);
+						Job.Environment.AddTask(ixneVio.Api.TaskMessage.UnableToAnalyseContent,exc.Message,m,m);
 					}
 					analyzerTrans.Commit();
 				} // using analyser trans
@@ -319,7 +320,7 @@ namespace ixneVio.ClassLib
 				}
 				else if (analyzer is ITypedEntityAnalyzer)
 				{
-					IObjectReader reader = Analyzers.Utils.GetConfiguredReader(analyzerDef.CoreObjectReader,s);
+					IObjectReader reader = Utils.GetConfiguredReader(analyzerDef.CoreObjectReader,s);
 					Type[] types = GetAnalyzerTypes(analyzerDef);
 					((ITypedEntityAnalyzer)analyzer).Initialize(reader,types);
 				}
@@ -474,15 +475,15 @@ namespace ixneVio.ClassLib
 			}
 			// Missing own location raises a task only when its identification is not None; missing
 			// trading partner always does.
-			Partner ownLocation	= FindPartner(PartnerType.OwnLocation,ownAddress.Type,ownAddress.Uri,ownPit,ic);
+			Partner ownLocation	= FindPartner(PartnerType.SystemPartner,ownAddress.Type,ownAddress.Uri,ownPit,ic);
 			Partner partner		= FindPartner(PartnerType.TradingPartner,partnerAddress.Type,partnerAddress.Uri,pit,ic);
 			if ((ownLocation == null)&&(ownPit != PartnerIdentificationType.None))
 			{
-				Job.Environment.AddTask(TaskMessage.OwnLocationNotFound,ownPit.ToString() + ": " + ownAddress.Uri + " [" + ownAddress.Type.ToString() + "]" + switchInfo,ic,ic);
+				Job.Environment.AddTask(TaskMessage.CannotFindLocation,ownPit.ToString() + ": " + ownAddress.Uri + " [" + ownAddress.Type.ToString() + "]" + switchInfo,ic,ic);
 			}
 			if (partner == null)
 			{
-				Job.Environment.AddTask(TaskMessage.PartnerNotFound,pit.ToString() + ": " + partnerAddress.Uri + " [" + partnerAddress.Type.ToString() + "]" + switchInfo,ic,ic);
+				Job.Environment.AddTask(TaskMessage.CannotFindPartner,pit.ToString() + ": " + partnerAddress.Uri + " [" + partnerAddress.Type.ToString() + "]" + switchInfo,ic,ic);
 			}
 			ic.Partner		= partner;
 			ic.OwnLocation	= ownLocation;
@@ -544,7 +545,7 @@ namespace ixneVio.ClassLib
 			Quavito.Collections.IReadSet set = null;
 			switch(pit)
 			{
-				case PartnerIdentificationType.Address:
+				case PartnerIdentificationType.ByInterchangeAddress:
 					q = App.CreateQuery(typeof(AddressBase));
 					q.Criterion = q.Field("Node") == App.Node & q.Field("Uri") == uri;
 					if (at != AddressType.None)
@@ -563,10 +564,10 @@ namespace ixneVio.ClassLib
 						}
 					}
 					break;
-				case PartnerIdentificationType.GLN:
+				case PartnerIdentificationType.ByGlobalIdentificationNumber:
 					result = App.Node.FindPartnerByGLN(pt,uri);
 					break;
-				case PartnerIdentificationType.PartnerNumber:
+				case PartnerIdentificationType.ByTeilnehmerNummer:
 					q = App.CreateQuery(typeof(Partner));
 					q.Criterion = q.Field("Node") == App.Node;
 					q.Criterion &= q.Field("Type") == pt;
@@ -578,14 +579,14 @@ namespace ixneVio.ClassLib
 						result = set[0] as Partner;
 					}
 					break;
-				case PartnerIdentificationType.BackendReference:
+				case PartnerIdentificationType.ByBackendReference:
 					result = App.Node.FindPartnerByBackendReference(pt,uri);
 					break;
-				case PartnerIdentificationType.DefaultSystemPartner:
+				case PartnerIdentificationType.SetToDefaultSystemPartner:
 					result = App.Node.DefaultSystemPartner;
 					break;
-				case PartnerIdentificationType.MessagePartner:
-					if (pt == PartnerType.OwnLocation)
+				case PartnerIdentificationType.SetToMessageCommunicationPartner:
+					if (pt == PartnerType.SystemPartner)
 					{
 						result = ic.Attachment.Message.OwnLocation;
 					}

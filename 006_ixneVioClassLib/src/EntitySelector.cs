@@ -1,16 +1,12 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using Quavito.Eva.Actions;
-using Quavito.Eva.Actions.Serialization;
 
 using System.ComponentModel.Design;
 using System.Xml.Serialization;
 
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Workflow;
-using Quavito.Eva.Transactions;
 
 using ixneVio.BaseLib;
 using ixneVio.Api;
@@ -157,7 +153,7 @@ namespace ixneVio.ClassLib
 			{
 				//Find partner if partner ID is given an reduce selection to that partner:
 				Partner selectedPartner = FindPartner(PartnerTNr);
-				if (selectedPartner is not null)
+				if (selectedPartner != null)
 					lc.Info("Entities for partner {0} only",selectedPartner.Name);
 				
 				// The state limits apply to message, attachment, interchange and document. A
@@ -245,7 +241,7 @@ namespace ixneVio.ClassLib
 						return false;
 
 					TypeSet ts = part.FindTypeSet(d.Message.Direction, d.EntityType, SelectEntityType);
-					if (ts is not null) // we have found a typeset from this document to the target entity type, so we accept it
+					if (ts != null) // we have found a typeset from this document to the target entity type, so we accept it
 						return true;
 					else
 						return false;
@@ -254,7 +250,7 @@ namespace ixneVio.ClassLib
 			return true;
 		}
 		
-		private TaskMessage _taskStateLimit_less = TaskMessage.Warn;
+		private TaskMessage _taskStateLimit_less = TaskMessage.WarningStart;
 		private MessageState _stateLimit_less = MessageState.Failed;
 
 #region Members

@@ -5,11 +5,7 @@ using System.Runtime.Remoting;
 
 
 using Quavito.Eva;
-using Quavito.Eva.Log;
-using Quavito.Eva.Collections;
 using Quavito.Eva.Core;
-using Quavito.Eva.Actions;
-using Quavito.Eva.Actions.Serialization;
 
 using ixneVio.BaseLib;
 

@@ -231,7 +231,7 @@ namespace ixneVio.ClassLib
             {
                 return;
             }
-            using (Quavito.Eva.Core.IReadTransaction t = this.Job.LocalApp.ReadTransaction())
+            using (Quavito.Eva.Core.ITransaction t = this.Job.LocalApp.ReadTransaction())
             {
                 _jobDef =
                     App.FindObject(App.Node.AccessableJobs, "Name", RouteToJob)

@@ -132,7 +132,7 @@ namespace ixneVio.ClassLib
                     {
                         nextStandardOut = "Program: "+_externalCommand;
                     }
-                    this.Job.Environment.AddTask(TaskMessage.ProcessFault,
+                    this.Job.Environment.AddTask(TaskMessage.ExternalProgramFailed,
                         nextStandardOut);
                 }
             }
@@ -140,7 +140,7 @@ namespace ixneVio.ClassLib
             {
                 lc.Exception(e);
                 result = ActionState.Error;
-                this.Job.Environment.AddTask(TaskMessage.ProcessFault,e.Message);
+                this.Job.Environment.AddTask(TaskMessage.ExternalProgramFailed,e.Message);
             }
             finally
             {

@@ -117,7 +117,7 @@ namespace ixneVio.ClassLib
 			{
 				lc.Exception(ex);
 				retV = ActionState.Error;
-				Job.Environment.AddTask(TaskMessage.ExceptionRaised, ex.Message);
+				Job.Environment.AddTask(TaskMessage.ExternalProgramFailed, ex.Message);
 			}
 		    finally
 			{
@@ -185,7 +185,7 @@ namespace ixneVio.ClassLib
                     if(stdOut == null)
                         stdOut = "Program: " + si.FileName + " " +  si.Arguments;
                     
-                    Job.Environment.AddTask(TaskMessage.ExceptionRaised, stdOut, a);
+                    Job.Environment.AddTask(TaskMessage.ExternalProgramFailed, stdOut, a);
 					ret = false;
                 }
 			}
@@ -193,7 +193,7 @@ namespace ixneVio.ClassLib
 			catch (Exception ex)
 			{
 				lc.Exception(ex);
-                Job.Environment.AddTask(TaskMessage.ExceptionRaised, ex.Message, a);
+                Job.Environment.AddTask(TaskMessage.ExternalProgramFailed, ex.Message, a);
                 if (inputStream != null)
                     inputStream.Close();
 				ret = false;

@@ -4,6 +4,7 @@ using ixneVio.BaseLib;
 using ixneVio.Data;
 using ixneVio.Api;
 using Quavito.Eva.Core;
+using Application = ixneVio.Data.Application;
 using System.IO;
 
 namespace ixneVio.ClassLib
@@ -176,8 +177,6 @@ namespace ixneVio.ClassLib
 	/// Raised for each channel message handled.
 	/// </summary>
 	public delegate void ChannelMessageHandler(object sender, ChannelMessageHandlerArgs args);
-
-	public delegate void EndRunHandler(object sender, ProcessRunEventArgs args);
 
 	public delegate void EntitiesSelected(object selector, EntitySelectionArgs args);
 

@@ -10,9 +10,7 @@ using ixneVio.Data;
 
 
 using Quavito.Collections;
-using Quavito.Marble;
 using Quavito.Eva.Core;
-using Quavito.Interfaces;
 
 namespace ixneVio.ClassLib
 {
@@ -442,7 +440,7 @@ namespace ixneVio.ClassLib
                 lc.LogException(ex);
                 // Exceptions are turned into a JobException task and an Error result and are not
                 // rethrown to the caller.
-                Environment.AddTask(TaskMessage.JobException, sName + ": " +  ex.Message);
+                Environment.AddTask(TaskMessage.GenericException, sName + ": " +  ex.Message);
 
                 actionstate = ActionState.Error;
             }
@@ -470,7 +468,7 @@ namespace ixneVio.ClassLib
 		{
 			// The box gets its Job reference when added, so steps can reach the job before any
 			// run.
-			this.Items.Add((Object)b);
+			this.Items.Add(b);
 
 			b.Job = this;
 			SetChanged();

@@ -76,7 +76,7 @@ namespace ixneVio.ClassLib
             {
                 using (Quavito.Eva.Core.ITransaction t = this.Job.LocalApp.WriteTransaction())
                 {
-                    Job.Environment.AddTask(TaskMessage.XmlError,
+                    Job.Environment.AddTask(TaskMessage.MissingJobDefinition,
                         "Unable to find Job " + this.ExecuteJob, //Message
                         Job.Environment.RunningMainJob,
                         Job.Environment.RunningMainJob);

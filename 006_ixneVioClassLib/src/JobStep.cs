@@ -6,7 +6,6 @@ using ixneVio.ClassLib;
 using ixneVio.Data;
 using ixneVio.Api;
 using ixneVio.ClassLib.Maps;
-using ixneVio.ClassLib.Maps.Core;
 
 namespace ixneVio.ClassLib
 {

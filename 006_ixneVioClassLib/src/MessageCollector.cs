@@ -7,6 +7,7 @@ using ixneVio.Api;
 
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 
 namespace ixneVio.ClassLib
 {
@@ -35,14 +36,14 @@ namespace ixneVio.ClassLib
 		/// Only messages whose state lies between the minimum and maximum, both inclusive, are
 		/// collected; with both at Produced only Produced messages qualify.
 		/// </summary>
-		private MessageState _minStateToCollect = MessageState.Produced;
+		private MessageState _minStateToCollect = MessageState.Converted;
 		public MessageState MinStateToCollect
 		{
 			get{ return _minStateToCollect; }
 			set{ _minStateToCollect = value; }
 		}
 
-        private MessageState _maxStateToCollect = MessageState.Produced;
+        private MessageState _maxStateToCollect = MessageState.Converted;
         public MessageState MaxStateToCollect
         {
             get { return _maxStateToCollect; }

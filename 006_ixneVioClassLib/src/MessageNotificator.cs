@@ -26,7 +26,7 @@ namespace ixneVio.ClassLib
             set { _channelName = value; }
         }
 
-        private MessageState _stateToSet = MessageState.Send;
+        private MessageState _stateToSet = MessageState.Sent;
 
         [Description("The state the message should receive, if this actions succeeds, or None if no state should be set")]
         public MessageState MessageStateToSet
@@ -90,7 +90,7 @@ namespace ixneVio.ClassLib
                         catch (Exception ex)
                         {
                             lc.Exception(ex);
-                            Job.Environment.AddTask(TaskMessage.MessageNotification_Exception, ex.Message, _coreChannel,
+                            Job.Environment.AddTask(TaskMessage.GenericException, ex.Message, _coreChannel,
                                                     _coreChannel);
                         }
                         finally
@@ -137,7 +137,7 @@ namespace ixneVio.ClassLib
                         m.State = MessageStateToSet;
                 }
                 else
-                    Job.Environment.AddTask(TaskMessage.MessageNotification_ErrorCodeInfo,
+                    Job.Environment.AddTask(TaskMessage.ChannelSendError,
                                             "Code: " + stateInfo.ErrorCode + "  Info: " + stateInfo.ErrorText, m, m);
             }
         }
@@ -196,7 +196,7 @@ namespace ixneVio.ClassLib
                 {
                     if (m.ComNotificationReceiver == null)
                     {
-                        Job.Environment.AddTask(TaskMessage.MessageNotification_NoReceiver, m.ToString(), m, m);
+                        Job.Environment.AddTask(TaskMessage.CannotFindNotificationAddress, m.ToString(), m, m);
                     }
                     else
                         output.Add(m);

@@ -20,7 +20,7 @@ namespace ixneVio.ClassLib
 		{
 		}
 	
-		private MessageState _stateToSet = MessageState.Created;
+		private MessageState _stateToSet = MessageState.Entry;
 		public MessageState StateToSet
 		{
 			get{ return _stateToSet; }
@@ -55,7 +55,7 @@ namespace ixneVio.ClassLib
 					{
 						// Messages whose task state is Minor or worse count as failed and keep
 						// their state unless ChangeFailedMessages is set.
-						if( (ChangeFailedMessages == false) && (msg.TaskState>=TaskState.Minor) )
+						if( (ChangeFailedMessages == false) && (msg.TaskState>=TaskMessage.WarningStart) )
 						{
 							_logContext.Trace("Ignoring failed message : {0}" , msg);
 						}

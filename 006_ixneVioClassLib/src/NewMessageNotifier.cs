@@ -11,6 +11,7 @@ using ixneVio.ClassLib.Maps;
 using Quavito.Collections;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 using Quavito.Goma;
 
 

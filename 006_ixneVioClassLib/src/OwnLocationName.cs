@@ -45,7 +45,7 @@ namespace ixneVio.ClassLib
 			Partner foundPartner=null;
 			Quavito.Goma.Query qLocation=context.App.CreateQuery(typeof(Location));
 			qLocation.Criterion=qLocation.Field("Node") == context.App.Node;
-			qLocation.Criterion &= qLocation.Field("PartnerType") == PartnerType.Own;
+			qLocation.Criterion &= qLocation.Field("PartnerType") == PartnerType.SystemPartner;
 			qLocation.Criterion &=qLocation.Field("GLN") == gln;
 			Quavito.Collections.IReadSet locations=qLocation.Execute();
 			if(locations.Count>0)

@@ -1,7 +1,6 @@
 using System.Collections.Specialized;
 using System.ComponentModel;
 
-using Quavito.Eva.Actions;
 using Quavito.Eva.Core;
 
 using ixneVio.Api;

@@ -3,9 +3,9 @@ using System.Threading;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
-using Quavito.Security;
 using Quavito.Eva;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 using Quavito.Eva.Core;
 using ixneVio.Api;
 using ixneVio.Data;
@@ -198,7 +198,7 @@ namespace ixneVio.ClassLib
                 this._app = app;
                 this._app.Context.StopRefreshPersistentData = true;
 
-                _processingState = ProcessingState.Initialized;
+                _processingState = ProcessingState.InitializedAndReady;
                 _processResult = ActionState.Ok;
             }
         }
@@ -227,9 +227,9 @@ namespace ixneVio.ClassLib
             _app.ClientSession = _session;
             _app.Context.StopRefreshPersistentData = true;
             _taskHash = new Hashtable();
-            _worstTaskMessage = TaskMessage.Ok;
+            _worstTaskMessage = TaskMessage.None;
 
-            _processingState = ProcessingState.Prepared;
+            _processingState = ProcessingState.Preparing;
             _jobThread = null;
             this._app.Context.TransactionMissingCallback += new TransactionMissingHandler(OnTAMissing);
             this._app.Context.TransactionCouldBeClosedCallback += new TransactionCouldBeClosedHandler(OnTAClose);
@@ -294,15 +294,15 @@ namespace ixneVio.ClassLib
         {
             // Example: a result of Ok with only Information-level tasks gives Finished, while any
             // Warning-level task gives Failed even though the result is Ok.
-            if (_processResult == ActionState.Ok && _worstTaskMessage < TaskMessage.Warning)
+            if (_processResult == ActionState.Ok && _worstTaskMessage < TaskMessage.WarningStart)
             {
                 // Processing ok
-                _processingState = ProcessingState.Finished;
+                _processingState = ProcessingState.SuccessfullyDone;
             }
             else
             {
                 // Processing not ok
-                _processingState = ProcessingState.Failed;
+                _processingState = ProcessingState.DoneWithErrors;
             }
 
             // Removing a freshly created delegate works because delegate equality compares the
@@ -752,7 +752,7 @@ namespace ixneVio.ClassLib
 
                 switch (TaskMessageManager.GetSeverity(tm))
                 {
-                    case TaskMessageSeverity.Information:
+                    case TaskMessageSeverity.Notification:
                         this.CurrentLogContext.Info("Adding Task {0}: {1}", tm, info);
                         break;
                     case TaskMessageSeverity.Warning:

@@ -10,6 +10,8 @@ using ixneVio.Data;
 using ixneVio.ClassLib.Channels;
 
 using Quavito.Eva.Core.Persistence;
+
+using Exception = System.Exception;
 using Quavito.Eva.Core;
 
 namespace ixneVio.ClassLib
@@ -108,7 +110,7 @@ namespace ixneVio.ClassLib
 				}
 				catch (System.Exception e)
 				{	lc.Exception(e);
-					this.Job.Environment.AddTask(TaskMessage.NotificationSendFailed, e.Message, _coreChannel, _coreChannel);
+					this.Job.Environment.AddTask(TaskMessage.ChannelSendError, e.Message, _coreChannel, _coreChannel);
 				}
 				// The sender is disposed only on the normal path; the exceptions thrown above
 				// leave this line unreached.

@@ -7,6 +7,7 @@ using ixneVio.BaseLib;
 using ixneVio.Data;
 
 using ixneVio.ClassLib.Maps;
+using ixneVio.ClassLib.Analyzers;
 
 namespace ixneVio.ClassLib
 {
@@ -147,7 +148,7 @@ namespace ixneVio.ClassLib
 			else if(rcType == typeof(XmlWriterConfig))
 			{
 				XmlObjectWriter xw = new XmlObjectWriter();
-				xw.XMLBehaviour = (rc as XmlWriterConfig).XMLBehaviour;
+				xw.XMLBehaviour = (XmlObjectWriter.XMLProperty)(rc as XmlWriterConfig).XMLBehaviour;
 				xw.RootPath = (rc as XmlWriterConfig).ContainerizationRootPath;
 				xw.SupressXmlStandAlone = ((XmlWriterConfig) rc).SupressXmlStandAlone;
 				xw.WriteEmptyTag = ((XmlWriterConfig)rc).WriteEmptyTag;
@@ -216,7 +217,7 @@ namespace ixneVio.ClassLib
 		/// analyzer can implement more than one. Typed analyzers get a configured reader and the
 		/// resolved types.
 		/// </summary>
-		public static IEntityAnalyzer GetInitializedAnalyzer(EntityAnalyzer analyzerDef, Stream s)
+		public static IEntityAnalyzer GetInitializedAnalyzer(ixneVio.Data.EntityAnalyzer analyzerDef, Stream s)
 		{
 			IEntityAnalyzer analyzer = null;
 			analyzer = analyzerDef.GetAnalyzerrInstance() as IEntityAnalyzer;
@@ -250,7 +251,7 @@ namespace ixneVio.ClassLib
 		/// Keeps the order of the definition's types, which decides the analyzer's first type. Any
 		/// type that cannot be loaded aborts the whole call.
 		/// </summary>
-		public static Type[] GetAnalyzerTypes(EntityAnalyzer analyerDef)
+		public static Type[] GetAnalyzerTypes(ixneVio.Data.EntityAnalyzer analyerDef)
 		{
 			ArrayList types = new ArrayList();
 			foreach(EntityType etype in analyerDef.Types)

@@ -1,5 +1,4 @@
 using System;
-using ixneVio.Api.Maps;
 using ixneVio.ClassLib.Maps;
 using ixneVio.Data;
 

@@ -1,18 +1,13 @@
 using System;
 using Quavito.Eva;
 using Quavito.Collections;
-using Quavito.Streams;
+using Set = Quavito.Collections.Set;
 using Quavito.Goma;
-using Quavito.Goma.Engines;
 using Quavito.Eva.Attributes;
 using Quavito.Goma.Attributes;
 
 using ixneVio.Api;
-using Quavito.CodeUtilities;
-using Quavito.Eva.Core.Expressions;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Core.Services;
-using Quavito.Goma.Expressions;
 using Quavito.Eva.Core.Formatters;
 using Quavito.Eva.Core;
 using System.Reflection;
@@ -87,7 +82,7 @@ namespace ixneVio.Data
         /// public void Initialize(ixneVio.Api.AddressType at)
         /// </summary>
         /// <param name="at"></param>
-        [ManagedMethod(MethodType.Initializer)]
+        [ManagedMethod(MethodType.Initialize)]
         public void Initialize(AddressType at)
         {
             // Copies the partner's node before setting the type, so an address created under a
@@ -109,16 +104,16 @@ namespace ixneVio.Data
             // GetTypeByAddressType maps AnsiX12, and ValueSet turns off implicit validation, so
             // stored values outside this set are not rejected.
             Set s = new Set();
-            s.Insert(AddressType.Edi);
-            s.Insert(AddressType.Custom);
-            s.Insert(AddressType.Email);
+            s.Insert(AddressType.EdifactUNB);
+            s.Insert(AddressType.CustomInterchange);
+            s.Insert(AddressType.EMail);
             s.Insert(AddressType.Http);
             s.Insert(AddressType.Harddisk);
             s.Insert(AddressType.EdiInt);
             s.Insert(AddressType.X400);
             s.Insert(AddressType.Ftp);
-            s.Insert(AddressType.CustomH);
-            s.Insert(AddressType.Document);
+            s.Insert(AddressType.CustomCommunication);
+            s.Insert(AddressType.DocumentAddress);
             return s;
         }
 
@@ -147,7 +142,7 @@ namespace ixneVio.Data
         /// <summary>
         /// public void OnCommit()
         /// </summary>
-        [ManagedMethod(MethodType.Notifier)]
+        [ManagedMethod(MethodType.OnCommit)]
         public void OnCommit()
         {
             // On commit, the first address of its main type becomes that partner's default. This
@@ -294,7 +289,7 @@ namespace ixneVio.Data
         /// <summary>
         /// public void Delete()
         /// </summary>
-        [ManagedMethod(MethodType.Elimination)]
+        [ManagedMethod(MethodType.Delete)]
         public void Delete()
         {
             _data.Delete();
@@ -310,19 +305,19 @@ namespace ixneVio.Data
             Type t = null;
             switch(at)
             {
-                case ixneVio.Api.AddressType.Edi:
+                case ixneVio.Api.AddressType.EdifactUNB:
                     t = typeof(EdifactUNBAddress);
                     break;
-                case ixneVio.Api.AddressType.Email:
+                case ixneVio.Api.AddressType.EMail:
                     t = typeof(EMailAddress);
                     break;
                 case ixneVio.Api.AddressType.Harddisk:
                     t = typeof(HarddiskAddress);
                     break;
-                case ixneVio.Api.AddressType.Document:
+                case ixneVio.Api.AddressType.DocumentAddress:
                     t = typeof(DocumentAddress);
                     break;
-                case ixneVio.Api.AddressType.Custom:
+                case ixneVio.Api.AddressType.CustomInterchange:
                     t = typeof(CustomAddress);
                     break;
                 case ixneVio.Api.AddressType.Http:
@@ -337,12 +332,12 @@ namespace ixneVio.Data
                 case ixneVio.Api.AddressType.X400:
                     t = typeof(X400Address);
                     break;
-                case ixneVio.Api.AddressType.CustomH:
+                case ixneVio.Api.AddressType.CustomCommunication:
                     // CustomH shares the CustomAddress view, so
                     // GetAddressTypeByType(typeof(CustomAddress)) gives back Custom, not CustomH.
                     t = typeof(CustomAddress);
                     break;
-                case ixneVio.Api.AddressType.AnsiX12:
+                case ixneVio.Api.AddressType.AnsiX12ISA:
                     t = typeof(AnsiX12ISAAddress);
                     break;
                 default:
@@ -436,15 +431,15 @@ namespace ixneVio.Data
                switch (t.Name)
         {
             case "EdifactUNBAddress":
-            return ixneVio.Api.AddressType.Edi;
+            return ixneVio.Api.AddressType.EdifactUNB;
             case "EMailAddress":
-            return ixneVio.Api.AddressType.Email;
+            return ixneVio.Api.AddressType.EMail;
             case "HarddiskAddress":
             return ixneVio.Api.AddressType.Harddisk;
             case "DocumentAddress":
-            return ixneVio.Api.AddressType.Document;
+            return ixneVio.Api.AddressType.DocumentAddress;
             case "CustomAddress":
-            return ixneVio.Api.AddressType.Custom;
+            return ixneVio.Api.AddressType.CustomInterchange;
             case "HttpAddress":
             return ixneVio.Api.AddressType.Http;
             case "FtpAddress":
@@ -454,9 +449,9 @@ namespace ixneVio.Data
             case "X400Address":
             return ixneVio.Api.AddressType.X400;
             case "CustomCommunicationAddress":
-            return ixneVio.Api.AddressType.CustomH;
+            return ixneVio.Api.AddressType.CustomCommunication;
             case "AnsiX12ISAAddress":
-                return ixneVio.Api.AddressType.AnsiX12;
+                return ixneVio.Api.AddressType.AnsiX12ISA;
             default:
             return ixneVio.Api.AddressType.None;
 

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Text;
 using Quavito.Eva;
 using Quavito.Eva.Core;
-using Quavito.Goma.Expressions;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Core.Expressions;
 using Quavito.Goma;
 using Quavito.Eva.Attributes;
 using Quavito.Goma.Attributes;
@@ -24,7 +22,7 @@ namespace ixneVio.Data
         /// The view has no table of its own; Url and Type only live in memory and are mirrored into
         /// AddressBase.Uri.
         /// </summary>
-        [Quavito.Eva.Attributes.DataField]
+        [Quavito.Goma.Attributes.DataField]
         private Quavito.Eva.Core.IData _data;
 
         public Application Application
@@ -73,7 +71,7 @@ namespace ixneVio.Data
         }
         ///<summary>
         /// Initialize   </summary>
-        [ManagedMethod(MethodType.Initializer)]
+        [ManagedMethod(MethodType.Initialize)]
         private void Initialize(AddressBase ab)
         {
             // The owner must be set before FromAddress, which reads its Uri; a null Uri there

@@ -1,8 +1,6 @@
 using System;
 using Quavito.Eva.Core;
-using Quavito.Goma.Expressions;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Core.Expressions;
 using Quavito.Goma;
 using Quavito.Eva.Attributes;
 using Quavito.Goma.Attributes;

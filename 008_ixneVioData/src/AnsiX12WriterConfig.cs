@@ -1,8 +1,6 @@
 using System;
 using Quavito.Eva.Core;
-using Quavito.Goma.Expressions;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Core.Expressions;
 using Quavito.Goma;
 using Quavito.Eva.Attributes;
 using Quavito.Goma.Attributes;
@@ -18,7 +16,7 @@ namespace ixneVio.Data
     /// TableDefault</class>
   [ManagedClass(Application = typeof(Application))]
   [Goma.Attributes.Table("AnsiX12WriterConfig", typeof(AnsiX12WriterConfig))]
-  [PersistentClass("AnsiX12WriterConfig", typeof(InstanceTable))]
+  [PersistentClass("AnsiX12WriterConfig", typeof(Quavito.Goma.InstanceTable))]
   public class AnsiX12WriterConfig : IWriterConfig
   {
     /// <summary>

@@ -51,7 +51,7 @@ namespace ixneVio.Data
         /// AutoBeginChangeSet reads it without a lock.
         /// </summary>
         private BeginChangeSetHandler m_BeginChangeSet;
-        [DataField]
+        [Quavito.Goma.Attributes.DataField]
         IData _data;
         private IMessageStore _messageStore;
 
@@ -138,7 +138,7 @@ namespace ixneVio.Data
             _changeTypeHash = new Hashtable();
         }
 
-        [ManagedMethod(MethodType.Factory, Property = "ActiveSessions")]
+        [ManagedMethod(MethodType.Create, Property = "ActiveSessions")]
         public RuntimeSession CreateNewRuntimeSession(User u)
         {
             return (RuntimeSession)_data.Application.CreateInstance(typeof(RuntimeSession), u);
@@ -531,7 +531,7 @@ namespace ixneVio.Data
             }
         }
 
-        [ManagedMethod(MethodType.Factory, Property = "SchemaVersions")]
+        [ManagedMethod(MethodType.Create, Property = "SchemaVersions")]
         public AssemblySchemaVersion CreateAssemblySchemaVersion()
         {
             AssemblySchemaVersion av = (AssemblySchemaVersion)_data.Application.CreateInstance(typeof(AssemblySchemaVersion));

@@ -3,7 +3,6 @@ using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Collections;
-using Quavito.Eva.Core.Persistence.Storage;
 using Quavito.Goma;
 using Quavito.Goma.Attributes;
 
@@ -112,7 +111,7 @@ namespace ixneVio.Data
 		// liefert alle Details aufesteigend nach GültigAb (aus DB gelesen -> immer gültige version immer im IReadSet an Index 0)
 		[MapListType(typeof(ArticleDetail))]
 		[Relationship(typeof(ArticleDetail), Container = true, Relation = true, PairField = "Article")]
-		[Relation("ArticleDetailDetailsArticleArticle", typeof(ArticleDetail), Aggregation = true, Constraint = RelationConstraint.InheritanceDependency)]
+		[Relation("ArticleDetailDetailsArticleArticle", typeof(ArticleDetail), Aggregation = true, Constraint = RelationConstraint.ClientCascade)]
 		[PersistentField("Details")]
 		[ManagedField]		
 		[VisibilityContext("Default.TreeNode", 1)]
@@ -122,7 +121,7 @@ namespace ixneVio.Data
 			get { return (IReadSet)_data["Details"]; }
 		}
 
-		[ManagedMethod(MethodType.Remover)]
+		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
 			_data.Delete();
@@ -156,7 +155,7 @@ namespace ixneVio.Data
 		/// ein Artikel angelegt wird, wird hier die komplette Beziehung geknüpft....auch wenn der Location eigentlich
 		/// noch nicht geknüpft ist
 		/// </summary>
-		[ManagedMethod(MethodType.AfterInitialize)]
+		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize() {
 			// Node has no setter; it is always taken from Location.Partner.Node, so Location and
 			// its Partner must be set before initialization completes.
@@ -191,7 +190,7 @@ namespace ixneVio.Data
 		/// Neues Detail zu diesem Artikel erstellen
 		/// </summary>
 		/// <returns>Neues Detail, noch nicht am Artikel angehängt</returns>
-		[ManagedMethod(MethodType.Factory, Property = "Details")]
+		[ManagedMethod(MethodType.Create, Property = "Details")]
 		public ArticleDetail CreateDetail()
 		{
 			// Creates the detail as a part owned by this article and adds it to Details

@@ -13,7 +13,7 @@ namespace ixneVio.Data
 	/// <summary>
 	/// Represents the ArticleDetail class.
 	/// </summary>
-	[PersistentClass("ArticleDetail", typeof(InstanceTable))]
+	[PersistentClass("ArticleDetail", typeof(Quavito.Goma.InstanceTable))]
 	[Table("ArticleDetail", typeof(ixneVio.Data.ArticleDetail))]
 	[ManagedClass(Application=typeof(Application))]
 	public class ArticleDetail : IMapObjectItem
@@ -1148,7 +1148,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// The CreateArticleEAN method implementation.
 		/// </summary>
-		[ManagedMethod(MethodType.Factory, Property="ArticleEAN")]
+		[ManagedMethod(MethodType.Create, Property="ArticleEAN")]
 		public ixneVio.Data.ArticleEAN CreateArticleEAN()
 		{
 			// The new part is created with this detail as its owner and then added to the
@@ -1182,7 +1182,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// The CreateArticleDetailCustomItems method implementation.
 		/// </summary>
-		[ManagedMethod(MethodType.Factory, Property="ArticleDetailCustomItems")]
+		[ManagedMethod(MethodType.Create, Property="ArticleDetailCustomItems")]
 		public ixneVio.Data.ArticleDetailCustomItems CreateArticleDetailCustomItems()
 		{
 			// Created as a part owned by this detail and added to the relation before being
@@ -1212,7 +1212,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// The CreateArticleDetailPreislinien method implementation.
 		/// </summary>
-		[ManagedMethod(MethodType.Factory, Property="ArticleDetailPreislinien")]
+		[ManagedMethod(MethodType.Create, Property="ArticleDetailPreislinien")]
 		public ixneVio.Data.ArticleDetailPreislinien CreateArticleDetailPreislinien()
 		{
 			// Owner and relation membership are both set here, as for the other factory methods.
@@ -1245,7 +1245,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// The CreateArticleDetailArticleText method implementation.
 		/// </summary>
-		[ManagedMethod(MethodType.Factory, Property="ArticleDetailArticleText")]
+		[ManagedMethod(MethodType.Create, Property="ArticleDetailArticleText")]
 		public ixneVio.Data.ArticleDetailArticleText CreateArticleDetailArticleText()
 		{
 			// Created as a part owned by this detail and added to the relation before being

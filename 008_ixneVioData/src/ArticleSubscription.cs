@@ -1,18 +1,13 @@
 using System;
 using System.Drawing;
 using Quavito.Collections;
+using Set = Quavito.Collections.Set;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
-using Quavito.Eva.Client;
-using Quavito.Eva.Services;
 using Quavito.Services;
-using Quavito.Services.Security;
-using Quavito.Services.Extensions;
-using Quavito.Plugins.Data;
-using Quavito.Plugins.Descriptors;
-using Quavito.Plugins.Data.Persistence;
 using Quavito.Eva.Core.Persistence;
+using IData = Quavito.Eva.Core.IData;
 using Quavito.Goma.Attributes;
 using Quavito.Goma;
 using ixneVio;
@@ -183,7 +178,7 @@ namespace ixneVio.Data
 		/// Runs on creation and needs Location already set, otherwise dereferencing it throws
 		/// NullReferenceException.
 		/// </summary>
-		[ManagedMethod(MethodType.OnCreate)]
+		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize()
 		{
 			((IData)_data)["Node"] = this.Location.Node;

@@ -16,7 +16,7 @@ namespace ixneVio.Data
 	[Table("AssemblySchemaVersion", typeof(AssemblySchemaVersion))]
 	[PersistentClass("AssemblySchemaVersion", typeof(Quavito.Goma.InstanceTable))]
 	[ManagedClass(Application = typeof(Application))]
-	[Resource("SingleIcon", ResourceType.SingleIcon, "AssemblySchemaVersionSingleIcon")]
+	[Resource("SingleIcon", ResourceType.Icon, "AssemblySchemaVersionSingleIcon")]
 	public class AssemblySchemaVersion
 	{
 		/// <summary>

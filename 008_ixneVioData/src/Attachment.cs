@@ -14,7 +14,7 @@ namespace ixneVio.Data
 {
 	#region Persistence
 	[Table("Attachment", typeof(Attachment))]
-	[PersistentClass("Attachment", typeof(InstanceTable))]
+	[PersistentClass("Attachment", typeof(Quavito.Goma.InstanceTable))]
 	[ManagedClass(Application = typeof (Application))]
 	[Resource("SingleIcon", ResourceType.Image, "AttachmentSingleIcon")]
 	[Resource("SingleName", ResourceType.String, "AttachmentSingleCaption")]
@@ -185,7 +185,7 @@ namespace ixneVio.Data
 			return Application.MessageStore.OpenReadStream(this);
 		}
 
-		[ManagedField(Default = EdiFileType.Undefined)]
+		[ManagedField(Default = EdiFileType.None)]
 		[PersistentField("EdiFileType")]
 		[Column("EdiFileType")]
 		public EdiFileType  EdiFileType
@@ -322,7 +322,7 @@ namespace ixneVio.Data
 		}
 
 		[VisibilityContext("Default", 40)]
-		[ManagedField(Default = MessageState.NotProcessed)]
+		[ManagedField(Default = MessageState.None)]
 		[PersistentField("State")]
 		[Column("State")]
 		public MessageState State
@@ -338,7 +338,7 @@ namespace ixneVio.Data
 		}
 
 		[VisibilityContext("Default", 50)]
-		[ManagedField(Default = TaskMessage.UndefinedTask)]
+		[ManagedField(Default = TaskMessage.None)]
 		[PersistentField("TaskState")]
 		[Column("TaskState")]
 		public TaskMessage TaskState
@@ -422,9 +422,9 @@ namespace ixneVio.Data
 		public void ClearTaskState()
 		{
 			// Both task levels are reset directly, bypassing ApplyTaskState, because that method
-			// only accepts increases and could never lower them to UndefinedTask.
-			LevelTaskState = TaskMessage.UndefinedTask;
-			_data["TaskState"] = TaskMessage.UndefinedTask;
+			// only accepts increases and could never lower them to None.
+			LevelTaskState = TaskMessage.None;
+			_data["TaskState"] = TaskMessage.None;
 			// Open object tasks for this attachment are removed from the message's node before the
 			// interchanges clear their own state.
 			Message.Node.DeleteAllOpenObjectTasks(this);

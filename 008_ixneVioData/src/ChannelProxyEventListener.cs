@@ -178,7 +178,7 @@ namespace ixneVio.Data
 		///<summary>
 		/// Records the time of the last change on the common listener data.
 		///</summary>
-		[ManagedMethod(MethodType.CommitValidator)]
+		[ManagedMethod(MethodType.OnCommit)]
 		public void OnCommit()
 		{
 			// Every commit of this listener stamps the shared CoreEventListener, so a change to

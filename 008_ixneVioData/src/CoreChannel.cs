@@ -80,7 +80,7 @@ namespace ixneVio.Data
 		
 	
 		
-		[ManagedMethod(MethodType.Modification)]
+		[ManagedMethod(MethodType.Initialize)]
 		public void Initialize(Type channelType)
 		{
 			// The created instance must implement IChannel. If it does not, the cast gives null
@@ -186,7 +186,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Read-only here. It is written only by Initialize, from the concrete channel's direction.
 		/// </summary>
-		[Column("ChannelDirection", Mandatory = true), ManagedField( Mandatory = true, Default = ixneVio.Api.ChannelDirection.Outgoing), VisibilityContext("Default", 1), PersistentField("ChannelDirection")]
+		[Column("ChannelDirection", Mandatory = true), ManagedField( Mandatory = true, Default = ixneVio.Api.ChannelDirection.Send), VisibilityContext("Default", 1), PersistentField("ChannelDirection")]
     	public ixneVio.Api.ChannelDirection ChannelDirection
     	{
 			get
@@ -208,7 +208,7 @@ namespace ixneVio.Data
 			}
 		}
 		
-		[Column("MessageDirection", Mandatory = true), ManagedField( Mandatory = true, Default = ixneVio.Api.MessageDirection.Receiver), VisibilityContext("Default", 4), PersistentField("MessageDirection")]
+		[Column("MessageDirection", Mandatory = true), ManagedField( Mandatory = true, Default = ixneVio.Api.MessageDirection.Inbound), VisibilityContext("Default", 4), PersistentField("MessageDirection")]
     	public ixneVio.Api.MessageDirection MessageDirection
     	{
 			get
@@ -302,7 +302,7 @@ namespace ixneVio.Data
 		}
 
 
-		[ManagedMethod(MethodType.Deletion)]
+		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
 			// The concrete channel is removed first so that it is not left pointing at a deleted
@@ -321,7 +321,7 @@ namespace ixneVio.Data
 		private IReadSet GetSenderList()
 		{
 			PartnerType tp = PartnerType.TradingPartner;
-			if (this.MessageDirection == ixneVio.Api.MessageDirection.Receiver)
+			if (this.MessageDirection == ixneVio.Api.MessageDirection.Inbound)
 				tp = PartnerType.MessageBox;
 
 			return GetPartnerList(tp);
@@ -341,7 +341,7 @@ namespace ixneVio.Data
 		private IReadSet GetRecipientList()
 		{
 			PartnerType tp = PartnerType.TradingPartner;
-			if (this.MessageDirection == ixneVio.Api.MessageDirection.Sender)
+			if (this.MessageDirection == ixneVio.Api.MessageDirection.Outbound)
 				tp = PartnerType.MessageBox;
 
 			return GetPartnerList(tp);

@@ -148,7 +148,7 @@ namespace ixneVio.Data
 		}
 		
 		
-        [ManagedMethod(MethodType.Modification)]
+        [ManagedMethod(MethodType.Initialize)]
 		public void Initialize( Type listenerType )
 		{
 			// The created type must implement IEventListener. If it does not, the cast yields null
@@ -228,12 +228,12 @@ namespace ixneVio.Data
 			return false;
 		}
 		
-		[ManagedMethod(MethodType.Deletion)]
+		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
 			// The deletion is registered before anything is removed, while this object is still
 			// intact.
-			this.Application.RegisterChange( Quavito.Eva.ChangeType.Delete, this);
+			this.Application.RegisterChange( ChangeType.Delete, this);
 			if(this.EventListener != null)
 				this.Application.DeleteInstance(EventListener);
 			_data.Delete();
@@ -261,7 +261,7 @@ namespace ixneVio.Data
 		{
 			// Each commit records the change and tags it with the committing session. This lets
 			// other sessions tell their own changes apart from foreign ones.
-			this.Application.RegisterChange( Quavito.Eva.ChangeType.Change, this);
+			this.Application.RegisterChange( ChangeType.Change, this);
 			this.LastChangeSessionId = this.Application.SessionId;
 		}
 

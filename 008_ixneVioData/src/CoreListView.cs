@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using Quavito.Eva;
 using Quavito.Goma;
-using Quavito.Goma.Caching;
-using Quavito.Goma.Optimization;
 using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core.Formatters;
@@ -27,7 +25,7 @@ namespace ixneVio.Data
 			public const string Name = "Name";
 		}
 		
-		[Quavito.Eva.Attributes.DataField()]
+		[Quavito.Goma.Attributes.DataField()]
 		private Quavito.Eva.Core.IData _data;
 
 
@@ -41,7 +39,7 @@ namespace ixneVio.Data
 		
 		
 		private IReadSet _readSet;
-        [ManagedMethod(MethodType.Modification)]
+        [ManagedMethod(MethodType.Initialize)]
 		public void Initialize( IReadSet readSet )
 		{
 			_readSet = readSet;
@@ -66,7 +64,7 @@ namespace ixneVio.Data
 
 
 		private Query _query;
-        [ManagedMethod(MethodType.Modification)]
+        [ManagedMethod(MethodType.Initialize)]
 		public void Initialize( Quavito.Goma.Query q )
 		{
 			_query = q;

@@ -1,6 +1,5 @@
 using System;
 using Quavito.Eva;
-using Quavito.Runtime;
 using Quavito.Eva.Attributes;
 using Quavito.Goma.Attributes;
 using Quavito.Goma;
@@ -16,7 +15,7 @@ namespace ixneVio.Data
 /// </summary>
 [Table("CoreObjectReader", typeof(CoreObjectReader))]
 [PersistentClass("CoreObjectReader", typeof(Quavito.Goma.InstanceTable))]
-[Resource("SingleIcon", Quavito.Eva.ResourceType.EmbeddedImage, "CoreObjectReaderSingleIcon")]
+[Resource("SingleIcon", Quavito.Eva.ResourceType.Image, "CoreObjectReaderSingleIcon")]
 [ManagedClass(Application = typeof (Application))]
 [Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
 public class CoreObjectReader
@@ -168,7 +167,7 @@ public class CoreObjectReader
 	#endregion
 
 	#region Managed Methods
-	[ManagedMethodAttribute(MethodType.Initializer)]
+	[ManagedMethodAttribute(MethodType.Initialize)]
 	public void Initialize(Type readerType)
 	{
 		// The config must be created and assigned before its back reference is set, and assignment
@@ -177,7 +176,7 @@ public class CoreObjectReader
 		ReaderConfig = Application.CreateInstance(readerType) as IReaderConfig;
 		ReaderConfig.CoreObjectReader = this;
 	}
-	[ManagedMethodAttribute(MethodType.ActionController)]
+	[ManagedMethodAttribute(MethodType.CanDelete)]
 	public bool CanDelete()
 	{
 		// Deletion rights come from the repository's node, so Repository must be set.

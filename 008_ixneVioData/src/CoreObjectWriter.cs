@@ -11,7 +11,7 @@ namespace ixneVio.Data
 {
 [Table("CoreObjectWriter", typeof(CoreObjectWriter))]
 [PersistentClass("CoreObjectWriter", typeof(Quavito.Goma.InstanceTable))]
-[Resource("SingleIcon", Quavito.Eva.ResourceType.EmbeddedImage, "CoreObjectWriterSingleIcon")]
+[Resource("SingleIcon", Quavito.Eva.ResourceType.Image, "CoreObjectWriterSingleIcon")]
 [ManagedClass(Application = typeof (Application))]
 [Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
 public class CoreObjectWriter
@@ -111,7 +111,7 @@ public class CoreObjectWriter
 		return System.Text.Encoding.GetEncoding(enc);
 	}
 
-	[ManagedMethodAttribute(MethodType.Initializer)]
+	[ManagedMethodAttribute(MethodType.Initialize)]
 	public void Initialize(Type writerType)
 	{
 		// Assigning the config also sets WriterConfigTypeName; the back reference can be set only
@@ -119,7 +119,7 @@ public class CoreObjectWriter
 		WriterConfig = Application.CreateInstance(writerType) as IWriterConfig;
 		WriterConfig.CoreObjectWriter = this;
 	}
-	[ManagedMethodAttribute(MethodType.ActionController)]
+	[ManagedMethodAttribute(MethodType.CanDelete)]
 	public bool CanDelete()
 	{
 		if(this.Repository.Node.HasRight("CanDeleteRepository"))

@@ -8,7 +8,7 @@ using Quavito.Eva.Core.Formatters;
 
 namespace ixneVio.Data
 {
-[Resource("SingleIcon", Quavito.Eva.ResourceType.EmbeddedImage, "CounterDefSingleIcon")]
+[Resource("SingleIcon", Quavito.Eva.ResourceType.Image, "CounterDefSingleIcon")]
 [Table("CounterDef", typeof(CounterDef))]
 [PersistentClass("CounterDef", typeof(Quavito.Goma.InstanceTable))]
 [ManagedClass(Application = typeof (Application))]
@@ -84,7 +84,7 @@ public class CounterDef
 	#endregion
 
 	#region Managed Methods
-	[ManagedMethodAttribute(MethodType.ActionController)]
+	[ManagedMethodAttribute(MethodType.CanDelete)]
 	public bool CanDelete()
 	{
 		// Deleting a counter requires the node's "CanEditJobs" right, not a repository right.
@@ -131,7 +131,7 @@ public class CounterDef
 		set { _data["OverflowHandling"] = value; }
 	}
 
-	[ManagedMethodAttribute(MethodType.CreatePart, Property="Values")]
+	[ManagedMethodAttribute(MethodType.Create, Property="Values")]
 	public CounterValue CreateCounterValue()
 	{
 		// The new value is created as a part of this counter and added to Values before use; its

@@ -69,7 +69,7 @@ public class CounterValue
 		set { _data["CurrentValue"] = value; }
 	}
 
-	[ManagedMethodAttribute(MethodType.Initializer)]
+	[ManagedMethodAttribute(MethodType.Initialize)]
 	protected void Initialize()
 	{
 		// A new value starts at FirstValue, so the first CalculateNextValue returns FirstValue +

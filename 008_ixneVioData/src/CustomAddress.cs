@@ -10,7 +10,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application = typeof(Application))]
 	public class CustomAddress : IAddressView
 	{
-		[DataField] private Quavito.Eva.Core.IData _data;
+		[Quavito.Goma.Attributes.DataField] private Quavito.Eva.Core.IData _data;
 
 		#region IBinding Elements
 
@@ -67,7 +67,7 @@ namespace ixneVio.Data
 
 		#region IAddressView Members
 
-		[ManagedMethod(MethodType.Update)]
+		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize(AddressBase ab)
 		{
 			// Stored first because FromAddress reads AddressBase.Uri.

@@ -167,7 +167,7 @@ namespace ixneVio.Data
         /// </summary>
         [Relationship(typeof(ixneVio.Data.ArticleDetailArticleText), Container = true, Relation = true, PairField = "ArticleDetailArticleText")]
         [ManagedField()]
-        [Relation("PartnerLanguagePartnerLanguageArticleDetailArticleTextArticleDetailArticleText", typeof(ixneVio.Data.ArticleDetailArticleText), Aggregation = true, Constraint = RelationConstraint.Dependent)]
+        [Relation("PartnerLanguagePartnerLanguageArticleDetailArticleTextArticleDetailArticleText", typeof(ixneVio.Data.ArticleDetailArticleText), Aggregation = true, Constraint = RelationConstraint.ClientCascade)]
         [PersistentField("ArticleDetailArticleText")]
         public Quavito.Collections.IReadSet ArticleDetailArticleText
         {
@@ -234,7 +234,7 @@ namespace ixneVio.Data
         [VisibilityContext("Detailed.TreeNode", 1)]
         [Relationship(typeof(ixneVio.Data.ArticleDetailPreislinien), Container = true, Relation = true, PairField = "ArticleDetailPreislinien")]
         [ManagedField()]
-        [Relation("ArticleDetailPreislinienArticleDetailPreislinienPreislinienPreislinien", typeof(ixneVio.Data.ArticleDetailPreislinien), Aggregation = true, Constraint = RelationConstraint.Dependent)]
+        [Relation("ArticleDetailPreislinienArticleDetailPreislinienPreislinienPreislinien", typeof(ixneVio.Data.ArticleDetailPreislinien), Aggregation = true, Constraint = RelationConstraint.ClientCascade)]
         public Quavito.Collections.IReadSet ArticleDetailPreislinien
         {
             get { return (Quavito.Collections.IReadSet)_data["ArticleDetailPreislinien"]; }

@@ -17,7 +17,7 @@ using Quavito.Eva.Core.Persistence;
 
 namespace ixneVio.Data
 {
-	[ PersistentClass("DocMatch", typeof(InstanceTable)) ]
+	[ PersistentClass("DocMatch", typeof(Quavito.Goma.InstanceTable)) ]
 	[ Table("DocMatch", typeof(DocMatch)) ]
     [ManagedClass(Application = typeof(Application))]
 	public class DocMatch

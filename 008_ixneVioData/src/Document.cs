@@ -3,8 +3,6 @@ using System.IO;
 using Quavito.Eva;
 using Quavito.Services;
 using Quavito.Eva.Attributes;
-using Quavito.Eva.Expressions;
-using Quavito.Eva.Visibility;
 using Quavito.Goma.Attributes;
 using ixneVio.Api;
 
@@ -16,7 +14,7 @@ namespace ixneVio.Data
     /// Document record persisted in the "Document" table; all field values live in the framework
     /// data bag behind _data, so properties are typed views over named slots.
     /// </summary>
-    [ResourceAttribute("SingleName", ResourceType.Text, "DocumentSingleCaption")]
+    [ResourceAttribute("SingleName", ResourceType.String, "DocumentSingleCaption")]
 	[ResourceAttribute("SingleIcon", ResourceType.Image, "DocumentSingleIcon")]
 	[FormatterAttribute(typeof(Quavito.Eva.Core.Formatters.DefaultClassFormatter), "DescribingField=DisplayName")]
 	[ManagedClassAttribute(Application=typeof(Application))]
@@ -266,7 +264,7 @@ namespace ixneVio.Data
 			return Application.MessageStore.OpenCreationStream(this);
 		}
 
-		[ManagedMethod(Quavito.Eva.MethodType.Operation)]
+		[ManagedMethod(Quavito.Eva.MethodType.Delete)]
 		public void Delete()
 		{
 			((Quavito.Eva.Core.Persistence.IData)_data).Delete();
@@ -322,7 +320,7 @@ namespace ixneVio.Data
 			}
 		}
 
-		[ManagedField(Default=MessageState.Unknown)]
+		[ManagedField(Default=MessageState.None)]
 		[PersistentField("State")]
 		[Column("State")]
 		public MessageState State
@@ -337,7 +335,7 @@ namespace ixneVio.Data
 			}
 		}
 
-		[ManagedMethod(Quavito.Eva.MethodType.Constructor)]
+		[ManagedMethod(Quavito.Eva.MethodType.Initialize)]
 		private void Initialize()
 		{
 			// Registers this document with the owning message when an interchange is set; with no
@@ -402,7 +400,7 @@ namespace ixneVio.Data
 		}
 
 		[PersistentField("TaskState")]
-		[ManagedField(Default=TaskMessage.Unknown)]
+		[ManagedField(Default=TaskMessage.None)]
 		[Column("TaskState")]
 		public TaskMessage TaskState
 		{
@@ -434,9 +432,9 @@ namespace ixneVio.Data
 		public void ClearTaskState()
 		{
 			// LevelTaskState löschen
-			LevelTaskState = TaskMessage.Unknown;
+			LevelTaskState = TaskMessage.None;
 			// TaskState löschen
-			((Quavito.Eva.Core.Persistence.IData)_data)["TaskState"] = TaskMessage.Unknown;
+			((Quavito.Eva.Core.Persistence.IData)_data)["TaskState"] = TaskMessage.None;
 			// alle Meldungen (der gesamten Node zu diesem Beleg) löschen
 			this.Message.Node.DeleteAllOpenObjectTasks(this);
 		}

@@ -12,7 +12,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application=typeof(Application))]
 	public class DocumentAddress : IAddressView
 	{
-		[DataField]
+		[Quavito.Goma.Attributes.DataField]
 		private Quavito.Eva.Core.IData _data;
 
 		//Application
@@ -38,7 +38,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Runs when the view is created and loads Key and Value from the existing Uri.
 		/// </summary>
-		[ManagedMethod (Quavito.Eva.MethodType.Constructor)]
+		[ManagedMethod (Quavito.Eva.MethodType.Initialize)]
 		private void Initialize(AddressBase ab)
 		{
 			((Quavito.Eva.Core.Persistence.IData)_data)["AddressBase"] = ab;

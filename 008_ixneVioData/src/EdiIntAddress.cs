@@ -5,9 +5,6 @@ using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Goma.SqlClient;
-using Quavito.Eva.Core.PersistenceService;
-using Quavito.Types;
 using ixneVio.BaseLib;
 using ixneVio.Api;
 
@@ -19,7 +16,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[Quavito.Eva.Attributes.ManagedClassAttribute(Application=typeof(Application))]
 		public class EdiIntAddress:
-			ixneVio.Api.IAddressView
+			ixneVio.Data.IAddressView
 		{
 			
 			public class Fields
@@ -30,7 +27,7 @@ namespace ixneVio.Data
 				public const string Id = "Id";			
 			}
 			
-			[Quavito.Eva.Attributes.DataFieldAttribute()]
+			[Quavito.Goma.Attributes.DataFieldAttribute()]
 			private Quavito.Eva.Core.IData _data;
 
 			public Application Application
@@ -41,11 +38,11 @@ namespace ixneVio.Data
 			}
 
 			[Quavito.Eva.Attributes.ManagedFieldAttribute(Mandatory=true)]
-			[Relationship(typeof(ixneVio.Api.AddressBase), Reference=true)]
-			public ixneVio.Api.AddressBase AddressBase
+			[Relationship(typeof(ixneVio.Data.AddressBase), Reference=true)]
+			public ixneVio.Data.AddressBase AddressBase
 			{
 				get {								
-					ixneVio.Api.AddressBase retVal= (ixneVio.Api.AddressBase) _data["AddressBase"];				
+					ixneVio.Data.AddressBase retVal= (ixneVio.Data.AddressBase) _data["AddressBase"];				
 					return retVal;
 				}
 			}
@@ -53,8 +50,8 @@ namespace ixneVio.Data
 			/// <summary>
 			/// Event hook: the AddressBase must be set before FromAddress reads its Uri.
 			/// </summary>
-			[Quavito.Eva.Attributes.ManagedMethodAttribute(Quavito.Eva.MethodType.Event)]
-			private void Initilize(ixneVio.Api.AddressBase ab)
+			[Quavito.Eva.Attributes.ManagedMethodAttribute(Quavito.Eva.MethodType.Initialize)]
+			private void Initilize(ixneVio.Data.AddressBase ab)
 			{
 				_data["AddressBase"] = ab;		
 				FromAddress();

@@ -5,9 +5,6 @@ using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Goma.SqlClient;
-using Quavito.Eva.Core.PersistenceService;
-using Quavito.Types;
 using ixneVio.Api;
 namespace ixneVio.Data
 {
@@ -18,7 +15,7 @@ namespace ixneVio.Data
 	[Quavito.Eva.Attributes.ManagedClassAttribute(Application=typeof(Application))]
 	[Quavito.Goma.Attributes.PersistentClassAttribute("EdifactReaderConfig", typeof(Quavito.Goma.InstanceTable))]
 	public class EdifactReaderConfig:
-		ixneVio.Api.IReaderConfig
+		ixneVio.Data.IReaderConfig
 	{
 		
 		/// <summary>
@@ -107,12 +104,12 @@ namespace ixneVio.Data
 		[Quavito.Eva.Attributes.ManagedFieldAttribute]
 		[PersistentField("CoreObjectReader")]
 		[Column("CoreObjectReader_oid")]
-		[Reference("CoreObjectReaderCoreObjectReaderEdifactReaderConfigEdifactReaderConfig", typeof(ixneVio.Api.CoreObjectReader), Association=true, Second=true, Bidirectional=false)]
-		[Relationship(typeof(ixneVio.Api.CoreObjectReader), Reference=true)]
-		public ixneVio.Api.CoreObjectReader CoreObjectReader
+		[Reference("CoreObjectReaderCoreObjectReaderEdifactReaderConfigEdifactReaderConfig", typeof(ixneVio.Data.CoreObjectReader), Association=true, Second=true, Bidirectional=false)]
+		[Relationship(typeof(ixneVio.Data.CoreObjectReader), Reference=true)]
+		public ixneVio.Data.CoreObjectReader CoreObjectReader
 		{
 			get {								
-				ixneVio.Api.CoreObjectReader retVal= (ixneVio.Api.CoreObjectReader) _data["CoreObjectReader"];				
+				ixneVio.Data.CoreObjectReader retVal= (ixneVio.Data.CoreObjectReader) _data["CoreObjectReader"];				
 				return retVal;
 			}
 			set {

@@ -5,9 +5,6 @@ using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Goma.SqlClient;
-using Quavito.Eva.Core.PersistenceService;
-using Quavito.Types;
 using ixneVio.Api;
 namespace ixneVio.Data
 {
@@ -18,7 +15,7 @@ namespace ixneVio.Data
 	[Quavito.Eva.Attributes.ManagedClassAttribute(Application=typeof(Application))]
 	[Quavito.Goma.Attributes.PersistentClassAttribute("EdifactWriterConfig", typeof(Quavito.Goma.InstanceTable))]
 	public class EdifactWriterConfig:
-		ixneVio.Api.IWriterConfig
+		ixneVio.Data.IWriterConfig
 	{
 		
 		/// <summary>
@@ -73,12 +70,12 @@ namespace ixneVio.Data
 		[Quavito.Eva.Attributes.ManagedFieldAttribute]
 		[PersistentField("CoreObjectWriter")]
 		[Column("CoreObjectWriter_oid")]
-		[Reference("EdifactWriterConfigEdifactWriterConfigCoreObjectWriterCoreObjectWriter", typeof(ixneVio.Api.CoreObjectWriter), Association=true, First=true, Bidirectional=false)]
-		[Relationship(typeof(ixneVio.Api.CoreObjectWriter), Reference=true)]
-		public ixneVio.Api.CoreObjectWriter CoreObjectWriter
+		[Reference("EdifactWriterConfigEdifactWriterConfigCoreObjectWriterCoreObjectWriter", typeof(ixneVio.Data.CoreObjectWriter), Association=true, First=true, Bidirectional=false)]
+		[Relationship(typeof(ixneVio.Data.CoreObjectWriter), Reference=true)]
+		public ixneVio.Data.CoreObjectWriter CoreObjectWriter
 		{
 			get {								
-				ixneVio.Api.CoreObjectWriter retVal= (ixneVio.Api.CoreObjectWriter) _data["CoreObjectWriter"];				
+				ixneVio.Data.CoreObjectWriter retVal= (ixneVio.Data.CoreObjectWriter) _data["CoreObjectWriter"];				
 				return retVal;
 			}
 			set {

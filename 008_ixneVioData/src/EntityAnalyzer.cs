@@ -2,12 +2,14 @@ using System;
 using Quavito;
 using Quavito.Eva;
 using Quavito.Goma;
+using Query = Quavito.Eva.Core.Persistence.Query;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
 using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core.Formatters;
 using Quavito.Collections;
+using Set = Quavito.Collections.Set;
 
 using ixneVio.Api;
 using ixneVio.BaseLib;
@@ -21,7 +23,7 @@ namespace ixneVio.Data
 	/// </summary>
 	[Table( "EntityAnalyzer", typeof( EntityAnalyzer ) )]
 	[PersistentClass( "EntityAnalyzer", typeof( Quavito.Goma.InstanceTable ) )]
-	[Resource( "SingleIcon", ResourceType.Embedded, "EntityAnalyzerSingleIcon" )]
+	[Resource( "SingleIcon", ResourceType.Icon, "EntityAnalyzerSingleIcon" )]
 	[Formatter( typeof( DefaultClassFormatter ), "DescribingField=Name" )]
 	[ManagedClass( Application = typeof( Application ) )]
 	public class EntityAnalyzer : IComparable
@@ -269,7 +271,7 @@ namespace ixneVio.Data
 			set { _data["SystemPartnerIdentification"] = value; }
 		}
 
-		[ ManagedMethod( Property = "SystemPartnerIdentification" ) ]
+		[ ManagedMethod( MethodType.CanChange, Property = "SystemPartnerIdentification" ) ]
 		public bool CanChangeSystemPartnerIdentification()
 		{
 			// The system partner identification is editable only while the separate-identification

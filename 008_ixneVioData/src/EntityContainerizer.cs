@@ -8,6 +8,7 @@ using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core.Formatters;
 using Quavito.Collections;
+using Set = Quavito.Collections.Set;
 
 using ixneVio.BaseLib;
 using ixneVio.Api;
@@ -20,7 +21,7 @@ namespace ixneVio.Data
 	/// </summary>
 	[Formatter( typeof( DefaultClassFormatter ), "DescribingField=Name" )]
 	[Table( "EntityContainerizer", typeof( EntityContainerizer ) )]
-	[Resource( "SingleIcon", ResourceType.Embedded, "EntityContainerizerSingleIcon" )]
+	[Resource( "SingleIcon", ResourceType.Icon, "EntityContainerizerSingleIcon" )]
 	[ManagedClass( Application = typeof( Application ) )]
 	[PersistentClass( "EntityContainerizer", typeof( Quavito.Goma.InstanceTable ) )]
 	public class EntityContainerizer : IComparable
@@ -66,7 +67,7 @@ namespace ixneVio.Data
 			set { _data["ContainerizerTypeName"] = value; }
 		}
 
-		[ ManagedField( Mandatory = true, Default = Api.ContainerizationScope.All ) ]
+		[ ManagedField( Mandatory = true, Default = Api.ContainerizationScope.Global ) ]
 		[ Column( "Scope", Mandatory = true ) ]
 		[ VisibilityContext( "Lookup", 2 ) ]
 		[ PersistentField( "Scope" ) ]

@@ -2,9 +2,7 @@ using System;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Collections;
-using Quavito.Eva.Valuesets;
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.EXM;
 using Quavito.Eva.Core.Formatters;
 using Quavito.Goma.Attributes;
 using Quavito.Goma;
@@ -18,7 +16,7 @@ namespace ixneVio.Data
    /// cannot hold two entries with the same type name and subtype.
    /// </summary>
    [ManagedClass(Application = typeof(Application))]
-   [Resource("SingleIcon", ResourceType.File, "EntityTypeSingleIcon")]
+   [Resource("SingleIcon", ResourceType.Icon, "EntityTypeSingleIcon")]
    [Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
    [Table("EntityType", typeof(EntityType))]
    [PersistentClass("EntityType", typeof(InstanceTable))]    
@@ -85,7 +83,7 @@ namespace ixneVio.Data
       [PersistentField("Repository")]
       [ManagedField(Mandatory = true)]
       [Relationship(typeof(TypeRepository), Reference = true, Part = true, PairField = "EntityTypes")]
-      [Constraint("UNIQUE_EntityType_Types", ConstraintTypes.UNIQUE, Position = 1)]
+      [Constraint("UNIQUE_EntityType_Types", ConstraintTypes.Unique, Position = 1)]
       [Reference("EntityTypeEntityTypesTypeRepositoryRepository", typeof(TypeRepository), Part = true)]
       public TypeRepository Repository
       {
@@ -111,7 +109,7 @@ namespace ixneVio.Data
       [Column("EntityTypeName", Mandatory = true)]
       [PersistentField("EntityTypeName")]
       [ManagedField(Mandatory = true, LookupField = true)]
-      [Constraint("UNIQUE_EntityType_Types", ConstraintTypes.UNIQUE, Position = 2)]
+      [Constraint("UNIQUE_EntityType_Types", ConstraintTypes.Unique, Position = 2)]
       public string EntityTypeName
       {
          get { return (System.String)_data["EntityTypeName"]; }
@@ -131,7 +129,7 @@ namespace ixneVio.Data
          return result;
       }
 
-      [ManagedMethod(MethodType.Action)]
+      [ManagedMethod(MethodType.CanDelete)]
       public bool CanDelete()
      {
         // Deletion is allowed only when the repository node grants CanDeleteRepository; a null
@@ -225,7 +223,7 @@ namespace ixneVio.Data
       [Column("DocumentSubType")]
       [PersistentField("DocumentSubType")]
       [ManagedField]
-      [Constraint("UNIQUE_EntityType_Types", ConstraintTypes.UNIQUE, Position = 3)]
+      [Constraint("UNIQUE_EntityType_Types", ConstraintTypes.Unique, Position = 3)]
       public string DocumentSubType
       {
          get { return (System.String)_data["DocumentSubType"]; }

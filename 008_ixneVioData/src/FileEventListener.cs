@@ -1,15 +1,11 @@
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Collections;
-using Quavito.Eva.Valuesets;
 using Quavito.Goma.Attributes;
 using Quavito.Goma;
-using Quavito.Goma.Server;
 using Quavito.Eva.Core;
-using Quavito.Geneva.Attributes;
 using System;
 using Quavito.Eva.Core.Formatters;
-using Quavito.Eva.Core.EXM;
 
 namespace ixneVio.Data
 {
@@ -105,7 +101,7 @@ namespace ixneVio.Data
       /// Every commit stamps the linked listener with local time so its change can be detected;
       /// throws if CoreEventListener is null.
       /// </summary>
-      [ManagedMethod(MethodType.InstanceEventHandler)]
+      [ManagedMethod(MethodType.OnCommit)]
       public void OnCommit()
       {
          this.CoreEventListener.LastChanged = DateTime.Now;

@@ -104,7 +104,7 @@ namespace ixneVio.Data
 			return PluginManager.CreateInstance(RecognizerTypeName, new object[0]);
 		}
 
-		[ManagedField(Mandatory = true, Default = ixneVio.Api.MessageDirection.All )]
+		[ManagedField(Mandatory = true, Default = ixneVio.Api.MessageDirection.Both )]
 		[VisibilityContext("Default", (int)3)]
 		[Column("Direction", Mandatory = true)]
 		[PersistentField("Direction")]
@@ -135,7 +135,7 @@ namespace ixneVio.Data
 			get { return (Quavito.Collections.IReadSet)_data["Analyzers"]; }
 		}
 
-		[ManagedMethod(MethodType.Application)]
+		[ManagedMethod(MethodType.CanDelete)]
 		public bool CanDelete() 
 		{
 			// Deletion is allowed only when the owning repository node grants CanDeleteRepository;

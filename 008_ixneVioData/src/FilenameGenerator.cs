@@ -1,4 +1,3 @@
-using Quavito.Geneva;
 using Quavito.Eva;
 using System.Text.RegularExpressions;
 using Quavito.Eva.Attributes;
@@ -65,7 +64,7 @@ namespace ixneVio.Data
       /// </summary>
       [Column("FilenameGeneration")]
       [PersistentField("FilenameGeneration")]
-      [ManagedField(Default = FilenameGenerationType.Original)]
+      [ManagedField(Default = FilenameGenerationType.Default)]
       public FilenameGenerationType FilenameGeneration
       {
          get { return (ixneVio.Api.FilenameGenerationType)_data["FilenameGeneration"]; }
@@ -124,14 +123,14 @@ namespace ixneVio.Data
 
          switch (fileNameGen)
          {
-            case FilenameGenerationType.OriginalDocument:
+            case FilenameGenerationType.FromSource:
                if (firstDoc != null && firstDoc.OriginDocument != null)
                {
                   // If there is no origin document the attachment's own name is kept.
                   fileToReceiveLater = firstDoc.OriginDocument.Interchange.Attachment.Filename;
                }
                break;
-            case FilenameGenerationType.MaskBased:
+            case FilenameGenerationType.ByMask:
                fileToReceiveLater = this.GenerateFilenameByMask(this.FilenameMask, attch, firstDoc);
                break;
             default:

@@ -15,7 +15,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application = typeof(Application))]
 	public class FtpAddress : IAddressView
 	{
-		[DataField]
+		[Quavito.Goma.Attributes.DataField]
 		private IData _data;
 		public Application Application
 		{

@@ -82,7 +82,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// The attribute default is Undefined, but the getter always returns Ftp.
 		/// </summary>
-		[ManagedField(ProxyField = true, Default = ixneVio.Api.AddressType.Undefined)]
+		[ManagedField(ProxyField = true, Default = ixneVio.Api.AddressType.None)]
 		public ixneVio.Api.AddressType AddressType
 		{
 			get { return ixneVio.Api.AddressType.Ftp; }

@@ -94,7 +94,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.HarddiskSend);
+				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.Send);
 			}
 		}
 		
@@ -137,7 +137,7 @@ namespace ixneVio.Data
 		/// Fixed to Ftp by the getter. The Unknown default in the attribute is never returned by
 		/// this property.
 		/// </summary>
-		[ManagedField(Default = ixneVio.Api.AddressType.Unknown, ProxyField = true)]
+		[ManagedField(Default = ixneVio.Api.AddressType.None, ProxyField = true)]
 		public global::ixneVio.Api.AddressType AddressType
 		{
 			get

@@ -14,7 +14,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application = typeof(global::ixneVio.Data.Application))]
 	public class HarddiskAddress : IAddressView
 	{
-		[DataField]
+		[Quavito.Goma.Attributes.DataField]
 		private IData _data;
 		
 		public new global::ixneVio.Data.Application Application
@@ -61,7 +61,7 @@ namespace ixneVio.Data
 		/// Runs as the managed constructor. AddressBase must be stored first, because FromAddress
 		/// reads its Uri.
 		/// </summary>
-		[ManagedMethod(MethodType.Constructor)]
+		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize(global::ixneVio.Data.AddressBase ab)
 		{
 			this._data[Fields.AddressBase] = (ab);

@@ -69,7 +69,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.HarddiskReceive);
+				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.Receive);
 			}
 		}
 		
@@ -217,7 +217,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Always returns Harddisk. The attribute default is never returned.
 		/// </summary>
-		[ManagedField(Default = ixneVio.Api.AddressType.Unknown, ProxyField = true)]
+		[ManagedField(Default = ixneVio.Api.AddressType.None, ProxyField = true)]
 		public global::ixneVio.Api.AddressType AddressType
 		{
 			get

@@ -67,7 +67,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.HarddiskSend);
+				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.Send);
 			}
 		}
 		
@@ -166,7 +166,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Always returns Harddisk, whatever the attribute default says.
 		/// </summary>
-		[ManagedField(Default = ixneVio.Api.AddressType.Unknown, ProxyField = true)]
+		[ManagedField(Default = ixneVio.Api.AddressType.None, ProxyField = true)]
 		public global::ixneVio.Api.AddressType AddressType
 		{
 			get

@@ -14,7 +14,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application = typeof(global::ixneVio.Data.Application))]
 	public class HttpAddress : IAddressView
 	{
-		[DataField]
+		[Quavito.Goma.Attributes.DataField]
 		private IData _data;
 		
 		public new global::ixneVio.Data.Application Application
@@ -41,7 +41,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Managed constructor. AddressBase must be stored before FromAddress reads its Uri.
 		/// </summary>
-		[ManagedMethod(MethodType.Constructor)]
+		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize(global::ixneVio.Data.AddressBase ab)
 		{
 			this._data[Fields.AddressBase] = (ab);

@@ -17,8 +17,8 @@ namespace ixneVio.Data
 	/// and the documents it holds, all kept in the _data field store.
 	/// </summary>
 	[ManagedClass(Application = typeof(Application))]
-	[Resource("SingleName", ResourceType.Default, "InterchangeSingleCaption")]
-	[Resource("SingleIcon", ResourceType.File, "InterchangeSingleIcon")]
+	[Resource("SingleName", ResourceType.String, "InterchangeSingleCaption")]
+	[Resource("SingleIcon", ResourceType.Icon, "InterchangeSingleIcon")]
 	[Formatter(typeof(Quavito.Eva.Core.Formatters.DefaultClassFormatter),
 		 "DescribingField=EdiReference")]
 	[PersistentClass("Interchange", typeof(Quavito.Goma.InstanceTable))]
@@ -141,7 +141,7 @@ namespace ixneVio.Data
 			}
 		}
 
-		[ManagedMethod(MethodType.Insert, Property="Documents")]
+		[ManagedMethod(MethodType.Create, Property="Documents")]
 		public Document CreateDocument()
 		{
 			Document doc = (Document) _data.Application.CreatePart(
@@ -208,7 +208,7 @@ namespace ixneVio.Data
 			}
 		}
 
-		[ManagedField(Default=0),
+		[ManagedField(Default=MessageState.None),
 		 PersistentField("State"),
 		 Column("State")]
 		public MessageState State
@@ -217,7 +217,7 @@ namespace ixneVio.Data
 			get { return (MessageState) _data["State"]; }
 		}
 
-		[ManagedField(Default=0),
+		[ManagedField(Default=TaskMessage.None),
 		 PersistentField("TaskState"),
 		 Column("TaskState")]
 		public TaskMessage TaskState
@@ -272,8 +272,8 @@ namespace ixneVio.Data
 		{
 			// Both levels are reset so later AddTaskInfo and ApplyTaskState calls can raise them
 			// again from the bottom.
-			LevelTaskState = TaskMessage.Undefined;
-			_data["TaskState"] = TaskMessage.Undefined;
+			LevelTaskState = TaskMessage.None;
+			_data["TaskState"] = TaskMessage.None;
 
 			Attachment.Message.Node.DeleteAllOpenObjectTasks(this);
 
@@ -329,7 +329,7 @@ namespace ixneVio.Data
 		{
 			set
 			{
-				if (Attachment.Message.Direction == MessageDirection.Reciprocal)
+				if (Attachment.Message.Direction == MessageDirection.Inbound)
 					Partner = value;
 				else
 					OwnLocation = value;
@@ -341,7 +341,7 @@ namespace ixneVio.Data
 			get
 			{
 				if (Attachment.Message.Direction == 
-					MessageDirection.Reciprocal)
+					MessageDirection.Inbound)
 					return Partner;
 				else
 					return OwnLocation;
@@ -354,7 +354,7 @@ namespace ixneVio.Data
 			set
 			{
 				if (Attachment.Message.Direction 
-					== MessageDirection.Reciprocal)
+					== MessageDirection.Inbound)
 					OwnLocation = value;
 				else
 					Partner = value;
@@ -362,7 +362,7 @@ namespace ixneVio.Data
 			}
 			get
 			{
-				if (Attachment.Message.Direction == MessageDirection.Reciprocal)
+				if (Attachment.Message.Direction == MessageDirection.Inbound)
 					return OwnLocation;
 				else
 					return  Partner;

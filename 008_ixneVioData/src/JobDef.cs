@@ -20,7 +20,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application=typeof(Application))]
 	[PersistentClass("JobDef", typeof(Quavito.Goma.InstanceTable))]
 	[Table("JobDef",typeof(JobDef))]
-	[Resource("SingleIcon",ResourceType.File,"JobDefSingleIcon")]
+	[Resource("SingleIcon",ResourceType.Icon,"JobDefSingleIcon")]
 	[Formatter(typeof(Quavito.Eva.Core.Formatters.DefaultClassFormatter),"DescribingField=Name")]
 	public class JobDef: IComparable
 	{

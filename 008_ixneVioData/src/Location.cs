@@ -19,8 +19,8 @@ namespace ixneVio.Data
     [Formatter(typeof(DefaultClassFormatter), "DescribingField=DisplayName")]
     [ManagedClass(Application = typeof(Application))]
     [Table("Location", typeof(Location))]
-    [PersistentClass("Location", typeof(InstanceTable))]
-    [Resource("SingleIcon", ResourceType.ApplicationBoundImage, "LocationSingleIcon")]
+    [PersistentClass("Location", typeof(Quavito.Goma.InstanceTable))]
+    [Resource("SingleIcon", ResourceType.Image, "LocationSingleIcon")]
     public class Location : IComparable
     {
         /// <summary>
@@ -364,7 +364,7 @@ namespace ixneVio.Data
         }
 
         [PersistentField("Lookups")]
-        [Relation("LocationLookupLookupsLocationLocation", typeof(LocationLookup), Aggregation = true, Constraint = RelationConstraint.JoinThrough)]
+        [Relation("LocationLookupLookupsLocationLocation", typeof(LocationLookup), Aggregation = true, Constraint = RelationConstraint.ClientCascade)]
         [Relationship(typeof(LocationLookup), Container = true, Relation = true, PairField = "Location")]
         [ManagedField]
         [VisibilityContext("Default.TreeNode", 1)]

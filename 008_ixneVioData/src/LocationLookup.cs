@@ -16,7 +16,7 @@ namespace ixneVio.Data
     /// </summary>
     [Formatter(typeof(DefaultClassFormatter), "DescribingField=DisplayName")]
     [ManagedClass(Application = typeof(Application))]
-    [PersistentClass("LocationLookup", typeof(InstanceTable))]
+    [PersistentClass("LocationLookup", typeof(Quavito.Goma.InstanceTable))]
     [Table("LocationLookup", typeof(LocationLookup))]
     public class LocationLookup
     {

@@ -1,4 +1,5 @@
 using Quavito.Collections;
+using Set = Quavito.Collections.Set;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
@@ -21,7 +22,7 @@ namespace ixneVio.Data
     {
         #region Data
 
-        [DataField]
+        [Quavito.Goma.Attributes.DataField]
         IData _data;
 
         public Application Application
@@ -178,9 +179,9 @@ namespace ixneVio.Data
             q.Criterion = (q.Field("Direction") == dir);
 
             //	Filter location by type
-            if (ViewLocation.PartnerType == PartnerType.Source)
+            if (ViewLocation.PartnerType == PartnerType.TradingPartner)
                 q.Criterion &= q.Field("Partner") == Partner;
-            else if (ViewLocation.PartnerType == PartnerType.Own)
+            else if (ViewLocation.PartnerType == PartnerType.SystemPartner)
                 q.Criterion &= q.Field("OwnLocation") == Partner;
 
             //	Construct and return the list view

@@ -13,7 +13,7 @@ using IData=Quavito.Eva.Core.IData;
 namespace ixneVio.Data
 {
     //[c] LookupTable
-    [PersistentClass("LookupTable", typeof (InstanceTable))]
+    [PersistentClass("LookupTable", typeof (Quavito.Goma.InstanceTable))]
     [Table("LookupTable", typeof (LookupTable))]
     [Resource("SingleIcon", ResourceType.Icon, "LookupTableSingleIcon")]
     [Resource("SingleName", ResourceType.String, "LookupTableSingleCaption")]
@@ -126,7 +126,7 @@ namespace ixneVio.Data
         #region Methods
 
         //[m] CreateEntry
-        [ManagedMethod(MethodType.Action, Property = "Entries")]
+        [ManagedMethod(MethodType.Create, Property = "Entries")]
         public LookupTableEntry CreateEntry()
         {
             // The entry is created as a part owned by this table and then added to the Entries
@@ -166,7 +166,7 @@ namespace ixneVio.Data
         }
 
         //[m] CanDelete
-        [ManagedMethod(MethodType.Validate)]
+        [ManagedMethod(MethodType.CanDelete)]
         public bool CanDelete()
         {
             // Deletion right is read from the node of the table's type; a table without a

@@ -1,5 +1,6 @@
 using System;
 using Quavito.Collections;
+using Set = Quavito.Collections.Set;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
@@ -15,7 +16,7 @@ using Query=Quavito.Goma.Query;
 namespace ixneVio.Data
 {
     //[c] LookupTableEntry
-    [PersistentClass("LookupTableEntry", typeof (InstanceTable))]
+    [PersistentClass("LookupTableEntry", typeof (Quavito.Goma.InstanceTable))]
     [Table("LookupTableEntry", typeof (LookupTableEntry))]
     [Formatter(typeof (DefaultClassFormatter), "DescribingField=DisplayString")]
     [ManagedClass(Application = typeof (Application))]
@@ -190,13 +191,13 @@ namespace ixneVio.Data
         {
         }
 
-        [ManagedMethod(MethodType.Action, Property = "ValueEntry")]
+        [ManagedMethod(MethodType.Create, Property = "ValueEntry")]
         public LookupTableValueProviderEntry CreateValueEntry()
         {
             return LookupTable.LookupTableType.ValueProvider.CreateEntry();
         }
 
-        [ManagedMethod(MethodType.Test, Property = "ValueEntry")]
+        [ManagedMethod(MethodType.CanCreate, Property = "ValueEntry")]
         public bool CanCreateValueEntry()
         {
             return LookupTable.LookupTableType.ValueProvider.CanCreateEntry();

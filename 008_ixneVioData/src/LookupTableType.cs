@@ -14,7 +14,7 @@ namespace ixneVio.Data
 {
     //[c] LookupTableType
     [Table("LookupTableType", typeof (LookupTableType))]
-    [PersistentClass("LookupTableType", typeof (InstanceTable))]
+    [PersistentClass("LookupTableType", typeof (Quavito.Goma.InstanceTable))]
     [Resource("SingleIcon", ResourceType.Icon, "LookupTableTypeSingleIcon")]
     [Resource("SingleName", ResourceType.String, "LookupTableTypeSingleCaption")]
     [Formatter(typeof (DefaultClassFormatter), "DescribingField=Name")]
@@ -137,7 +137,7 @@ namespace ixneVio.Data
         #region Methods
 
         //[m] CreateLookupTable
-        [ManagedMethod(MethodType.Action, Property = "LookupTables")]
+        [ManagedMethod(MethodType.Create, Property = "LookupTables")]
         public LookupTable CreateLookupTable()
         {
             // Creates the table as a part of this type and adds it to LookupTables; the table's
@@ -150,7 +150,7 @@ namespace ixneVio.Data
         }
 
         //[m] CanDelete
-        [ManagedMethod(MethodType.Validate)]
+        [ManagedMethod(MethodType.CanDelete)]
         public bool CanDelete()
         {
             // Checks the same "CanDeleteMaps" right on the node that LookupTable.CanDelete uses,

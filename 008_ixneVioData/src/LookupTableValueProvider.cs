@@ -243,7 +243,7 @@ namespace ixneVio.Data
         /// <returns>
         /// A LookupTableValueProviderEntry.
         /// </returns>
-        [ManagedMethodAttribute(MethodType.Constructor, Property = "Entries")]
+        [ManagedMethodAttribute(MethodType.Create, Property = "Entries")]
         public LookupTableValueProviderEntry CreateEntry()
         {
             // Creates the entry as a part owned by this provider, then adds it to the Entries set
@@ -256,7 +256,7 @@ namespace ixneVio.Data
         /// <summary>
         /// Only allow user defined entries if the BackendProvider is null
         /// </summary>
-        [ManagedMethodAttribute(MethodType.VerifyCreate, Property = "Entries")]
+        [ManagedMethodAttribute(MethodType.CanCreate, Property = "Entries")]
         public bool CanCreateEntry()
         {
             // Manual entries are only allowed while no backend type is named, because a refresh
@@ -398,7 +398,7 @@ namespace ixneVio.Data
         /// Deleting a lookup table requires the CanDeleteMaps right on the owning Node. Node must
         /// be set, or this throws.
         /// </summary>
-        [ManagedMethodAttribute(MethodType.VerifyDelete)]
+        [ManagedMethodAttribute(MethodType.CanDelete)]
         public bool CanDelete()
         {
             // Check Rights

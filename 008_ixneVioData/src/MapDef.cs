@@ -5,7 +5,6 @@ using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using ixneVio.Api;
 using ixneVio.BaseLib;
-using Quavito.Udo;
 using Quavito.Goma.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Formatters;
@@ -385,7 +384,7 @@ namespace ixneVio.Data
         /// <summary>
         /// Initialize map def
         /// </summary>
-        [ManagedMethodAttribute(MethodType.Constructor)]
+        [ManagedMethodAttribute(MethodType.Initialize)]
 		void Initialize()
 		{
 		   // Runs on creation. Node must already be set, since the default name is counted from
@@ -401,7 +400,7 @@ namespace ixneVio.Data
         /// <summary>
         /// Deleting a mapping requires the CanDeleteMaps right on the owning Node.
         /// </summary>
-        [ManagedMethodAttribute(MethodType.VerifyDelete)]
+        [ManagedMethodAttribute(MethodType.CanDelete)]
         public bool CanDelete()
         {
             // Check Rights

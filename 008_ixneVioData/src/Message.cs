@@ -50,7 +50,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   [ManagedField(LookupField=true)]
   [PersistentField("Subject")]
   [VisibilityContext("Default", 3)]
-  [Column("Subject", DimensionOne=256, OversizeAction=OversizeActionType.Error)]
+  [Column("Subject", DimensionOne=256, OversizeAction=OversizeActionType.ThrowException)]
   public string Subject { 
     get { string _var = (string)_data["Subject"]; return _var; }
     set { _data["Subject"] = value; }
@@ -58,13 +58,13 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
 
   [ManagedField]
   [PersistentField("RefExternal")]
-  [Column("RefExternal", DimensionOne=128, OversizeAction=OversizeActionType.Error)]
+  [Column("RefExternal", DimensionOne=128, OversizeAction=OversizeActionType.ThrowException)]
   public string RefExternal { 
     get { string _var = (string)_data["RefExternal"]; return _var; }
     set { _data["RefExternal"] = value; }
   }
 
-  [ManagedField(Default=ixneVio.Api.AddressType.Unknown)]
+  [ManagedField(Default=ixneVio.Api.AddressType.None)]
   [PersistentField("ComAddressType")]
   [Column("ComAddressType")]
   public ixneVio.Api.AddressType ComAddressType { 
@@ -74,7 +74,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
 
   [ManagedField(LookupField=true)]
   [PersistentField("ComRef")]
-  [Column("ComRef", DimensionOne=128, OversizeAction=OversizeActionType.Error)]
+  [Column("ComRef", DimensionOne=128, OversizeAction=OversizeActionType.ThrowException)]
   public string ComRef { 
     get { string _var = (string)_data["ComRef"]; return _var; }
     set { _data["ComRef"] = value; }
@@ -82,7 +82,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
 
   [ManagedField]
   [PersistentField("ComSender")]
-  [Column("ComSender", DimensionOne=128, OversizeAction=OversizeActionType.Error)]
+  [Column("ComSender", DimensionOne=128, OversizeAction=OversizeActionType.ThrowException)]
   public string ComSender { 
     get { string _var = (string)_data["ComSender"]; return _var; }
     set { _data["ComSender"] = value; }
@@ -90,7 +90,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
 
   [ManagedField]
   [PersistentField("ComReceiver")]
-  [Column("ComReceiver", DimensionOne=128, OversizeAction=OversizeActionType.Error)]
+  [Column("ComReceiver", DimensionOne=128, OversizeAction=OversizeActionType.ThrowException)]
   public string ComReceiver { 
     get { string _var = (string)_data["ComReceiver"]; return _var; }
     set { _data["ComReceiver"] = value; }
@@ -166,7 +166,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
     set { _data["Size"] = value; }
   }
 
-  [ManagedMethod(Quavito.Eva.MethodType.GetList, Property = "Attachments")]
+  [ManagedMethod(Quavito.Eva.MethodType.Create, Property = "Attachments")]
   public Attachment CreateAttachment() {
     Attachment att = (Attachment)_data.Application.CreatePart(typeof(Attachment), this);
     // Sequence numbers start at 1 and follow the current count. With two attachments the new one
@@ -185,7 +185,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   /// as node name, a dot, then mailbox name, for example "N1.Inbox". EntryDate has no setter, so it
   /// is written only here.
   /// </summary>
-  [ManagedMethod(MethodType.Factory)]
+  [ManagedMethod(MethodType.Initialize)]
   private void Initialize(MessageBox mbx) {
     this.MessageBox = mbx;
     _data["EntryDate"] = DateTime.Now;
@@ -344,7 +344,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
     _data.Relations["Documents"].Add(d);
   }
 
-  [ManagedField(Mandatory = true, Default = ixneVio.Api.MessageDirection.Incoming)]
+  [ManagedField(Mandatory = true, Default = ixneVio.Api.MessageDirection.Inbound)]
   [PersistentField("Direction")]
   [Column("Direction", Mandatory = true)]
   public ixneVio.Api.MessageDirection Direction {
@@ -360,7 +360,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   [ManagedField(ProxyField = true)]
   public Partner Sender {
     get {
-      if (Direction == ixneVio.Api.MessageDirection.Incoming)
+      if (Direction == ixneVio.Api.MessageDirection.Inbound)
         return Partner;
       else
         return OwnLocation;
@@ -368,7 +368,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
     // The change event is raised under "Sender" because this proxy field has no stored value of
     // its own. The underlying Partner or OwnLocation setter writes the stored field.
     set {
-      if (Direction == ixneVio.Api.MessageDirection.Incoming)
+      if (Direction == ixneVio.Api.MessageDirection.Inbound)
         Partner = value;
       else
         OwnLocation = value;
@@ -379,14 +379,14 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   [ManagedField(ProxyField = true)]
   public Partner Recipient {
     get {
-      if (Direction == ixneVio.Api.MessageDirection.Incoming)
+      if (Direction == ixneVio.Api.MessageDirection.Inbound)
         return OwnLocation;
       else
         return Partner;
     }
     // Mirrors the Sender setter, with the roles reversed for each direction.
     set {
-      if (Direction == ixneVio.Api.MessageDirection.Incoming)
+      if (Direction == ixneVio.Api.MessageDirection.Inbound)
         OwnLocation = value;
       else
         Partner = value;
@@ -395,14 +395,14 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   }
 
   /// <summary>
-  /// Size is recomputed from the attachments on every commit. A State below Analyzing is raised to
-  /// Analyzing, and later states are never moved back.
+  /// Size is recomputed from the attachments on every commit. A State below Entry is raised to
+  /// Entry, and later states are never moved back.
   /// </summary>
-  [ManagedMethod(MethodType.Commit)]
+  [ManagedMethod(MethodType.OnCommit)]
   public void OnCommit() {
     RecalculateSize();
-    if (State<ixneVio.Api.MessageState.Analyzing)
-      State = ixneVio.Api.MessageState.Analyzing;
+    if (State<ixneVio.Api.MessageState.Entry)
+      State = ixneVio.Api.MessageState.Entry;
   }
 
   /// <summary>
@@ -445,7 +445,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
 
   [ManagedField]
   [PersistentField("ComNotificationReceiver")]
-  [Column("ComNotificationReceiver", DimensionOne=128, OversizeAction=OversizeActionType.Error)]
+  [Column("ComNotificationReceiver", DimensionOne=128, OversizeAction=OversizeActionType.ThrowException)]
   public string ComNotificationReceiver { 
     get { string _var = (string)_data["ComNotificationReceiver"]; return _var; }
     set { _data["ComNotificationReceiver"] = value; }
@@ -484,12 +484,12 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   }
 
   /// <summary>
-  /// True for Error and for every TaskMessage level ordered above it.
+  /// True for ErrorStart and for every TaskMessage level ordered above it.
   /// </summary>
   [ManagedField(ProxyField = true)]
   public bool HasError {
     get {
-      return TaskState>=Api::TaskMessage.Error;
+      return TaskState>=Api::TaskMessage.ErrorStart;
     }
   }
 
@@ -587,18 +587,18 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
 
   /// <summary>
   /// Marks the whole tree, meaning the message, its attachments, interchanges and documents, as
-  /// WaitingForResend, and clears Analyzed so the message is picked up again. Task levels are left
+  /// Retry, and clears Analyzed so the message is picked up again. Task levels are left
   /// as they are.
   /// </summary>
   public void SetRetryStates() {
     Analyzed = false;
-    State = ixneVio.Api.MessageState.WaitingForResend;
+    State = ixneVio.Api.MessageState.Retry;
     foreach (Attachment a in Attachments) {
-      a.State = ixneVio.Api.MessageState.WaitingForResend;
+      a.State = ixneVio.Api.MessageState.Retry;
       foreach (Interchange i in a.Interchanges) {
-        i.State = ixneVio.Api.MessageState.WaitingForResend;
+        i.State = ixneVio.Api.MessageState.Retry;
         foreach (Document d in i.Documents) {
-          d.State = ixneVio.Api.MessageState.WaitingForResend;
+          d.State = ixneVio.Api.MessageState.Retry;
         }
       }
     }

@@ -5,6 +5,7 @@ using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence.Criterions;
 using Quavito.Collections;
 using Quavito.Goma;
+using Query = Quavito.Eva.Core.Persistence.Query;
 using Quavito.Goma.Attributes;
 using System;
 using System.ComponentModel;
@@ -14,7 +15,7 @@ namespace ixneVio.Data
 {
 	[Resource("SingleIcon", ResourceType.Image, "MessageBoxSingleIcon")]
 	[Table("MessageBox", typeof(MessageBox))]
-	[Resource("SingleName", ResourceType.Text, "MessageBoxCaption")]
+	[Resource("SingleName", ResourceType.String, "MessageBoxCaption")]
 	[Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
 	[ManagedClass(Application = typeof(Application))]
 	[PersistentClass("MessageBox", typeof(InstanceTable))]
@@ -154,7 +155,7 @@ namespace ixneVio.Data
 
 
 		// CanDelete
-		[ManagedMethod(MethodType.Test)]
+		[ManagedMethod(MethodType.CanDelete)]
 		public bool CanDelete()
 		{
 			// Deletion depends only on the node granting the CanDeleteMessageBox right.
@@ -217,7 +218,7 @@ namespace ixneVio.Data
 		[VisibilityContext("Default", 3)]
 		[Column("FilterMaxState")]
 		[PersistentField("FilterMaxState")]
-		[ManagedField(Default = MessageState.ArchivedRead)]
+		[ManagedField(Default = MessageState.Max)]
 		public MessageState FilterMaxState
 		{
 			get { return (MessageState)_data[Fields.FilterMaxState]; }
@@ -273,7 +274,6 @@ namespace ixneVio.Data
 	public class MsgBoxView
 	{
 		[Quavito.Goma.Attributes.DataField]
-		[Quavito.Eva.Attributes.DataField]
 		private IData _data;
 		private bool _update;
 
@@ -307,7 +307,7 @@ namespace ixneVio.Data
 
 
 		// FilterMaxState
-		[ManagedField(Default = MessageState.ArchivedRead)]
+		[ManagedField(Default = MessageState.Max)]
 		public MessageState FilterMaxState
 		{
 			get { return (MessageState)_data[Fields.FilterMaxState]; }
@@ -744,7 +744,7 @@ namespace ixneVio.Data
 			set { _data[Fields.Column] = value; }
 		}
 		// FilterMaxStateUpdate
-		[ManagedField(Default = MessageState.ArchivedRead)]
+		[ManagedField(Default = MessageState.Max)]
 		public MessageState FilterMaxStateUpdate
 		{
 			get { return (MessageState)_data[Fields.FilterMaxStateUpdate]; }

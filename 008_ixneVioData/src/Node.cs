@@ -3,6 +3,7 @@ using ixneVio.Api;
 using Quavito.Eva.Attributes;
 using Quavito.Goma.Attributes;
 using Quavito.Collections;
+using Set = Quavito.Collections.Set;
 using Quavito.Eva.Core.Formatters;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
@@ -11,7 +12,7 @@ using Quavito.Eva;
 namespace ixneVio.Data
 {
 
-    [ResourceAttribute("SingleName", ResourceType.LiteralReference, "NodeSingleCaption"), ResourceAttribute("SingleIcon", ResourceType.IconReference, "NodeSingleIcon"), Formatter(typeof(DefaultClassFormatter), "DescribingField=Name"), Table("Node", typeof(Node)), ManagedClass(Application=typeof(Application)), PersistentClass("Node", typeof(Quavito.Goma.InstanceTable))]
+    [ResourceAttribute("SingleName", ResourceType.String, "NodeSingleCaption"), ResourceAttribute("SingleIcon", ResourceType.Icon, "NodeSingleIcon"), Formatter(typeof(DefaultClassFormatter), "DescribingField=Name"), Table("Node", typeof(Node)), ManagedClass(Application=typeof(Application)), PersistentClass("Node", typeof(Quavito.Goma.InstanceTable))]
 	public class Node : IComparable
 	{
 		[DataField] Quavito.Eva.Core.IData _data;
@@ -28,7 +29,7 @@ namespace ixneVio.Data
 			get { return  (Application)_data.Application; }
 		}
 
-		[PersistentField("Name"), ResourceAttribute("SingleName", ResourceType.LiteralReference, "AppSingleCaption"), ResourceAttribute("SingleIcon", ResourceType.IconReference, "AppSingleIcon"), VisibilityContext("Default", 1), ManagedField(Mandatory=true, Default="[Unnamed]"), Column("Name", Mandatory=true)]
+		[PersistentField("Name"), ResourceAttribute("SingleName", ResourceType.String, "AppSingleCaption"), ResourceAttribute("SingleIcon", ResourceType.Icon, "AppSingleIcon"), VisibilityContext("Default", 1), ManagedField(Mandatory=true, Default="[Unnamed]"), Column("Name", Mandatory=true)]
 		public string Name
 		{
 			get { return  (string)_data["Name"]; }
@@ -581,7 +582,7 @@ namespace ixneVio.Data
 		
 				q.Criterion = (q.Field("Node")==this)
 		
-					& (q.Field("Type")==PartnerType.PartnerTemplate);
+					& (q.Field("Type")==PartnerType.Template);
 		
 				return q.Execute();
 			}
@@ -599,7 +600,7 @@ namespace ixneVio.Data
 			Query tplQuery = Application.CreateQuery(typeof(Partner));
 
 			tplQuery.Criterion = (tplQuery.Field("Node")==this)
-				& (tplQuery.Field("Type")==PartnerType.PartnerTemplate);  // Partner.PartnerType.PartnerTemplate
+				& (tplQuery.Field("Type")==PartnerType.Template);  // Partner.PartnerType.Template
 
 			return tplQuery.Execute();
 			
@@ -624,7 +625,7 @@ namespace ixneVio.Data
 			// default, and only if none is set.
 			int origCount = TemplatePartners.Count;
 
-			Partner p = CreatePartner(PartnerType.PartnerTemplate);
+			Partner p = CreatePartner(PartnerType.Template);
 			
 			if ( origCount == 0 && DefaultTemplatePartner == null )
 				DefaultTemplatePartner = p;

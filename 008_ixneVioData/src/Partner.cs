@@ -101,7 +101,7 @@ namespace ixneVio.Data
         /// </summary>
         [VisibilityContext("Detailed.TreeNode", 2)]
         [Relation("AddressBaseAddressesPartnerPartner", typeof(AddressBase), Aggregation = true,
-            Constraint = RelationConstraint.DeleteReferring)]
+            Constraint = RelationConstraint.ClientCascade)]
         [Relationship(typeof(AddressBase), Container = true, Relation = true, PairField = "Partner")]
         [ManagedField]
         [PersistentField("Addresses")]
@@ -120,7 +120,7 @@ namespace ixneVio.Data
         /// MainLocation rely on it being set. Type is assigned first because the template default
         /// below depends on it.
         /// </summary>
-        [ManagedMethod(MethodType.Constructor)]
+        [ManagedMethod(MethodType.Initialize)]
         private void Initialize(PartnerType pt)
         {
             Type = pt;
@@ -137,7 +137,7 @@ namespace ixneVio.Data
         /// Changing a partner is allowed with either the system-partner right or the
         /// trading-partner right. The partner's Type is not taken into account here.
         /// </summary>
-        [ManagedMethod(MethodType.PreChange)]
+        [ManagedMethod(MethodType.CanChange)]
         public bool CanChange()
         {
             return
@@ -145,7 +145,7 @@ namespace ixneVio.Data
                 Node.HasRight("CanCreateTradingPartners");
         }
 
-        [ManagedMethod(MethodType.PreDelete)]
+        [ManagedMethod(MethodType.CanDelete)]
         public bool CanDelete()
         {
             return Node.HasRight("CanDeletePartner");
@@ -179,7 +179,7 @@ namespace ixneVio.Data
         [Relationship(typeof(DocMatch), Container = true, Relation = true, PairField = "Partner")]
         [ManagedField]
         [Relation("DocMatchDocMatchesPartnerPartner", typeof(DocMatch), Aggregation = true,
-            Constraint = RelationConstraint.DeleteReferring)]
+            Constraint = RelationConstraint.ClientCascade)]
         [PersistentField("DocMatches")]
         public IReadSet DocMatches
         {
@@ -508,7 +508,7 @@ namespace ixneVio.Data
         [Relationship(typeof(Location), Container = true, Relation = true, PairField = "Partner")]
         [ManagedField]
         [Relation("LocationLocationsPartnerPartner", typeof(Location), Aggregation = true,
-            Constraint = RelationConstraint.DeleteReferring)]
+            Constraint = RelationConstraint.ClientCascade)]
         public IReadSet Locations
         {
             get

@@ -20,7 +20,7 @@ namespace ixneVio.Data
 	[PersistentClass("Pop3ReceiveChannel", typeof(InstanceTable)),
 		Table("Pop3ReceiveChannel", typeof(Pop3ReceiveChannel)),
 		ManagedClass(Application=typeof(Application))]							
-	public class Pop3ReceiveChannel: ixneVio.Api.IChannel
+	public class Pop3ReceiveChannel: ixneVio.Data.IChannel
 	{
 		#region Fields
 			[DataField] private IData _data;
@@ -76,7 +76,7 @@ namespace ixneVio.Data
 				{
 					// Always returns Inbound combined with the NotInitialized flag; nothing is
 					// stored, so assigning a direction through the data store has no effect here.
-					get { return ChannelDirection.NotInitialized | ChannelDirection.Inbound; }
+					get { return ChannelDirection.NotInitialized | ChannelDirection.Receive; }
 				}
 
 
@@ -159,10 +159,10 @@ namespace ixneVio.Data
 				/// PopReplyAddress and has no setter, so the default never shows through this
 				/// property.
 				/// </summary>
-				[ManagedField (Default=AddressType.StandardAddress, ProxyField=true)]
+				[ManagedField (Default=AddressType.None, ProxyField=true)]
 				public AddressType AddressType
 				{
-					get { return AddressType.PopReplyAddress; }
+					get { return AddressType.EMail; }
 				}
 
 			#endregion	

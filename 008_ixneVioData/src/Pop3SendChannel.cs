@@ -18,7 +18,7 @@ namespace ixneVio.Data
 	[PersistentClass("Pop3SendChannel", typeof(InstanceTable)),
 		Table("Pop3SendChannel", typeof(Pop3SendChannel)),
 		ManagedClass(Application=typeof(Application))]							
-	public class Pop3SendChannel: ixneVio.Api.IChannel
+	public class Pop3SendChannel: ixneVio.Data.IChannel
 	{
 		#region Fields
 			[DataField] private IData _data;
@@ -71,7 +71,7 @@ namespace ixneVio.Data
 				{
 					// Always Outbound combined with NotInitialized and never stored; the flag
 					// order does not matter for the bitwise OR.
-					get { return ChannelDirection.Outbound|ChannelDirection.NotInitialized; }
+					get { return ChannelDirection.Send|ChannelDirection.NotInitialized; }
 				}
 
 			#endregion	
@@ -131,10 +131,10 @@ namespace ixneVio.Data
 				/// Always returns PopReplyAddress even though the declared default is
 				/// StandardAddress; there is no setter.
 				/// </summary>
-				[ManagedField (Default=AddressType.StandardAddress, ProxyField=true)]
+				[ManagedField (Default=AddressType.None, ProxyField=true)]
 				public AddressType AddressType
 				{
-					get { return AddressType.PopReplyAddress; }
+					get { return AddressType.EMail; }
 				}
 
 				/// <summary>

@@ -24,10 +24,10 @@ namespace ixneVio.Data
 	/// </summary>
 	[Table("ProcessInstance",
 			 typeof(ProcessInstance))]
-	[PersistentClass("ProcessInstance", typeof(InstanceTable))]
+	[PersistentClass("ProcessInstance", typeof(Quavito.Goma.InstanceTable))]
 	[ManagedClass(Application = typeof(Application))]
-	[Resource("SingleName", ResourceType.Constant, "ProcessInstanceSingleCaption")]
-	[Resource("SingleIcon", ResourceType.StreamResource, "ProcessInstanceSingleIcon")]
+	[Resource("SingleName", ResourceType.String, "ProcessInstanceSingleCaption")]
+	[Resource("SingleIcon", ResourceType.Icon, "ProcessInstanceSingleIcon")]
 	[Formatter(typeof(DefaultClassFormatter), "DescribingField=DisplayName")]
 	public class ProcessInstance : IComparable
 	{
@@ -365,7 +365,7 @@ namespace ixneVio.Data
 			_data.Delete();
 		}
 
-        [ManagedMethod(MethodType.Authorization)]
+        [ManagedMethod(MethodType.CanDelete)]
         public bool CanDelete()
         {
             // Deleting a run depends only on the CanDeleteJobs right of the owning Node. A run
@@ -378,7 +378,7 @@ namespace ixneVio.Data
 
 
 		#region AddMessage
-		[ManagedMethod(MethodType.Attach, Property="Messages")]	
+		[ManagedMethod(MethodType.Add, Property="Messages")]	
 		public void AddMessage(Message m)
 		{
 			// Adding through the relation collection updates both sides of the

@@ -18,7 +18,7 @@ namespace ixneVio.Data
 	public class PropertyEditor
 	{
 		#region Fields
-		[Quavito.Eva.Attributes.DataField]
+		[Quavito.Goma.Attributes.DataField]
 		private IData	_data;
 		/// <summary>
 		/// Not persisted. It stays null until Initialize runs, and until then Instances returns
@@ -45,7 +45,7 @@ namespace ixneVio.Data
 		/// Framework constructor hook. Each call replaces the set, so it only ever holds the last
 		/// object passed in.
 		/// </summary>
-		[ManagedMethod(MethodType.Constructor)]
+		[ManagedMethod(MethodType.Initialize)]
 		public void Initialize(object o)
 		{
 			this._instanceSet = new Set();

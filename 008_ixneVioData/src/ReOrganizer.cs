@@ -16,7 +16,7 @@ namespace ixneVio.Data
 	public class ReOrganizer
 	{
 		#region Fields
-		[DataField]
+		[Quavito.Goma.Attributes.DataField]
 		private Quavito.Eva.Core.IData	_data;
 		private IProgress _watcher;
 		#endregion
@@ -132,7 +132,7 @@ namespace ixneVio.Data
 		}
 
 		#region Initialize
-		[ManagedMethod(MethodType.Constructor)]
+		[ManagedMethod(MethodType.Initialize)]
 		public void Initialize(IProgress watcher)
 		{
 			this._watcher = watcher;

@@ -15,7 +15,7 @@ namespace ixneVio.Data
 	/// ReportData.
 	/// </summary>
 	[Table("Reports",
-			 typeof(Reports))][PersistentClass("Reports", typeof(InstanceTable))]
+			 typeof(Reports))][PersistentClass("Reports", typeof(Quavito.Goma.InstanceTable))]
 	[ManagedClass(Application=typeof(Application))]
 	[Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
 	public class Reports
@@ -193,7 +193,7 @@ namespace ixneVio.Data
 		#endregion
 
 		#region managed methods
-		[ManagedMethod(MethodType.Constructor)]
+		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize()
 		{
 			// Numbering is based on the current report count. Example: a Node with 2 reports names

@@ -4,7 +4,6 @@ using Quavito.Collections;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.Attributes;
 using Quavito.Goma.Attributes;
 
 using ixneVio.Api;
@@ -17,7 +16,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application=typeof(Application))]
 	[Table("RuntimeSession", typeof(RuntimeSession))]
 	[PersistentClass("RuntimeSession", typeof(Quavito.Goma.InstanceTable))]
-	[Resource("SingleName", ResourceType.Plain, "RuntimeSessionSingleCaption")]
+	[Resource("SingleName", ResourceType.String, "RuntimeSessionSingleCaption")]
 	[Resource("SingleIcon", ResourceType.Image, "RuntimeSessionSingleIcon")]
 	[Formatter(typeof(Quavito.Eva.Core.Formatters.DefaultClassFormatter), "DescribingField=DisplayName")]
 	public class RuntimeSession : System.IComparable
@@ -267,7 +266,7 @@ namespace ixneVio.Data
 		/// 	type="Construction"
 		/// 	/&gt;
 		/// </example>
-		[ManagedMethod(Quavito.Eva.MethodType.Construction)]
+		[ManagedMethod(Quavito.Eva.MethodType.Initialize)]
 		public void Initialize(ixneVio.Data.User u)
 		{
 			// Order matters: User must be set before Node is copied from User.Node, so a null user
@@ -305,7 +304,7 @@ namespace ixneVio.Data
 		/// Attribute marked method.
 		/// Returns true if user can delete the session.
 		/// </summary>
-		[ManagedMethod(MethodType.Execute)]
+		[ManagedMethod(MethodType.CanDelete)]
 		public bool CanDelete() {
 			// Both conditions are required: the right is checked on the session's node, and an
 			// active session is never deletable.
@@ -317,7 +316,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Attribute marked method.
 		/// </summary>
-		[ManagedMethod(MethodType.Destructor)]
+		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
 			_data.Delete();

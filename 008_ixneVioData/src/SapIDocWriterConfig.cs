@@ -4,7 +4,6 @@ using Quavito.Collections;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.Attributes;
 using Quavito.Goma.Attributes;
 
 namespace ixneVio.Data

@@ -4,7 +4,6 @@ using Quavito.Collections;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.Attributes;
 using Quavito.Goma.Attributes;
 
 using ixneVio.Api;
@@ -17,7 +16,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application=typeof(Application))]
 	[Table("ScheduleEvent", typeof(ScheduleEvent))]
 	[PersistentClass("ScheduleEvent", typeof(Quavito.Goma.InstanceTable))]
-	[Resource("SingleName", ResourceType.Plain, "ScheduleEventSingleCaption")]
+	[Resource("SingleName", ResourceType.String, "ScheduleEventSingleCaption")]
 	[Resource("SingleIcon", ResourceType.Image, "ScheduleEventSingleIcon")]
 	[Formatter(typeof(Quavito.Eva.Core.Formatters.DefaultClassFormatter), "DescribingField=Name")]
 	public class ScheduleEvent : IEventListener
@@ -76,12 +75,12 @@ namespace ixneVio.Data
 		#endregion
 
 		#region Anchor Methods
-		[ManagedMethod(Quavito.Eva.MethodType.Destructor)]
+		[ManagedMethod(Quavito.Eva.MethodType.Delete)]
 		public void Delete()
 		{
 			_data.Delete();
 		}
-		[ManagedMethod(Quavito.Eva.MethodType.Execute, Property="Times")]
+		[ManagedMethod(Quavito.Eva.MethodType.Create, Property="Times")]
 		public ixneVio.Data.ScheduleTime CreateTime()
 		{
 			// The time is created as a part owned by this event and then added to Times, so both
@@ -126,7 +125,7 @@ namespace ixneVio.Data
 		/// Attribute marked method.
 		/// This method resets the last changed time of parent event listener.
 		/// </summary>
-		[ManagedMethod(MethodType.Comparison)]
+		[ManagedMethod(MethodType.OnCommit)]
 		public void OnCommit()
 		{
 			// Throws if no CoreEventListener is linked.

@@ -13,7 +13,7 @@ namespace ixneVio.Data
 	[ManagedClass(Application = typeof(Application))]
 	[Quavito.Goma.Attributes.Table("ScheduleTime", typeof(ScheduleTime))]
 	[Quavito.Goma.Attributes.PersistentClass("ScheduleTime", typeof(global::Quavito.Goma.InstanceTable))]
-	[Validator(typeof(ScheduleValidator))]
+	[Validator(typeof(ScheduleValidator), ValidatorType.Commit)]
 	public class ScheduleTime
 	{
 		#region Data
@@ -74,9 +74,9 @@ namespace ixneVio.Data
 		}
 
 		/// <summary>
-		/// The wildcards are ALLMONTH here, -1 for the int fields and ALLDAY for the weekday.
+		/// The wildcards are All here, -1 for the int fields and Every for the weekday.
 		/// </summary>
-		[ManagedField(Default=SchedulerMonth.ALLMONTH)]
+		[ManagedField(Default=SchedulerMonth.All)]
 		[VisibilityContext("Default", 2)]
 		[Quavito.Goma.Attributes.PersistentField("Month")]
 		[Quavito.Goma.Attributes.Column("Month")]
@@ -97,7 +97,7 @@ namespace ixneVio.Data
 			set { _data["DayOfMonth"] = value; }
 		}
 
-		[ManagedField(Default = SchedulerDay.ALLDAY)]
+		[ManagedField(Default = SchedulerDay.Every)]
 		[VisibilityContext("Default", 4)]
 		[Quavito.Goma.Attributes.PersistentField("DayOfWeek")]
 		[Quavito.Goma.Attributes.Column("DayOfWeek")]
@@ -151,7 +151,7 @@ namespace ixneVio.Data
 		/// </summary>
 		public bool Match(DateTime dt)
 		{
-			if ((int)Month != (int)SchedulerMonth.ALLMONTH)
+			if ((int)Month != (int)SchedulerMonth.All)
 			{
 				if ((int)Month != dt.Month)
 				{
@@ -165,7 +165,7 @@ namespace ixneVio.Data
 					return false;
 				}
 			}
-			if ((int)DayOfWeek != (int)SchedulerDay.ALLDAY)
+			if ((int)DayOfWeek != (int)SchedulerDay.Every)
 			{
 				if ((int)DayOfWeek != (int)dt.DayOfWeek)
 				{
@@ -229,7 +229,7 @@ namespace ixneVio.Data
 		/// </summary>
 		private DateTime CheckAddMonth(DateTime dt)
 		{
-			if ((int)Month != (int)SchedulerMonth.ALLMONTH)
+			if ((int)Month != (int)SchedulerMonth.All)
 			{
 				if ((int)Month != dt.Month)
 				{
@@ -269,7 +269,7 @@ namespace ixneVio.Data
 		/// </summary>
 		private DateTime CheckAddDayOfWeek(DateTime dt)
 		{
-			if ((int)DayOfWeek != (int)SchedulerDay.ALLDAY)
+			if ((int)DayOfWeek != (int)SchedulerDay.Every)
 			{
 				if ((int)DayOfWeek != (int)dt.DayOfWeek)
 				{

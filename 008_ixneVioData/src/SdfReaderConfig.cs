@@ -78,7 +78,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// New configs default to tab-separated.
 		/// </summary>
-		[ManagedField(Default = SdfSeperator.TAB)]
+		[ManagedField(Default = SdfSeperator.Tab)]
 		[VisibilityContext("Default", 2)]
 		[global::Quavito.Goma.Attributes.PersistentField("Seperator")]
 		[global::Quavito.Goma.Attributes.Column("Seperator")]

@@ -67,7 +67,7 @@ namespace ixneVio.Data
 			set { _data["Name"] = value; }
 		}
 
-		[ManagedField(Default = SdfSeperator.TAB)]
+		[ManagedField(Default = SdfSeperator.Tab)]
 		[VisibilityContext("Default", 2)]
 		[global::Quavito.Goma.Attributes.PersistentField("Seperator")]
 		[global::Quavito.Goma.Attributes.Column("Seperator")]

@@ -48,7 +48,7 @@ namespace ixneVio.Data
 		[ManagedField(ProxyField = true)]
 		public ChannelDirection Direction
 		{
-			get { return ChannelDirection.INCOMING; }
+			get { return ChannelDirection.Receive; }
 		}
 
 		/// <summary>
@@ -63,7 +63,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// The AUTO default is never used, because the getter always returns SHOE.
 		/// </summary>
-		[ManagedField(Default = AddressType.AUTO, ProxyField = true)]
+		[ManagedField(Default = AddressType.None, ProxyField = true)]
 		public AddressType AddressType
 		{
 			get { return AddressType.SHOE; }

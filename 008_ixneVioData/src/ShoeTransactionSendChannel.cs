@@ -75,7 +75,7 @@ namespace ixneVio.Data
 			// without a column, so it has no setter and a Fields entry is only a name.
 			get
 			{
-                return ixneVio.Api.ChannelDirection.Out;
+                return ixneVio.Api.ChannelDirection.Send;
 			}
 		}
         /// <summary>
@@ -109,7 +109,7 @@ namespace ixneVio.Data
 			// attribute is never what this getter returns.
 			get
 			{
-                return ixneVio.Api.AddressType.Email;
+                return ixneVio.Api.AddressType.EMail;
 			}
 		}
 		

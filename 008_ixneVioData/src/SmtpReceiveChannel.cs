@@ -135,7 +135,7 @@ namespace ixneVio.Data
 			{
                 // This is a fixed value with no column and no setter. It marks every instance as
                 // an incoming channel.
-                return ixneVio.Api.ChannelDirection.In;
+                return ixneVio.Api.ChannelDirection.Receive;
 			}
 		}
         /// <summary>
@@ -148,7 +148,7 @@ namespace ixneVio.Data
 			{
                 // This is a constant and is never read from storage. The managed Default of None
                 // is not what this getter reports.
-                return ixneVio.Api.AddressType.Email;
+                return ixneVio.Api.AddressType.EMail;
 			}
 		}
 		

@@ -73,7 +73,7 @@ namespace ixneVio.Data
 			// context, not in "Default".
 			get
 			{
-                return ixneVio.Api.ChannelDirection.Out;
+                return ixneVio.Api.ChannelDirection.Send;
 			}
 		}
         /// <summary>
@@ -321,7 +321,7 @@ namespace ixneVio.Data
 			{
                 // This is a constant with no column. The managed Default of None is never
                 // returned.
-                return ixneVio.Api.AddressType.Email;
+                return ixneVio.Api.AddressType.EMail;
 			}
 		}
         /// <summary>

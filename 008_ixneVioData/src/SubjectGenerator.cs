@@ -49,7 +49,7 @@ namespace ixneVio.Data
 
         [Column(Fields.SubjectGeneration)]
         [PersistentField(Fields.SubjectGeneration)]
-        [ManagedField(Default = FilenameGenerationType.No)]
+        [ManagedField(Default = FilenameGenerationType.Default)]
         public FilenameGenerationType SubjectGeneration
         {
             get
@@ -101,7 +101,7 @@ namespace ixneVio.Data
 
             switch (subjGen)
             {
-                case FilenameGenerationType.SaveToDocument:
+                case FilenameGenerationType.FromSource:
                     // Needs both a first document and its origin; otherwise the current subject is
                     // kept.
                     if (firstDoc != null && firstDoc.OriginDocument != null)
@@ -112,7 +112,7 @@ namespace ixneVio.Data
                 case FilenameGenerationType.ByMask:
                     resultMsgSubj = GenerateSubjectByMask(SubjectMask, msg, firstDoc);
                     break;
-                case FilenameGenerationType.No:
+                case FilenameGenerationType.Default:
                     break;
             }
             return resultMsgSubj;

@@ -176,7 +176,7 @@ namespace ixneVio.Data
         [Relationship(typeof(ObjectReference), Container = true, Reference = true)]
         [PersistentField("ResolvObjectReference")]
         [ManagedField()]
-        [Reference("ObjectReferenceResolvObjectReferenceTaskTaskHeader", typeof(ObjectReference), Aggregation = true, Bidirectional=false, Constraint = RelationConstraint.OppositeNone, OppositeConstraint = RelationConstraint.Required)]
+        [Reference("ObjectReferenceResolvObjectReferenceTaskTaskHeader", typeof(ObjectReference), Aggregation = true, Bidirectional=false, Constraint = RelationConstraint.NotDefined, OppositeConstraint = RelationConstraint.Restricted)]
         [Column("ResolvObjectReference_oid")]
         public ObjectReference ResolvObjectReference
         {
@@ -328,7 +328,7 @@ namespace ixneVio.Data
         [Relationship(typeof(ObjectReference), Relation = true)]
         [PersistentField("SourceObjects")]
         [ManagedField()]
-        [Relation("TaskTasksObjectReferenceSourceObjects", typeof(ObjectReference), "Task_ObjectReference", Association = true, First = true, Bidirectional = false, Constraint = RelationConstraint.None)]
+        [Relation("TaskTasksObjectReferenceSourceObjects", typeof(ObjectReference), "Task_ObjectReference", Association = true, First = true, Bidirectional = false, Constraint = RelationConstraint.NotDefined)]
         [VisibilityContext("Default.TreeNode", 1)]
         public IReadSet SourceObjects
         {
@@ -355,7 +355,7 @@ namespace ixneVio.Data
             }
         }
 
-        [ManagedMethod(MethodType.New, Property = "SourceObjects")]
+        [ManagedMethod(MethodType.Create, Property = "SourceObjects")]
         public ObjectReference AddNewObjectReference()
         {
             ObjectReference objRef = (ObjectReference)_data.Application.CreateInstance(typeof(ObjectReference));

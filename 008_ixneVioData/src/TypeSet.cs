@@ -181,7 +181,7 @@ namespace ixneVio.Data
       {
          _data.Delete();
       }
-      [ManagedMethodAttribute(MethodType.Insert, Property="Addresses")]
+      [ManagedMethodAttribute(MethodType.Add, Property="Addresses")]
       public void AddAddress(AddressBase param)
       {
          _data.Relations["Addresses"].Add(param);

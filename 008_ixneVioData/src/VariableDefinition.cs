@@ -212,7 +212,7 @@ namespace ixneVio.Data
 		/// The provider can be edited only for BoundValue definitions; for Flag and Text it is
 		/// constrained.
 		/// </summary>
-		[ ManagedMethod( MethodType.IsConstrained, Property="LookupTableValueProvider" ) ]
+		[ ManagedMethod( MethodType.CanChange, Property="LookupTableValueProvider" ) ]
 		public bool CanEditLookupTableValueProvider()
 		{
 			return Type == VarType.BoundValue ;

@@ -104,7 +104,7 @@ namespace ixneVio.Data
 		/// <summary>
 		/// Location is read-only on this class, so this initializer is the only place it is set.
 		/// </summary>
-		[ ManagedMethod( MethodType.Initializer ) ]
+		[ ManagedMethod( MethodType.Initialize ) ]
 		public void Initialize( Location loc )
 		{
 			_data[ "Location" ] = loc ;

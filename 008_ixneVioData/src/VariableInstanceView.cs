@@ -12,14 +12,14 @@ namespace ixneVio.Data
 	[ ManagedClass( Application = typeof( Application ) ) ]
 	public class VariableInstanceView
 	{
-		[ DataField ]
+		[ Quavito.Goma.Attributes.DataField ]
 		IData _data ;
 
 		public Application Application
 		{
 			get { return (Application)_data.Application ; }
 		}
-		[ ManagedMethod( MethodType.Initializer ) ]
+		[ ManagedMethod( MethodType.Initialize ) ]
 		public void Initialize( VariableInstance instance )
 		{
 			_data[ "Instance" ] = instance ;

@@ -123,7 +123,7 @@ namespace ixneVio.Data
 		}
 
 
-		[ DataField ]
+		[ Quavito.Goma.Attributes.DataField ]
 		IData _data ;
 
 		public Application Application
@@ -140,7 +140,7 @@ namespace ixneVio.Data
 		}
 
 
-		[ ManagedMethod( MethodType.Initializer ) ]
+		[ ManagedMethod( MethodType.Initialize ) ]
 		void Initialize(AddressBase ab)
 		{
 			_data[ "AddressBase" ] = ab ;

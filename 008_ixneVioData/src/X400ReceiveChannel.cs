@@ -85,7 +85,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return ChannelDirection.being_read;
+				return ChannelDirection.Receive;
 			}
 		}
 
@@ -306,7 +306,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return AddressType.x400;
+				return AddressType.X400;
 			}
 		}
 	}
@@ -376,7 +376,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return ChannelDirection.being_send;
+				return ChannelDirection.Send;
 			}
 		}
 
@@ -557,7 +557,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return AddressType.x400;
+				return AddressType.X400;
 			}
 		}
 	}

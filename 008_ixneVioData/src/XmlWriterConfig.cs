@@ -3,11 +3,8 @@ using System;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
-using Quavito.Eva.Data;
-using Quavito.Eva.Data.Persistence;
 using Quavito.Goma;
 using Quavito.Goma.Attributes;
-using Quavito.Goma.Persistence;
 
 using ixneVio.Api;
 using ixneVio.BaseLib;

@@ -5,9 +5,6 @@ using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Goma.SqlClient;
-using Quavito.Eva.Core.PersistenceService;
-using Quavito.Types;
 using ixneVio.BaseLib;
 using ixneVio.Api;
 
@@ -21,7 +18,7 @@ namespace ixneVio.Data
 	[Table("ediBOXReceiveChannel", typeof(ediBOXReceiveChannel))]
 	[Quavito.Eva.Attributes.ManagedClassAttribute(Application=typeof(Application))]
 	public class ediBOXReceiveChannel:
-		ixneVio.Api.IChannel
+		ixneVio.Data.IChannel
 	{
 		
 		/// <summary>
@@ -82,12 +79,12 @@ namespace ixneVio.Data
 		[Quavito.Eva.Attributes.ManagedFieldAttribute]
 		[PersistentField("CoreChannel")]
 		[Column("CoreChannel_oid")]
-		[Reference("ediBOXReceiveChannelediBOXReceiveChannelCoreChannelCoreChannel", typeof(ixneVio.Api.CoreChannel), Association=true, First=true, Bidirectional=false)]
-		[Relationship(typeof(ixneVio.Api.CoreChannel), Reference=true)]
-		public ixneVio.Api.CoreChannel CoreChannel
+		[Reference("ediBOXReceiveChannelediBOXReceiveChannelCoreChannelCoreChannel", typeof(ixneVio.Data.CoreChannel), Association=true, First=true, Bidirectional=false)]
+		[Relationship(typeof(ixneVio.Data.CoreChannel), Reference=true)]
+		public ixneVio.Data.CoreChannel CoreChannel
 		{
 			get {								
-				ixneVio.Api.CoreChannel retVal= (ixneVio.Api.CoreChannel) _data["CoreChannel"];				
+				ixneVio.Data.CoreChannel retVal= (ixneVio.Data.CoreChannel) _data["CoreChannel"];				
 				return retVal;
 			}
 			set {
@@ -101,7 +98,7 @@ namespace ixneVio.Data
 		{
 			// Constant for this type, so a receive channel can never report Sending.
 			get{
-				return ixneVio.Api.ChannelDirection.Receiving;
+				return ixneVio.Api.ChannelDirection.Receive;
 			}
 		}
 

@@ -5,9 +5,6 @@ using Quavito.Goma.Attributes;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Goma.SqlClient;
-using Quavito.Eva.Core.PersistenceService;
-using Quavito.Types;
 using ixneVio.BaseLib;
 using ixneVio.Api;
 namespace ixneVio.Data
@@ -20,7 +17,7 @@ namespace ixneVio.Data
 	[Quavito.Eva.Attributes.ManagedClassAttribute(Application=typeof(Application))]
 	[Quavito.Goma.Attributes.PersistentClassAttribute("ediBOXSendChannel", typeof(Quavito.Goma.InstanceTable))]
 	public class ediBOXSendChannel:
-		ixneVio.Api.IChannel
+		ixneVio.Data.IChannel
 	{
 		
 		/// <summary>
@@ -80,12 +77,12 @@ namespace ixneVio.Data
 		[Quavito.Eva.Attributes.ManagedFieldAttribute]
 		[PersistentField("CoreChannel")]
 		[Column("CoreChannel_oid")]
-		[Reference("ediBOXSendChannelediBOXSendChannelCoreChannelCoreChannel", typeof(ixneVio.Api.CoreChannel), Association=true, First=true, Bidirectional=false)]
-		[Relationship(typeof(ixneVio.Api.CoreChannel), Reference=true)]
-		public ixneVio.Api.CoreChannel CoreChannel
+		[Reference("ediBOXSendChannelediBOXSendChannelCoreChannelCoreChannel", typeof(ixneVio.Data.CoreChannel), Association=true, First=true, Bidirectional=false)]
+		[Relationship(typeof(ixneVio.Data.CoreChannel), Reference=true)]
+		public ixneVio.Data.CoreChannel CoreChannel
 		{
 			get {								
-				ixneVio.Api.CoreChannel retVal= (ixneVio.Api.CoreChannel) _data["CoreChannel"];				
+				ixneVio.Data.CoreChannel retVal= (ixneVio.Data.CoreChannel) _data["CoreChannel"];				
 				return retVal;
 			}
 			set {
@@ -99,7 +96,7 @@ namespace ixneVio.Data
 		{
 			get{
 				// Constant for this type, so a send channel can never report Receiving.
-				return ixneVio.Api.ChannelDirection.Sending;
+				return ixneVio.Api.ChannelDirection.Send;
 			}
 		}
 

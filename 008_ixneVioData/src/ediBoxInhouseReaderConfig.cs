@@ -1,7 +1,6 @@
 using System;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
-using Quavito.Eva.Visibility;
 using Quavito.Goma;
 using Quavito.Goma.Attributes;
 

@@ -4,12 +4,8 @@ using System.Drawing;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
 using Quavito.Eva.Core;
-using Quavito.Eva.Data;
-using Quavito.Eva.Data.Persistence;
 using Quavito.Goma;
 using Quavito.Goma.Attributes;
-using Quavito.Goma.Persistence;
-using Quavito.Scripts;
 
 using ixneVio.Api;
 
@@ -110,6 +106,31 @@ namespace ixneVio.Data
 	}
 
 	/// <summary>
+	/// Marker for the objects a message box or list view lists: Message, Attachment, Document and
+	/// Interchange.
+	/// </summary>
+	[ManagedClass(Application = typeof(Application))]
+	public interface IListObjectDummy
+	{
+	}
+
+	/// <summary>
+	/// Marker for the objects a PropertyEditor holds.
+	/// </summary>
+	[ManagedClass(Application = typeof(Application))]
+	public interface IPropertyEditorDummy
+	{
+	}
+
+	/// <summary>
+	/// Named positions for VisibilityContext.
+	/// </summary>
+	public sealed class eContextLevel
+	{
+		public const int NoIcon = 1;
+	}
+
+	/// <summary>
 	/// Explicit numbers are what gets stored, so members must keep their values; new ones take
 	/// unused numbers.
 	/// </summary>
@@ -205,6 +226,8 @@ namespace ixneVio.Data
 		Admin,
 		User,
 		Beginner,
+		Readable,
+		Detail,
 	}
 
 	public enum BadCharReplacingMethod

@@ -62,9 +62,9 @@ namespace ixneVio.ClassLib.Analyzers
             {
                 AnsiX12Segment seg = _reader.CurrentSegment;
                 // Only ISA start segments, GS and ST matter here; every other segment is skipped.
-                if (seg.Type == SegmentType.Start ||
-                    (seg.Type == SegmentType.Simple && seg.Name == "GS") ||
-                    (seg.Type == SegmentType.Simple && seg.Name == "ST"))
+                if (seg.Type == SegmentType.FrameSegment ||
+                    (seg.Type == SegmentType.Segment && seg.Name == "GS") ||
+                    (seg.Type == SegmentType.Segment && seg.Name == "ST"))
                 {
                     switch (seg.Name)
                     {

@@ -34,7 +34,7 @@ namespace ixneVio.ClassLib.Analyzers
 		}
 		public ixneVio.Api.AddressType Type
 		{
-			get { return ixneVio.Api.AddressType.ANSIX12; }
+			get { return ixneVio.Api.AddressType.AnsiX12ISA; }
 		}
 		public string Options
 		{

@@ -34,7 +34,7 @@ namespace ixneVio.ClassLib.Analyzers
 		}
 		public ixneVio.Api.AddressType Type
 		{
-			get { return ixneVio.Api.AddressType.EDIFACT; }
+			get { return ixneVio.Api.AddressType.EdifactUNB; }
 		}
 		public string Options
 		{

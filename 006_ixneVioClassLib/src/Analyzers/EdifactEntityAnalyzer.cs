@@ -57,7 +57,7 @@ namespace ixneVio.ClassLib.Analyzers
 				EdiSegment seg = _reader.CurrentSegment;
 				// Only start segments count. UNB gives an interchange, UNH a document, and other
 				// start segments are passed over.
-				if(seg.Type == SegmentType.Start)
+				if(seg.Type == SegmentType.UNSegment)
 				{
 					switch(seg.Name)
 					{

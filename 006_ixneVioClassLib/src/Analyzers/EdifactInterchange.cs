@@ -61,7 +61,7 @@ namespace ixneVio.ClassLib.Analyzers
 		}
 		public EntityNodeType NodeType
 		{
-			get { return EntityNodeType.Start;}
+			get { return EntityNodeType.Interchange;}
 		}
 		public int Offset
 		{

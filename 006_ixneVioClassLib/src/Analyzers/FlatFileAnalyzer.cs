@@ -90,7 +90,7 @@ namespace ixneVio.ClassLib.Analyzers
       int idx = 0;
       int offs = -1;
       ICoreReadElement el;
-      ICoreReadElement curDocEl = null;
+      IMapObjectElement curDocEl = null;
 
       if(_reader.CurrentReadElement == null)
         return false;

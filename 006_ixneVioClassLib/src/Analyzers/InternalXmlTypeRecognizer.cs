@@ -48,7 +48,7 @@ namespace ixneVio.ClassLib.Analyzers
     {
       get
       {
-        return EdiFileType.InternalXml;
+        return EdiFileType.Xml;
       }
     }
     #endregion

@@ -10,7 +10,7 @@ namespace ixneVio.ClassLib.Analyzers
 	{
 		private string _uri;
 		private string _name;
-		private AddressType _addressType = AddressType.Unknown;
+		private AddressType _addressType = AddressType.None;
 
         
 		public SimpleInterchangeAddress()

@@ -64,7 +64,7 @@ namespace ixneVio.ClassLib.Analyzers
 
         public ixneVio.Api.EdiFileType FileType
         {
-            get { return ixneVio.Api.EdiFileType.XmlWeave; }
+            get { return ixneVio.Api.EdiFileType.TexWeave; }
         }
         #endregion
     }

@@ -47,7 +47,7 @@ namespace ixneVio.ClassLib.Analyzers
 		/// </summary>
 		public ixneVio.Api.EdiFileType FileType
 		{
-			get{ return ixneVio.Api.EdiFileType.XmlStd; }
+			get{ return ixneVio.Api.EdiFileType.Xml; }
 		}
 		#endregion
 	}

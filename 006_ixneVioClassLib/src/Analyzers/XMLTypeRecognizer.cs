@@ -41,7 +41,7 @@ namespace ixneVio.ClassLib.Analyzers
 		{
 			get
 			{
-				return EdiFileType.ExternalXML;
+				return EdiFileType.Xml;
 			}
 		}
 	}

@@ -16,14 +16,14 @@ namespace ixneVio.ClassLib.Analyzers
         /// The same Document instance the analyzer keeps filling, so its fields may change after
         /// this object is returned.
         /// </summary>
-        private Document _document;
+        private ediBoxInhouseDocumentInfo _document;
 
         /// <summary>
         /// Constructor
         /// </summary>
         /// <param name="document">Document fields read from the file</param>
         /// <param name="offset">Offset in File</param>
-        public ediBoxInhouseDocument(Document document, int offset)
+        public ediBoxInhouseDocument(ediBoxInhouseDocumentInfo document, int offset)
         {
             this._document = document;
             this._offset = offset;

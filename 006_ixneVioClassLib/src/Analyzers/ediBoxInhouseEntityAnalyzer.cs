@@ -9,14 +9,14 @@ namespace ixneVio.ClassLib.Analyzers
     /// <summary>
     /// ediBoxInhouse format
     /// </summary>
-    public class Address
+    public class ediBoxInhouseAddress
     {
         public string Sender;
         public string Receipient;
         public string SenderReference;
     }
 
-    public class Document
+    public class ediBoxInhouseDocumentInfo
     {
         public string DocType;
         public string DocNumber;
@@ -40,8 +40,8 @@ namespace ixneVio.ClassLib.Analyzers
         /// These two objects are shared by every entity returned. Interchanges and documents keep
         /// references to them, so later lines overwrite values already handed out.
         /// </summary>
-        Address _address = new Address();
-        Document _document = new Document();
+        ediBoxInhouseAddress _address = new ediBoxInhouseAddress();
+        ediBoxInhouseDocumentInfo _document = new ediBoxInhouseDocumentInfo();
 
         public ediBoxInhouseEntityAnalyzer()
         {

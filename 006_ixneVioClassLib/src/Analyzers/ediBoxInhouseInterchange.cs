@@ -11,14 +11,14 @@ namespace ixneVio.ClassLib.Analyzers
         /// <summary>
         /// Shared with the analyzer, so reads see its current values, not those at construction.
         /// </summary>
-        public Address InterchangeAddress;
+        public ediBoxInhouseAddress InterchangeAddress;
 
         private ediBoxInhouseInterchangeAddress _sender;
         private ediBoxInhouseInterchangeAddress _recipient;
 
         private int _offset;
 
-        public ediBoxInhouseInterchange(Address address, int offset)
+        public ediBoxInhouseInterchange(ediBoxInhouseAddress address, int offset)
         {
             this.InterchangeAddress = address;
             this._offset = offset;
@@ -66,7 +66,7 @@ namespace ixneVio.ClassLib.Analyzers
         }
         public EntityNodeType NodeType
         {
-            get { return EntityNodeType.Start; }
+            get { return EntityNodeType.Interchange; }
         }
         public int Offset
         {

@@ -33,7 +33,7 @@ namespace ixneVio.ClassLib.Analyzers
         }
         public ixneVio.Api.AddressType Type
         {
-            get { return AddressType.ANSIInhouse; }
+            get { return AddressType.CustomInterchange; }
         }
         public string Options
         {

@@ -34,7 +34,7 @@ namespace ixneVio.ClassLib.Analyzers
 
         public ixneVio.Api.EdiFileType FileType
         {
-            get { return ixneVio.Api.EdiFileType.ediBoxInhouse; }
+            get { return ixneVio.Api.EdiFileType.ediboxInhouse; }
         }
         #endregion
     }

@@ -67,11 +67,11 @@ namespace ixneVio.ClassLib.Channels
 			FileInfo fi = (msg as SimpleChannelMessage).Tag as FileInfo;
 			try
 			{
-				if (FileHandling.DeleteInput == fh)
+				if (FileHandling.Delete == fh)
 				{
 					fi.Delete();
 				}
-				else if (FileHandling.MoveInput == fh)
+				else if (FileHandling.Move == fh)
 				{
 					_target = new FileInfo(_channelConfig.MoveToPath); 
 					string newPath = _target.FullName;         
@@ -92,7 +92,7 @@ namespace ixneVio.ClassLib.Channels
 
 					fi.MoveTo(newPath);                
 				}
-				else if (FileHandling.SaveInput == fh)
+				else if (FileHandling.MoveWithTimeStamp == fh)
 				{
 					_target = new FileInfo(_channelConfig.MoveToPath);              
 					// The timestamp goes down to milliseconds, for example "_20240101120000123",
@@ -194,7 +194,7 @@ namespace ixneVio.ClassLib.Channels
 			msg.Subject = fi.Name;
 			SimpleChannelAddress addr = new SimpleChannelAddress();
 			addr.Uri = fi.Name;
-			addr.Type = AddressType.FileSystem;
+			addr.Type = AddressType.Harddisk;
 			msg.Sender = addr;
 
 			FileStream stream = new FileStream(fi.FullName, FileMode.Open, FileAccess.Read, FileShare.Read);

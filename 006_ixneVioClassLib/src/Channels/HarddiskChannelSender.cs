@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections;
-using Quavito.Eva.App.Handler;
 
 using ixneVio.Api;
 using ixneVio.Data;
@@ -92,7 +91,7 @@ namespace ixneVio.ClassLib.Channels
     {
       string fileName = null, actualFileName = null;
       FileInfo fInfo = null;
-      if(_channelConfig.FileNameHandling == HarddiskFileNameHandling.KeepOriginalFileName)
+      if(_channelConfig.FileNameHandling == HarddiskFileNameHandling.UseOriginalFileName)
       {
         fileName = attachment.FileName;
         if(fileName == null || fileName == string.Empty)
@@ -105,11 +104,11 @@ namespace ixneVio.ClassLib.Channels
           return ReturnNewFile(fileName);
         }
       }
-      else if(_channelConfig.FileNameHandling == HarddiskFileNameHandling.Sequential)
+      else if(_channelConfig.FileNameHandling == HarddiskFileNameHandling.GenerateSequentialFileName)
       {
         return ReturnNewFile(GetSequentialFileName());
       }
-      else if(_channelConfig.FileNameHandling == HarddiskFileNameHandling.UseMessageUri)
+      else if(_channelConfig.FileNameHandling == HarddiskFileNameHandling.UseHarddiskAddress)
       {
         if(recipient == null)
         {
@@ -124,21 +123,21 @@ namespace ixneVio.ClassLib.Channels
       }
       switch(_channelConfig.FileExistsHandling)
       {
-        case HarddiskFileExistsHandling.Abort :
+        case HarddiskFileExistsHandling.Fail :
           return null;
-        case HarddiskFileExistsHandling.SequentializeFileName :
+        case HarddiskFileExistsHandling.RenameSequentialPart :
           actualFileName = SequentializeFileName(fileName);
           return ReturnNewFile(actualFileName);
-        case HarddiskFileExistsHandling.SequentializeByTimestamp :
+        case HarddiskFileExistsHandling.RenameSeqTimeStamp :
           actualFileName = SequentializeFileNameWithTimeStamp(fileName);
           return ReturnNewFile(actualFileName);
-        case HarddiskFileExistsHandling.Overwrite :
+        case HarddiskFileExistsHandling.Override :
           return new System.IO.FileStream(GetPathInsideOutputDirectory(fInfo.FullName),FileMode.Create,
                                           FileAccess.Write,FileShare.None);
-        case HarddiskFileExistsHandling.MergeContents :
+        case HarddiskFileExistsHandling.Append :
           return new System.IO.FileStream(GetPathInsideOutputDirectory(fInfo.FullName),FileMode.Append,
                                           FileAccess.Write,FileShare.None);
-        case HarddiskFileExistsHandling.UseSequentialNumber :
+        case HarddiskFileExistsHandling.RenameSequential :
           return ReturnNewFile(GetSequentialFileName());
       }
       return null;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Globalization;
-using Quavito.Eva.App.Handler;
 using Quavito.Eva.Core.Persistence;
 
 using ixneVio.Api;
@@ -85,8 +84,8 @@ namespace ixneVio.ClassLib.Channels
       SimpleChannelAddress sender = new SimpleChannelAddress();
       SimpleChannelAddress recipient = new SimpleChannelAddress();
       // Initialization
-      sender.Type = AddressType.HttpUrl;
-      recipient.Type = AddressType.HttpUrl;
+      sender.Type = AddressType.Http;
+      recipient.Type = AddressType.Http;
       if(_request.Header["To"] != null)
       {
         recipient.Uri = _request.Header["To"];
@@ -127,7 +126,7 @@ namespace ixneVio.ClassLib.Channels
     /// Sends an Answerdocument indicating Commit.
     /// </summary>
     /// <param name="msg">The ChannelMessage.</param>
-    public void CommitMessage(ixneVio.Api.IChannelMessage msg)
+    public void CommitMessage(IChannelMessage msg)
     {
       StreamWriter sw = new StreamWriter(_netStream);
       string body = string.Empty;
@@ -144,7 +143,7 @@ namespace ixneVio.ClassLib.Channels
     /// Sends an Answerdocument indicating Rollback.
     /// </summary>
     /// <param name="msg">The ChannelMessage.</param>
-    public void RollbackMessage(ixneVio.Api.IChannelMessage msg)
+    public void RollbackMessage(IChannelMessage msg)
     {
       StreamWriter sw = new StreamWriter(_netStream);
       string body = string.Empty;
@@ -194,12 +193,12 @@ namespace ixneVio.ClassLib.Channels
     private bool FindProxyNodeByURL()
     {
       string recipientUrl = _request.URL;
-      Application eap = _channelConfig.Application;
+      ixneVio.Data.Application eap = _channelConfig.Application;
       using(Quavito.Eva.Core.ITransaction trans = eap.ReadTransaction())
       {
         switch(_channelConfig.ProxyBehaviour)
         {
-          case HttpReceiveChannel.ProxyHandling.ByUriSearch :
+          case HttpReceiveChannel.ProxyHandling.UriAsLocalAddress :
             Query q = eap.CreateQuery(typeof(AddressBase));
             q.Criterion = q.Field("Uri") == recipientUrl;
             foreach(AddressBase a in q.Execute())
@@ -212,7 +211,7 @@ namespace ixneVio.ClassLib.Channels
               }
             }
             break;
-          case HttpReceiveChannel.ProxyHandling.ByUrlPath :
+          case HttpReceiveChannel.ProxyHandling.UriAsNodePath :
             string[] paths = recipientUrl.Split('/');
             Node node = eap.Node;
             foreach(string path in paths)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
+using ixneVio.Api;
 
 namespace ixneVio.ClassLib.Channels 
 {

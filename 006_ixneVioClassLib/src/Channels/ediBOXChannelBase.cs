@@ -52,11 +52,11 @@ namespace ixneVio.ClassLib.Channels
 			String slot = null;
 			switch(_ebSlotType)
 			{
-				case ediBOXSlotType.HarddiskSlot:
+				case ediBOXSlotType.hdsk:
 					slotfile = "ebshdsk.exe";
 					slot = "hdsk";
 					break;
-				case ediBOXSlotType.eGateSlot:
+				case ediBOXSlotType.egate:
 					slotfile = "ebsinet.exe";
 					slot = "egate";
 					break;

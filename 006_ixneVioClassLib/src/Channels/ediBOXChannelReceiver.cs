@@ -111,14 +111,14 @@ namespace ixneVio.ClassLib.Channels
 			SimpleChannelAddress addr = new SimpleChannelAddress();
 			switch(SlotType)
 			{
-				case ediBOXSlotType.eGateSlot:
+				case ediBOXSlotType.egate:
 					string[] md = src.Split(':');
 					// Drops the first and last character of the part after the first colon, then
 					// joins the second key=value item with the first one as "second@first".
 					string data = md[1].Substring(1,md[1].Length-2);
 					string[] items = data.Split(';');
 					addr.Uri = items[1].Split('=')[1]+"@"+items[0].Split('=')[1];
-					addr.Type = AddressType.MMDFAddress;
+					addr.Type = AddressType.EMail;
 					break;
 			}
 			return addr;

@@ -97,7 +97,7 @@ namespace ixneVio.ClassLib.Channels
 			string retVal = string.Empty;
 			switch(SlotType)
 			{
-				case ediBOXSlotType.eGateSlot:
+				case ediBOXSlotType.egate:
 					// Splits "user@domain" so that u is the user part and d the domain part. Other
 					// slot types write an empty address.
 					retVal = string.Format("egate:(d={1};u={0}):():()",src.Uri.Split('@'));

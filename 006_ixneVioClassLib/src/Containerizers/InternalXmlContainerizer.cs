@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml;
-using Mvp.Xml.XPath;
 using ixneVio.Api;
 using ixneVio.ClassLib.Maps;
 
@@ -79,7 +78,7 @@ namespace ixneVio.ClassLib.Containerizers
             w.WriteAttributeString("Offset", hint.LastPosition.ToString());
 
             MapDocNavigator nav = new MapDocNavigator(iObjDoc);
-            XPathNavigatorReader reader = new XPathNavigatorReader(nav);
+            XmlReader reader = nav.ReadSubtree();
 
             w.WriteNode(reader, false);
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using ixneVio.Api;
-using ixneVio.Api.Maps;
 using ixneVio.Data;
 using ixneVio.ClassLib.Maps;
 

@@ -10,9 +10,7 @@ using ixneVio.Api;
 using ixneVio.ClassLib;
 
 using System.Xml;
-using Mvp.Xml.XPath;
 using ixneVio.ClassLib.Maps;
-using ixneVio.ClassLib.Maps.Core;
 
 namespace ixneVio.ClassLib.Jobs
 {
@@ -238,10 +236,10 @@ namespace ixneVio.ClassLib.Jobs
 				Job.InputMessages.Add(msg);
 				msg.DelegatedJob = Job.Environment.RunningMainJob;
 				msg.Subject = rootType.Name + " " + documentNumber;
-				msg.Direction = MessageDirection.Incoming;
+				msg.Direction = MessageDirection.Inbound;
 
 				attach = msg.CreateAttachment();
-				attach.EdiFileType = EdiFileType.BackendMapObject;
+				attach.EdiFileType = EdiFileType.Xml;
 
 				if (interchangeReference == null || interchangeReference == string.Empty)
 				{
@@ -281,7 +279,7 @@ namespace ixneVio.ClassLib.Jobs
 			xmlWriter.WriteAttributeString("Offset", docOffset.ToString());
 
 			MapDocNavigator navi = new MapDocNavigator(doc);
-			XmlReader reader = new XPathNavigatorReader(navi);
+			XmlReader reader = navi.ReadSubtree();
 			xmlWriter.WriteNode(reader, false);
 			xmlWriter.WriteEndElement();
 			xmlWriter.Flush();

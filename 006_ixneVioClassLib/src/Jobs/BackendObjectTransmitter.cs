@@ -6,7 +6,6 @@ namespace ixneVio.ClassLib.Jobs
 
 	using ixneVio.BaseLib;
 	using ixneVio.Api;
-	using ixneVio.ClassLib.Transform;
 	using ixneVio.ClassLib.Maps;
 	using ixneVio.Data;
 	using Quavito.Eva.Core;
@@ -163,13 +162,13 @@ namespace ixneVio.ClassLib.Jobs
 			{
 				brv = PushObject( e.TargetObject as IMapObjectRoot );
 				if (!brv)
-					e.DocContext.AddInfo(TaskMessage.PushObjectNotOk, "PushObject returned false");
+					e.DocContext.AddInfo(TaskMessage.FailureInBackendObjectTransmitter, "PushObject returned false");
 			}
 			catch ( Exception x)
 			{
 				lc.LogError( x.Message); 
 				e.ResultState = ActionState.Error;
-				Job.Environment.AddTask(TaskMessage.ExceptionOccurred, "BackendObjectTransmitter: " + x .Message, e .OriginDocument, Job);
+				Job.Environment.AddTask(TaskMessage.FailureInBackendObjectTransmitter, "BackendObjectTransmitter: " + x .Message, e .OriginDocument, Job);
 			}
 			lc.LogInfo( "BOTransmitter done: {0}", e .ResultState); 
 		}
@@ -193,13 +192,13 @@ namespace ixneVio.ClassLib.Jobs
 			{
 				lc.LogError( x.Message); 
 				fs = ActionState.Error;
-				Job.Environment.AddTask(TaskMessage.ExceptionOccurred, "BackendObjectTransmitter: " + x .Message, e .OriginDocument, Job);
+				Job.Environment.AddTask(TaskMessage.FailureInBackendObjectTransmitter, "BackendObjectTransmitter: " + x .Message, e .OriginDocument, Job);
 			}
             
 			// In this handler, both a false return and an exception end as Error, with the same
 			// info entry.
 			if (fs == ActionState.Error)
-				e.DocContext.AddInfo(TaskMessage.PushObjectNotOk, "PushObject returned false");
+				e.DocContext.AddInfo(TaskMessage.FailureInBackendObjectTransmitter, "PushObject returned false");
 
 			e.ResultState = fs;
 			lc.LogInfo( "BOTransmitter done: {0}", e .ResultState);
@@ -240,13 +239,13 @@ namespace ixneVio.ClassLib.Jobs
 				if (!brv)
 				{
 					lc.Error(msg); 
-					Job.Environment.AddTask(TaskMessage.PushObjectNotOk, msg, args.Document);
+					Job.Environment.AddTask(TaskMessage.FailureInBackendObjectTransmitter, msg, args.Document);
 				}
 				else if (args .Document != null)
 				{
 					// Unchanged leaves the document state untouched. The default target is
 					// Processed.
-					if (DocumentStateToSet != MessageState.Unchanged)
+					if (DocumentStateToSet != MessageState.None)
 						args .Document .ChangeState(DocumentStateToSet, "Backend object transmitted to: " + BackendType.Name);
 
 					lc .LogInfo( "BOTransmitter: Document {0} sucessfully transmitted.", args .Document .DisplayName);

@@ -31,7 +31,7 @@ namespace ixneVio.ClassLib.Jobs
 			}
 		}
 
-		private MessageState _stateToCheckGreaterOrEqual = MessageState.Error;
+		private MessageState _stateToCheckGreaterOrEqual = MessageState.Failed;
 
 		public MessageState StateToCheckGreaterOrEqual
 		{
@@ -103,7 +103,7 @@ namespace ixneVio.ClassLib.Jobs
 									if(od != d && od.Message.MessageBox == MessageBox && od.SystemPartner == d.SystemPartner  && 
 										od.TradingPartner == d.TradingPartner )
 									{
-										Job.Environment.AddTask(TaskMessage.DocumentExists, "Document " + d.DisplayName, d, d);
+										Job.Environment.AddTask(TaskMessage.DuplicateDocument, "Document " + d.DisplayName, d, d);
 										break;
 									}
 								}

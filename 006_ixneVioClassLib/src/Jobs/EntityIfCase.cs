@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Xml.XPath;
 
 using ixneVio.Data;
+using Quavito.Eva.Core;
 using ixneVio.Api;
 using ixneVio.ClassLib.Maps;
 

@@ -99,7 +99,7 @@ namespace ixneVio.ClassLib.Jobs
 						_logContext.Exception(_ex);
 						using ( ITransaction tx = Job.LocalApp.WriteTransaction())
 						{
-							Job.Environment.AddTask(TaskMessage.file_could_not_be_parsed, "Unable to load object: " + _ex.Message, d);
+							Job.Environment.AddTask(TaskMessage.CannotLoadDocument, "Unable to load object: " + _ex.Message, d);
 							tx.Commit();
 						}
 					}
@@ -119,7 +119,7 @@ namespace ixneVio.ClassLib.Jobs
 						_logContext.Exception(_ex);
 						using ( ITransaction tx = Job.LocalApp.WriteTransaction())
 						{
-							Job.Environment.AddTask(TaskMessage.file_could_not_be_parsed, "Unable to fire multi object event");
+							Job.Environment.AddTask(TaskMessage.CannotLoadDocument, "Unable to fire multi object event");
 							tx.Commit();
 						}
 					}
@@ -184,7 +184,7 @@ namespace ixneVio.ClassLib.Jobs
 			else
 				cs.AddStream(_curStream);
 			
-			Type readerType = d.Interchange.Attachment.EntityAnalyzer.CoreObjectReader;
+			CoreObjectReader readerType = d.Interchange.Attachment.EntityAnalyzer.CoreObjectReader;
 			IObjectReader reader = Utils.GetConfiguredReader(readerType, cs);
 			return reader;
 		}

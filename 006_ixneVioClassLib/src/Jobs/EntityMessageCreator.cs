@@ -46,7 +46,7 @@ namespace ixneVio.ClassLib.Jobs
 				// throwing.
 				if(et == null)
 				{
-					Job.Environment.AddTask(TaskMessage.missing_analyzer, ((MapObjectDocument)args.DocObject).RootMeta.MapObjectType.FullName, args.Document, args.Document);
+					Job.Environment.AddTask(TaskMessage.CannotFindType, ((MapObjectDocument)args.DocObject).RootMeta.MapObjectType.FullName, args.Document, args.Document);
 					return;
                 }
 
@@ -57,7 +57,7 @@ namespace ixneVio.ClassLib.Jobs
 				EntityContainerizer entityContainerizer = FindEntityContainerizer(recipient, et);
 				if(entityContainerizer == null)
 				{
-					Job.Environment.AddTask(TaskMessage.missing_analyzer, "EntityContainerizer", args.Document, args.Document);
+					Job.Environment.AddTask(TaskMessage.CannotFindType, "EntityContainerizer", args.Document, args.Document);
 					return;
 				}
 				// Find Container
@@ -83,7 +83,7 @@ namespace ixneVio.ClassLib.Jobs
 					}
 					// Document-scope containers take one document each and are never cached for
 					// reuse.
-					if(ac.EntityContainerizer.Scope != ContainerizationScope.Document)
+					if(ac.EntityContainerizer.Scope != ContainerizationScope.Individual)
 						CacheContainerizer(ac);
 
                 }
@@ -303,7 +303,7 @@ namespace ixneVio.ClassLib.Jobs
                     // raises the recipient's stored counter by one.
                     if (IncrementInterchangeCounter)
                         ich.EdiReference = (++m.Recipient.LastSentInterchangeReference).ToString();
-					AddressBase addr = m.Recipient.GetDefaultAddress(AddressType.Receive);
+					AddressBase addr = m.Recipient.GetDefaultAddress(AddressType.EdiIdentificationMin);
 					if(addr != null)
 					{
 						recepAddr = new SimpleInterchangeAddress();
@@ -316,7 +316,7 @@ namespace ixneVio.ClassLib.Jobs
 				SimpleInterchangeAddress sendAddr = null;
 				if(m.Sender != null)
 				{
-					AddressBase addr = m.Sender.GetDefaultAddress(AddressType.Receive);
+					AddressBase addr = m.Sender.GetDefaultAddress(AddressType.EdiIdentificationMin);
 					if(addr != null)
 					{
 						sendAddr = new SimpleInterchangeAddress();
@@ -374,7 +374,7 @@ namespace ixneVio.ClassLib.Jobs
 		ActiveContainerizer FindContainerizer(Partner sender, Partner recipient, EntityContainerizer ec, EntityType et, IMapObjectDocument idoc, Document newDoc)
 		{
 			// Document scope always starts a new container.
-			if(ec.Scope == ContainerizationScope.Document)
+			if(ec.Scope == ContainerizationScope.Individual)
 				return null;
 
 			foreach(ActiveContainerizer ac in Containerizers)
@@ -386,9 +386,9 @@ namespace ixneVio.ClassLib.Jobs
 				if(ac.Sender != sender)
 					continue;
 				// Entity scope also requires the entity type of the container's first document.
-				if(ac.EntityContainerizer.Scope == ContainerizationScope.Entity && ac.FirstEntityType != et)
+				if(ac.EntityContainerizer.Scope == ContainerizationScope.PerDocumentType && ac.FirstEntityType != et)
 					continue;
-				if(ac.EntityContainerizer.Scope == ContainerizationScope.Interchange && ac.SourceDocument.Interchange.Attachment != newDoc.Interchange.Attachment)
+				if(ac.EntityContainerizer.Scope == ContainerizationScope.PerInputFile && ac.SourceDocument.Interchange.Attachment != newDoc.Interchange.Attachment)
 					continue;
 
 				string s = this.GetAdditionalContainerizationCriterias(idoc);

@@ -37,7 +37,7 @@ namespace ixneVio.ClassLib.Jobs
 				{
 					// Error means the document level task state reached EntityAnalyzerErrors or
 					// above.
-					if (Document.LevelTaskState >= TaskMessage.EntityAnalyzerErrors)
+					if (Document.LevelTaskState >= TaskMessage.ErrorStart)
 					{
 						return true;
 					}

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.ComponentModel.Design;
-using Quavito.Eva.Actions;
 
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Actions.Serialization;
 
 using ixneVio.Api;
 using ixneVio.Data;

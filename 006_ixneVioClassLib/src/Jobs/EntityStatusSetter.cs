@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.ComponentModel.Design;
-using Quavito.Eva.Actions;
 
 using Quavito.Eva.Core;
-using Quavito.Eva.Actions.Serialization;
 
 using ixneVio.Api;
 using ixneVio.Data;
@@ -72,7 +70,7 @@ namespace ixneVio.ClassLib.Jobs
 						// TaskState of Warn or higher counts as failed. Such documents are skipped
 						// unless ChangeFailedDocuments is set.
 						if (!ChangeFailedDocuments
-								&& d.TaskState >= TaskMessage.Warn){
+								&& d.TaskState >= TaskMessage.WarningStart){
 							_logContext.Trace("Ignoring failed document : {0} {1}", d.DocType, d.DocNumber);
 							continue;
 						}

@@ -4,24 +4,16 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.ComponentModel.Design;
 
-using Quavito.Eva.Network;
-using Quavito.Eva.Persistence;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 
-using Quavito.Eva.Actions;
-using Quavito.Eva.Actions.Serialization;
-using Quavito.Eva.Workflow;
-using Quavito.Eva.Transactions;
 using Quavito.Collections;
 
-using Quavito.Serialization;
 
 using ixneVio.Api;
 using ixneVio.Data;
-using ixneVio.Common;
 
-using L=ixneVio.Api.ClientLang;
 using ixneVio.BaseLib;
 
 using ixneVio.ClassLib.Maps;
@@ -112,7 +104,7 @@ namespace ixneVio.ClassLib.Jobs
 					_logContext.Error("Unable to find mapping");
 					// A missing mapping becomes a failed task on the document instead of an
 					// exception.
-					Job.Environment.AddTask(TaskMessage.StateFailed, 
+					Job.Environment.AddTask(TaskMessage.TransformationException, 
 						"cannot find mapping", args.Document, args.Document);
 					return;
 				}
@@ -134,7 +126,7 @@ namespace ixneVio.ClassLib.Jobs
             	    		object worstResolvObject = map.Issues.WorstResolvObject;
                     			if(worstResolvObject is null)
                 		 		worstResolvObject = CurMapDef;
-                			Job.Environment.AddTask(TaskMessage.StateFailed, msg, args.Document, worstResolvObject);
+                			Job.Environment.AddTask(TaskMessage.TransformationException, msg, args.Document, worstResolvObject);
 				}
 			else 
 				{
@@ -223,7 +215,7 @@ namespace ixneVio.ClassLib.Jobs
 			// The partner's type set takes precedence. The named mapping is the fallback when no
 			// partner or no type set exists.
 			case MappingSelectionStrategy.ByPartnersPreference:
-				if (p is not null)
+				if (p != null)
 				{
 					TypeSet ts = p.FindTypeSet(direction, sourceEntityType, TargetEntityType);
 					if (ts != null)

@@ -87,7 +87,7 @@ namespace ixneVio.ClassLib.Jobs
 			{
 				lc.Exception(ex);
 				result = ActionState.Error;
-				Job.Environment.AddTask(TaskMessage.LogRotator_Exception, ex.Message);
+				Job.Environment.AddTask(TaskMessage.GenericException, ex.Message);
 			}
 			lc.Leave();
 			return result;

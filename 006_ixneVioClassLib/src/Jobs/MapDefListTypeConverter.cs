@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
 
-using Quavito.Eva.Actions;
 using Quavito.Eva.Core;
 
 using ixneVio.Api;

@@ -1,11 +1,12 @@
 using System;
 using System.Collections;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 using Quavito.Eva.Core;
 using Quavito.Collections;
+using ixneVio.Api;
 using ixneVio.BaseLib;
 using ixneVio.Data;
-using ixneVio.Misc;
 using ixneVio.ClassLib.Maps;
 
 namespace ixneVio.ClassLib.Jobs
@@ -71,7 +72,7 @@ namespace ixneVio.ClassLib.Jobs
 				maDef = FindMapDef(partner, messageDirection, objType.FullName);
 				if (maDef == null)
 				{
-					AddTask(TaskMessage.CannotResolveMap, "cannot find mapping", args.EntityObjectArgs);
+					AddTask(TaskMessage.TransformationException, "cannot find mapping", args.EntityObjectArgs);
 					return;
 				}
 
@@ -99,7 +100,7 @@ namespace ixneVio.ClassLib.Jobs
 					string info = "Mapping " + maDef.Name + " failed: \r\n\r\n" + mapping.Issues.ToString();
 					object hotObj = mapping.Issues.WorstResolvObject;
 					if (hotObj == null) hotObj = CurMapDef;
-					AddTask(TaskMessage.CannotResolveMap, info, args.EntityObjectArgs, hotObj);
+					AddTask(TaskMessage.TransformationException, info, args.EntityObjectArgs, hotObj);
 				}
 				else
 					if (transformedDocSet != null && transformedDocSet.Count > 0)

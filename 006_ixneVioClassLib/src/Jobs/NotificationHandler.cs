@@ -5,9 +5,7 @@ using Quavito.Collections;
 using ixneVio.Api;
 using ixneVio.BaseLib;
 using ixneVio.Data;
-using ixneVio.Misc;
 using System.ComponentModel;
-using Quavito.Microsoft.Drawing.Design;
 using ixneVio.ClassLib.Channels;
 
 
@@ -25,7 +23,7 @@ namespace ixneVio.ClassLib.Jobs
 		/// <summary>
 		/// Default Committed; the state given here is written to every matching message.
 		/// </summary>
-		private MessageState _stateToSet = MessageState.Committed;
+		private MessageState _stateToSet = MessageState.CommittedByRemote;
 		[Description("The state the message should receive, if this actions succeeds, or None if no state should be set")]
         public MessageState MessageStateToSet
 		{
@@ -139,7 +137,7 @@ namespace ixneVio.ClassLib.Jobs
 				if (set.Count == 0)
 				{
 					// An unknown reference only raises a CannotLinkMessage task and returns false.
-					this.Job.Environment.AddTask(TaskMessage.CannotLinkMessage, "Reference: "+msg.NotifiedMessageId);
+					this.Job.Environment.AddTask(TaskMessage.NotifiedMessageDoesNotExist, "Reference: "+msg.NotifiedMessageId);
 				}
 				else
 				{

@@ -6,7 +6,6 @@ using ixneVio.Data;
 using Quavito.Collections;
 using Quavito.Goma;
 using Quavito.Eva.Core;
-using Quavito.Misc;
 using ixneVio.Api;
 
 namespace ixneVio.ClassLib.Jobs
@@ -62,7 +61,7 @@ namespace ixneVio.ClassLib.Jobs
             {
                 if (_lc == null)
                 {
-                    _lc = Job.Environment.CreateLogContext("RemoveLookupEntries");
+                    _lc = Job.Environment.CreateLogContext("RemoveLookupEntries", "");
                 }
                 return _lc;
             }
@@ -169,7 +168,7 @@ namespace ixneVio.ClassLib.Jobs
                 strMessage = ex.Message + " Could not remove all LookupEntries.";
                 lc.Exception(ex);
                 rc = ActionState.Error;
-                Job.Environment.AddTask(TaskMessage.JobError, strMessage);
+                Job.Environment.AddTask(TaskMessage.ExecutionFailed, strMessage);
             }
             finally
             {

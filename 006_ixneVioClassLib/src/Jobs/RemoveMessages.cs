@@ -6,6 +6,7 @@ using ixneVio.Api;
 using Quavito.Collections;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 
 namespace ixneVio.ClassLib.Jobs
 {
@@ -141,7 +142,7 @@ namespace ixneVio.ClassLib.Jobs
 				r = e.Message + " Could not remove all Messages.";
 				lc.Exception(e);
 				rc = ActionState.Error;
-				this.Job.Environment.AddTask(TaskMessage.JobStepFailed,r);
+				this.Job.Environment.AddTask(TaskMessage.ExecutionFailed,r);
 				
 			}
 			finally

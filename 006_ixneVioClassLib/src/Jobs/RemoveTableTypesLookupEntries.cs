@@ -6,7 +6,6 @@ using ixneVio.Data;
 using Quavito.Collections;
 using Quavito.Goma;
 using Quavito.Eva.Core;
-using Quavito.Misc;
 using ixneVio.Api;
 
 namespace ixneVio.ClassLib.Jobs
@@ -64,7 +63,7 @@ namespace ixneVio.ClassLib.Jobs
                 {
                     // This uses the same log name as RemoveLookupEntries, so log output from the
                     // two steps is not told apart by context name.
-                    _lc = Job.Environment.CreateLogContext("RemoveLookupEntries");
+                    _lc = Job.Environment.CreateLogContext("RemoveLookupEntries", "");
                 }
                 return _lc;
             }
@@ -176,7 +175,7 @@ namespace ixneVio.ClassLib.Jobs
                 strMessage = ex.Message + " Could not remove all LookupEntries.";
                 lc.Exception(ex);
                 rc = ActionState.Error;
-                Job.Environment.AddTask(TaskMessage.JobError, strMessage);
+                Job.Environment.AddTask(TaskMessage.ExecutionFailed, strMessage);
             }
             finally
             {

@@ -88,7 +88,7 @@ namespace ixneVio.ClassLib.Jobs
 
 					// Test is used when there is no document to take the partner and direction
 					// from.
-					MessageDirection direction = MessageDirection.Test;
+					MessageDirection direction = MessageDirection.Unknown;
 
 					if (args.Document != null)
 					{
@@ -105,7 +105,7 @@ namespace ixneVio.ClassLib.Jobs
 				if (report == null)
 				{
 					_logContext.Error("Unable to find Report");
-					Job.Environment.AddTask(TaskMessage.DocTransformFailed,
+					Job.Environment.AddTask(TaskMessage.TransformationException,
 						"cannot find report",
 						args.Document,
 						args.Document);

@@ -273,7 +273,7 @@ namespace ixneVio.ClassLib.Jobs
 			Document newDoc)
 		{
 			// SourceStep scope never reuses a container, so null means create a new one.
-			if (ec.Scope == ContainerizationScope.SourceStep)
+			if (ec.Scope == ContainerizationScope.Individual)
 			{
 				// the container will be created on every call, so don't scan
 				return null;
@@ -289,14 +289,14 @@ namespace ixneVio.ClassLib.Jobs
 
 					//if we are in mode "Document", the container must
 					//have been started with the same EntityType
-					if (ac.EntityContainerizer.Scope == ContainerizationScope.Document && ac.FirstEntityType != et)
+					if (ac.EntityContainerizer.Scope == ContainerizationScope.PerDocumentType && ac.FirstEntityType != et)
 					{
 						continue;
 					}
 
 					//if we are in mode "Attachment", the container needs to be
 					//created from the same attachment as the source Document
-					if (ac.EntityContainerizer.Scope == ContainerizationScope.Attachment &&
+					if (ac.EntityContainerizer.Scope == ContainerizationScope.PerInputFile &&
 						ac.SourceDocument.Interchange.Attachment != newDoc.Interchange.Attachment)
 					{
 						continue;
@@ -482,7 +482,7 @@ namespace ixneVio.ClassLib.Jobs
 					}
 					// Only the ebXML message default address is copied; without one the address
 					// stays null.
-					AddressBase toDefault = msg.Recipient.GetDefaultAddress(AddressType.ebXmlMessage);
+					AddressBase toDefault = msg.Recipient.GetDefaultAddress(AddressType.EdiIdentificationMin);
 					if (toDefault != null)
 					{
 						reci = new SimpleInterchangeAddress();
@@ -495,7 +495,7 @@ namespace ixneVio.ClassLib.Jobs
 				SimpleInterchangeAddress sendi = null;
 				if (msg.Sender != null)
 				{
-					AddressBase fromDefault = msg.Sender.GetDefaultAddress(AddressType.ebXmlMessage);
+					AddressBase fromDefault = msg.Sender.GetDefaultAddress(AddressType.EdiIdentificationMin);
 
 					if (fromDefault != null)
 					{

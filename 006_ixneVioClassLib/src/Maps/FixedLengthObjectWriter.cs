@@ -11,7 +11,7 @@ namespace ixneVio.ClassLib.Maps
 	{
 		private MapObjectMeta _DocMeta;
 		private MapObjectDocument _Doc;
-		private StreamWriter _Writer;
+		protected StreamWriter _Writer;
 		private string _lastLine;
 		private int _numLines;
 
@@ -130,10 +130,10 @@ namespace ixneVio.ClassLib.Maps
 				{
 					switch (mi.SizeAttribute.Overflow)
 					{
-						case MapSizeOverflow.CropStart:
+						case MapSizeOverflow.CutLeft:
 							s = s.Substring(s.Length - mi.SizeAttribute.Size);
 							break;
-						case MapSizeOverflow.CropEnd:
+						case MapSizeOverflow.CutRight:
 							s = s.Substring(0, mi.SizeAttribute.Size);
 							break;
 						case MapSizeOverflow.Error:

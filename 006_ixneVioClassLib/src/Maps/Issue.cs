@@ -24,14 +24,14 @@ namespace ixneVio.ClassLib.Maps
 				switch(Level)
 				{
 					case IssueLevel.Info:
-						return LogMsgType.Hint;
+						return LogMsgType.Info;
 					case IssueLevel.Error:
 						return LogMsgType.Error;
 					case IssueLevel.Fatal:
 						return LogMsgType.Critical;
 				}
 				// Any level not listed here is logged as a plain message.
-				return LogMsgType.Message;
+				return LogMsgType.Info;
 			}
 		}
 	}

@@ -521,7 +521,7 @@ namespace ixneVio.ClassLib.Maps
 				// Count is read after the iterator has moved to its first node; the do-while
 				// processes that node before advancing.
 				ProgressMax= ni.Count;
-				Mapping.Progress(this, ProgressInfo.RsStarting);
+				Mapping.Progress(this, ProgressInfo.Start);
 				do
 				{
 					XPathNavigator currentNav= ni.Current;
@@ -532,11 +532,11 @@ namespace ixneVio.ClassLib.Maps
 					// null current navigator and falls back to nav.
 					HandleValue(nav, currentNav, e);
 					ProgressCur++;
-					Mapping.Progress(this, ProgressInfo.RsRecordReady);
+					Mapping.Progress(this, ProgressInfo.Step);
 				}
 				while(ni.MoveNext());
 				
-				Mapping.Progress(this, ProgressInfo.RsEnding);
+				Mapping.Progress(this, ProgressInfo.End);
 
 				return;
 			}

@@ -279,8 +279,8 @@ namespace ixneVio.ClassLib.Maps
 					Ignore = attans.Ignore;
 					// Scope is a flag set, so an ignore attribute can apply to reading, writing or
 					// both.
-					IgnoreOnRead = (attans.Scope &  MapIgnoreScope.MapRead)  != 0;
-					IgnoreOnWrite = (attans.Scope & MapIgnoreScope.MapWrite) != 0;
+					IgnoreOnRead = (attans.Scope &  MapIgnoreScope.OnRead)  != 0;
+					IgnoreOnWrite = (attans.Scope & MapIgnoreScope.OnWrite) != 0;
 				}
 				else if (atype == typeof(MapIgnoreBaseAttribute) )
 					IgnoreBase = (att as MapIgnoreBaseAttribute).IgnoreBase;
@@ -313,12 +313,12 @@ namespace ixneVio.ClassLib.Maps
 					MapFormatAttribute mformat = att as MapFormatAttribute;
 					// One format attribute can set the read format, the write format or both,
 					// depending on its scope flags.
-					if ((mformat.FormatScope & MapFormatScope.MapRead) != 0)
+					if ((mformat.FormatScope & MapFormatScope.Read) != 0)
 					{
 						ReadFormatString = mformat.FormatString;
 						ReadInvariantCulture = mformat.InvariantCulture;
 					}
-					if ((mformat.FormatScope & MapFormatScope.MapWrite) != 0)
+					if ((mformat.FormatScope & MapFormatScope.Write) != 0)
 					{
 						WriteFormatString = mformat.FormatString;
 						WriteInvariantCulture = mformat.InvariantCulture;
@@ -470,9 +470,9 @@ namespace ixneVio.ClassLib.Maps
 						break;
 					case MapSizeOverflow.Error:
 						throw new Exception(string.Format("MapSizeOverflow failure field {2}: '{0}' is longer than {1}", val, attr.Size, Name));
-					case MapSizeOverflow.DropFromRight:
+					case MapSizeOverflow.CutRight:
 						return val.Substring(0, attr.Size);
-					case MapSizeOverflow.DropFromLeft:
+					case MapSizeOverflow.CutLeft:
 						return val.Substring(val.Length - attr.Size);
 				}
 			}

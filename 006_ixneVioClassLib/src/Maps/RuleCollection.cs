@@ -6,7 +6,7 @@ namespace ixneVio.ClassLib.Maps
 {
     [Serializable]
     [ixneVio.BaseLib.LazySerialize]
-    public class RuleCollection : System.Collections.CollectionBase
+    public class RuleCollection : System.Collections.CollectionBase, IList
     {
         public RuleCollection() : base()
         {

@@ -16,7 +16,7 @@ namespace ixneVio.ClassLib.Maps
 		MapObjectDocument _Doc;
 		StreamReader _Reader;
 
-		SdfSeperator _seperatorType  = SdfSeperator.TabSeperator;
+		SdfSeperator _seperatorType  = SdfSeperator.Tab;
 
 
 		MapObjectElement _curObj;
@@ -280,7 +280,7 @@ namespace ixneVio.ClassLib.Maps
 			}
 
 			// check if the tag is known
-			MetaItem im = Doc.FindMatchingMetaItemByName(_recordTag,ixneVio.Api.MetaItem.NameComparisonOptions.Segment); 
+			MetaItem im = Doc.FindMatchingMetaItemByEffectiveName(_recordTag); 
 			if (im == null)
 			{
 				// see if we shouldn't be reading another document

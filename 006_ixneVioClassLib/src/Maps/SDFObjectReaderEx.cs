@@ -21,7 +21,7 @@ namespace ixneVio.ClassLib.Maps
         private string _escapeChars;
         private string _additionalSeperators;
         // the seperator char
-        private SdfSeperator _seperatorType = SdfSeperator.TAB;
+        private SdfSeperator _seperatorType = SdfSeperator.Tab;
 
         public SDFObjectReaderEx( )
         {

@@ -14,7 +14,7 @@ namespace ixneVio.ClassLib.Maps
 		MapObjectMeta _DocMeta;
 		MapObjectDocument _Doc;
 
-		SdfSeperator _seperatorType  = SdfSeperator.TabSeperator;
+		SdfSeperator _seperatorType  = SdfSeperator.Tab;
 
 
 		StreamWriter _Writer;

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Xml;
 
-using ixneVio.Common;
 using ixneVio.Api;
 
 namespace ixneVio.ClassLib.Maps
@@ -118,7 +117,7 @@ namespace ixneVio.ClassLib.Maps
 			bool hasSpecialChar=false;
 			// An existing item of the same name under this parent is reused, so repeated sibling
 			// elements map to a single item.
-			MetaItem newItem=parent.FindSubMetaItemByName(name,MetaItem.NameComparisonOptions.Segment,true);
+			MetaItem newItem=parent.FindSubMetaItemByName(name,1,true);
 			if (newItem==null)
 			{
 				isNew=true;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using ixneVio.Api;
 
-using ixneVio.Common;
 
 namespace ixneVio.ClassLib.Maps
 {
@@ -198,7 +197,7 @@ namespace ixneVio.ClassLib.Maps
 					break;
 				
 				case XmlNodeType.Element:
-					mi = Doc.FindMatchingMetaItemByName(_Reader.Name, MetaItem.NameComparisonOptions.Segment);
+					mi = Doc.FindMatchingMetaItemByEffectiveName(_Reader.Name);
 					if (mi == null)
 					{
 						throw new Exception("Cannot find object: " + _Reader.Name);

@@ -23,7 +23,8 @@ namespace ixneVio.ClassLib.Maps
         public enum XMLProperty
         {
             PropertyAsAttribute = 1,
-            PropertyAsText = 2
+            PropertyAsText = 2,
+            CDaten = 3
         }
 
         #region Constructors

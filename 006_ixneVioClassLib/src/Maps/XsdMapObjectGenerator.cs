@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Text.RegularExpressions;
 
-using ixneVio.ClassLib.Types;
 using ixneVio.Api;
 
 

@@ -275,6 +275,6 @@ namespace ixneVio.ClassLib.Slots {
         /// <summary>
         /// Harddisk messages always carry addresses of type grln.
         /// </summary>
-        public override AddressType AddressType { get { return AddressType.grln; } }
+        public override AddressType AddressType { get { return AddressType.Harddisk; } }
     }
 }

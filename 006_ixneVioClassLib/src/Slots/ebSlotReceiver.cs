@@ -63,8 +63,8 @@ namespace ixneVio.ClassLib.Slots
         {
             get { 
                 switch (_ebSlotType) {
-                    case ebSlotType.egate: return AddressType.emal;
-                    case ebSlotType.hdsk: return AddressType.grln;
+                    case ebSlotType.egate: return AddressType.EMail;
+                    case ebSlotType.hdsk: return AddressType.Harddisk;
                     default: return AddressType.VPAA; 
                 }
             }

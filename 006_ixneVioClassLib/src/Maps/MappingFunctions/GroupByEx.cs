@@ -4,7 +4,6 @@ using System.Xml.XPath;
 using System.Collections;
 
 using ixneVio.Api;
-using ixneVio.Api.VectorObjects;
 
 namespace ixneVio.ClassLib.Maps.MappingFunctions
 {
@@ -133,7 +132,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			// with it so that their properties can be navigated.
 			if ((result.Groups.Count > 0) && ((result.Groups[0] as ResultGroup).ItemType != null)) 
 			{			
-				MetaItem itemsMetaItem = resmi.Root.FindSubMetaItemByName("Items", MapMetaItemSerialisationMethod.Attribute, false);
+				MetaItem itemsMetaItem = resmi.Root.FindSubMetaItemByName("Items", 1, false);
 				resmi.ReLoadSubMetaInfo(itemsMetaItem, (result.Groups[0] as ResultGroup).ItemType); 
 			}
 		

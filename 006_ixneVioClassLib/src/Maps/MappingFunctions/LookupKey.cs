@@ -137,7 +137,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				if (anyValuesAddedVP)
 				{
 					_context.AddTask(
-						ixneVio.Api.TaskMessage.NewLUTransIDMissing
+						ixneVio.Api.TaskMessage.NewLookupValuesAdded
 						, lookupTable + "  [" 
 						+ lookupVal + " - " 
 						+ lookupValDesc + ",  " 

@@ -96,7 +96,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			if(lookupValuesAdded)
 			{
                 // Each new key raises a task that names the table, the key and the description.
-                _context.AddTask(TaskMessage.New_LookupValues, lookup_table + "  [" + lookup_key + " - " + lookup_keydesc + "]", l);
+                _context.AddTask(TaskMessage.NewLookupValuesAdded, lookup_table + "  [" + lookup_key + " - " + lookup_keydesc + "]", l);
 			}
 
 			// Null from a missing table or key becomes an empty string for XSLT.

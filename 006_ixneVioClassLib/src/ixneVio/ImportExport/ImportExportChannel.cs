@@ -590,7 +590,7 @@ namespace ixneVio.ImportExport
             //Suche den datensatz in der Datenbank
             Quavito.Eva.Core.Persistence.Query query = _app.CreateQuery(typeof(Partner));
             // Partners are filtered by the application's node together with the exact name.
-            Quavito.Eva.Core.Persistence.Criterion crit =
+            Quavito.Eva.Core.Persistence.Criterions.QueryElement crit =
                 query.Field("Node") == _app.Node &
                 query.Field("Name") == partnerName;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Quavito.Eva.Core.Persistence;
+using Exception = System.Exception;
 using ixneVio.Data;
 namespace ixneVio.ImportExport
 {
@@ -219,10 +220,10 @@ namespace ixneVio.ImportExport
 							case ixneVio.Api.PartnerType.Template :
 								rs = _node.TemplatePartners;
 								break;
-							case ixneVio.Api.PartnerType.System :
+							case ixneVio.Api.PartnerType.SystemPartner :
 								rs = _node.SystemPartners;
 								break;
-							case ixneVio.Api.PartnerType.Trading :
+							case ixneVio.Api.PartnerType.TradingPartner :
 								rs = _node.TradingPartners;
 								break;
 						}

@@ -1,0 +1,195 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using Finisar.SQLite;
+using ixneVio.Api;
+using ixneVio.Data;
+using Quavito.Eva.Core;
+using Quavito.Eva.Core.Persistence;
+using Quavito.Eva.Patch;
+using Quavito.Goma.Attributes;
+using Xunit;
+using Application = ixneVio.Data.Application;
+using PersistenceException = Quavito.Eva.Core.Persistence.Exception;
+using Query = Quavito.Eva.Core.Persistence.Query;
+
+namespace ixneVio.Tests.Data
+{
+	public class DataSchemaTests
+	{
+		internal const string Adapter = "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite";
+
+		/// <summary>
+		/// A new database file brought to DbSchema.sqlite.SQL by the Updater, as the configurator does.
+		/// </summary>
+		internal static string NewDatabase()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "ixdata" + Guid.NewGuid().ToString("N") + ".db3");
+			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file + ";New=True;Compress=False;Version=3"))
+				conn.Open();
+			string cs = "Data Source=" + file + ";New=False;Compress=False;Version=3";
+			new Updater(Adapter, cs, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DbSchema.sqlite.SQL")).Update();
+			return cs;
+		}
+
+		internal static Application Open(string cs)
+		{
+			return (Application)new ApplicationSpace(cs, "Test", Adapter).GetApplication(typeof(Application));
+		}
+
+		private static object First(Application app, Type type, string field, object value)
+		{
+			Query q = app.CreateQuery(type);
+			q.Criterion = q.Field(field) == value;
+			IQuerySet result = q.Execute();
+			Assert.Equal(1, result.Count);
+			return result[0];
+		}
+
+		[Fact]
+		public void CoreObjectsAreStoredAndFoundAgain()
+		{
+			string cs = NewDatabase();
+			Application app = Open(cs);
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Node node = (Node)app.CreateInstance(typeof(Node));
+				node.Name = "System";
+				User user = node.CreateUser();
+				user.Name = "Admin";
+				user.Password = "secret";
+				AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
+				right.User = user;
+				right.Node = node;
+				Partner partner = node.CreateTradingPartner();
+				partner.Name = "ACME";
+				partner.CreateAddress(AddressType.EdifactUNB).Uri = "4012345000009";
+				MessageBox box = node.CreateMessageBox();
+				box.Name = "Inbox";
+				Message message = box.CreateMessage();
+				message.Subject = "Order 1";
+				message.CreateAttachment().Filename = "order.edi";
+				tx.Commit();
+			}
+
+			app = Open(cs);
+			using (app.ReadTransaction())
+			{
+				Node node = (Node)First(app, typeof(Node), "Name", "System");
+				User user = (User)First(app, typeof(User), "Name", "Admin");
+				Assert.Same(node, user.Node);
+				Assert.Equal("secret", user.Password);
+				AccessRight right = (AccessRight)First(app, typeof(AccessRight), "User", user);
+				Assert.Same(node, right.Node);
+				Partner partner = (Partner)First(app, typeof(Partner), "Name", "ACME");
+				Assert.Equal(PartnerType.TradingPartner, partner.Type);
+				AddressBase address = (AddressBase)First(app, typeof(AddressBase), "Partner", partner);
+				Assert.Equal(AddressType.EdifactUNB, address.AddressType);
+				Assert.Equal("4012345000009", address.Uri);
+				MessageBox box = (MessageBox)First(app, typeof(MessageBox), "Node", node);
+				Message message = (Message)First(app, typeof(Message), "MessageBox", box);
+				Assert.Equal("Order 1", message.Subject);
+				Assert.Equal("order.edi", ((Attachment)First(app, typeof(Attachment), "Message", message)).Filename);
+			}
+		}
+			private static Quavito.Eva.Core.IData DataOf(object instance)
+		{
+			for (Type t = instance.GetType(); ; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (f.IsDefined(typeof(DataFieldAttribute), false))
+						return (Quavito.Eva.Core.IData)f.GetValue(instance);
+		}
+
+		private static object Sample(Type type)
+		{
+			if (type == typeof(string)) return "v";
+			if (type == typeof(int)) return 7;
+			if (type == typeof(long)) return 8L;
+			if (type == typeof(bool)) return true;
+			if (type == typeof(decimal)) return 1.5m;
+			if (type == typeof(DateTime)) return new DateTime(2020, 1, 2, 3, 4, 5);
+			if (type == typeof(Guid)) return Guid.NewGuid();
+			if (type == typeof(byte[])) return new byte[] { 1, 2, 3 };
+			object last = null;
+			foreach (object value in Enum.GetValues(type))
+				if (Convert.ToInt64(value) <= short.MaxValue)
+					last = value; // enum columns are read as Int16
+			return last;
+		}
+
+		/// <summary>
+		/// One instance of the type, made as a part of its container where it has one, with every
+		/// column field set and every mandatory reference filled with an instance of its own.
+		/// </summary>
+		private static object Make(Application app, Type type, Hashtable made)
+		{
+			if (made[type] != null) return made[type];
+			object instance = null;
+			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				ReferenceAttribute r = (ReferenceAttribute)Attribute.GetCustomAttribute(p, typeof(ReferenceAttribute));
+				if (instance == null && r != null && r.Part && p.PropertyType != type)
+					instance = app.CreatePart(type, Make(app, p.PropertyType, made));
+			}
+			made[type] = instance = instance ?? app.CreateInstance(type);
+			Quavito.Eva.Core.IData data = DataOf(instance);
+			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				PersistentFieldAttribute f = (PersistentFieldAttribute)Attribute.GetCustomAttribute(p, typeof(PersistentFieldAttribute));
+				ColumnAttribute c = (ColumnAttribute)Attribute.GetCustomAttribute(p, typeof(ColumnAttribute));
+				if (f == null || c == null || c.Oid)
+					continue;
+				if (!p.IsDefined(typeof(ReferenceAttribute), false))
+					data[f.Name] = Sample(p.PropertyType);
+				else if (c.Mandatory && data[f.Name] == null)
+					data[f.Name] = Make(app, p.PropertyType, made);
+			}
+			return instance;
+		}
+
+		[Fact]
+		public void EveryTableClassIsWrittenAndReadBack()
+		{
+			string cs = NewDatabase();
+			Application app = Open(cs);
+			Hashtable made = new Hashtable();
+			Type[] types = Array.FindAll(typeof(Node).Assembly.GetTypes(), t => t.IsDefined(typeof(TableAttribute), false));
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				foreach (Type type in types)
+					Make(app, type, made);
+				foreach (Type type in types)
+					foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						RelationAttribute r = (RelationAttribute)Attribute.GetCustomAttribute(p, typeof(RelationAttribute));
+						if (r != null && r.TableName != null && r.First)
+							DataOf(made[type]).Relations[p.Name].Add(made[r.Type]);
+					}
+				tx.Commit();
+			}
+
+			Application other = Open(cs);
+			using (app.ReadTransaction())
+			using (other.ReadTransaction())
+				foreach (Type type in types)
+				{
+					Quavito.Eva.Core.IData written = DataOf(made[type]);
+					Query q = other.CreateQuery(type);
+					q.Criterion = q.Field("Oid") == written["Oid"];
+					IQuerySet found = q.Execute();
+					Assert.True(found.Count == 1, type.Name);
+					foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						PersistentFieldAttribute f = (PersistentFieldAttribute)Attribute.GetCustomAttribute(p, typeof(PersistentFieldAttribute));
+						RelationAttribute r = (RelationAttribute)Attribute.GetCustomAttribute(p, typeof(RelationAttribute));
+						object value = f == null ? null : DataOf(found[0])[f.Name];
+						if (r != null && r.TableName != null && r.First)
+							Assert.True(((Quavito.Collections.IReadSet)value).Count == 1, type.Name + "." + f.Name);
+						else if (f != null && p.IsDefined(typeof(ColumnAttribute), false) && !p.IsDefined(typeof(ReferenceAttribute), false))
+							Assert.True(value is byte[] ? Convert.ToBase64String((byte[])value) == "AQID" : Equals(written[f.Name], value), type.Name + "." + f.Name);
+					}
+				}
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System.Collections;
+using System.IO;
+using System.Text;
+using ixneVio.Api;
+using ixneVio.ClassLib.Maps;
+using Xunit;
+
+namespace ixneVio.Tests.Engine
+{
+	public class HEAD : MapObjectItem { [MapSize(6)] public string Number; [MapSize(8)] public string Date; }
+	public class LINE : MapObjectItem { [MapSize(4)] public string Article; [MapSize(5)] public int Quantity; }
+
+	public class Invoice : IMapObjectRoot, IMapObjectItem
+	{
+		public HEAD HEAD;
+		[MapListType(typeof(LINE))] public ArrayList LINE;
+	}
+
+	public class FlatFileTests
+	{
+		static string Write(IObjectWriter writer, MapObjectDocument doc)
+		{
+			MemoryStream s = new MemoryStream();
+			writer.Initialize(s, Encoding.ASCII);
+			writer.WriteObject(doc);
+			return Encoding.ASCII.GetString(s.ToArray()).Replace("\r\n", "\n");
+		}
+
+		static MapObjectDocument Read(IObjectReader reader, string text)
+		{
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes(text)), Encoding.ASCII);
+			return (MapObjectDocument)reader.ReadNextObject(typeof(Invoice));
+		}
+
+		[Fact]
+		public void DelimitedFixedLengthAndXmlAreReadAndWritten()
+		{
+			SDFObjectReaderEx sdfReader = new SDFObjectReaderEx();
+			sdfReader.SeperatorType = SdfSeperator.Semicolon;
+			MapObjectDocument doc = Read(sdfReader, "HEAD;INV1;20200131\nLINE;A1;5\nLINE;B2;12\n");
+			SDFObjectWriter sdfWriter = new SDFObjectWriter();
+			sdfWriter.SeperatorType = SdfSeperator.Pipe;
+			Assert.Equal("HEAD|INV1|20200131\nLINE|A1|5\nLINE|B2|12\n", Write(sdfWriter, doc));
+
+			string fixedText = Write(new FixedLengthObjectWriter(), doc);
+			Assert.Equal("HEADINV1  20200131\nLINEA1  00005\nLINEB2  00012\n", fixedText);
+			FixedLengthObjectReaderEx fixedReader = new FixedLengthObjectReaderEx();
+			fixedReader.RecordTagPosition = 0;
+			fixedReader.RecordTagLength = 4;
+			doc = Read(fixedReader, fixedText);
+
+			string xml = Write(new XmlObjectWriter(), doc);
+			Assert.Contains("<LINE Article=\"B2\" Quantity=\"12\"", xml);
+			Invoice invoice = (Invoice)Read(new XmlObjectReader(), xml).Root.Instance;
+			Assert.Equal("20200131", invoice.HEAD.Date);
+			Assert.Equal(12, ((LINE)invoice.LINE[1]).Quantity);
+		}
+	}
+}

@@ -1,0 +1,267 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using ixneVio.Api;
+using ixneVio.BaseLib;
+using ixneVio.ClassLib;
+using ixneVio.ClassLib.Analyzers;
+using ixneVio.ClassLib.Containerizers;
+using ixneVio.ClassLib.Jobs;
+using ixneVio.ClassLib.Maps;
+using ixneVio.Data;
+using ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS;
+using Quavito.Eva.Core;
+using Stimulsoft.Report;
+using Xunit;
+using Application = ixneVio.Data.Application;
+using IMessage = System.Runtime.Remoting.Messaging.IMessage;
+using EntityAnalyzer = ixneVio.Data.EntityAnalyzer;
+
+namespace ixneVio.Tests.Engine
+{
+	/// <summary>
+	/// The server's part for a process environment (its session) and for attachments (its message
+	/// store), answering only the members the jobs use.
+	/// </summary>
+	internal class ServerDouble : RealProxy
+	{
+		readonly Application _app;
+		readonly string _store = Path.Combine(Path.GetTempPath(), "ixstore" + Guid.NewGuid().ToString("N"));
+
+		ServerDouble(Type t, Application app) : base(t) { _app = app; }
+
+		internal static T Create<T>(Application app) { return (T)new ServerDouble(typeof(T), app).GetTransparentProxy(); }
+
+		public override IMessage Invoke(IMessage msg)
+		{
+			IMethodCallMessage call = (IMethodCallMessage)msg;
+			object[] a = call.Args;
+			object result = null;
+			string file = a.Length > 0 && a[0] is IAttachment ? Path.Combine(_store, ((IAttachment)a[0]).Oid.ToString("N")) : null;
+			switch (call.MethodName)
+			{
+				case "get_App": result = _app; break;
+				case "get_Node": result = _app.Node; break;
+				case "get_LogContext": result = LogMan.CreateLogContext("Test", ""); break;
+				case "LockMessage": case "SetLock": result = true; break;
+				case "UnlockMessages": result = 0; break;
+				case "OpenCreationStream": Directory.CreateDirectory(_store); result = File.Create(file); break;
+				case "OpenReadStream": case "OpenOriginalReadStream": result = File.OpenRead(file); break;
+				case "OpenStream": Directory.CreateDirectory(_store); result = new FileStream(file, FileMode.OpenOrCreate); break;
+				case "FileExists": result = File.Exists(file); break;
+			}
+			return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+		}
+	}
+
+	public class JobTests
+	{
+		static void Link(WorkflowBox from, WorkflowBox to, Type handler)
+		{
+			from.AddOutPointer(new WorkflowPointer(handler.Name, from.FindOutDescriptor(handler), to.FindInDescriptor(handler)));
+		}
+
+		static JobDef Store(Node node, Job job)
+		{
+			JobDef jd = node.CreateJobDef();
+			jd.Job = job;
+			jd.SaveJob();
+			return jd;
+		}
+
+		static CoreChannel Channel(Node node, string name, Type type, MessageBox box)
+		{
+			CoreChannel channel = node.CreateChannel(type);
+			channel.Name = name;
+			channel.MessageBox = box;
+			return channel;
+		}
+
+		/// <summary>
+		/// A node with an inbound and an outbound Harddisk channel on dir/in and dir/out, an EDIFACT
+		/// type repository, and a stored job "Send" that sends the messages handed to it.
+		/// </summary>
+		static Application Setup(string dir, out Node node, params string[] files)
+		{
+			Directory.CreateDirectory(Path.Combine(dir, "in"));
+			Directory.CreateDirectory(Path.Combine(dir, "out"));
+			for (int i = 0; i < files.Length; i += 2)
+				File.WriteAllText(Path.Combine(dir, "in", files[i]), files[i + 1]);
+			Application app = Db.NewApp(out node);
+			app.MessageStore = ServerDouble.Create<IMessageStore>(app);
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				MessageBox inbox = node.CreateMessageBox();
+				inbox.Name = "In";
+				MessageBox outbox = node.CreateMessageBox();
+				outbox.Name = "Out";
+				CoreChannel receiver = Channel(node, "in", typeof(HarddiskReceiveChannel), inbox);
+				receiver.MessageDirection = MessageDirection.Inbound;
+				receiver.AutoUncompress = AutoUncompressHandling.UncompressIfSingleFileContent;
+				((HarddiskReceiveChannel)receiver.Channel).InputPath = Path.Combine(dir, "in");
+				((HarddiskReceiveChannel)receiver.Channel).InputFileMask = "*.edi";
+				((HarddiskReceiveChannel)receiver.Channel).FileHandling = FileHandling.Delete;
+				CoreChannel sender = Channel(node, "out", typeof(HarddiskSendChannel), outbox);
+				((HarddiskSendChannel)sender.Channel).OutputPath = Path.Combine(dir, "out");
+
+				TypeRepository tr = (TypeRepository)app.CreatePart(typeof(TypeRepository), node);
+				tr.Name = "Repo";
+				CoreObjectReader reader = tr.CreateObjectReader(typeof(EdifactReaderConfig));
+				reader.Name = "edifact";
+				CoreObjectWriter writer = tr.CreateObjectWriter(typeof(SdfWriterConfig));
+				writer.Name = "csv";
+				((SdfWriterConfig)writer.WriterConfig).Seperator = SdfSeperator.Semicolon;
+				FileTypeRecognizer recognizer = tr.CreateRecognizer();
+				recognizer.Active = true;
+				recognizer.Direction = MessageDirection.Inbound;
+				recognizer.RecognizerTypeName = typeof(EdifactTypeRecognizer).FullName;
+				EntityAnalyzer analyzer = tr.CreateEntityAnalyzer();
+				analyzer.AnalyzerTypeName = typeof(EdifactEntityAnalyzer).FullName;
+				analyzer.Recognizer = recognizer;
+				analyzer.CoreObjectReader = reader;
+				analyzer.PartnerIdentification = PartnerIdentificationType.None;
+				EntityContainerizer containerizer = tr.CreateContainerizer();
+				containerizer.Name = "plain";
+				containerizer.ContainerizerTypeName = typeof(PlainContainerizer).FullName;
+				containerizer.CoreObjectWriter = writer;
+				EntityType orders = tr.CreateEntityType();
+				orders.Name = "ORDERS";
+				orders.EntityTypeName = typeof(ORDERS).FullName;
+				orders.DefaultObjectReader = reader;
+				EntityType invoice = tr.CreateEntityType();
+				invoice.Name = "Invoice";
+				invoice.EntityTypeName = typeof(Invoice).FullName;
+				invoice.DefaultContainerizer = containerizer;
+
+				Job send = new Job("Send");
+				ChannelSender channelSender = new ChannelSender();
+				channelSender.FixedChannelName = "out";
+				send.AddItem(channelSender);
+				Link(send, channelSender, typeof(RunHandler));
+				Store(node, send);
+				tx.Commit();
+			}
+			return app;
+		}
+
+		/// <summary>
+		/// Stores a job that receives, analyses, selects and loads the ORDERS documents, hands them
+		/// through the given boxes and delegates the created messages to "Send"; then runs it as
+		/// the server does.
+		/// </summary>
+		static ProcessEnvironment Run(Application app, Node node, params WorkflowBox[] boxes)
+		{
+			Guid oid;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Job job = new Job("Convert");
+				ChannelReceiver receive = new ChannelReceiver();
+				receive.ChannelName = "in";
+				ixneVio.ClassLib.EntityAnalyzer analyze = new ixneVio.ClassLib.EntityAnalyzer();
+				EntitySelector select = new EntitySelector();
+				select.SelectEntityTypeName = "ORDERS";
+				EntityLoader load = new EntityLoader();
+				DelegatorJob delegateSend = new DelegatorJob();
+				delegateSend.DelegateJob = "Send";
+				delegateSend.UseOutputMessages = true;
+				delegateSend.StartImmdediately = true;
+				foreach (WorkflowBox box in new WorkflowBox[] { receive, analyze, select, load, delegateSend })
+					job.AddItem(box);
+				Link(job, receive, typeof(RunHandler));
+				Link(receive, analyze, typeof(RunHandler));
+				Link(analyze, select, typeof(RunHandler));
+				Link(select, delegateSend, typeof(RunHandler));
+				Link(select, load, typeof(EntitiesSelected));
+				WorkflowBox previous = load;
+				foreach (WorkflowBox box in boxes)
+				{
+					job.AddItem(box);
+					Link(previous, box, typeof(EntityObjectHandler));
+					previous = box;
+				}
+				oid = Store(node, job).Oid;
+				tx.Commit();
+			}
+			ProcessEnvironment pe = new ProcessEnvironment(ServerDouble.Create<IeBSession>(app));
+			pe.Initialize(app);
+			ManualResetEvent done = new ManualResetEvent(false);
+			pe.OnEndRun += delegate { done.Set(); };
+			pe.RunJob(new JobSpec(oid));
+			Assert.True(done.WaitOne(60000));
+			return pe;
+		}
+
+		[Fact]
+		public void StoredJobReceivesConvertsAndSendsFiles()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N"));
+			Node node;
+			Application app = Setup(dir, out node, "order.edi", EdifactTests.Edi, "broken.edi", "UNA:+.");
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Mapping m = new Mapping("ORDERS2Invoice");
+				m.SourceObjectType = typeof(ORDERS);
+				m.TargetObjectType = typeof(Invoice);
+				EdifactTests.Fill(m.RuleSet, "/ORDERS", "/Invoice",
+					EdifactTests.Set("BGM", "HEAD", EdifactTests.Rule("Number", "@DE_1004"), EdifactTests.Rule("Date", "../DTM/DG_C507/@DE_2380")));
+				MapDef map = node.CreateMapping();
+				map.Mapping = m;
+				map.SaveMapping();
+				map.Name = "ORDERS2Invoice";
+				tx.Commit();
+			}
+			EntityTransformer transform = new EntityTransformer();
+			transform.MappingName = "ORDERS2Invoice";
+			EntityMessageCreator create = new EntityMessageCreator();
+			create.MsgBoxName = "Out";
+			ProcessEnvironment pe = Run(app, node, transform, create);
+
+			Assert.Equal(new string[0], Directory.GetFiles(Path.Combine(dir, "in")));
+			string[] sent = Directory.GetFiles(Path.Combine(dir, "out"));
+			Assert.Single(sent);
+			Assert.Equal("HEAD;PO123;20200131\nHEAD;PO+124;20200201", File.ReadAllText(sent[0]).Trim().Replace("\r", ""));
+			using (app.ReadTransaction())
+			{
+				Assert.Equal(ProcessingState.DoneWithErrors, pe.ProcessInstance.State);
+				Task task = (Task)Assert.Single(node.Tasks);
+				Assert.Equal(TaskMessage.UnableToAnalyseContent, task.TaskMessage);
+			}
+		}
+
+		[Fact]
+		public void ReportIsRenderedForEachDocumentOfAZippedFileAndSent()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N"));
+			Node node;
+			Application app = Setup(dir, out node);
+			using (Stream gz = new System.IO.Compression.GZipStream(File.Create(Path.Combine(dir, "in", "order.edi")), System.IO.Compression.CompressionMode.Compress))
+			{
+				byte[] edi = System.Text.Encoding.ASCII.GetBytes(EdifactTests.Edi);
+				gz.Write(edi, 0, edi.Length);
+			}
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Reports report = node.CreateReports();
+				report.Name = "Orders";
+				report.SourceType = typeof(ORDERS).FullName;
+				report.Output = "ORDERS_${DocumentNumber}.csv";
+				report.ReportData = new StiReport().SaveToByteArray();
+				tx.Commit();
+			}
+			ReportGenerator generate = new ReportGenerator();
+			generate.ReportName = "Orders";
+			ReportMessageCreator create = new ReportMessageCreator();
+			create.MsgBoxName = "Out";
+			create.OutType = ReportMessageCreator.ReportOutputType.CSV;
+			ProcessEnvironment pe = Run(app, node, generate, create);
+
+			Assert.Equal(2, Directory.GetFiles(Path.Combine(dir, "out")).Length);
+			Assert.Contains("UNB;UNH;BGM;DTM;SG_2;UNT", File.ReadAllText(Path.Combine(dir, "out", "ORDERS_PO+124.csv")));
+			using (app.ReadTransaction())
+				Assert.Equal(ProcessingState.SuccessfullyDone, pe.ProcessInstance.State);
+		}
+	}
+}
