@@ -6,7 +6,7 @@ namespace Quavito.Eva
 	/// <summary>
 	/// Specifies the type of change that is or has occurred.
 	/// </summary>
-	public enum ChangeType{Set, Reset, Add, Remove, Initialize};
+	public enum ChangeType{Set, Reset, Add, Remove, Initialize, Inserted, Modified, InternalAdd, InternalDelete, InternalReplace};
 
 	/// <summary>
 	/// Defines the modes of concurrency checking.
@@ -73,7 +73,7 @@ namespace Quavito.Eva
 	/// <summary>
 	/// Defines the initializer types in the framework.
 	/// </summary>
-	public enum InitializerType{Create, Commit}
+	public enum InitializerType{Create, Commit, AutoIncrement}
 
 	/// <summary>
 	/// Defines the valid meta class types in the Eva framework.

@@ -34,7 +34,11 @@ namespace Quavito.Services.Commands {
 		/// <summary>
 		/// Kinds the Eva meta commands give: standard, menu only, common.
 		/// </summary>
-		Standard, Menu, Common
+		Standard, Menu, Common,
+		/// <summary>
+		/// Kinds the GUI view and tree commands give.
+		/// </summary>
+		Repeat, Temporary, PerData, Dynamic
 	}
  
 	/// <summary>
