@@ -328,7 +328,7 @@ namespace ixneVio.Server
 
 				foreach(Task t in pi.Tasks)
 				{			
-					if (t.TaskMessage >= TaskMessage.Error) _statNumErrors++;
+					if (t.TaskMessage >= TaskMessage.ErrorStart) _statNumErrors++;
 					
 					string title = t.DisplayName;
 
@@ -657,7 +657,7 @@ namespace ixneVio.Server
                 using (ITransaction tranx = this.App.WriteTransaction())
                 {
                     _rtSession.EndDate = DateTime.Now;
-                    _rtSession.State = SessionState.Logoff;
+                    _rtSession.State = SessionState.Finished;
                     tranx.Commit();
                 }
 

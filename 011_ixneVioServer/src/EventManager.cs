@@ -49,7 +49,7 @@ namespace ixneVio.Server
 		public void Initialize (ApiServer server)
 		{
 			_apiServer = server;
-			_log = new LogContext (_apiServer.LogContext, "EventManager", "Initialize");
+			_log = new LogContext ((IStackableLogContext)_apiServer.LogContext, "EventManager", "Initialize");
 			_appSpace = new ApplicationSpace (ServerConfig.ConnectionString, "ixneVio.EventManager",ServerConfig.ConnectionAdapter);
 			_app = AppSpace.GetApplication (typeof(ixneVio.Data.Application)) as ixneVio.Data.Application;
 			_dataCache = _app.CreateCache ();

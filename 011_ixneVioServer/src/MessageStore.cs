@@ -38,7 +38,7 @@ namespace ixneVio.Server
 					isUnc = true;
 				}
 				string[] subPaths = path.Split (new char [] {Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar}, StringSplitOptions.RemoveEmptyEntries);
-				string currentPath = string.Empty;
+				string currentPath = path.StartsWith ("/") ? "/" : string.Empty;
 				if (isUnc)
 				{
 					subPaths[1] = @"\\" + subPaths[0] + @"\" + subPaths[1] ;
