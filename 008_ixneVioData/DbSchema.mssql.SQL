@@ -854,12 +854,6 @@ CREATE TABLE SdfWriterConfig (
   Seperator smallint NULL
 );
 
-CREATE TABLE SPEDIDWriterConfig (
-  Oid uniqueidentifier NOT NULL CONSTRAINT PK_SPEDIDWriterConfig PRIMARY KEY,
-  CoreObjectWriter_oid uniqueidentifier NOT NULL,
-  UseCRLFDelimiter bit NULL
-);
-
 CREATE TABLE ShoeTransactionResponseChannel (
   Oid uniqueidentifier NOT NULL CONSTRAINT PK_ShoeTransactionResponseChannel PRIMARY KEY,
   CoreChannel_oid uniqueidentifier NULL,
@@ -904,6 +898,12 @@ CREATE TABLE SmtpSendChannel (
   SslHandling smallint NULL,
   SslClientCertPfxFile nvarchar(max) NULL,
   SslClientCertPfxPassword nvarchar(max) NULL
+);
+
+CREATE TABLE SPEDIDWriterConfig (
+  Oid uniqueidentifier NOT NULL CONSTRAINT PK_SPEDIDWriterConfig PRIMARY KEY,
+  CoreObjectWriter_oid uniqueidentifier NOT NULL,
+  UseCRLFDelimiter bit NULL
 );
 
 CREATE TABLE SubjectGenerator (

@@ -854,12 +854,6 @@ CREATE TABLE SdfWriterConfig (
   Seperator INTEGER
 );
 
-CREATE TABLE SPEDIDWriterConfig (
-  Oid GUID NOT NULL PRIMARY KEY,
-  CoreObjectWriter_oid GUID NOT NULL,
-  UseCRLFDelimiter BIT
-);
-
 CREATE TABLE ShoeTransactionResponseChannel (
   Oid GUID NOT NULL PRIMARY KEY,
   CoreChannel_oid GUID,
@@ -904,6 +898,12 @@ CREATE TABLE SmtpSendChannel (
   SslHandling INTEGER,
   SslClientCertPfxFile TEXT,
   SslClientCertPfxPassword TEXT
+);
+
+CREATE TABLE SPEDIDWriterConfig (
+  Oid GUID NOT NULL PRIMARY KEY,
+  CoreObjectWriter_oid GUID NOT NULL,
+  UseCRLFDelimiter BIT
 );
 
 CREATE TABLE SubjectGenerator (

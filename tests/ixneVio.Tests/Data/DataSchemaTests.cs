@@ -93,7 +93,45 @@ namespace ixneVio.Tests.Data
 				Assert.Equal("order.edi", ((Attachment)First(app, typeof(Attachment), "Message", message)).Filename);
 			}
 		}
-			private static Quavito.Eva.Core.IData DataOf(object instance)
+
+		[Fact]
+		public void SecondAccessRightOfAUserOnTheSameNodeIsRefused()
+		{
+			Application app = Open(NewDatabase());
+			Node node;
+			User user;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				node = (Node)app.CreateInstance(typeof(Node));
+				node.Name = "A";
+				Node other = node.CreateSubNode();
+				other.Name = "B";
+				user = node.CreateUser();
+				user.Name = "U";
+				foreach (Node n in new Node[] { node, other })
+				{
+					AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
+					right.User = user;
+					right.Node = n;
+				}
+				tx.Commit();
+			}
+
+			PersistenceException ex = Assert.ThrowsAny<PersistenceException>(delegate
+			{
+				using (ITransaction tx = app.WriteTransaction())
+				{
+					AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
+					right.User = user;
+					right.Node = node;
+					tx.Commit();
+				}
+			});
+			Assert.Equal(ExceptionNumber.UniqueViolation, ex.Number);
+			Assert.IsType<SQLiteException>(ex.InnerException);
+		}
+
+		private static Quavito.Eva.Core.IData DataOf(object instance)
 		{
 			for (Type t = instance.GetType(); ; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -164,7 +202,7 @@ namespace ixneVio.Tests.Data
 					{
 						RelationAttribute r = (RelationAttribute)Attribute.GetCustomAttribute(p, typeof(RelationAttribute));
 						if (r != null && r.TableName != null && r.First)
-							DataOf(made[type]).Relations[p.Name].Add(made[r.Type]);
+							DataOf(made[type]).Relations[((PersistentFieldAttribute)Attribute.GetCustomAttribute(p, typeof(PersistentFieldAttribute))).Name].Add(made[r.Type]);
 					}
 				tx.Commit();
 			}
