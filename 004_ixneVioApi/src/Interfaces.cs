@@ -64,16 +64,16 @@ namespace ixneVio.Api
 	}
 
 	/// <summary>
-	/// Passed back into IEntityContainerizer.AppendObject as the prevHint of the next call. This
-	/// lets the containerizer continue from the counts it recorded before.
-	/// </summary>
-	/// <summary>
 	/// A channel's sender or recipient address; it carries exactly the IAddress members.
 	/// </summary>
 	public interface IChannelAddress : IAddress
 	{
 	}
 
+	/// <summary>
+	/// Passed back into IEntityContainerizer.AppendObject as the prevHint of the next call. This
+	/// lets the containerizer continue from the counts it recorded before.
+	/// </summary>
 	public interface IContainerizationHint
 	{
 		int NumDocsWritten { get; }
@@ -178,17 +178,17 @@ namespace ixneVio.Api
 	}
 
 	/// <summary>
-	/// Enter and Leave nest: each Enter is paired with one Leave. The StartProgressAction overloads
-	/// are paired with EndProgressAction in the same way. The min/max overloads set the range that
-	/// Progress values are measured against.
-	/// </summary>
-	/// <summary>
 	/// Marker for what a listener hands to the event manager, which reads only its type name.
 	/// </summary>
 	public interface IListenerEvent
 	{
 	}
 
+	/// <summary>
+	/// Enter and Leave nest: each Enter is paired with one Leave. The StartProgressAction overloads
+	/// are paired with EndProgressAction in the same way. The min/max overloads set the range that
+	/// Progress values are measured against.
+	/// </summary>
 	public interface ILogContext
 	{
 		void Log(LogMsgType logLevel, string msg, params object[] args);

@@ -224,9 +224,18 @@ namespace ixneVio.BaseLib
 
 		/// <summary>
 		/// Writes the segment with the separators of una, releasing separator characters in the
-		/// values. Empty values at the end of a group or of the segment are left out.
+		/// values.
 		/// </summary>
 		public string ToString(UNA una)
+		{
+			return Join(una.DataGroupStart, una.DataElementStart, una.EndOfSegment, una.ReleaseCharacter);
+		}
+
+		/// <summary>
+		/// Empty values at the end of a group or of the segment are left out. Separator characters
+		/// in the values get the release character before them, unless it is '\0' (X12 has none).
+		/// </summary>
+		protected string Join(char groupStart, char elementStart, char endOfSegment, char release)
 		{
 			StringBuilder sb = new StringBuilder(_name);
 			int lastGroup = -1;
@@ -237,7 +246,7 @@ namespace ixneVio.BaseLib
 			}
 			for (int g = 0; g <= lastGroup; g++)
 			{
-				sb.Append(una.DataGroupStart);
+				sb.Append(groupStart);
 				int lastComponent = -1;
 				for (int i = 0; i < 100; i++)
 				{
@@ -247,16 +256,16 @@ namespace ixneVio.BaseLib
 				for (int i = 0; i <= lastComponent; i++)
 				{
 					if (i > 0)
-						sb.Append(una.DataElementStart);
+						sb.Append(elementStart);
 					foreach (char c in this[g, i] ?? string.Empty)
 					{
-						if (c == una.DataGroupStart || c == una.DataElementStart || c == una.EndOfSegment || c == una.ReleaseCharacter)
-							sb.Append(una.ReleaseCharacter);
+						if (release != '\0' && (c == groupStart || c == elementStart || c == endOfSegment || c == release))
+							sb.Append(release);
 						sb.Append(c);
 					}
 				}
 			}
-			sb.Append(una.EndOfSegment);
+			sb.Append(endOfSegment);
 			return sb.ToString();
 		}
 	}

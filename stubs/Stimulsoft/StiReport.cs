@@ -299,8 +299,3 @@ namespace Stimulsoft.Report.Dictionary {
 	public enum StiFieldsProcessingType { All }
 	public enum StiPropertiesProcessingType { All }
 }
-
-namespace Stimulsoft.Report.Dialogs {
-	// 006 Jobs/ReportGenerator.cs names this namespace in a using line only; a namespace needs a type to exist.
-	internal static class NamespaceHolder { }
-}

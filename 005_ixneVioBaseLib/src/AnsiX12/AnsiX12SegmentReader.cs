@@ -41,41 +41,22 @@ namespace ixneVio.BaseLib.AnsiX12
 	}
 
 	/// <summary>
-	/// One X12 segment. Items holds the values under the key element * 100 + component, both
-	/// counted from 0 after the segment name: ISA[5,0] is ISA06, the sender id.
+	/// One X12 segment, held like an EDIFACT one: Items has the values under the key
+	/// element * 100 + component, both counted from 0 after the segment name: ISA[5,0] is ISA06,
+	/// the sender id.
 	/// </summary>
-	public class AnsiX12Segment
+	public class AnsiX12Segment : EdiSegment
 	{
-		private string _name;
-		private SortedList _items = new SortedList();
-
-		public AnsiX12Segment(string name)
+		public AnsiX12Segment(string name) : base(name)
 		{
-			_name = name;
-		}
-
-		public string Name
-		{
-			get { return _name; }
 		}
 
 		/// <summary>
 		/// The interchange envelope (ISA, IEA) is FrameSegment, all others Segment.
 		/// </summary>
-		public SegmentType Type
+		public new SegmentType Type
 		{
-			get { return (_name == "ISA" || _name == "IEA") ? SegmentType.FrameSegment : SegmentType.Segment; }
-		}
-
-		public IDictionary Items
-		{
-			get { return _items; }
-		}
-
-		public string this[int element, int component]
-		{
-			get { return _items[element * 100 + component] as string; }
-			set { _items[element * 100 + component] = value; }
+			get { return (Name == "ISA" || Name == "IEA") ? SegmentType.FrameSegment : SegmentType.Segment; }
 		}
 
 		public override string ToString()
@@ -84,35 +65,11 @@ namespace ixneVio.BaseLib.AnsiX12
 		}
 
 		/// <summary>
-		/// Empty values at the end of an element or of the segment are left out.
+		/// X12 has no release character: values are written as they are.
 		/// </summary>
 		public string ToString(Seperators seps)
 		{
-			StringBuilder sb = new StringBuilder(_name);
-			int lastElement = -1;
-			foreach (DictionaryEntry de in _items)
-			{
-				if (de.Value != null && (de.Value as string).Length > 0)
-					lastElement = (int) de.Key / 100;
-			}
-			for (int e = 0; e <= lastElement; e++)
-			{
-				sb.Append(seps.DataGroupStart);
-				int lastComponent = -1;
-				for (int i = 0; i < 100; i++)
-				{
-					if (this[e, i] != null && this[e, i].Length > 0)
-						lastComponent = i;
-				}
-				for (int i = 0; i <= lastComponent; i++)
-				{
-					if (i > 0)
-						sb.Append(seps.DataElementStart);
-					sb.Append(this[e, i]);
-				}
-			}
-			sb.Append(seps.EndOfSegment);
-			return sb.ToString();
+			return Join(seps.DataGroupStart, seps.DataElementStart, seps.EndOfSegment, '\0');
 		}
 	}
 

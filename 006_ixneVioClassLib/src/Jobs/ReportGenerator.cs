@@ -16,7 +16,6 @@ namespace ixneVio.ClassLib.Jobs
 	using ixneVio.Api;
 	using System.Diagnostics;
 	using System.ComponentModel;
-	using Stimulsoft.Report.Dialogs;
 	/// <summary>
 	/// the ReportGenerator renders a report for each incoming document
 	/// </summary>

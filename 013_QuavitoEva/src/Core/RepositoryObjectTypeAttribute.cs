@@ -9,23 +9,8 @@ namespace Quavito.Eva.Core
 	[AttributeUsage(AttributeTargets.Interface, AllowMultiple=false)]
 	public sealed class RepositoryObjectTypeAttribute : Attribute
 	{
-		private string _name;
-		private Type _objectType;
-
 		public RepositoryObjectTypeAttribute(string name, Type objectType)
 		{
-			_name = name;
-			_objectType = objectType;
-		}
-
-		public string Name
-		{
-			get { return _name; }
-		}
-
-		public Type ObjectType
-		{
-			get { return _objectType; }
 		}
 	}
 

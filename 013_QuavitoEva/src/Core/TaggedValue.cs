@@ -10,8 +10,6 @@ namespace Quavito.Eva.Core
 
 		public TaggedValue(string name, object value)
 		{
-			if (name == null)
-				throw new System.ArgumentNullException("name");
 			_name = name;
 			_value = value;
 		}
