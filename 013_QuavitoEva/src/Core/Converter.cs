@@ -196,7 +196,7 @@ namespace Quavito.Eva.Core
 
 			if (!converted)
 			{
-				value = System.Convert.ChangeType(value, targetEnum);
+				value = Enum.ToObject(targetEnum, value);
 			}
 
 			return value;
