@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms; 
 using Quavito.Eva.Core; 
-using Quavito.Eva.Core.ComponentModel;
 using Quavito.Eva.Gui; 
 using Quavito.Reflection;
-using Quavito.Meta;  
 using System.ComponentModel.Design.Serialization; 
 using Quavito.Collections;
 

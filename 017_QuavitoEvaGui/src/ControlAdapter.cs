@@ -35,9 +35,25 @@ namespace Quavito.Eva.Gui
 		private const int WM_SETFOCUS = 0x0007;
 		private const int WM_KEYDOWN = 0x0100;
 
-		// Control to Post Messages to:
-        [DllImport("user32.dll")]
-        static extern bool PostMessage(IntPtr hWnd, uint msg, int wParam, int lParam);
+		// Control to Post Messages to: queued like user32 PostMessage, which Mono lacks; a click
+		// focuses the control, a Tab key moves the focus on.
+		static bool PostMessage(IntPtr hWnd, uint msg, int wParam, int lParam)
+		{
+			Control control = Control.FromHandle(hWnd);
+			if (control == null)
+			{
+				return false;
+			}
+			if (msg == WM_LBUTTONDOWN)
+			{
+				control.BeginInvoke(new MethodInvoker(delegate { control.Focus(); }));
+			}
+			else if (msg == WM_KEYDOWN && wParam == (int)Keys.Tab && control.Parent != null)
+			{
+				control.BeginInvoke(new MethodInvoker(delegate { control.Parent.SelectNextControl(control, true, true, true, true); }));
+			}
+			return true;
+		}
 
 		#endregion WIN_API
 

@@ -370,7 +370,7 @@ namespace Quavito.Eva.Gui
                     {
                         // While committing the text is parsed in storage format, otherwise in edit
                         // display format.
-                        FormatType formatType = IsCommitting ? FormatType.Storage : FormatType.DisplayInEditMode;
+                        FormatType formatType = IsCommitting ? FormatType.Storage : FormatType.Edit;
                         if (MetaField.IsRelationship)
                         {
                             // only for relationships
@@ -385,7 +385,7 @@ namespace Quavito.Eva.Gui
                                     IMetaClass targetClass = MetaField.Relationship.TargetClass;
                                     if (target != null)
                                     {
-                                        value = targetClass.Formatter.Format(FormatType.DisplayInEditMode, target);
+                                        value = targetClass.Formatter.Format(FormatType.Edit, target);
                                     }
                                     transaction.Commit();
                                 }

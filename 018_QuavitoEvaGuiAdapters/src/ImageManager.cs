@@ -119,7 +119,7 @@ namespace Quavito.Eva.Gui.Adapters {
 
 			INodeData nodeData = node.Tag as INodeData;
 
-			if (nodeData.NodeType == NodeType.DataNode) {
+			if (nodeData.NodeType == NodeType.InstanceNode) {
 				imageId = GetImageId(nodeData.InstanceClass, true);
 				if (imageId == IImageManager.DefaultImage) imageId = IImageManager.DefaultImage;
 			}

@@ -84,7 +84,7 @@ namespace Quavito.Eva.Gui.Adapters
 			{
 				IMetaClass instanceClass = ParentField.Relationship.TargetClass;
 
-				Application application = Application;
+				Quavito.Eva.Core.Application application = Application;
 				if(_instance != null && application != null)
 				{
 					// The runtime type of the instance is looked up so that a subclass's own meta

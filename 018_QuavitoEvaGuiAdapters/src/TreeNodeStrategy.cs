@@ -50,7 +50,7 @@ namespace Quavito.Eva.Gui.Adapters
 		/// Gets the Application.
 		/// </summary>
 		/// <value>The application.</value>
-		public Application Application
+		public Quavito.Eva.Core.Application Application
 		{
 			get
 			{
@@ -373,7 +373,7 @@ namespace Quavito.Eva.Gui.Adapters
 				throw new ArgumentNullException("nodeCollection");
 			}
 
-			Application application = instanceClass.Application;
+			Quavito.Eva.Core.Application application = instanceClass.Application;
 
 			// The whole scan runs in one read transaction, so all field values come from a single
 			// consistent read.
@@ -432,7 +432,7 @@ namespace Quavito.Eva.Gui.Adapters
 				throw new ArgumentNullException("nodeCollection");
 			}
 
-			Application application = parentField.Application;
+			Quavito.Eva.Core.Application application = parentField.Application;
 
 			using(application.ReadTransaction())
 			{

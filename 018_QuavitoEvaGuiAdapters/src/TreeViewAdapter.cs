@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Quavito.Collections;
 using Quavito.Services.Commands;
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.Properties;
 using Quavito.Eva.Gui.DragDrop;
 
 

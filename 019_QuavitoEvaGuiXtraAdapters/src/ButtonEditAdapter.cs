@@ -17,7 +17,6 @@ using Quavito.Eva.Gui.XtraAdapters.Forms;
 using Quavito.Collections;
 using Quavito.Gui;
 
-using Quavito.Diagnostics;
 
 namespace Quavito.Eva.Gui.XtraAdapters
 {

@@ -20,7 +20,6 @@ using Quavito.Eva.Gui.DragDrop;
 using Quavito.Eva.Gui.Adapters;
 using Quavito.Collections;
 using Quavito.Services.Commands;
-using Quavito.Diagnostics;
 using Quavito.Eva.Core;
 using Quavito.Eva.Gui;
 
@@ -742,7 +741,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					case SwapKey.Backspace:
 					{
 						// Each swap key counts only when pressed alone, or with Ctrl only for
-						// CtrlEnter; SwapKey.None never swaps.
+						// CtrlEnter and with Shift only for Shift (Shift+Enter); SwapKey.None never swaps.
 						isSwapEvent = e.Modifiers == Keys.None && e.KeyCode == Keys.Back;
 						break;
 					}
@@ -754,6 +753,11 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					case SwapKey.Delete:
 					{
 						isSwapEvent = e.Modifiers == Keys.None && e.KeyCode == Keys.Delete;
+						break;
+					}
+					case SwapKey.Shift:
+					{
+						isSwapEvent = e.Modifiers == Keys.Shift && e.KeyCode == Keys.Enter;
 						break;
 					}
 				}

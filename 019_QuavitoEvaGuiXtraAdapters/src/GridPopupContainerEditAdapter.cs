@@ -9,11 +9,8 @@ using DevExpress.XtraEditors.Repository;
 using Quavito.Eva;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
-using Quavito.Eva.Gui.Forms;
 using Quavito.Eva.Gui.Adapters;
 using Quavito.Eva.Gui.XtraAdapters.Controls;
-using Quavito.Gui.Adapters;
-using Quavito.Services.Security;
 using Quavito.Collections;
 
 namespace Quavito.Eva.Gui.XtraAdapters

@@ -9,7 +9,6 @@ using Quavito.Eva.Core;
 using Quavito.Eva.Gui.XtraAdapters.Forms;
 using Quavito.Gui;
 using System.Windows.Forms;
-using Quavito.Diagnostics;
 using System.Globalization;
 using System.Collections;
 using System.ComponentModel;

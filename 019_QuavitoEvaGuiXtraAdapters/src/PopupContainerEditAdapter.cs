@@ -16,10 +16,7 @@ using Quavito.Eva.Core.Persistence;
 using Quavito.Collections;
 using Quavito.Gui;
 using Quavito.Eva.Gui;
-using Quavito.Eva.Gui.Forms;
 using Quavito.Eva.Gui.DragDrop;
-using Quavito.Services.Security;
-using Quavito.Gui.Adapters;
 using Quavito.Eva.Gui.XtraAdapters.Controls;
 
 

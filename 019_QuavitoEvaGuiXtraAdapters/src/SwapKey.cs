@@ -20,6 +20,10 @@ namespace Quavito.Eva.Gui.XtraAdapters
     /// <summary>
     /// Delete key
     /// </summary>
-    Delete
+    Delete,
+    /// <summary>
+    /// Shift-Enter key
+    /// </summary>
+    Shift
   }
 }

@@ -138,7 +138,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
       BindingList list = this.InternalData;
       switch (e.ChangeType)
       {
-        case ChangeType.Removed:
+        case ChangeType.Remove:
           if (list != null)
           {
             if (this.InverseSet)
@@ -155,11 +155,11 @@ namespace Quavito.Eva.Gui.XtraAdapters
             {
               if (list.ElementClass.Type == e.Value.GetType())
               {
-                e.ChangeType = ChangeType.Removed;
+                e.ChangeType = ChangeType.Remove;
               }
               else
               {
-                e.ChangeType = ChangeType.Added;
+                e.ChangeType = ChangeType.Add;
               }
               defaultRefresh = false;
             }

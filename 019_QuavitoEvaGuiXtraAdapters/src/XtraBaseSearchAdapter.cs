@@ -8,7 +8,6 @@ using Quavito.Eva.Core;
 using Quavito.Eva.Gui;
 using Quavito.Eva.Gui.Adapters;
 using Quavito.Eva.Gui.XtraAdapters.Controls;
-using Quavito.Windows;
 
 namespace Quavito.Eva.Gui.XtraAdapters {
   /// <summary>

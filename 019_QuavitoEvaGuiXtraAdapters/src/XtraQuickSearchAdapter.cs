@@ -3,7 +3,6 @@ using System.Collections;
 using System.Globalization;
 
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.Description;
 using Quavito.Eva.Core.Persistence;
 using Quavito.Eva.Core.Persistence.Criterions;
 using Quavito.Eva.Gui;

@@ -32,7 +32,7 @@ namespace Quavito.Eva.Gui.Commands {
 			// AutoChangeSet is copied from the view so the command records changes the same way
 			// the view does.
 			this.Frequency = FrequencyType.Repeat;
-			this.Category = CommandCategoryIndex.Edit;
+			this.Category = Categories.Edit;
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Resources;
 
 using Quavito.Gui.Controls;
-using Quavito.Services.Modularisation;
 
 
 namespace Quavito.Eva.Gui.Utilities
@@ -50,7 +49,7 @@ namespace Quavito.Eva.Gui.Utilities
 					{
 						if (_icon == null)
 						{
-                            _icon = new Icon(new Icon(typeof(Adapter), "icon_warning.ico"), 16, 16);
+                            _icon = new Icon(new Icon(typeof(BaseAdapter), "icon_warning.ico"), 16, 16);
 						}
 					}
 				}

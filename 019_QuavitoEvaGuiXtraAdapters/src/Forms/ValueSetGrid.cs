@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Quavito.Eva.Core;
-using Quavito.Eva.Core.Description;
 using Quavito.Eva.Core.Persistence;
 using Quavito.Eva.Gui;
 

@@ -10,7 +10,7 @@ namespace Quavito.Eva.Gui.XtraAdapters.Settings
 	/// <summary>
 	/// Used to manage settings for <see cref="GridControl"/> controls.
 	/// </summary>
-	public class XtraGridControlAdapter: ControlAdapter
+	public class XtraGridControlAdapter: Quavito.Eva.Gui.Settings.ControlAdapter
 	{
 		#region Constants ****************************************************
 

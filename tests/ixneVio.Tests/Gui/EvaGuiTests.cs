@@ -1,0 +1,311 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Finisar.SQLite;
+using Quavito.Collections;
+using Quavito.Eva;
+using Quavito.Eva.Attributes;
+using Quavito.Eva.Core;
+using Quavito.Eva.Core.Formatters;
+using Quavito.Eva.Gui;
+using Quavito.Eva.Gui.Adapters;
+using Quavito.Eva.Gui.Commands;
+using Quavito.Services.Commands;
+using Quavito.Eva.Gui.XtraAdapters;
+using Quavito.Goma.Attributes;
+using Xunit;
+using Application = Quavito.Eva.Core.Application;
+using View = Quavito.Eva.Gui.View;
+
+namespace ixneVio.Tests.Gui
+{
+	[ManagedClass(Application = typeof(ShopApp))]
+	public class ShopApp : Application
+	{
+		[DataField] private IData _data;
+		public ShopApp(string name, ApplicationSpace space) : base(name, space) {}
+	}
+
+	[PersistentClass("Customer", typeof(Quavito.Goma.InstanceTable)), Table("Customer", typeof(Customer))]
+	[ManagedClass(Application = typeof(ShopApp)), Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
+	public class Customer
+	{
+		[DataField] private IData _data;
+
+		[Column("Oid", Oid = true, Mandatory = true), ManagedField(Mandatory = true), PersistentField("Oid")]
+		private Guid Oid { get { return (Guid)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[Column("Name", Mandatory = true), ManagedField(Mandatory = true), PersistentField("Name")]
+		public string Name { get { return (string)_data["Name"]; } set { _data["Name"] = value; } }
+
+		[Column("Active"), ManagedField, PersistentField("Active")]
+		public bool Active { get { return (bool)_data["Active"]; } set { _data["Active"] = value; } }
+
+		[Column("Age"), ManagedField, PersistentField("Age"), ValueRange(LowerBound = 0, UpperBound = 150)]
+		public int Age { get { return (int)_data["Age"]; } set { _data["Age"] = value; } }
+
+		[Relation("CustOrderOrdersCustomerCustomer", typeof(CustOrder), Aggregation = true)]
+		[Relationship(typeof(CustOrder), Container = true, Relation = true, PairField = "Customer")]
+		[ManagedField, PersistentField("Orders"), VisibilityContext("Default.TreeNode", 1)]
+		public IReadSet Orders { get { return (IReadSet)_data["Orders"]; } }
+
+		[ManagedMethod(MethodType.Create, Property = "Orders")]
+		public CustOrder CreateOrder()
+		{
+			CustOrder order = (CustOrder)_data.Application.CreatePart(typeof(CustOrder), this);
+			_data.Relations["Orders"].Add(order);
+			return order;
+		}
+	}
+
+	[PersistentClass("CustOrder", typeof(Quavito.Goma.InstanceTable)), Table("CustOrder", typeof(CustOrder))]
+	[ManagedClass(Application = typeof(ShopApp)), Formatter(typeof(DefaultClassFormatter), "DescribingField=Text")]
+	public class CustOrder
+	{
+		[DataField] private IData _data;
+
+		[Column("Oid", Oid = true, Mandatory = true), ManagedField(Mandatory = true), PersistentField("Oid")]
+		private Guid Oid { get { return (Guid)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[Column("Text"), ManagedField, PersistentField("Text"), VisibilityContext("Default", 1)]
+		public string Text { get { return (string)_data["Text"]; } set { _data["Text"] = value; } }
+
+		[ManagedField(Mandatory = true), Relationship(typeof(Customer), Part = true, Reference = true, PairField = "Orders"), VisibilityContext("Default.TreeNode", 1)]
+		[Column("Customer_oid", Mandatory = true), PersistentField("Customer"), Reference("CustOrderOrdersCustomerCustomer", typeof(Customer), Part = true)]
+		public Customer Customer { get { return (Customer)_data["Customer"]; } set { _data["Customer"] = value; } }
+	}
+
+	/// <summary>A view of a customer built the way designer code builds one.</summary>
+	public class CustomerControl : ViewControl
+	{
+		public readonly TextEdit NameEdit = new TextEdit(), AgeEdit = new TextEdit();
+		public readonly CheckEdit ActiveEdit = new CheckEdit();
+		public readonly GridControl OrdersGrid = new GridControl();
+		public readonly TextEditAdapter NameAdapter = new TextEditAdapter(), AgeAdapter = new TextEditAdapter();
+		public readonly CheckEditAdapter ActiveAdapter = new CheckEditAdapter();
+		public readonly GridControlAdapter OrdersAdapter = new GridControlAdapter();
+		public readonly Button SaveButton = new Button();
+		public readonly ViewController Controller = new ViewController();
+
+		public CustomerControl()
+		{
+			((ISupportInitialize)view).BeginInit();
+			view.DataType = typeof(Customer);
+			OrdersGrid.MainView = new GridView();
+			Bind(NameAdapter, NameEdit, "Name");
+			Bind(AgeAdapter, AgeEdit, "Age");
+			Bind(ActiveAdapter, ActiveEdit, "Active");
+			Bind(OrdersAdapter, OrdersGrid, "Orders");
+			Controller.Adapters.Add(new ControlActionAdapter(SaveButton));
+			Controls.Add(SaveButton);
+			((ISupportInitialize)view).EndInit();
+			Controller.ControlledViews.Add(view);
+		}
+
+		void Bind(FieldAdapter adapter, Control control, string field)
+		{
+			adapter.Component = control;
+			adapter.Field = field;
+			Controls.Add(control);
+			view.Adapters.Add(adapter);
+		}
+	}
+
+	public class EvaGuiTests : IDisposable
+	{
+		const string Ddl = "CREATE TABLE Customer (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50) NOT NULL, Active BIT, Age INTEGER);"
+			+ "CREATE TABLE CustOrder (Oid GUID NOT NULL PRIMARY KEY, Text VARCHAR(50), Customer_oid GUID NOT NULL)";
+		readonly string _cs;
+		readonly ShopApp _app;
+		readonly Customer _ann;
+		readonly Form _form = new Form();
+
+		public EvaGuiTests()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "evagui" + Guid.NewGuid().ToString("N") + ".db3");
+			_cs = "Data Source=" + file + ";New=False;Compress=False;Version=3";
+			Sql(Ddl, file.Length > 0 ? "Data Source=" + file + ";New=True;Compress=False;Version=3" : null);
+			ApplicationSpace space = new ApplicationSpace(_cs, "Test", "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite");
+			_app = (ShopApp)space.GetApplication(typeof(ShopApp));
+			using (ITransaction tx = _app.WriteTransaction())
+			{
+				_ann = (Customer)_app.CreateInstance(typeof(Customer));
+				_ann.Name = "Ann";
+				_ann.Age = 30;
+				foreach (string text in new string[] { "o1", "o2" })
+				{
+					CustOrder order = (CustOrder)_app.CreateInstance(typeof(CustOrder));
+					order.Customer = _ann;
+					order.Text = text;
+				}
+				tx.Commit();
+			}
+		}
+
+		public void Dispose()
+		{
+			_form.Dispose();
+		}
+
+		object Sql(string sql, string cs = null)
+		{
+			using (IDbConnection conn = new SQLiteConnection(cs ?? _cs))
+			{
+				conn.Open();
+				IDbCommand cmd = conn.CreateCommand();
+				cmd.CommandText = sql;
+				return cmd.ExecuteScalar();
+			}
+		}
+
+		CustomerControl Show()
+		{
+			CustomerControl vc = new CustomerControl();
+			_form.Controls.Add(vc);
+			_form.Show();
+			using (_app.ReadTransaction())
+				vc.InternalView.DataInstance = _ann;
+			System.Windows.Forms.Application.DoEvents();
+			return vc;
+		}
+
+		[Fact]
+		public void ViewShowsValuesAndSaveCommitsEditsToTheDatabase()
+		{
+			CustomerControl vc = Show();
+			Assert.Equal("Ann", vc.NameEdit.Text);
+			Assert.Equal("30", vc.AgeEdit.Text);
+			Assert.False(vc.ActiveEdit.Checked);
+			Assert.Equal(2, vc.OrdersAdapter.Data.Count);
+
+			vc.NameEdit.Text = "Bob";
+			vc.ActiveEdit.Checked = true;
+			Assert.True(vc.NameAdapter.IsUncommitted);
+			Assert.Equal(0L, Sql("SELECT count(*) FROM Customer WHERE Name = 'Bob'"));
+			vc.SaveButton.PerformClick();
+
+			Assert.Equal(1L, Sql("SELECT count(*) FROM Customer WHERE Name = 'Bob' AND Active = 1"));
+		}
+
+		[Fact]
+		public void InvalidValueShowsItsMessageAndIsNotCommitted()
+		{
+			CustomerControl vc = Show();
+			vc.AgeEdit.Text = "200";
+			Assert.True(vc.AgeAdapter.IsUncommitted, "uncommitted");
+			vc.SaveButton.PerformClick();
+			Assert.Equal(30L, Sql("SELECT Age FROM Customer"));
+
+			IMessage error = (IMessage)Assert.Single(vc.AgeAdapter.Messages);
+			Assert.Equal(MessageType.Error, error.MessageType);
+			Form box = Assert.Single(_form.OwnedForms);
+			Assert.True(box.Visible);
+			Assert.Equal(error.Text, box.Text);
+		}
+	
+		[Fact]
+		public void TreeViewAdapterListsObjectsAndTheirRelations()
+		{
+			TreeView tree = new TreeView();
+			_form.Controls.Add(tree);
+			_form.Show();
+			View view = new View();
+			((ISupportInitialize)view).BeginInit();
+			view.DataType = typeof(Customer);
+			TreeViewAdapter adapter = new TreeViewAdapter();
+			adapter.Component = tree;
+			adapter.Field = "Orders";
+			view.Adapters.Add(adapter);
+			((ISupportInitialize)view).EndInit();
+			using (_app.ReadTransaction())
+				view.DataInstance = _ann;
+
+			string[] roots = Texts(tree.Nodes);
+			Array.Sort(roots);
+			Assert.Equal(new[] { "o1", "o2" }, roots);
+			tree.Nodes[1].Expand();
+			Assert.Equal(new[] { "Ann" }, Texts(tree.Nodes[1].Nodes));
+			tree.SelectedNode = tree.Nodes[1];
+			using (_app.ReadTransaction())
+				Assert.Equal(tree.Nodes[1].Text, ((CustOrder)adapter.CurrentSelection).Text);
+		}
+
+		/// <summary>
+		/// Mono shows a context menu in a message loop of its own until an item is chosen; a thread
+		/// asks the form, while that loop runs, to click the item and close the menu as the user would.
+		/// </summary>
+		void ChooseFromContextMenu(Func<string> text)
+		{
+			bool done = false;
+			MethodInvoker choose = delegate
+			{
+				object tracker = typeof(Control).GetProperty("ActiveTracker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_form, null);
+				if (tracker == null)
+					return;
+				Menu menu = (Menu)tracker.GetType().GetField("TopMenu", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tracker);
+				foreach (MenuItem item in menu.MenuItems)
+					if (item.Text == text())
+						item.PerformClick();
+				tracker.GetType().GetMethod("Deactivate", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tracker, null);
+				done = true;
+			};
+			System.Threading.Thread thread = new System.Threading.Thread(delegate()
+			{
+				for (int i = 0; i < 50 && !done; i++)
+				{
+					System.Threading.Thread.Sleep(100);
+					try
+					{
+						_form.Invoke(choose);
+					}
+					catch (ObjectDisposedException)
+					{
+						return;
+					}
+				}
+			});
+			thread.IsBackground = true;
+			thread.Start();
+		}
+
+		static string[] Texts(TreeNodeCollection nodes)
+		{
+			string[] texts = new string[nodes.Count];
+			for (int i = 0; i < texts.Length; i++)
+				texts[i] = nodes[i].Text;
+			return texts;
+		}
+
+		[Fact]
+		public void GridContextMenuOffersTheFieldsCommandsAndRunsOne()
+		{
+			CustomerControl vc = Show();
+			string chosen = null;
+			bool removeOffered = false;
+			ChooseFromContextMenu(delegate { return chosen; });
+			vc.OrdersAdapter.CommandCollection += delegate(object sender, CommandCollectionEventArgs e)
+			{
+				foreach (ICommand command in e.Commands)
+				{
+					if (command.GetType() == typeof(ViewCreateCommand))
+						chosen = command.Name;
+					removeOffered |= command is Quavito.Eva.Core.Commands.MetaFieldRemoveCommand;
+				}
+			};
+			typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(vc.OrdersGrid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+
+			Assert.NotNull(chosen);
+			Assert.True(removeOffered);
+			Assert.Equal(3, vc.OrdersAdapter.Data.Count);
+			vc.SaveButton.PerformClick();
+			Assert.Equal(3L, Sql("SELECT count(*) FROM CustOrder"));
+		}
+	}
+}
