@@ -457,7 +457,7 @@ namespace DevExpress.XtraBars {
 	public class BarEditItem : BarItem {
 		object editValue;
 		readonly List<BaseEdit> editors = new List<BaseEdit>();
-		public event ItemClickEventHandler ShownEditor, HiddenEditor;
+		public event ItemClickEventHandler ShownEditor;
 		public event EventHandler EditValueChanged;
 		public RepositoryItem Edit { get; set; }
 		public int Width { get; set; } = 100;
@@ -480,7 +480,6 @@ namespace DevExpress.XtraBars {
 			edit.Width = link != null && link.Width > 0 ? link.Width : Width;
 			edit.EditValueChanged += delegate { EditValue = edit.EditValue; };
 			edit.Enter += delegate { RaiseItemEvent(ShownEditor); };
-			edit.Leave += delegate { RaiseItemEvent(HiddenEditor); };
 			edit.Click += delegate { PerformClick(link); };
 			edit.Disposed += delegate { editors.Remove(edit); };
 			editors.Add(edit);

@@ -40,7 +40,6 @@ namespace DevExpress.XtraEditors.Container {
 			((CellsView)cells).CommandKey = delegate(object s, KeyEventArgs e) { OnCellsKeyDown(e); };
 			cells.KeyDown += delegate(object s, KeyEventArgs e) { OnKeyDown(e); };
 			cells.KeyUp += delegate(object s, KeyEventArgs e) { OnKeyUp(e); };
-			cells.KeyPress += delegate(object s, KeyPressEventArgs e) { OnKeyPress(e); };
 			cells.MouseDown += delegate(object s, MouseEventArgs e) { OnMouseDown(e); };
 			cells.MouseUp += delegate(object s, MouseEventArgs e) { OnMouseUp(e); };
 			cells.MouseMove += delegate(object s, MouseEventArgs e) { OnMouseMove(e); };
@@ -74,8 +73,6 @@ namespace DevExpress.XtraEditors.Container {
 
 		/// <summary>The in-place editor of the focused cell, or null.</summary>
 		public BaseEdit ActiveEditor { get { return activeEditor; } }
-		protected int EditRow { get { return editRow; } }
-		protected int EditColumn { get { return editColumn; } }
 
 		/// <summary>Opens an editor made from the item over a cell; post writes its value back (false keeps it open).</summary>
 		protected BaseEdit OpenEditor(RepositoryItem item, object value, int row, int column, Func<BaseEdit, bool> post) {
@@ -168,10 +165,6 @@ namespace DevExpress.XtraEditors.Container {
 			return false;
 		}
 
-		/// <summary>Applies a ViewStyle to a cell style; null leaves the cell style as it is.</summary>
-		protected static void ApplyStyle(ViewStyle style, DataGridViewCellStyle cellStyle) {
-			if(style != null) style.ApplyTo(cellStyle);
-		}
 		protected override void Dispose(bool disposing) {
 			if(disposing) HideEditor();
 			base.Dispose(disposing);

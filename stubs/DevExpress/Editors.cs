@@ -116,15 +116,15 @@ namespace DevExpress.XtraEditors {
 		/// <summary>Hands keys of the inner control to this editor's and its Properties' key events.</summary>
 		internal void ForwardKeyDown(KeyEventArgs e) { OnKeyDown(e); if(!e.Handled) properties.RaiseKeyDown(this, e); if(!e.Handled) OnEditorKeyDown(e); }
 		internal void ForwardKeyUp(KeyEventArgs e) { OnKeyUp(e); if(!e.Handled) properties.RaiseKeyUp(this, e); }
-		internal void ForwardKeyPress(KeyPressEventArgs e) { OnKeyPress(e); if(!e.Handled) properties.RaiseKeyPress(this, e); }
 		protected virtual void OnEditorKeyDown(KeyEventArgs e) { }
 		protected void HookInner(Control inner) {
 			inner.KeyDown += delegate(object s, KeyEventArgs e) { ForwardKeyDown(e); };
 			inner.KeyUp += delegate(object s, KeyEventArgs e) { ForwardKeyUp(e); };
-			inner.KeyPress += delegate(object s, KeyPressEventArgs e) { ForwardKeyPress(e); };
 			inner.MouseDown += delegate(object s, MouseEventArgs e) { OnMouseDown(e); };
 			inner.MouseUp += delegate(object s, MouseEventArgs e) { OnMouseUp(e); };
 			inner.DoubleClick += delegate { OnDoubleClick(EventArgs.Empty); };
+			// The editor loses the focus when its inner control does (as the grid in Container.cs).
+			inner.LostFocus += delegate { OnLostFocus(EventArgs.Empty); };
 		}
 	}
 
@@ -224,7 +224,6 @@ namespace DevExpress.XtraEditors {
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemButtonEdit(); }
 		public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
 		public event ButtonPressedEventHandler ButtonPressed { add { Properties.ButtonPressed += value; } remove { Properties.ButtonPressed -= value; } }
-		public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
 
 		protected override bool IsTextReadOnly { get { return Properties.TextEditStyle == TextEditStyles.DisableTextEditor; } }
 		protected override bool IsTextHidden { get { return Properties.TextEditStyle == TextEditStyles.HideTextEditor; } }
@@ -257,7 +256,7 @@ namespace DevExpress.XtraEditors {
 		/// <summary>The buttons shown on the editor's face.</summary>
 		protected virtual IEnumerable FaceButtons { get { return Properties.Buttons; } }
 		void OnFaceButtonClick(object sender, EventArgs e) { PerformClick((EditorButton)((Button)sender).Tag); }
-		/// <summary>Presses an editor button: raises ButtonPressed and ButtonClick.</summary>
+		/// <summary>Presses an editor button: raises ButtonPressed.</summary>
 		public virtual void PerformClick(EditorButton button) {
 			if(button == null || !button.Enabled) return;
 			Properties.RaiseButtonPressed(this, new ButtonPressedEventArgs(button));
@@ -276,7 +275,6 @@ namespace DevExpress.XtraEditors {
 		public event EventHandler Popup { add { Properties.Popup += value; } remove { Properties.Popup -= value; } }
 
 		public bool IsPopupOpen { get { return popupForm != null; } }
-		public PopupBaseForm PopupForm { get { return popupForm; } }
 
 		public override void PerformClick(EditorButton button) {
 			base.PerformClick(button);
@@ -434,7 +432,9 @@ namespace DevExpress.XtraEditors {
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemCalcEdit(); }
 		public new RepositoryItemCalcEdit Properties { get { return (RepositoryItemCalcEdit)base.Properties; } }
 		public decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
-		protected override object ConvertText(string text, out bool ok) {
+		protected override object ConvertText(string text, out bool ok) { return ParseDecimal(text, out ok); }
+		/// <summary>The number in the text, or null for an empty text or (with ok false) one that is no number.</summary>
+		internal static object ParseDecimal(string text, out bool ok) {
 			ok = true;
 			if(text.Trim().Length == 0) return null;
 			decimal d;
@@ -546,11 +546,8 @@ namespace DevExpress.XtraEditors {
 		public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
 		public decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
 		protected override object ConvertText(string text, out bool ok) {
-			ok = true;
-			if(text.Trim().Length == 0) return null;
-			decimal d;
-			ok = decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out d);
-			return ok ? (object)Properties.Clamp(d) : null;
+			object d = CalcEdit.ParseDecimal(text, out ok);
+			return d == null ? null : (object)Properties.Clamp((decimal)d);
 		}
 		/// <summary>A spin editor shows an up and a down button, enabled like its first button.</summary>
 		protected override IEnumerable FaceButtons {

@@ -173,7 +173,7 @@ namespace DevExpress.XtraEditors.Controls {
 }
 
 namespace DevExpress.XtraEditors.Mask {
-	public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
+	public enum MaskType { None, DateTime, Regular }
 
 	/// <summary>The input mask of a text editor.</summary>
 	public class MaskProperties {
@@ -185,16 +185,11 @@ namespace DevExpress.XtraEditors.Mask {
 		public bool IsMatch(string text) {
 			if(text == null || text.Length == 0 || editMask.Length == 0) return true;
 			switch(maskType) {
-				case MaskType.RegEx:
 				case MaskType.Regular:
 					try { return Regex.IsMatch(text, "^(?:" + editMask + ")$"); } catch(ArgumentException) { return true; }
 				case MaskType.DateTime:
-				case MaskType.DateTimeAdvancingCaret:
 					DateTime d;
 					return DateTime.TryParseExact(text, editMask, null, System.Globalization.DateTimeStyles.AllowWhiteSpaces, out d) || DateTime.TryParse(text, out d);
-				case MaskType.Numeric:
-					decimal n;
-					return decimal.TryParse(text, out n);
 			}
 			return true;
 		}

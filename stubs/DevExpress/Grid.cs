@@ -20,7 +20,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid {
-	public enum FormatConditionEnum { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+	public enum FormatConditionEnum { None, Equal }
 
 	public class GridControl : EditorContainer {
 		public const int InvalidRowHandle = int.MinValue;
@@ -82,7 +82,6 @@ namespace DevExpress.XtraGrid {
 		}
 		public BaseView DefaultView { get { return mainView; } }
 		public BaseView KeyboardFocusView { get { return mainView; } }
-		public BaseView FocusedView { get { return mainView; } }
 		public ICollection<BaseView> Views { get { return views.AsReadOnly(); } }
 		public BaseView GetViewAt(Point point) { return mainView; }
 
@@ -116,31 +115,15 @@ namespace DevExpress.XtraGrid {
 			Column = column;
 			StyleName = styleName;
 			Value1 = value1;
-			Value2 = value2;
-			Tag = tag;
 			ApplyToRow = applyToRow;
 		}
 		public FormatConditionEnum Condition { get; set; }
 		public GridColumn Column { get; set; }
 		public string StyleName { get; set; }
 		public object Value1 { get; set; }
-		public object Value2 { get; set; }
-		public object Tag { get; set; }
 		public bool ApplyToRow { get; set; }
 		/// <summary>Whether a cell value meets the condition (compared as numbers when both sides are numbers, else as text).</summary>
-		public bool Check(object value) {
-			switch(Condition) {
-				case FormatConditionEnum.Equal: return Compare(value, Value1) == 0;
-				case FormatConditionEnum.NotEqual: return Compare(value, Value1) != 0;
-				case FormatConditionEnum.Less: return Compare(value, Value1) < 0;
-				case FormatConditionEnum.Greater: return Compare(value, Value1) > 0;
-				case FormatConditionEnum.LessOrEqual: return Compare(value, Value1) <= 0;
-				case FormatConditionEnum.GreaterOrEqual: return Compare(value, Value1) >= 0;
-				case FormatConditionEnum.Between: return Compare(value, Value1) > 0 && Compare(value, Value2) < 0;
-				case FormatConditionEnum.NotBetween: return Compare(value, Value1) <= 0 || Compare(value, Value2) >= 0;
-			}
-			return false;
-		}
+		public bool Check(object value) { return Condition == FormatConditionEnum.Equal && Compare(value, Value1) == 0; }
 		static int Compare(object a, object b) {
 			decimal x, y;
 			if(decimal.TryParse(Convert.ToString(a), out x) && decimal.TryParse(Convert.ToString(b), out y)) return x.CompareTo(y);
@@ -246,7 +229,6 @@ namespace DevExpress.XtraGrid.Columns {
 		public GridColumn this[string fieldName] {
 			get { foreach(GridColumn c in InnerList) if(c.FieldName == fieldName) return c; return null; }
 		}
-		public GridColumn ColumnByFieldName(string fieldName) { return this[fieldName]; }
 		public GridColumn Add() { GridColumn c = new GridColumn(); Add(c); return c; }
 		public int Add(GridColumn column) { return List.Add(column); }
 		public void AddRange(GridColumn[] columns) { foreach(GridColumn c in columns) List.Add(c); }
@@ -331,7 +313,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 		int syncing, clickRow = -1, clickColumn = -1;
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 		public event CancelEventHandler ShowingEditor;
-		public event EventHandler HiddenEditor, StartSorting, EndSorting;
+		public event EventHandler StartSorting, EndSorting;
 		public event CellValueChangedEventHandler CellValueChanging, CellValueChanged;
 
 		protected ColumnView() { columns = new GridColumnCollection(this, true); }
@@ -468,7 +450,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 				return true;
 			});
 		}
-		public void HideEditor() { if(GridControl != null) { GridControl.HideEditor(); if(HiddenEditor != null) HiddenEditor(this, EventArgs.Empty); } }
+		public void HideEditor() { if(GridControl != null) GridControl.HideEditor(); }
 		public void CloseEditor() { if(GridControl != null) GridControl.CloseEditor(); }
 		protected virtual bool CanEdit { get { return true; } }
 		static RepositoryItem DefaultItem(Type type) {
@@ -707,7 +689,6 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		public bool IsRowSelected(int rowHandle) { return optionsSelection.MultiSelect ? selection.ContainsKey(rowHandle) : rowHandle == FocusedRowHandle; }
 		internal override bool IsRowHighlighted(int rowHandle) { return IsRowSelected(rowHandle); }
 		public void SelectRow(int rowHandle) { if(IsValidRowHandle(rowHandle) && !selection.ContainsKey(rowHandle)) { selection[rowHandle] = true; OnSelectionChanged(); } }
-		public void UnselectRow(int rowHandle) { if(selection.Remove(rowHandle)) OnSelectionChanged(); }
 		public void ClearSelection() { if(selection.Count == 0) return; selection.Clear(); OnSelectionChanged(); }
 		public void SelectAll() { for(int i = 0; i < RowCount; i++) selection[i] = true; OnSelectionChanged(); }
 		public void BeginSelection() { selectionLock++; }

@@ -23,7 +23,6 @@ namespace DevExpress.XtraEditors.Repository {
 		public event ChangingEventHandler EditValueChanging;
 		public event ConvertEditValueEventHandler ParseEditValue;
 		public event KeyEventHandler KeyDown, KeyUp;
-		public event KeyPressEventHandler KeyPress;
 
 		public string Name { get { return name; } set { name = value; } }
 		public bool AutoHeight { get { return autoHeight; } set { autoHeight = value; } }
@@ -57,7 +56,6 @@ namespace DevExpress.XtraEditors.Repository {
 		internal void RaiseLeave(object sender) { if(Leave != null) Leave(sender, EventArgs.Empty); }
 		internal void RaiseKeyDown(object sender, KeyEventArgs e) { if(KeyDown != null) KeyDown(sender, e); }
 		internal void RaiseKeyUp(object sender, KeyEventArgs e) { if(KeyUp != null) KeyUp(sender, e); }
-		internal void RaiseKeyPress(object sender, KeyPressEventArgs e) { if(KeyPress != null) KeyPress(sender, e); }
 	}
 
 	public class RepositoryItemTextEdit : RepositoryItem {
@@ -67,7 +65,6 @@ namespace DevExpress.XtraEditors.Repository {
 		public int MaxLength { get { return maxLength; } set { maxLength = value; OnPropertiesChanged(); } }
 		public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnPropertiesChanged(); } }
 		public MaskProperties MaskData { get { return maskData; } }
-		public MaskProperties Mask { get { return maskData; } }
 		protected override BaseEdit CreateEditorInstance() { return new TextEdit(); }
 	}
 
@@ -78,7 +75,7 @@ namespace DevExpress.XtraEditors.Repository {
 	public class RepositoryItemButtonEdit : RepositoryItemTextEdit {
 		readonly EditorButtonCollection buttons = new EditorButtonCollection();
 		TextEditStyles textEditStyle = TextEditStyles.Standard;
-		public event ButtonPressedEventHandler ButtonPressed, ButtonClick;
+		public event ButtonPressedEventHandler ButtonPressed;
 		public RepositoryItemButtonEdit() {
 			buttons.AddDefault(new EditorButton(DefaultButtonKind));
 			buttons.Changed += delegate { OnPropertiesChanged(); };
@@ -87,10 +84,7 @@ namespace DevExpress.XtraEditors.Repository {
 		public EditorButtonCollection Buttons { get { return buttons; } }
 		public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; OnPropertiesChanged(); } }
 		protected override BaseEdit CreateEditorInstance() { return new ButtonEdit(); }
-		internal void RaiseButtonPressed(object sender, ButtonPressedEventArgs e) {
-			if(ButtonPressed != null) ButtonPressed(sender, e);
-			if(ButtonClick != null) ButtonClick(sender, e);
-		}
+		internal void RaiseButtonPressed(object sender, ButtonPressedEventArgs e) { if(ButtonPressed != null) ButtonPressed(sender, e); }
 	}
 
 	public class RepositoryItemPopupBase : RepositoryItemButtonEdit {

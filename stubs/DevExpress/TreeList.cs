@@ -49,9 +49,7 @@ namespace DevExpress.XtraTreeList {
 		public TreeListNode Node { get { return node; } }
 	}
 	public class FocusedNodeChangedEventArgs : NodeEventArgs {
-		readonly TreeListNode oldNode;
-		public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { this.oldNode = oldNode; }
-		public TreeListNode OldNode { get { return oldNode; } }
+		public FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
 	}
 	public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 	public class NodeChangedEventArgs : NodeEventArgs {
@@ -139,7 +137,6 @@ namespace DevExpress.XtraTreeList {
 		public object RootValue { get; set; }
 		public object MenuManager { get; set; }
 		public ImageList SelectImageList { get; set; }
-		public ImageList StateImageList { get; set; }
 		public ViewStyle GetStyleByName(string name) { return Styles[name]; }
 
 		public TreeListNode FocusedNode {
@@ -157,11 +154,10 @@ namespace DevExpress.XtraTreeList {
 		void SetFocusedNode(TreeListNode node, bool fromGrid) {
 			if(focusedNode == node) return;
 			CloseEditor();
-			TreeListNode old = focusedNode;
 			focusedNode = node;
 			if(!fromGrid) { if(node != null) MakeNodeVisible(node); SyncCurrentCell(); }
 			selection.Set(node);
-			if(FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(old, node));
+			if(FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(node));
 		}
 
 		// ---- node operations ----
@@ -213,7 +209,6 @@ namespace DevExpress.XtraTreeList {
 			OnStructureChanged();
 		}
 		public void FullExpand() { foreach(TreeListNode n in AllNodes(nodes)) n.SetExpandedCore(true); OnStructureChanged(); }
-		public void CollapseAll() { foreach(TreeListNode n in AllNodes(nodes)) n.SetExpandedCore(false); OnStructureChanged(); }
 		public void FullExpandNode(TreeListNode node) {
 			if(node == null) return;
 			node.SetExpandedCore(true);
@@ -486,7 +481,7 @@ namespace DevExpress.XtraTreeList.Nodes {
 		ArrayList values = new ArrayList();
 		bool expanded;
 		object tag;
-		int imageIndex = -1, selectImageIndex = -1, stateImageIndex = -1;
+		int imageIndex = -1, selectImageIndex = -1;
 		internal TreeListNodes Owner;
 		internal TreeListNode(int id) { this.id = id; nodes = new TreeListNodes(null, this); }
 		public int Id { get { return id; } }
@@ -503,7 +498,6 @@ namespace DevExpress.XtraTreeList.Nodes {
 		public object Tag { get { return tag; } set { tag = value; Notify(NodeChangeTypeEnum.Tag); } }
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; Notify(NodeChangeTypeEnum.ImageIndex); } }
 		public int SelectImageIndex { get { return selectImageIndex; } set { selectImageIndex = value; Notify(NodeChangeTypeEnum.SelectImageIndex); } }
-		public int StateImageIndex { get { return stateImageIndex; } set { stateImageIndex = value; Notify(NodeChangeTypeEnum.ImageIndex); } }
 		public bool Selected { get { TreeList t = TreeList; return t != null && t.Selection.Contains(this); } }
 		public bool Focused { get { TreeList t = TreeList; return t != null && t.FocusedNode == this; } }
 
@@ -551,8 +545,6 @@ namespace DevExpress.XtraTreeList.Nodes {
 		public int Count { get { return list.Count; } }
 		public TreeListNode this[int index] { get { return list[index]; } }
 		public int IndexOf(TreeListNode node) { return list.IndexOf(node); }
-		public TreeListNode FirstNode { get { return list.Count > 0 ? list[0] : null; } }
-		public TreeListNode LastNode { get { return list.Count > 0 ? list[list.Count - 1] : null; } }
 		public void Clear() {
 			TreeList t = TreeList;
 			if(t != null) t.ClearChildren(this); else ClearNodes();

@@ -59,72 +59,46 @@ namespace DevExpress.Utils {
 
 	/// <summary>A named look of cells and panels (old 2004 style API).</summary>
 	public class ViewStyle {
-		string styleName, parentName, parentStyleName;
+		string styleName;
 		Font font;
-		StyleOptions options;
-		Color backColor, foreColor, borderColor = Color.Empty;
+		Color backColor, foreColor;
 		HorzAlignment hAlignment;
-		VertAlignment vAlignment;
-		Image image;
-		bool wordWrap;
 		public ViewStyle() : this("", "") { }
 		public ViewStyle(string styleName, string parentName) {
 			this.styleName = styleName;
-			this.parentName = parentName;
 			this.backColor = Color.Empty;
 			this.foreColor = Color.Empty;
 		}
 		public ViewStyle(string styleName, string parentName, Font font, string parentStyleName, StyleOptions options, bool enabled, bool wordWrap, bool drawEndEllipsis, HorzAlignment hAlignment, VertAlignment vAlignment, Image image, Color backColor, Color foreColor) : this(styleName, parentName) {
 			this.font = font;
-			this.parentStyleName = parentStyleName;
-			this.options = options;
-			this.wordWrap = wordWrap;
 			this.hAlignment = hAlignment;
-			this.vAlignment = vAlignment;
-			this.image = image;
 			this.backColor = backColor;
 			this.foreColor = foreColor;
 		}
 		public string StyleName { get { return styleName; } set { styleName = value; } }
-		public string ParentName { get { return parentName; } }
-		public string ParentStyleName { get { return parentStyleName; } }
-		public StyleOptions Options { get { return options; } set { options = value; } }
 		public Font Font { get { return font; } set { font = value; } }
 		public Color BackColor { get { return backColor; } set { backColor = value; } }
 		public Color ForeColor { get { return foreColor; } set { foreColor = value; } }
-		public Color BorderColor { get { return borderColor; } set { borderColor = value; } }
-		public HorzAlignment HAlignment { get { return hAlignment; } set { hAlignment = value; } }
-		public VertAlignment VAlignment { get { return vAlignment; } set { vAlignment = value; } }
-		public Image Image { get { return image; } set { image = value; } }
-		public bool WordWrap { get { return wordWrap; } set { wordWrap = value; } }
 		/// <summary>Copies the colours and font of this style onto a WinForms cell style.</summary>
 		public virtual void ApplyTo(DataGridViewCellStyle style) {
 			if(!BackColor.IsEmpty) style.BackColor = BackColor;
 			if(!ForeColor.IsEmpty) style.ForeColor = ForeColor;
 			if(Font != null) style.Font = Font;
-			if(HAlignment == HorzAlignment.Center) style.Alignment = DataGridViewContentAlignment.MiddleCenter;
-			else if(HAlignment == HorzAlignment.Far) style.Alignment = DataGridViewContentAlignment.MiddleRight;
-			else if(HAlignment == HorzAlignment.Near) style.Alignment = DataGridViewContentAlignment.MiddleLeft;
+			if(hAlignment == HorzAlignment.Center) style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			else if(hAlignment == HorzAlignment.Far) style.Alignment = DataGridViewContentAlignment.MiddleRight;
+			else if(hAlignment == HorzAlignment.Near) style.Alignment = DataGridViewContentAlignment.MiddleLeft;
 		}
 	}
 
-	/// <summary>A ViewStyle with a second (gradient) background colour.</summary>
+	/// <summary>A ViewStyle with a gradient background; its cells take the first colour.</summary>
 	public class ViewStyleEx : ViewStyle {
-		Color backColor2;
-		LinearGradientMode gradientMode;
 		public ViewStyleEx(string styleName, string parentName, Color backColor, Color foreColor, Color backColor2, LinearGradientMode gradientMode) : base(styleName, parentName) {
 			BackColor = backColor;
 			ForeColor = foreColor;
-			this.backColor2 = backColor2;
-			this.gradientMode = gradientMode;
 		}
 		public ViewStyleEx(string styleName, string parentName, string parentStyleName, bool enabled, bool wordWrap, bool drawEndEllipsis, HorzAlignment hAlignment, VertAlignment vAlignment, Image image, Color backColor, Color foreColor, Color backColor2, LinearGradientMode gradientMode)
 			: base(styleName, parentName, null, parentStyleName, StyleOptions.StyleEnabled, enabled, wordWrap, drawEndEllipsis, hAlignment, vAlignment, image, backColor, foreColor) {
-			this.backColor2 = backColor2;
-			this.gradientMode = gradientMode;
 		}
-		public Color BackColor2 { get { return backColor2; } set { backColor2 = value; } }
-		public LinearGradientMode GradientMode { get { return gradientMode; } set { gradientMode = value; } }
 	}
 
 	/// <summary>The named styles of a grid, tree or vertical grid. The indexer returns null for an unknown name.</summary>
@@ -166,10 +140,9 @@ namespace DevExpress.LookAndFeel {
 	public class UserLookAndFeel {
 		LookAndFeelStyle style = LookAndFeelStyle.Flat;
 		bool useDefaultLookAndFeel = true, useWindowsXPTheme;
-		public event EventHandler StyleChanged;
 		public LookAndFeelStyle Style {
 			get { return style; }
-			set { if(style == value) return; style = value; if(StyleChanged != null) StyleChanged(this, EventArgs.Empty); }
+			set { style = value; }
 		}
 		public bool UseDefaultLookAndFeel { get { return useDefaultLookAndFeel; } set { useDefaultLookAndFeel = value; } }
 		public bool UseWindowsXPTheme { get { return useWindowsXPTheme; } set { useWindowsXPTheme = value; } }

@@ -1,20 +1,17 @@
 // Stand-in for the Stimulsoft.Report engine. A report engine is a renderer, so this is a plain stand-in that
 // lets the code run: it keeps the registered data, renders it as a plain table of text (a title, then per
 // data source a name row, a header row and one row per item), saves and loads templates and rendered
-// documents in its own line format, and exports the rendered rows as PDF, CSV, SpreadsheetML, DOCX, GIF or JPEG.
+// documents in its own line format, and exports the rendered rows as lines of text in every format.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
-using System.IO.Compression;
 using System.Text;
 using Stimulsoft.Report.Design;
 
 namespace Stimulsoft.Report {
-	public enum StiExportFormat { Pdf = 1, Excel = 2, Csv = 3, Word2007 = 4, ImageGif = 17, ImageJpeg = 21 }
+	public enum StiExportFormat { Pdf = 1, Excel = 2, Csv = 3, Word2007 = 4 }
 	public enum StiReportUnitType { Centimeters }
 	public enum StiReportLanguageType { CSharp }
 
@@ -84,7 +81,6 @@ namespace Stimulsoft.Report {
 		public List<StiDataSource> DataSources { get; private set; }
 		public StiDataStore DataStore { get; private set; }
 		public StiDictionary Dictionary { get; private set; }
-		private bool IsRendered { get; set; }
 
 		public void RegData(string name, object data) {
 			DataStore.Add(new KeyValuePair<string, object>(name, data));
@@ -112,7 +108,6 @@ namespace Stimulsoft.Report {
 					_rows.Add(row);
 				}
 			}
-			IsRendered = true;
 		}
 
 		internal static PropertyDescriptorCollection Columns(object data) {
@@ -138,16 +133,10 @@ namespace Stimulsoft.Report {
 		private byte[] Save(bool document) {
 			StringBuilder sb = new StringBuilder(Signature + "\n");
 			sb.Append("ReportName=").Append(ReportName).Append('\n');
-			sb.Append("ReportAlias=").Append(ReportAlias).Append('\n');
-			sb.Append("ReportGuid=").Append(ReportGuid).Append('\n');
-			sb.Append("ReportUnit=").Append(ReportUnit).Append('\n');
-			sb.Append("ScriptLanguage=").Append(ScriptLanguage).Append('\n');
 			sb.Append("ReferencedAssemblies=").Append(string.Join(";", ReferencedAssemblies ?? new string[0])).Append('\n');
 			foreach (StiDataSource s in DataSources) sb.Append("DataSource=").Append(s.Name).Append('\t').Append(string.Join("\t", s.Columns)).Append('\n');
-			if (document && IsRendered) {
-				sb.Append("Rendered=True\n");
+			if (document)
 				foreach (string[] row in _rows) sb.Append("Row=").Append(string.Join("\t", Array.ConvertAll(row, Clean))).Append('\n');
-			}
 			return Encoding.UTF8.GetBytes(sb.ToString());
 		}
 
@@ -160,137 +149,32 @@ namespace Stimulsoft.Report {
 			if (lines[0] != Signature) throw new FormatException("Not a report file.");
 			DataSources.Clear();
 			_rows.Clear();
-			IsRendered = false;
 			for (int i = 1; i < lines.Length; i++) {
 				int eq = lines[i].IndexOf('=');
 				if (eq < 0) continue;
 				string v = lines[i].Substring(eq + 1);
 				switch (lines[i].Substring(0, eq)) {
 					case "ReportName": ReportName = v; break;
-					case "ReportAlias": ReportAlias = v; break;
-					case "ReportGuid": ReportGuid = v; break;
-					case "ReportUnit": ReportUnit = (StiReportUnitType)Enum.Parse(typeof(StiReportUnitType), v); break;
-					case "ScriptLanguage": ScriptLanguage = (StiReportLanguageType)Enum.Parse(typeof(StiReportLanguageType), v); break;
 					case "ReferencedAssemblies": ReferencedAssemblies = v.Length == 0 ? new string[0] : v.Split(';'); break;
 					case "DataSource":
 						string[] p = v.Split('\t');
-						DataSources.Add(new StiDataSource(p[0], p.Length > 1 ? new List<string>(p).GetRange(1, p.Length - 1).ToArray() : new string[0]));
+						DataSources.Add(new StiDataSource(p[0], new List<string>(p).GetRange(1, p.Length - 1).ToArray()));
 						break;
-					case "Rendered": IsRendered = true; break;
 					case "Row": _rows.Add(v.Split('\t')); break;
 				}
 			}
 		}
 
-		/// <summary>Writes the rendered rows in the given format.</summary>
+		/// <summary>
+		/// Writes the rendered rows as lines of text, cells parted by ';' as in a CSV file, whatever the
+		/// format asked for: this stand-in lays out no pages, pictures or sheets.
+		/// </summary>
 		public void ExportDocument(StiExportFormat format, Stream stream) {
-			switch (format) {
-				case StiExportFormat.Pdf: ExportPdf(stream); break;
-				case StiExportFormat.Csv: Write(stream, Lines(";", true)); break;
-				case StiExportFormat.Excel: ExportSpreadsheet(stream); break;
-				case StiExportFormat.Word2007: ExportDocx(stream); break;
-				case StiExportFormat.ImageGif: ExportImage(stream, ImageFormat.Gif); break;
-				case StiExportFormat.ImageJpeg: ExportImage(stream, ImageFormat.Jpeg); break;
-				default: throw new NotSupportedException("Export format " + format + " is not supported.");
-			}
-		}
-
-		private List<string> Lines(string separator, bool quote) {
-			List<string> lines = new List<string>();
-			foreach (string[] row in _rows) {
-				string[] cells = row;
-				if (quote) cells = Array.ConvertAll(row, c => c.IndexOfAny(new char[] { '"', ';' }) >= 0 ? "\"" + c.Replace("\"", "\"\"") + "\"" : c);
-				lines.Add(string.Join(separator, cells));
-			}
-			return lines;
-		}
-
-		private static void Write(Stream stream, List<string> lines) {
-			byte[] b = Encoding.UTF8.GetBytes(string.Join("\r\n", lines) + "\r\n");
+			StringBuilder sb = new StringBuilder();
+			foreach (string[] row in _rows)
+				sb.Append(string.Join(";", Array.ConvertAll(row, c => c.IndexOfAny(new char[] { '"', ';' }) >= 0 ? "\"" + c.Replace("\"", "\"\"") + "\"" : c))).Append("\r\n");
+			byte[] b = Encoding.UTF8.GetBytes(sb.ToString());
 			stream.Write(b, 0, b.Length);
-		}
-
-		private static string Xml(string s) {
-			return System.Security.SecurityElement.Escape(s);
-		}
-
-		private void ExportSpreadsheet(Stream stream) {
-			List<string> x = new List<string>();
-			x.Add("<?xml version=\"1.0\"?><?mso-application progid=\"Excel.Sheet\"?>");
-			x.Add("<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\"><Worksheet ss:Name=\"Report\"><Table>");
-			foreach (string[] row in _rows) {
-				StringBuilder sb = new StringBuilder("<Row>");
-				foreach (string c in row) sb.Append("<Cell><Data ss:Type=\"String\">").Append(Xml(c)).Append("</Data></Cell>");
-				x.Add(sb.Append("</Row>").ToString());
-			}
-			x.Add("</Table></Worksheet></Workbook>");
-			Write(stream, x);
-		}
-
-		private void ExportDocx(Stream stream) {
-			StringBuilder body = new StringBuilder();
-			foreach (string line in Lines("\t", false)) body.Append("<w:p><w:r><w:t xml:space=\"preserve\">").Append(Xml(line)).Append("</w:t></w:r></w:p>");
-			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true)) {
-				Entry(zip, "[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>");
-				Entry(zip, "_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>");
-				Entry(zip, "word/document.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>" + body + "</w:body></w:document>");
-			}
-		}
-
-		private static void Entry(ZipArchive zip, string name, string text) {
-			using (StreamWriter w = new StreamWriter(zip.CreateEntry(name).Open(), new UTF8Encoding(false))) w.Write(text);
-		}
-
-		private void ExportImage(Stream stream, ImageFormat format) {
-			List<string> lines = Lines("    ", false);
-			using (Font f = new Font(FontFamily.GenericMonospace, 10F))
-			using (Bitmap bmp = new Bitmap(800, 20 + 16 * lines.Count))
-			using (Graphics g = Graphics.FromImage(bmp)) {
-				g.Clear(Color.White);
-				for (int i = 0; i < lines.Count; i++) g.DrawString(lines[i], f, Brushes.Black, 10F, 10F + 16F * i);
-				bmp.Save(stream, format);
-			}
-		}
-
-		// A4 pages of 60 lines in Helvetica 10pt; characters outside Latin-1 become '?'.
-		private void ExportPdf(Stream stream) {
-			List<string> lines = Lines("    ", false);
-			int pages = Math.Max(1, (lines.Count + 59) / 60);
-			List<string> objs = new List<string>();
-			objs.Add("<< /Type /Catalog /Pages 2 0 R >>");
-			StringBuilder kids = new StringBuilder();
-			for (int p = 0; p < pages; p++) kids.Append(4 + 2 * p).Append(" 0 R ");
-			objs.Add("<< /Type /Pages /Kids [" + kids + "] /Count " + pages + " >>");
-			objs.Add("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>");
-			for (int p = 0; p < pages; p++) {
-				StringBuilder c = new StringBuilder("BT /F1 10 Tf 12 TL 40 800 Td\n");
-				for (int i = p * 60; i < Math.Min(lines.Count, p * 60 + 60); i++) {
-					c.Append('(').Append(lines[i].Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") '\n");
-				}
-				c.Append("ET");
-				objs.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (5 + 2 * p) + " 0 R >>");
-				objs.Add("<< /Length " + Latin1.GetByteCount(c.ToString()) + " >>\nstream\n" + c + "\nendstream");
-			}
-			MemoryStream ms = new MemoryStream();
-			List<long> offsets = new List<long>();
-			PdfWrite(ms, "%PDF-1.4\n");
-			for (int i = 0; i < objs.Count; i++) {
-				offsets.Add(ms.Length);
-				PdfWrite(ms, (i + 1) + " 0 obj\n" + objs[i] + "\nendobj\n");
-			}
-			long xref = ms.Length;
-			StringBuilder t = new StringBuilder("xref\n0 " + (objs.Count + 1) + "\n0000000000 65535 f \n");
-			foreach (long o in offsets) t.Append(o.ToString("0000000000")).Append(" 00000 n \n");
-			t.Append("trailer\n<< /Size " + (objs.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-			PdfWrite(ms, t.ToString());
-			ms.WriteTo(stream);
-		}
-
-		private static readonly Encoding Latin1 = Encoding.GetEncoding("iso-8859-1", EncoderFallback.ReplacementFallback, DecoderFallback.ReplacementFallback);
-
-		private static void PdfWrite(MemoryStream ms, string s) {
-			byte[] b = Latin1.GetBytes(s);
-			ms.Write(b, 0, b.Length);
 		}
 	}
 }

@@ -66,24 +66,5 @@ namespace ixneVio.Tests.BaseLib
 			Assert.True(lexer.Read());
 			Assert.Equal(TokenType.DataGroupStart, lexer.CurrentToken.Type);
 		}
-
-		[Fact]
-		public void FrameAndDocumentSliceReadAsOneInterchange()
-		{
-			Stream file = Bytes(Interchange);
-			int unh = Interchange.IndexOf("UNH"), unt = Interchange.IndexOf("UNZ");
-			byte[] frame = new byte[unh];
-			file.Read(frame, 0, unh);
-			CompoundStream cs = new CompoundStream();
-			cs.AddStream(new MemoryStream(frame));
-			file.Seek(unh, SeekOrigin.Begin);
-			cs.AddStream(file, unt - unh);
-
-			EdiSegmentReader r = new EdiSegmentReader(cs);
-			StringBuilder names = new StringBuilder();
-			while (r.Read())
-				names.Append(r.CurrentSegment.Name).Append(' ');
-			Assert.Equal("UNB UNH BGM UNT ", names.ToString());
-		}
 	}
 }

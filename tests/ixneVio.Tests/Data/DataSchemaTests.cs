@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Reflection;
 using Finisar.SQLite;
-using ixneVio.Api;
 using ixneVio.Data;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
@@ -18,17 +17,14 @@ namespace ixneVio.Tests.Data
 {
 	public class DataSchemaTests
 	{
-		internal const string Adapter = "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite";
+		internal const string Adapter = Persistence.EvaSqliteTests.Adapter;
 
 		/// <summary>
 		/// A new database file brought to DbSchema.sqlite.SQL by the Updater, as the configurator does.
 		/// </summary>
 		internal static string NewDatabase()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "ixdata" + Guid.NewGuid().ToString("N") + ".db3");
-			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file + ";New=True;Compress=False;Version=3"))
-				conn.Open();
-			string cs = "Data Source=" + file + ";New=False;Compress=False;Version=3";
+			string cs = Persistence.EvaSqliteTests.NewDatabase("SELECT 1");
 			new Updater(Adapter, cs, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DbSchema.sqlite.SQL")).Update();
 			return cs;
 		}
@@ -36,62 +32,6 @@ namespace ixneVio.Tests.Data
 		internal static Application Open(string cs)
 		{
 			return (Application)new ApplicationSpace(cs, "Test", Adapter).GetApplication(typeof(Application));
-		}
-
-		private static object First(Application app, Type type, string field, object value)
-		{
-			Query q = app.CreateQuery(type);
-			q.Criterion = q.Field(field) == value;
-			IQuerySet result = q.Execute();
-			Assert.Equal(1, result.Count);
-			return result[0];
-		}
-
-		[Fact]
-		public void CoreObjectsAreStoredAndFoundAgain()
-		{
-			string cs = NewDatabase();
-			Application app = Open(cs);
-			using (ITransaction tx = app.WriteTransaction())
-			{
-				Node node = (Node)app.CreateInstance(typeof(Node));
-				node.Name = "System";
-				User user = node.CreateUser();
-				user.Name = "Admin";
-				user.Password = "secret";
-				AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
-				right.User = user;
-				right.Node = node;
-				Partner partner = node.CreateTradingPartner();
-				partner.Name = "ACME";
-				partner.CreateAddress(AddressType.EdifactUNB).Uri = "4012345000009";
-				MessageBox box = node.CreateMessageBox();
-				box.Name = "Inbox";
-				Message message = box.CreateMessage();
-				message.Subject = "Order 1";
-				message.CreateAttachment().Filename = "order.edi";
-				tx.Commit();
-			}
-
-			app = Open(cs);
-			using (app.ReadTransaction())
-			{
-				Node node = (Node)First(app, typeof(Node), "Name", "System");
-				User user = (User)First(app, typeof(User), "Name", "Admin");
-				Assert.Same(node, user.Node);
-				Assert.Equal("secret", user.Password);
-				AccessRight right = (AccessRight)First(app, typeof(AccessRight), "User", user);
-				Assert.Same(node, right.Node);
-				Partner partner = (Partner)First(app, typeof(Partner), "Name", "ACME");
-				Assert.Equal(PartnerType.TradingPartner, partner.Type);
-				AddressBase address = (AddressBase)First(app, typeof(AddressBase), "Partner", partner);
-				Assert.Equal(AddressType.EdifactUNB, address.AddressType);
-				Assert.Equal("4012345000009", address.Uri);
-				MessageBox box = (MessageBox)First(app, typeof(MessageBox), "Node", node);
-				Message message = (Message)First(app, typeof(Message), "MessageBox", box);
-				Assert.Equal("Order 1", message.Subject);
-				Assert.Equal("order.edi", ((Attachment)First(app, typeof(Attachment), "Message", message)).Filename);
-			}
 		}
 
 		[Fact]

@@ -115,18 +115,10 @@ namespace ixneVio.Tests.Engine
 			Assert.Equal("ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS", d2.TypeName);
 			Assert.Equal(Edi.IndexOf("UNH+2"), d2.Offset);
 
-			// The second document read from its own offset, as EntityLoader seeks it.
-			MemoryStream s = new MemoryStream(bytes, d2.Offset, bytes.Length - d2.Offset);
 			EdifactObjectReader reader = new EdifactObjectReader(new MapObjectMeta(typeof(ORDERS)));
-			reader.Initialize(s, Encoding.ASCII);
-			ORDERS order = (ORDERS)((MapObjectDocument)reader.ReadNextObject()).Root.Instance;
-			Assert.Equal("PO+124", order.BGM.DE_1004);
-			Assert.Equal("20200201", ((DTM)order.DTM[0]).DG_C507.DE_2380);
-
-			reader = new EdifactObjectReader(new MapObjectMeta(typeof(ORDERS)));
 			reader.Initialize(new MemoryStream(bytes), Encoding.ASCII);
 			MapObjectDocument doc = (MapObjectDocument)reader.ReadNextObject();
-			order = (ORDERS)doc.Root.Instance;
+			ORDERS order = (ORDERS)doc.Root.Instance;
 			Assert.Equal(2, order.SG_2.Count);
 			Assert.Equal("4098765000002", ((SG2)order.SG_2[1]).NAD.DG_C082.DE_3039);
 

@@ -68,7 +68,7 @@ namespace ixneVio.Tests.Eva
 
 		public PersistentTests()
 		{
-			ApplicationSpace space = new ApplicationSpace("Data Source=" + _file + ";New=True;Version=3", "test", "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite");
+			ApplicationSpace space = new ApplicationSpace("Data Source=" + _file + ";New=True;Version=3", "test", Persistence.EvaSqliteTests.Adapter);
 			_app = space.GetApplication(typeof(DbApp));
 		}
 
@@ -78,7 +78,7 @@ namespace ixneVio.Tests.Eva
 			File.Delete(_file);
 		}
 
-		static string[] Names(IMetaFieldCollection fields)
+		internal static string[] Names(IMetaFieldCollection fields)
 		{
 			ArrayList names = new ArrayList();
 			foreach (IMetaField f in fields) names.Add(f.Name);

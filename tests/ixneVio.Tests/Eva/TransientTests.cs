@@ -54,7 +54,7 @@ namespace ixneVio.Tests.Eva
 			Application app = NewApp();
 			IMetaClass mc = app[typeof(Person)];
 			Assert.True(mc.IsTransient);
-			Assert.Equal(new[] { "Name", "Age", "Nick", "Friends" }, Names(mc));
+			Assert.Equal(new[] { "Name", "Age", "Nick", "Friends" }, PersistentTests.Names(mc.MetaFields));
 			ArrayList created = new ArrayList();
 			mc.InstanceCreated += delegate(object s, InstanceEventArgs e) { created.Add(e.Instance); };
 
@@ -64,13 +64,6 @@ namespace ixneVio.Tests.Eva
 			Assert.Equal("Ann", mc.Formatter.Format(FormatType.Display, p));
 			Assert.Same(p, created[0]);
 			Assert.Throws<ArgumentException>(() => app.CreateInstance(typeof(Person), 1, 2));
-		}
-
-		static string[] Names(IMetaClass mc)
-		{
-			ArrayList names = new ArrayList();
-			foreach (IMetaField f in mc.MetaFields) names.Add(f.Name);
-			return (string[])names.ToArray(typeof(string));
 		}
 
 		[Fact]

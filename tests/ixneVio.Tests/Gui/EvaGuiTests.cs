@@ -1,13 +1,10 @@
 using System;
 using System.ComponentModel;
-using System.Data;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using Finisar.SQLite;
 using Quavito.Collections;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
@@ -25,15 +22,8 @@ using View = Quavito.Eva.Gui.View;
 
 namespace ixneVio.Tests.Gui
 {
-	[ManagedClass(Application = typeof(ShopApp))]
-	public class ShopApp : Application
-	{
-		[DataField] private IData _data;
-		public ShopApp(string name, ApplicationSpace space) : base(name, space) {}
-	}
-
 	[PersistentClass("Customer", typeof(Quavito.Goma.InstanceTable)), Table("Customer", typeof(Customer))]
-	[ManagedClass(Application = typeof(ShopApp)), Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
+	[ManagedClass(Application = typeof(Eva.DbApp)), Formatter(typeof(DefaultClassFormatter), "DescribingField=Name")]
 	public class Customer
 	{
 		[DataField] private IData _data;
@@ -65,7 +55,7 @@ namespace ixneVio.Tests.Gui
 	}
 
 	[PersistentClass("CustOrder", typeof(Quavito.Goma.InstanceTable)), Table("CustOrder", typeof(CustOrder))]
-	[ManagedClass(Application = typeof(ShopApp)), Formatter(typeof(DefaultClassFormatter), "DescribingField=Text")]
+	[ManagedClass(Application = typeof(Eva.DbApp)), Formatter(typeof(DefaultClassFormatter), "DescribingField=Text")]
 	public class CustOrder
 	{
 		[DataField] private IData _data;
@@ -122,17 +112,15 @@ namespace ixneVio.Tests.Gui
 		const string Ddl = "CREATE TABLE Customer (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50) NOT NULL, Active BIT, Age INTEGER);"
 			+ "CREATE TABLE CustOrder (Oid GUID NOT NULL PRIMARY KEY, Text VARCHAR(50), Customer_oid GUID NOT NULL)";
 		readonly string _cs;
-		readonly ShopApp _app;
+		readonly Application _app;
 		readonly Customer _ann;
 		readonly Form _form = new Form();
 
 		public EvaGuiTests()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "evagui" + Guid.NewGuid().ToString("N") + ".db3");
-			_cs = "Data Source=" + file + ";New=False;Compress=False;Version=3";
-			Sql(Ddl, file.Length > 0 ? "Data Source=" + file + ";New=True;Compress=False;Version=3" : null);
-			ApplicationSpace space = new ApplicationSpace(_cs, "Test", "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite");
-			_app = (ShopApp)space.GetApplication(typeof(ShopApp));
+			_cs = Persistence.EvaSqliteTests.NewDatabase(Ddl);
+			ApplicationSpace space = new ApplicationSpace(_cs, "Test", Persistence.EvaSqliteTests.Adapter);
+			_app = space.GetApplication(typeof(Eva.DbApp));
 			using (ITransaction tx = _app.WriteTransaction())
 			{
 				_ann = (Customer)_app.CreateInstance(typeof(Customer));
@@ -153,15 +141,9 @@ namespace ixneVio.Tests.Gui
 			_form.Dispose();
 		}
 
-		object Sql(string sql, string cs = null)
+		object Sql(string sql)
 		{
-			using (IDbConnection conn = new SQLiteConnection(cs ?? _cs))
-			{
-				conn.Open();
-				IDbCommand cmd = conn.CreateCommand();
-				cmd.CommandText = sql;
-				return cmd.ExecuteScalar();
-			}
+			return Persistence.EvaSqliteTests.Scalar(_cs, sql);
 		}
 
 		CustomerControl Show()
@@ -208,7 +190,7 @@ namespace ixneVio.Tests.Gui
 			Assert.True(box.Visible);
 			Assert.Equal(error.Text, box.Text);
 		}
-	
+
 		[Fact]
 		public void TreeViewAdapterListsObjectsAndTheirRelations()
 		{

@@ -11,23 +11,18 @@ namespace ixneVio.Tests.NSoftware
 	public class LicenceTests
 	{
 		[Fact]
-		public void ReceiversAndAs1SenderAreRefusedWithoutAKey()
+		public void ReceiversAndAs1SenderAreRefusedWithoutAKeyAndAnInitKeyIsRefused()
 		{
 			Assert.Throws<LicenseException>(() => new As1sender());
 			Assert.Throws<LicenseException>(() => new As1receiver());
 			Assert.Throws<LicenseException>(() => new As2receiver());
 			Assert.Throws<LicenseException>(() => new As3receiver());
-		}
-
-		[Fact]
-		public void InitKeyIsRefused()
-		{
 			Assert.Throws<LicenseException>(() => new As2sender("key"));
 			Assert.Throws<LicenseException>(() => new As3sender("key"));
 		}
 
 		[Fact]
-		public void As2SenderKeepsConfigAndPostChecksItsInputButReachesNoTransport()
+		public void SendersKeepConfigAndCheckTheirInputButReachNoTransport()
 		{
 			using (As2sender sender = new As2sender())
 			{
@@ -42,11 +37,6 @@ namespace ixneVio.Tests.NSoftware
 				e = Assert.Throws<SynoVelAs2senderException>(() => sender.Post());
 				Assert.NotEqual(651, e.Code);
 			}
-		}
-
-		[Fact]
-		public void As3SenderLogonReachesNoTransport()
-		{
 			using (As3sender sender = new As3sender())
 			{
 				sender.RemoteHost = "127.0.0.1";

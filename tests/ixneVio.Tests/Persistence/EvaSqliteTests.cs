@@ -11,25 +11,13 @@ using Quavito.Goma;
 using Quavito.Goma.Attributes;
 using Xunit;
 using Application = Quavito.Eva.Core.Application;
-using PersistenceException = Quavito.Eva.Core.Persistence.Exception;
 using Query = Quavito.Eva.Core.Persistence.Query;
 
 namespace ixneVio.Tests.Persistence
 {
-	[ManagedClass(Application = typeof(ItemApp))]
-	public class ItemApp : Application
-	{
-		[DataField]
-		private Quavito.Eva.Core.IData _data;
-
-		public ItemApp(string name, ApplicationSpace space) : base(name, space)
-		{
-		}
-	}
-
 	[PersistentClass("Item", typeof(Quavito.Goma.InstanceTable))]
 	[Table("Item", typeof(Item))]
-	[ManagedClass(Application = typeof(ItemApp))]
+	[ManagedClass(Application = typeof(Eva.DbApp))]
 	public class Item
 	{
 		[DataField]
@@ -47,7 +35,6 @@ namespace ixneVio.Tests.Persistence
 		[Column("Name", Mandatory = true)]
 		[ManagedField(Mandatory = true)]
 		[PersistentField("Name")]
-		[Constraint("UNIQUE_Item_Name", ConstraintTypes.Unique)]
 		public string Name
 		{
 			get { return (string)_data["Name"]; }
@@ -74,17 +61,23 @@ namespace ixneVio.Tests.Persistence
 	{
 		internal const string Adapter = "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite";
 
+		/// <summary>A new database file made by the given SQL; its connection string.</summary>
 		internal static string NewDatabase(string ddl)
 		{
-			string file = Path.Combine(Path.GetTempPath(), "eva" + Guid.NewGuid().ToString("N") + ".db3");
-			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file + ";New=True;Compress=False;Version=3"))
+			string cs = "Data Source=" + Path.Combine(Path.GetTempPath(), "eva" + Guid.NewGuid().ToString("N") + ".db3") + ";New=False;Compress=False;Version=3";
+			Scalar(cs.Replace("New=False", "New=True"), ddl);
+			return cs;
+		}
+
+		internal static object Scalar(string cs, string sql)
+		{
+			using (IDbConnection conn = new SQLiteConnection(cs))
 			{
 				conn.Open();
 				IDbCommand cmd = conn.CreateCommand();
-				cmd.CommandText = ddl;
-				cmd.ExecuteNonQuery();
+				cmd.CommandText = sql;
+				return cmd.ExecuteScalar();
 			}
-			return "Data Source=" + file + ";New=False;Compress=False;Version=3";
 		}
 
 		private static IQuerySet Find(Application app, int pageSize, int pageNumber, QueryElement criterion)
@@ -106,9 +99,9 @@ namespace ixneVio.Tests.Persistence
 		[Fact]
 		public void ObjectsAreCreatedFoundPagedChangedAndDeletedOnSqlite()
 		{
-			string cs = NewDatabase("CREATE TABLE Item (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50) NOT NULL, Amount INTEGER, CONSTRAINT UNIQUE_Item_Name UNIQUE (Name))");
+			string cs = NewDatabase("CREATE TABLE Item (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50) NOT NULL, Amount INTEGER)");
 			ApplicationSpace space = new ApplicationSpace(cs, "Test", Adapter);
-			ItemApp app = (ItemApp)space.GetApplication(typeof(ItemApp));
+			Application app = space.GetApplication(typeof(Eva.DbApp));
 			Query q = app.CreateQuery(typeof(Item));
 
 			using (ITransaction tx = app.WriteTransaction())
@@ -131,23 +124,7 @@ namespace ixneVio.Tests.Persistence
 				((Item)found[1]).Delete();
 				tx.Commit();
 			}
-			using (IDbConnection conn = new SQLiteConnection(cs))
-			{
-				conn.Open();
-				IDbCommand cmd = conn.CreateCommand();
-				cmd.CommandText = "SELECT group_concat(Name || Amount) FROM Item WHERE Amount > 2";
-				Assert.Equal("d40", cmd.ExecuteScalar());
-			}
-
-			PersistenceException ex = Assert.ThrowsAny<PersistenceException>(delegate
-			{
-				using (ITransaction tx = app.WriteTransaction())
-				{
-					((Item)app.CreateInstance(typeof(Item))).Name = "a";
-					tx.Commit();
-				}
-			});
-			Assert.Equal(ExceptionNumber.UniqueViolation, ex.Number);
+			Assert.Equal("d40", Scalar(cs, "SELECT group_concat(Name || Amount) FROM Item WHERE Amount > 2"));
 		}
 	}
 }

@@ -1,7 +1,4 @@
-using System;
-using System.Data;
 using System.IO;
-using Finisar.SQLite;
 using Quavito.Eva.Patch;
 using Xunit;
 
@@ -23,15 +20,8 @@ namespace ixneVio.Tests.Persistence
 
 			new Updater(EvaSqliteTests.Adapter, cs, ddl).Update();
 
-			using (IDbConnection conn = new SQLiteConnection(cs))
-			{
-				conn.Open();
-				IDbCommand cmd = conn.CreateCommand();
-				cmd.CommandText = "SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name)";
-				Assert.Equal("Added,Node", cmd.ExecuteScalar());
-				cmd.CommandText = "SELECT hex(Oid) || Name || hex(Data) || Level || Amount FROM Node";
-				Assert.Equal("00112233445566778899AABBCCDDEEFFroot010231.5", cmd.ExecuteScalar());
-			}
+			Assert.Equal("Added,Node", EvaSqliteTests.Scalar(cs, "SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name)"));
+			Assert.Equal("00112233445566778899AABBCCDDEEFFroot010231.5", EvaSqliteTests.Scalar(cs, "SELECT hex(Oid) || Name || hex(Data) || Level || Amount FROM Node"));
 		}
 	}
 }

@@ -173,8 +173,8 @@ namespace ixneVio.Tests.Server
 
 			Assert.False(s.RunJob("NoSuchJob"));
 			Assert.True(s.RunJob("SetState", new Guid[] { msg }));
-			ServerFixture.WaitFor(() => !s.HasJobs());
-			Assert.Equal(1, s.StatNumMessages);
+			// the statistics are set after the job has ended, from its end-run event
+			ServerFixture.WaitFor(() => !s.HasJobs() && s.StatNumMessages == 1);
 			Assert.Equal(0, s.StatNumErrors);
 			Assert.Equal(MessageState.Processed, _f.Find(typeof(Message), "Oid", msg, o => ((Message)o).State));
 
