@@ -12,6 +12,8 @@ using TSWizards;
 using Quavito.Eva.Patch;
 using Quavito.Collections;
 using CommandLine;
+using Exception = System.Exception;
+using Query = Quavito.Eva.Core.Persistence.Query;
 
 
 namespace ixneVio.Configure

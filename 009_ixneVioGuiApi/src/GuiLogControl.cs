@@ -177,13 +177,13 @@ namespace ixneVio.GuiApi
 					_progressBar.Update();
 					_progressPanel.Update();
 					break;
-				case ProgressInfo.Update:
+				case ProgressInfo.PercentChanged:
 					// PercentDone must stay within 0..100; ProgressBar.Value throws
 					// ArgumentOutOfRangeException outside the Minimum/Maximum set at Start.
 					_progressBar.Value = e.PercentDone;
 					_progressBar.Update();
 					break;
-				case ProgressInfo.Done:
+				case ProgressInfo.End:
 					_progressPanel.Visible = false;
 					_progressPanel.Update();
 					break;

@@ -233,7 +233,7 @@ namespace ixneVio.GuiControls
 
 		private void OnNewEmailAddress(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			CreateAddress(AddressType.Email);
+			CreateAddress(AddressType.EMail);
 		}
 
 		private void OnNewHarddiskAddress(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

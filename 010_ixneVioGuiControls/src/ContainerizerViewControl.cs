@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Quavito.Eva.Gui;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace ixneVio.GuiControls
 {

@@ -83,13 +83,13 @@ namespace ixneVio.GuiControls
             // 
             // view
             // 
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.textEditAdapter1);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.textEditAdapter2);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.textEditAdapter3);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.textEditAdapter4);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.ApplicationType = typeof(ixneVio.Data.Application);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.DataType = typeof(ixneVio.Data.CustomAddress);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Description = "CustomAddress view";
+            this.view.Adapters.Add(this.textEditAdapter1);
+            this.view.Adapters.Add(this.textEditAdapter2);
+            this.view.Adapters.Add(this.textEditAdapter3);
+            this.view.Adapters.Add(this.textEditAdapter4);
+            this.view.ApplicationType = typeof(ixneVio.Data.Application);
+            this.view.DataType = typeof(ixneVio.Data.CustomAddress);
+            this.view.Description = "CustomAddress view";
             // 
             // _gbCIUri
             // 

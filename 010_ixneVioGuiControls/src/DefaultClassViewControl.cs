@@ -57,10 +57,10 @@ namespace ixneVio.GuiControls
             // 
             // view
             // 
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.verticalGridAdapter1);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.ApplicationType = typeof(ixneVio.Data.Application);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.DataType = typeof(ixneVio.Data.PropertyEditor);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Description = "PropertyEditor view";
+            this.view.Adapters.Add(this.verticalGridAdapter1);
+            this.view.ApplicationType = typeof(ixneVio.Data.Application);
+            this.view.DataType = typeof(ixneVio.Data.PropertyEditor);
+            this.view.Description = "PropertyEditor view";
             // 
             // _vgrid
             // 

@@ -47,7 +47,7 @@ namespace ixneVio.GuiControls
             // 
             // view
             // 
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.gridControlAdapter1);
+            this.view.Adapters.Add(this.gridControlAdapter1);
             // 
             // _grid
             // 

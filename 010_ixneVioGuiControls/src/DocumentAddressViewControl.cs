@@ -67,11 +67,11 @@ namespace ixneVio.GuiControls
             // 
             // view
             // 
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.textEditAdapter1);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Adapters.Add(this.textEditAdapter2);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.ApplicationType = typeof(ixneVio.Data.Application);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.DataType = typeof(ixneVio.Data.DocumentAddress);
-            ((Quavito.Eva.Gui.ViewControl)(this)).view.Description = "DocumentAddress view";
+            this.view.Adapters.Add(this.textEditAdapter1);
+            this.view.Adapters.Add(this.textEditAdapter2);
+            this.view.ApplicationType = typeof(ixneVio.Data.Application);
+            this.view.DataType = typeof(ixneVio.Data.DocumentAddress);
+            this.view.Description = "DocumentAddress view";
             // 
             // _gbEdifactUri
             // 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using Quavito.Eva;
 using Quavito.Eva.Gui;
+using ViewControl = ixneVio.GuiApi.ViewControl;
 using Quavito.Eva.Gui.XtraAdapters;
 using Quavito.Eva.Gui.Adapters;
 using ixneVio.Data;

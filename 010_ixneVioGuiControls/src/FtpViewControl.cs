@@ -1,15 +1,9 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-
-using Quavito.Eva.Exceptions;
 using Quavito.Eva.Gui;
 using Quavito.Eva.Gui.XtraAdapters;
-using Quavito.Eva.Services;
-
 using ixneVio.Data;
-using ixneVio.Services;
-
 namespace ixneVio.GuiControls
 {
 	/// <summary>

@@ -7,11 +7,13 @@ using System.Windows.Forms;
 
 using ixneVio.GuiApi;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.Api;
 using ixneVio.ClassLib;
 using ixneVio.BaseLib;
 
 using Quavito.Eva.Gui;
+using ViewControl = ixneVio.GuiApi.ViewControl;
 using Quavito.Eva.Gui.Adapters;
 using Quavito.Eva.Gui.XtraAdapters;
 using Quavito.Eva.Core;

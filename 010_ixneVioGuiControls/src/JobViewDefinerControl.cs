@@ -18,6 +18,7 @@ using Quavito.Eva.Core;
 
 using ixneVio.BaseLib;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using System.Drawing.Text;
 
 namespace ixneVio.GuiControls {
@@ -440,14 +441,14 @@ namespace ixneVio.GuiControls {
 
 			// A DoOnce descriptor allows only a single arrow, counted on the docking box at that
 			// end.
-			if (wddsrc.DockingDef == WorkflowDockingDef.DoOnce) {
+			if (wddsrc.DockingDef == WorkflowDockingDef.Single) {
 				if (bsrc.OutgoingArrows.Count > 0) {
 					msg = "Source Event can only be connected once";
 					return false;
 				}
 			}
 
-			if (wdddst.DockingDef == WorkflowDockingDef.DoOnce) {
+			if (wdddst.DockingDef == WorkflowDockingDef.Single) {
 				if (bdst.IncomingArrows.Count > 0) {
 					msg = "Target Method can only be connected once";
 					return false;

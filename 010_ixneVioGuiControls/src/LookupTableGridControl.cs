@@ -8,6 +8,7 @@ namespace ixneVio.GuiControls
 	using ixneVio.ClassLib;
 	using ixneVio.GuiApi;
 	using Quavito.Eva.Gui;
+	using ViewControl = ixneVio.GuiApi.ViewControl;
 	using DevExpress.XtraGrid.Columns;
 
 	/// <summary>

@@ -7,6 +7,7 @@ namespace ixneVio.GuiControls
 	using ixneVio.ClassLib;
 	using ixneVio.GuiApi;
 	using Quavito.Eva.Gui;
+	using ViewControl = ixneVio.GuiApi.ViewControl;
 	using DevExpress.XtraGrid.Columns;
 	using DevExpress.XtraVerticalGrid;
 

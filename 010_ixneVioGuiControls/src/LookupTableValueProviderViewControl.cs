@@ -3,6 +3,7 @@
 using System;
 using System.Windows.Forms;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 using Quavito.Eva.Core;
 using Quavito.Eva.Gui;

@@ -8,6 +8,7 @@ using DevExpress.XtraBars;
 using Quavito.Eva.Core;
 using ixneVio.Api;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.BaseLib;
 using System.Xml.XPath;
 using ixneVio.ClassLib;
@@ -2156,7 +2157,7 @@ namespace ixneVio.GuiControls
 			// Pushes the current target root to a chosen plug-in receiver. The plug-in is given
 			// the app, the log and, inside a read transaction, the node's system variables before
 			// use, depending on which interfaces it implements.
-			TypeCollection tc = PluginManager.GetTypesByInterface( "IBackendObjectReceiver" );
+			Type[] tc = PluginManager.GetTypesByInterface( "IBackendObjectReceiver" );
 			Type selectedType = SelectorForm.Select(tc, "FullName") as Type;
 			if( selectedType != null )
 			{
@@ -2201,7 +2202,7 @@ namespace ixneVio.GuiControls
 		/// </summary>
 		private void biRetrieveMapObject_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			TypeCollection tc = PluginManager.GetTypesByInterface( "IMapObjectProvider" );
+			Type[] tc = PluginManager.GetTypesByInterface( "IMapObjectProvider" );
 			Type selectedType = SelectorForm.Select(tc, "FullName") as Type;
 			if( selectedType != null )
 			{
@@ -2338,7 +2339,7 @@ namespace ixneVio.GuiControls
 		private void _biRetrieveBackendObject_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 			
-			TypeCollection tc = PluginManager.GetTypesByInterface( "IBackendObjectSender" );
+			Type[] tc = PluginManager.GetTypesByInterface( "IBackendObjectSender" );
 			Type selectedType = SelectorForm.Select(tc, "FullName") as Type;
 			if( selectedType != null )
 			{
@@ -2488,7 +2489,7 @@ namespace ixneVio.GuiControls
 
 		private void _biOpenAnalyzer_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			EntityAnalyzer ea = null;
+			ixneVio.Data.EntityAnalyzer ea = null;
 			Quavito.Eva.Core.ITransaction ta = ((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction();
 			using(ta)
 			{
@@ -2496,7 +2497,7 @@ namespace ixneVio.GuiControls
 				if(MapDef != null)
 					node = MapDef.Node;
 
-				ea = SelectorForm.Select(node.GetAccessableAnalyzers(), "Name") as EntityAnalyzer;
+				ea = SelectorForm.Select(node.GetAccessableAnalyzers(), "Name") as ixneVio.Data.EntityAnalyzer;
 			}
 
 			if(ea == null)
@@ -2512,7 +2513,7 @@ namespace ixneVio.GuiControls
 			IEntityAnalyzer iea = null;
 			using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction())
 			{
-				iea = ixneVio.ClassLib.Analyzers.Utils.GetInitializedAnalyzer(ea, fsY);
+				iea = ixneVio.ClassLib.Utils.GetInitializedAnalyzer(ea, fsY);
 			}
 
 			ArrayList alDocumentConverter = new ArrayList();
@@ -2752,7 +2753,7 @@ namespace ixneVio.GuiControls
 		private void _biRetrieveBackendObjectTarget_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 
-			TypeCollection tc = PluginManager.GetTypesByInterface( "IBackendObjectSender" );
+			Type[] tc = PluginManager.GetTypesByInterface( "IBackendObjectSender" );
 			Type selectedType = SelectorForm.Select(tc, "FullName") as Type;
 			if( selectedType != null )
 			{

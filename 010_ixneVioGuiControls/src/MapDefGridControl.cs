@@ -12,6 +12,7 @@ namespace ixneVio.GuiControls
 	using ixneVio.BaseLib;
 	using ixneVio.ClassLib.Maps;
 	using ixneVio.Data;
+	using MessageBox = System.Windows.Forms.MessageBox;
 	using ixneVio.GuiApi;
 	using ixneVio.ClassLib;
 	using ixneVio.GuiControls.Commands;

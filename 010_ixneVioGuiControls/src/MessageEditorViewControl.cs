@@ -937,7 +937,7 @@ namespace ixneVio.GuiControls
 		private void treeViewAdapter1_SelectionChanged(object sender, Quavito.Eva.Gui.SelectionEventArgs e)
 		{
 			System.IO.Stream stream = null;
-			EdiFileType fileType = EdiFileType.EdiFile;
+			EdiFileType fileType = EdiFileType.None;
 
 			// Check what type of item was selected: Attachment, Interchange or Document
 			Attachment attachment = e.SelectedElement as Attachment;
@@ -1066,8 +1066,8 @@ namespace ixneVio.GuiControls
 
 			switch(ft)
 			{
-				case EdiFileType.EdiFile:
-				case EdiFileType.XmlFile:
+				case EdiFileType.None:
+				case EdiFileType.Xml:
 					StreamReaderEx sr = new StreamReaderEx(s);
 					string line = sr.ReadLine();
 					while (line != null)
@@ -1083,7 +1083,7 @@ namespace ixneVio.GuiControls
 					EdiReader ediReader = new EdiReader(s);
 					// Asks the reader to report the UNA service string advice as its own token so
 					// it can be shown in the output.
-					ediReader.ReturnTokens |= ReturnTokens.MarkUpUna;
+					ediReader.ReturnTokens |= ReturnTokens.ReturnUNA;
 					while ( ediReader.Read() ) 
 					{ 
 					
@@ -1092,7 +1092,7 @@ namespace ixneVio.GuiControls
 							case TokenType.UNA:
 								rtb.Append(@"\b\cf1 UNA" + ediReader.CurrentToken.Value + @"\cf0\b0\line ");
 								break;
-							case TokenType.SegmentName:
+							case TokenType.SegmentTag:
 								// UNT closes the message that UNH opened, so the indent is reduced
 								// before UNT is written. This lines UNT up with its UNH, while
 								// segments in between are indented one space deeper.
@@ -1104,7 +1104,7 @@ namespace ixneVio.GuiControls
 									indent += 1;
 								break;
 							
-							case TokenType.SegmentEnd:
+							case TokenType.EndOfSegment:
 								// The separators shown are the default UNA characters, not the
 								// ones read from the file, so a file with a custom UNA is
 								// displayed with the default separators.
@@ -1323,7 +1323,7 @@ namespace ixneVio.GuiControls
 					throw new Exception("No reader can be found for " + doc.EntityType.Name);
 
 				// Get Reader
-				IObjectReader reader = Utils.GetConfiguredReader(eoReader, s);
+				IObjectReader reader = ixneVio.ClassLib.Utils.GetConfiguredReader(eoReader, s);
 			
 				// Read Object
 				mapDoc = reader.ReadNextObject(doc.EntityType.GetEntitySystemType()) as MapObjectDocument;

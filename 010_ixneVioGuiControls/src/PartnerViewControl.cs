@@ -3,6 +3,7 @@
 
 using ixneVio.Api;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 
 using Quavito.Eva.Gui;
@@ -1472,7 +1473,7 @@ namespace ixneVio.GuiControls
 
 				// These two types do not resolve by their full type name. They take their control
 				// name from a prefix of the type name instead.
-				if (adrType == AddressType.CustomHttpAddress || adrType == AddressType.OMGAddress)
+				if (adrType == AddressType.CustomInterchange || adrType == AddressType.CustomCommunication)
 				{
 					string cust= "Custom";  // := custom prefix is 'Custom'
 					// This takes the first cust.Length (6) characters of the type name. For

@@ -10,8 +10,6 @@ using ixneVio.Data;
 using DevExpress.XtraEditors;
 using Quavito.Eva;
 using Quavito.Eva.Gui;
-using Quavito.Eva.Data;
-
 namespace ixneVio.GuiControls
 {
 	/// <summary>

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Quavito.Eva.Gui;
 using Quavito.Eva.Gui.XtraAdapters;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.ClassLib;
 using ixneVio.GuiApi;
 using DevExpress.XtraBars;

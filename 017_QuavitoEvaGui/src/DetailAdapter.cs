@@ -12,6 +12,7 @@ namespace Quavito.Eva.Gui
 		private View _detailView = null;
 		private ViewRelationship _relationship = null;
 		private ViewControllerSynchronizer _synchronizer = null;
+		private CollectionAdapter _selectionAdapter = null;
 
 		public DetailAdapter()
 		{
@@ -58,10 +59,35 @@ namespace Quavito.Eva.Gui
 			{
 				_detailView.Activate();
 			}
+			if (MetaField.Relation != null)
+			{
+				// A relation holds a set: the detail view shows the element selected in the
+				// collection adapter of the same field.
+				foreach (object adapter in View.Adapters)
+				{
+					CollectionAdapter collection = adapter as CollectionAdapter;
+					if (collection != null && collection.Field == Field)
+					{
+						_selectionAdapter = collection;
+						_selectionAdapter.SelectionChanged += new SelectionEventHandler(OnSelectionChanged);
+						break;
+					}
+				}
+			}
+		}
+
+		private void OnSelectionChanged(object sender, SelectionEventArgs e)
+		{
+			_detailView.DataInstance = e.SelectedElement;
 		}
 
 		protected override void OnDeactivate()
 		{
+			if (_selectionAdapter != null)
+			{
+				_selectionAdapter.SelectionChanged -= new SelectionEventHandler(OnSelectionChanged);
+				_selectionAdapter = null;
+			}
 			_synchronizer.Detach();
 			_synchronizer = null;
 			View.ViewRelationships.Remove(_relationship);
@@ -75,6 +101,11 @@ namespace Quavito.Eva.Gui
 
 		protected override void OnRefresh()
 		{
+			if (MetaField.Relation != null)
+			{
+				_detailView.DataInstance = IsAssigned && _selectionAdapter != null ? _selectionAdapter.CurrentSelection : null;
+				return;
+			}
 			_detailView.DataInstance = IsAssigned ? MetaField.GetValue(DataInstance) : null;
 		}
 

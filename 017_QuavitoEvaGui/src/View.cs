@@ -67,7 +67,7 @@ namespace Quavito.Eva.Gui
 
 		/// <summary>Occurs when another instance was assigned.</summary>
 		public event ViewEventHandler Assigned;
-		/// <summary>Occurs when an adapter changed the data of the instance.</summary>
+		/// <summary>Occurs when another instance was assigned or an adapter changed the data of the instance.</summary>
 		public event ViewEventHandler Changed;
 		/// <summary>Occurs when the view created a new instance.</summary>
 		public event ViewEventHandler Created;
@@ -220,6 +220,9 @@ namespace Quavito.Eva.Gui
 				{
 					Assigned(this, new ViewEventArgs(this));
 				}
+				// The shown data changed too: views that rebuild from their instance on Changed
+				// (map editor, report viewer) load it here.
+				RaiseChanged();
 			}
 		}
 

@@ -8,6 +8,9 @@ using Quavito.Eva.Core.Persistence;
 using ixneVio.Data;
 using Quavito.Goma;
 using TSWizards;
+using Exception = System.Exception;
+using Query = Quavito.Eva.Core.Persistence.Query;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 
 namespace ixneVio.Configure.ConfiguratorWizard

@@ -86,13 +86,13 @@ namespace ixneVio.GuiApi.Wizard
         {
             // The folder part of the path must exist before the profiler reads or writes the file;
             // the false argument is passed through unchanged.
-            FileTools.CheckCreatePath( FullConfigFilePath, false );
+            BaseLib.FileTools.CheckCreatePath( FullConfigFilePath, false );
             Profiler.Load( FullConfigFilePath );
         }
 
         public virtual void SaveProfile()
         {
-            FileTools.CheckCreatePath( FullConfigFilePath, false );
+            BaseLib.FileTools.CheckCreatePath( FullConfigFilePath, false );
             Profiler.Save( FullConfigFilePath );
         }
 

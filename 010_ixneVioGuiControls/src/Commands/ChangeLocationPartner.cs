@@ -2,6 +2,7 @@ using Quavito.Eva.Core.Commands;
 using System;
 using Quavito.Eva.Core;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using System.Windows.Forms;
 
 using ixneVio.GuiControls.Controls;

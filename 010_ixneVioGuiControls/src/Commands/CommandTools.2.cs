@@ -4,14 +4,12 @@
  using Quavito.Eva.Gui;
  using Quavito.Eva.Core;
  using Quavito.Eva.Core.Commands;
- using Quavito.Services.Wizards;
  using System.Drawing;
- using Quavito.Services.Timing;
  using ixneVio.Data;
  using ixneVio.Api;
  using ixneVio.GuiApi;
  using ixneVio.BaseLib;
- using ixneVio.ClassLib.Utils;
+ using FileTools = ixneVio.GuiApi.FileTools;
  using System.Collections;
 
 namespace ixneVio.GuiControls.Commands 
@@ -280,7 +278,7 @@ namespace ixneVio.GuiControls.Commands
 						return null;
 
 					tPartnerTypeString = null;
-					if (tPartner.Type == ixneVio.Api.PartnerType.System)
+					if (tPartner.Type == ixneVio.Api.PartnerType.SystemPartner)
 					{
 						tPartnerTypeString = "SystemPartnerDump.xml";
 					}
@@ -288,7 +286,7 @@ namespace ixneVio.GuiControls.Commands
 					{
 						tPartnerTypeString = "TemplatePartnerDump.xml";
 					}
-					else if (tPartner.Type == ixneVio.Api.PartnerType.Trading)
+					else if (tPartner.Type == ixneVio.Api.PartnerType.TradingPartner)
 					{
 						tPartnerTypeString = "TradingPartnerDump.xml";
 					}

@@ -2,12 +2,9 @@ using Quavito.Eva.Core.Commands;
 using Quavito.Eva.Core;
 using Quavito.Services.Commands;
 using System;
-using Quavito.Common;
 using Quavito.Services;
 using Quavito.Eva;
 using ixneVio.BaseLib;
-using Quavito.Windows.Forms;
-
 namespace ixneVio.GuiControls.Commands
 {
     /// <summary>

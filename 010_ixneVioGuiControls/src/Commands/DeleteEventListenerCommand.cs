@@ -1,11 +1,9 @@
 using Quavito.Eva.Core.Commands;
 using Quavito.Eva.Core;
-using Quavito.Common;
 using Quavito.Services;
 using Quavito.Services.Commands;
 using Quavito.Eva;
 using ixneVio.BaseLib;
-using Quavito.Windows.Forms;
 using System;
 using ixneVio.Data;
 using System.Windows.Forms;

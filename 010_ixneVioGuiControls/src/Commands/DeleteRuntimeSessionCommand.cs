@@ -46,7 +46,7 @@ namespace ixneVio.GuiControls.Commands
                             Cursor.Current = Cursors.WaitCursor;
                             Quavito.Goma.Query q = base.Application.CreateQuery(typeof(Data.RuntimeSession));
                             // All states except Running are treated as inactive.
-                            q.Criterion = q.Field("State") != Api.SessionState.Running;
+                            q.Criterion = q.Field("State") != Api.SessionState.Active;
                             Quavito.Collections.IReadSet set = q.Execute();
                             if (set != null && set.Count > 0)
                             {

@@ -6,6 +6,7 @@ using Quavito.Eva.Core.Commands;
 
 using ixneVio.Api;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 using ixneVio.ImportExport;
 using ixneVio.ClassLib.Maps;
@@ -46,7 +47,7 @@ namespace ixneVio.GuiControls.Commands
             System.String strFilename = null;
             try
             {
-                using (IReadTransaction transaction = this.Application.ReadTransaction())
+                using (ITransaction transaction = this.Application.ReadTransaction())
                 {               
                     // Only the first target is processed; both exits from the loop body break
                     // after it. A failed write leaves without any message.

@@ -6,6 +6,7 @@ using Quavito.Eva.Core;
 using Quavito.Eva.Core.Commands;
 
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 
 namespace ixneVio.GuiControls.Commands
@@ -57,7 +58,7 @@ namespace ixneVio.GuiControls.Commands
 
             try
             {
-                using (IReadTransaction transaction = this.Application.ReadTransaction())
+                using (ITransaction transaction = this.Application.ReadTransaction())
                 {              
                     System.Collections.ArrayList list = new System.Collections.ArrayList();
 
@@ -162,7 +163,7 @@ namespace ixneVio.GuiControls.Commands
 
             try
             {
-                using (IReadTransaction transaction = this.Application.ReadTransaction())
+                using (ITransaction transaction = this.Application.ReadTransaction())
                 {               
                     System.Collections.ArrayList list = new System.Collections.ArrayList();
 

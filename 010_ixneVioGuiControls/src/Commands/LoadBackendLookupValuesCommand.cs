@@ -6,21 +6,14 @@ using Quavito.Eva.Core;
 using System.IO;
 using Quavito.Eva.Core.Commands;
 using ixneVio.Api;
-using Quavito.Services.Messaging;
 using ixneVio.Data;
-using Quavito.Eva.Documents;
 using Quavito.Eva.Gui;
-using Quavito.Eva.Gui.Views;
-using Quavito.Services.Undo;
 using ixneVio.Data;
 using ixneVio.ClassLib.Maps;
 using ixneVio.ClassLib;
 using ixneVio.BaseLib;
+using FileTools = ixneVio.GuiApi.FileTools;
 using ixneVio.GuiApi;
-using ixneVio.InOut.Sdf;
-using ixneVio.InOut.Xml;
-using Quavito.Eva.Gui.Controls;
-
 namespace ixneVio.GuiControls.Commands
 {
   /// <summary>
@@ -133,7 +126,7 @@ namespace ixneVio.GuiControls.Commands
       SDFObjectReaderEx reader = new SDFObjectReaderEx();
       // The file is decoded with the system default code page, not as UTF-8.
       reader.Initialize( File.OpenRead( cvsFile ), System.Text.Encoding.Default );
-      reader.SeperatorType = SdfSeperator.SEMICOLON;
+      reader.SeperatorType = SdfSeperator.Semicolon;
       // Record tag position 0 means the first column of each line names the record.
       reader.RecordTagPosition = 0;
       MapObjectDocument mod = reader.ReadNextObject( typeof( LookupValueDocument ) ) as MapObjectDocument;

@@ -7,6 +7,7 @@ using Quavito.Eva.Core.Commands;
 using Quavito.Services.Commands;
 using ixneVio.Api;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 using ixneVio.BaseLib;
 namespace ixneVio.GuiControls.Commands
@@ -182,14 +183,14 @@ namespace ixneVio.GuiControls.Commands
 			}
 
 			// create TP
-			Partner tp				= _n.CreatePartner(PartnerType.Partner);
+			Partner tp				= _n.CreatePartner(PartnerType.TradingPartner);
 
 			tp.Name					= Name.Trim();
 			tp.TNr					= TNr.Trim();
 			tp.GLN					= GLN[0].Trim();
 			
 			// create EdiAddress and set correct EdifactId-Type
-			AddressBase adr			= tp.CreateAddress(AddressType.Edi);
+			AddressBase adr			= tp.CreateAddress(AddressType.EdifactUNB);
 			
 			adr.Name				= Name.Trim();
 			adr.IsDefault			= true;

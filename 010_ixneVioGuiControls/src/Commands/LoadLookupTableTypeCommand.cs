@@ -6,6 +6,7 @@ using Quavito.Eva.Core.Commands;
 using Quavito.Services.Commands;
 using ixneVio.Api;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 using ixneVio.ImportExport;
 

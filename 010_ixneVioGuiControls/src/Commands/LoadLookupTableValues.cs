@@ -8,6 +8,7 @@ using Quavito.Eva.Core.Commands;
 using Quavito.Services.Commands;
 using ixneVio.Api;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 namespace ixneVio.GuiControls.Commands
 {

@@ -4,14 +4,9 @@ using Quavito.Services.Commands;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Commands;
 using ixneVio.Api;
-using Quavito.Services.Messaging;
 using ixneVio.Data;
-using Quavito.Eva.Documents;
 using Quavito.Eva.Gui;
-using Quavito.Eva.Gui.Views;
-using Quavito.Services.Undo;
 using ixneVio.Data;
-using ixneVio.InOut.Xml;
 using ixneVio.ImportExport;
 using ixneVio.GuiApi;
 

@@ -4,6 +4,7 @@ using ixneVio.ImportExport;
 using Quavito.Eva.Core.Commands;
 using ixneVio.GuiApi;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 using Quavito.Eva.Core;
 

@@ -7,6 +7,7 @@ using Quavito.Eva.Core;
 using Quavito.Eva.Core.Commands;
 
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 
 namespace ixneVio.GuiControls.Commands
@@ -62,7 +63,7 @@ namespace ixneVio.GuiControls.Commands
 
             try
             {
-                using (IReadTransaction transaction = this.Application.ReadTransaction())
+                using (ITransaction transaction = this.Application.ReadTransaction())
                 {               
                     ArrayList list = new ArrayList();
 
@@ -164,7 +165,7 @@ namespace ixneVio.GuiControls.Commands
 
             try
             {
-                using (IReadTransaction transaction = this.Application.ReadTransaction())
+                using (ITransaction transaction = this.Application.ReadTransaction())
                 {               
                     ArrayList list = new ArrayList();
 

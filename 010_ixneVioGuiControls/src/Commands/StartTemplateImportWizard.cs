@@ -1,5 +1,7 @@
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiControls.Wizards;
+using ixneVio.GuiControls.Wizards.Import;
 using ixneVio.ImportExport;
 using ixneVio.GuiApi;
 using Quavito.Eva.Core;

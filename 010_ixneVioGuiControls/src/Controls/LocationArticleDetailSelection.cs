@@ -14,6 +14,7 @@ using Quavito.Services;
 using Quavito.Collections;
 
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using Quavito.Eva.Gui;
 using Application = ixneVio.Data.Application;
 using Char = System.Char;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Quavito.Goma;
 
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 using ixneVio.GuiApi;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;

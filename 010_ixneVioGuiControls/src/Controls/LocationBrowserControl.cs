@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ixneVio.GuiApi;
 using ixneVio.ClassLib;
 using Quavito.Eva.Gui;
+using ViewControl = ixneVio.GuiApi.ViewControl;
 using Quavito.Eva.Gui.Adapters;
 using ixneVio.Data;
 using Quavito.Eva.Core;

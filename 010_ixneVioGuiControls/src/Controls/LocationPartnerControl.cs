@@ -6,6 +6,7 @@ using Quavito.Eva.Gui;
 using ixneVio.GuiApi;
 using Quavito.Eva.Core;
 using ixneVio.Data;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace ixneVio.GuiControls.Controls
 {

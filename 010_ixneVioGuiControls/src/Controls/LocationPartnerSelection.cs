@@ -7,6 +7,7 @@ using Quavito.Eva.Core;
 using ixneVio.Data;
 using ixneVio.GuiApi;
 using Quavito.Eva.Gui;
+using ViewControl = ixneVio.GuiApi.ViewControl;
 using ixneVio.BaseLib;
 
 namespace ixneVio.GuiControls.Controls

@@ -8,14 +8,10 @@ namespace ixneVio.GuiControls.Controls
   using System.Reflection;
 
   using Quavito.Eva;
-  using Quavito.Eva.Core.Journal;
   using Quavito.Eva.Gui;
-  using Quavito.Eva.Gui.Util;
+  using ViewControl = ixneVio.GuiApi.ViewControl;
   using Quavito.Eva.Gui.Adapters;
   using Quavito.Eva.Gui.XtraAdapters;
-
-  using Quavito.Services.DocumentIndex;
-
   using ixneVio.GuiApi;
   using ixneVio.Api;
   using ixneVio.Data;
@@ -524,7 +520,7 @@ namespace ixneVio.GuiControls.Controls
           {
             sourceDoc.LoadObject(s.Current);
           }
-          IMapObject obj = s.Current;
+          IMapObjectRoot obj = s.Current;
 
           MapTypeBindingList mtb = new MapTypeBindingList(sourceDoc.RootMeta.Root, sourceDoc.Root.Instance);
 
@@ -581,7 +577,7 @@ namespace ixneVio.GuiControls.Controls
       IEntityAnalyzer an = null;
       using (Quavito.Eva.Core.ITransaction tn = base.Context.App.ReadTransaction())
       {
-        an = ixneVio.ClassLib.Analyzers.Utils.GetInitializedAnalyzer(ea, fs);
+        an = ixneVio.ClassLib.Utils.GetInitializedAnalyzer(ea, fs);
       }
 
       ArrayList items = new ArrayList();
@@ -624,7 +620,7 @@ namespace ixneVio.GuiControls.Controls
         fs.Seek(d.Offset, SeekOrigin.Begin);
         using (Quavito.Eva.Core.ITransaction tn = base.Context.App.ReadTransaction())
         {
-          reader = ixneVio.ClassLib.Analyzers.Utils.GetConfiguredReader(ea.CoreObjectReader, fs);
+          reader = ixneVio.ClassLib.Utils.GetConfiguredReader(ea.CoreObjectReader, fs);
         }
         MapObjectDocument moja = reader.ReadNextObject(this.oj.MapObjectType) as MapObjectDocument;
 
@@ -764,7 +760,7 @@ namespace ixneVio.GuiControls.Controls
           node = Report.Node;
         cr = SelectorForm.Select(node.GetAccessableReaders(), "Name") as CoreObjectReader;
         if (cr != null)
-          reader = ixneVio.ClassLib.Analyzers.Utils.GetConfiguredReader(cr, s);
+          reader = ixneVio.ClassLib.Utils.GetConfiguredReader(cr, s);
       }
       return reader;
     }

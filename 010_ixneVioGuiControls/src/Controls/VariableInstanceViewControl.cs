@@ -226,13 +226,13 @@ namespace ixneVio.GuiControls.Controls
          // A type outside these three cases leaves all value editors hidden.
          switch( varInstance.VariableDefinition.Type )
          {
-            case VariableDefinition.VarType.String:
+            case VariableDefinition.VarType.Text:
             _txTextValue.Show();
             break;
-            case VariableDefinition.VarType.Boolean:
+            case VariableDefinition.VarType.Flag:
             _chkFlagValue.Show();
             break;
-            case VariableDefinition.VarType.Bound:
+            case VariableDefinition.VarType.BoundValue:
             _beBoundValue.Show();
             break;
          }
