@@ -9,8 +9,9 @@ namespace ixneVio.BaseLib
 {
 	/// <summary>
 	/// The saved members of a type: public fields and public readable properties that can be
-	/// set, or that are lists (filled by Add or by their ListAddMethod). Members marked UnSaved or
-	/// NonSerialized are left out. Lists keep no members of their own, only their items.
+	/// set, or that are lists (filled by Add or by their ListAddMethod) or other objects (filled
+	/// in the instance their getter gives). Members marked UnSaved or NonSerialized are left out.
+	/// Lists keep no members of their own, only their items.
 	/// </summary>
 	public class ClassModel
 	{
@@ -34,7 +35,7 @@ namespace ixneVio.BaseLib
 				if (pi.GetGetMethod() == null || pi.GetIndexParameters().Length > 0
 					|| Attribute.IsDefined(pi, typeof(UnSavedAttribute), true))
 					continue;
-				if (pi.GetSetMethod() != null || typeof(IList).IsAssignableFrom(pi.PropertyType))
+				if (pi.GetSetMethod() != null || !IsSimpleType(pi.PropertyType))
 					AddMember(pi);
 			}
 		}
@@ -343,6 +344,18 @@ namespace ixneVio.BaseLib
 				index[so.RefId] = i;
 				inst[i] = CreateInstance(so);
 			}
+			// An object kept in a get-only member is the instance its owner's getter gives, if any.
+			for (int i = 0; i < _objects.Count; i++)
+			{
+				SequenceObject so = (SequenceObject) _objects[i];
+				foreach (SequenceData d in so.Data)
+				{
+					MemberInfo mi = so.Model.GetMember(d.Key);
+					object val = IsGiven(mi) ? ClassModel.GetValue(mi, inst[i]) : null;
+					if (val != null)
+						inst[(int) index[(d as SequenceReferenceData).RefId]] = val;
+				}
+			}
 
 			ArrayList listAdds = new ArrayList();
 			for (int i = _objects.Count - 1; i >= 0; i--)
@@ -385,7 +398,7 @@ namespace ixneVio.BaseLib
 					{
 						ClassModel.SetValue(mi, inst[i], val);
 					}
-					else
+					else if (!IsGiven(mi))
 					{
 						IList target = (IList) ClassModel.GetValue(mi, inst[i]);
 						target.Clear();
@@ -404,6 +417,11 @@ namespace ixneVio.BaseLib
 					m.Invoke(la[0], new object[] { item });
 			}
 			return inst[0];
+		}
+
+		private static bool IsGiven(MemberInfo mi)
+		{
+			return mi != null && !ClassModel.CanSet(mi) && !typeof(IList).IsAssignableFrom(ClassModel.GetMemberType(mi));
 		}
 
 		private object CreateInstance(SequenceObject so)

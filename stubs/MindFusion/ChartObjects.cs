@@ -211,8 +211,11 @@ namespace MindFusion.FlowChartX {
 		}
 
 		private SizeF PictureSize() {
-			float upi = chart.UnitsPerInch(Picture.HorizontalResolution);
-			return new SizeF(Picture.Width / Picture.HorizontalResolution * upi, Picture.Height / Picture.VerticalResolution * upi);
+			// Mono gives ImageList images no resolution (0 dpi); they count as screen images (96 dpi).
+			float dx = Picture.HorizontalResolution > 0 ? Picture.HorizontalResolution : 96F;
+			float dy = Picture.VerticalResolution > 0 ? Picture.VerticalResolution : 96F;
+			float upi = chart.UnitsPerInch(dx);
+			return new SizeF(Picture.Width / dx * upi, Picture.Height / dy * upi);
 		}
 
 		/// <summary>Where an arrow attaches: the first matching anchor point, else the anchor side, else the centre.</summary>

@@ -31,6 +31,13 @@ namespace ixneVio.Tests.BaseLib
 			get { return _steps; }
 		}
 
+		// Get-only: the loaded step is the one the getter creates, filled with the saved content.
+		private SerStep _first;
+		public SerStep First
+		{
+			get { if (_first == null) _first = new SerStep { Owner = this }; return _first; }
+		}
+
 		public void AddStep(SerStep s)
 		{
 			_steps.Add(s);
@@ -55,6 +62,7 @@ namespace ixneVio.Tests.BaseLib
 			o.AddStep(a);
 			o.AddStep(b);
 			o.Favourite = b;
+			o.First.Values.Add(o.First);
 
 			MemoryStream ms = new MemoryStream();
 			new XmlSerializer().Serialize(ms, o);
@@ -71,6 +79,7 @@ namespace ixneVio.Tests.BaseLib
 			Assert.Same(c, c.Favourite.Owner);
 			Assert.Equal(StepKind.Special, c.Favourite.Kind);
 			Assert.Equal(new object[] { 5, "5" }, c.Favourite.Values.ToArray());
+			Assert.Same(c.First, c.First.Values[0]);
 		}
 	}
 }

@@ -31,6 +31,8 @@ namespace ixneVio.Tests.Server
 
 		public ServerFixture()
 		{
+			// one remoting channel a process: the client tests' server goes first
+			Client.ClientServer.Stop();
 			Directory.CreateDirectory(Path.Combine(Dir, "in"));
 			Application app = Db();
 			using (ITransaction t = app.WriteTransaction())

@@ -1,0 +1,230 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using ixneVio.Client;
+using ixneVio.ClassLib;
+using ixneVio.ClassLib.Jobs;
+using ixneVio.Data;
+using ixneVio.GuiControls;
+using ixneVio.Server;
+using ixneVio.WinClient;
+using Quavito.Eva.Core;
+using Application = ixneVio.Data.Application;
+using MessageBox = ixneVio.Data.MessageBox;
+using EntityAnalyzer = ixneVio.Data.EntityAnalyzer;
+
+namespace ixneVio.Tests.Client
+{
+	/// <summary>
+	/// One server on 127.0.0.1 for all client tests, over a new SQLite database with the node
+	/// "System", the user Admin and the objects the views open on; the client logs on to it as
+	/// ixneVio.WinClient does.
+	/// </summary>
+	internal static class ClientServer
+	{
+		internal const string Adapter = "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite";
+		private static ServerApp _server;
+		private static MainForm _form;
+		internal static string ConnectionString;
+
+		internal static MainForm Form
+		{
+			get
+			{
+				if (_form == null)
+				{
+					Start();
+					GuiControlContext context = MainForm.Logon();
+					Assert(context != null, "logon failed");
+					_form = new MainForm(context);
+					_form.Show();
+					System.Windows.Forms.Application.DoEvents();
+				}
+				return _form;
+			}
+		}
+
+		private static void Assert(bool ok, string what)
+		{
+			if (!ok) throw new InvalidOperationException(what);
+		}
+
+		private static void Start()
+		{
+			ConnectionString = Tests.Data.DataSchemaTests.NewDatabase();
+			Application app = Tests.Data.DataSchemaTests.Open(ConnectionString);
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Node node = (Node)app.CreateInstance(typeof(Node));
+				node.Name = "System";
+				User user = node.CreateUser();
+				user.Name = "Admin";
+				user.Password = "Password";
+				AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
+				right.User = user;
+				right.Node = node;
+				node.CreateTradingPartner().Name = "ACME";
+				node.CreateTradingPartner().Name = "Initech";
+				MessageBox box = node.CreateMessageBox();
+				box.Name = "In";
+				box.CreateMessage().Subject = "Order 1";
+				CoreChannel channel = node.CreateChannel(typeof(HarddiskReceiveChannel));
+				channel.Name = "in";
+				channel.MessageBox = box;
+				((HarddiskReceiveChannel)channel.Channel).InputPath = Path.GetTempPath();
+				Job job = new Job("Cleanup");
+				RemoveTasks step = new RemoveTasks();
+				job.AddItem(step);
+				job.AddOutPointer(new WorkflowPointer("RunHandler", job.FindOutDescriptor(typeof(RunHandler)), step.FindInDescriptor(typeof(RunHandler))));
+				JobDef jd = node.CreateJobDef();
+				jd.Job = job;
+				jd.Owner = user;
+				jd.SaveJob();
+				CoreEventListener listener = node.CreateEventListener(typeof(ScheduleEvent));
+				listener.Name = "nightly";
+				listener.JobDef = jd;
+				listener.User = user;
+				TypeRepository repository = node.CreateTypeRepository();
+				repository.Name = "Repo";
+				EntityAnalyzer analyzer = repository.CreateEntityAnalyzer();
+				analyzer.Name = "edifact";
+				analyzer.AnalyzerTypeName = "ixneVio.ClassLib.Analyzers.EdifactEntityAnalyzer";
+				analyzer.Recognizer = repository.CreateRecognizer();
+				analyzer.Recognizer.RecognizerTypeName = "ixneVio.ClassLib.Analyzers.EdifactTypeRecognizer";
+				analyzer.CoreObjectReader = repository.CreateObjectReader(typeof(EdifactReaderConfig));
+				analyzer.CoreObjectReader.Name = "edifact";
+				analyzer.PartnerIdentification = ixneVio.Api.PartnerIdentificationType.None;
+				LookupTableType ltt = node.CreateLookupTableType();
+				ltt.Name = "Units";
+				ltt.ValueProvider = node.CreateLookupTableValueProvider();
+				ltt.CreateLookupTable().Name = "PCE";
+				node.CreateVariableDefinition().Name = "GLN";
+				tx.Commit();
+			}
+			ServerConfig.ConnectionString = ServerConfig.ClientConnectionString = ConnectionString;
+			ServerConfig.ConnectionAdapter = ServerConfig.ClientConnectionAdapter = Adapter;
+			ServerConfig.MessageStorePath = Path.Combine(Path.GetTempPath(), "ixstore" + Guid.NewGuid().ToString("N"));
+			ServerConfig.RemotingPort = new Random().Next(20000, 40000);
+			_server = new ServerApp();
+			_server.Start();
+			ClientConfig.ServerURL = "tcp://127.0.0.1:" + ServerConfig.RemotingPort + "/" + ServerConfig.RemotingUri;
+			ClientConfig.AutoUser = "Admin";
+			ClientConfig.AutoPass = "Password";
+		}
+
+		internal static void Stop()
+		{
+			if (_form != null)
+				_form.Dispose();
+			if (_server != null)
+				_server.Stop();
+			_form = null;
+			_server = null;
+		}
+
+		/// <summary>
+		/// The object of type t named name, read in the client's application.
+		/// </summary>
+		internal static object Find(Type t, string name)
+		{
+			Application app = Form.Context.App;
+			using (app.ReadTransaction())
+			{
+				Quavito.Goma.Query q = app.CreateQuery(t);
+				q.Criterion = q.Field("Name") == (object)name;
+				return q.Execute()[0];
+			}
+		}
+
+		/// <summary>
+		/// Clicks the bar item held in the field of owner, as the user clicks it.
+		/// </summary>
+		internal static void Click(object owner, string field)
+		{
+			Field<DevExpress.XtraBars.BarItem>(owner, field).PerformClick(null);
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		/// <summary>
+		/// A designer field of a view, e.g. its grid or toolbar button.
+		/// </summary>
+		internal static T Field<T>(object owner, string field)
+		{
+			return (T)owner.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
+		/// <summary>
+		/// Types text into an editor and leaves it for the object tree, as the user does.
+		/// </summary>
+		internal static void Type(Control editor, string text)
+		{
+			editor.Focus();
+			editor.Text = text;
+			Form.ObjectTree.Focus();
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		/// <summary>
+		/// The object of type t named name, read in a new application on the database, so only
+		/// what was saved is seen.
+		/// </summary>
+		internal static object Saved(Type t, string name)
+		{
+			Application app = Tests.Data.DataSchemaTests.Open(ConnectionString);
+			using (app.ReadTransaction())
+			{
+				Quavito.Goma.Query q = app.CreateQuery(t);
+				q.Criterion = q.Field("Name") == (object)name;
+				Quavito.Eva.Core.Persistence.IQuerySet r = q.Execute();
+				return r.Count == 0 ? null : r[0];
+			}
+		}
+
+		/// <summary>
+		/// Answers the dialogs a command opens while it runs, as the user does: a file dialog
+		/// gets the file name, every dialog is closed by its default button.
+		/// </summary>
+		internal static IDisposable AnswerDialogs(string file)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				{
+					if (!f.Modal || f.AcceptButton == null) continue;
+					foreach (Control c in f.Controls)
+						if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = file;
+					f.AcceptButton.PerformClick();
+					return;
+				}
+			};
+			timer.Start();
+			return timer;
+		}
+
+		/// <summary>
+		/// Runs the context menu command of the given type registered on the class of target, or
+		/// on its field when one is named.
+		/// </summary>
+		internal static void Execute(Type command, object target, string field = null)
+		{
+			Application app = Form.Context.App;
+			IMetaClass mc = app[target.GetType()];
+			foreach (Quavito.Services.Commands.ICommand c in field == null ? mc.DefinedCommands : mc.MetaFields[field].DefinedCommands)
+			{
+				if (c.GetType() == command)
+				{
+					c.Execute(new Quavito.Services.Commands.CommandContext(app, target));
+					return;
+				}
+			}
+			throw new InvalidOperationException(command.Name + " is not registered");
+		}
+
+		internal static T Control<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+	}
+}
