@@ -1,0 +1,40 @@
+using ixneVio.ClassLib.Maps;
+using ixneVio.Data;
+using ixneVio.GuiControls;
+using ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS;
+using Xunit;
+using E = ixneVio.Tests.Engine.EdifactTests;
+
+namespace ixneVio.Tests.Client
+{
+	public class MapTests
+	{
+		[Fact]
+		public void MapEditorOpensAMappingAndTheDebuggerRunsItOnASample()
+		{
+			Mapping m = new Mapping("ORDERS2ORDRSP");
+			m.SourceObjectType = typeof(ORDERS);
+			m.TargetObjectType = typeof(ORDRSP);
+			MappingRule last = E.Rule("DE_1004", "@DE_1004");
+			E.Fill(m.RuleSet, "/ORDERS", "/ORDRSP", E.Set("BGM", "BGM", E.Rule("DE_1225", "'29'"), last));
+			ixneVio.Data.Application app = ClientServer.Form.Context.App;
+			MapDef md;
+			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
+			{
+				md = ((Node)app.Node).CreateMapping();
+				md.Mapping = m;
+				md.SaveMapping();
+				tx.Commit();
+			}
+			MapEditorControl editor = Assert.IsType<MapEditorControl>(ClientServer.Form.ShowObject(md));
+			ClientServer.Click(editor, "biDebug");
+			MapDebugger debugger = ClientServer.Field<MapDebugger>(editor, "_debugger");
+			ClientServer.Click(debugger, "_biLoadSample");
+			ClientServer.Click(debugger, "biRunReal");
+
+			// The debugger runs the stored mapping, rules and all, on the sample.
+			MapObjectDocument target = ClientServer.Field<MapObjectDocument>(debugger, "_curTarget");
+			Assert.NotEmpty(target.Root.Elements);
+		}
+	}
+}
