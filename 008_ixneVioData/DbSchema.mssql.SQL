@@ -686,11 +686,12 @@ CREATE TABLE MessageBox (
 
 CREATE TABLE Node (
   Oid uniqueidentifier NOT NULL CONSTRAINT PK_Node PRIMARY KEY,
-  Name nvarchar(max) NOT NULL,
+  Name nvarchar(255) NOT NULL,
   ParentNode_oid uniqueidentifier NULL,
   DefaultSystemPartner_oid uniqueidentifier NULL,
   DefaultTemplatePartner_oid uniqueidentifier NULL,
-  Level int NULL CONSTRAINT DF_Node_Level DEFAULT -1
+  Level int NULL CONSTRAINT DF_Node_Level DEFAULT -1,
+  CONSTRAINT UNIQUE_Node_Name UNIQUE (Name)
 );
 
 CREATE TABLE ObjectReference (

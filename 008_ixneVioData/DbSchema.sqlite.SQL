@@ -690,7 +690,8 @@ CREATE TABLE Node (
   ParentNode_oid GUID,
   DefaultSystemPartner_oid GUID,
   DefaultTemplatePartner_oid GUID,
-  Level INTEGER DEFAULT -1
+  Level INTEGER DEFAULT -1,
+  CONSTRAINT UNIQUE_Node_Name UNIQUE (Name)
 );
 
 CREATE TABLE ObjectReference (

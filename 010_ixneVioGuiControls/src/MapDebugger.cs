@@ -302,6 +302,7 @@ namespace ixneVio.GuiControls
 																								 new DevExpress.XtraBars.LinkPersistInfo(this._biRetrieveBackendObject),
 																								 new DevExpress.XtraBars.LinkPersistInfo(this.biSaveSource, true),
 																								 new DevExpress.XtraBars.LinkPersistInfo(this.biRunReal, true),
+																								 new DevExpress.XtraBars.LinkPersistInfo(this.biMapping),
 																								 new DevExpress.XtraBars.LinkPersistInfo(this.biSaveObject, true),
 																								 new DevExpress.XtraBars.LinkPersistInfo(this.biPushObject),
 																								 new DevExpress.XtraBars.LinkPersistInfo(this.biOpenTagetObject),
@@ -1552,7 +1553,9 @@ namespace ixneVio.GuiControls
 			Map.TargetDoc.OnElementInserted += new ElementEventHandler(TargetDoc_OnElementInserted);
 			Map.TargetDoc.OnCurrentSet += new ElementEventHandler(TargetDoc_OnCurrentSet);
 		
+			biMapNextStep.Enabled = true;
 			Map.ExecuteStepped();
+			biMapNextStep.Enabled = false;
 		}
 
 		/// <summary>
@@ -1866,6 +1869,8 @@ namespace ixneVio.GuiControls
 				MessageBox.Show( Ex.Message );
 				return;
 			}
+			// a stepped run goes over the source and target documents of this run
+			biRunStepped.Enabled = true;
 
 			//direct message
 			double dTimeElapsed = (DateTime.Now.Ticks - lTimeStart ) /  10000000.0;

@@ -1,3 +1,8 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraTreeList;
 using ixneVio.ClassLib.Maps;
 using ixneVio.Data;
 using ixneVio.GuiControls;
@@ -35,6 +40,23 @@ namespace ixneVio.Tests.Client
 			// The debugger runs the stored mapping, rules and all, on the sample.
 			MapObjectDocument target = ClientServer.Field<MapObjectDocument>(debugger, "_curTarget");
 			Assert.NotEmpty(target.Root.Elements);
+
+			// Run Stepped stops before each rule, with the rule focused in the mapping tree,
+			// until NextStep is clicked.
+			TreeList mapping = ClientServer.Field<TreeList>(debugger, "tlMapping");
+			ArrayList stops = new ArrayList();
+			Timer user = new Timer();
+			user.Interval = 50;
+			user.Tick += delegate
+			{
+				if (mapping.FocusedNode != null && !stops.Contains(mapping.FocusedNode.Tag)) stops.Add(mapping.FocusedNode.Tag);
+				ClientServer.Field<BarItem>(debugger, "biMapNextStep").PerformClick(null);
+			};
+			user.Start();
+			ClientServer.Click(debugger, "biRunStepped");
+			user.Stop();
+			Assert.Equal(2, target.Root.Elements.Count);
+			Assert.Equal(new string[] { "BGM", "DE_1225", "DE_1004" }, Array.ConvertAll(stops.ToArray(), r => r is MappingRule ? ((MappingRule)r).Target : ((MappingRuleSet)r).Target));
 		}
 	}
 }

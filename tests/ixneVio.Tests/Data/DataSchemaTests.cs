@@ -35,25 +35,12 @@ namespace ixneVio.Tests.Data
 		}
 
 		[Fact]
-		public void SecondAccessRightOfAUserOnTheSameNodeIsRefused()
+		public void SecondNodeWithTheSameNameIsRefused()
 		{
 			Application app = Open(NewDatabase());
-			Node node;
-			User user;
 			using (ITransaction tx = app.WriteTransaction())
 			{
-				node = (Node)app.CreateInstance(typeof(Node));
-				node.Name = "A";
-				Node other = node.CreateSubNode();
-				other.Name = "B";
-				user = node.CreateUser();
-				user.Name = "U";
-				foreach (Node n in new Node[] { node, other })
-				{
-					AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
-					right.User = user;
-					right.Node = n;
-				}
+				((Node)app.CreateInstance(typeof(Node))).Name = "A";
 				tx.Commit();
 			}
 
@@ -61,9 +48,7 @@ namespace ixneVio.Tests.Data
 			{
 				using (ITransaction tx = app.WriteTransaction())
 				{
-					AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
-					right.User = user;
-					right.Node = node;
+					((Node)app.CreateInstance(typeof(Node))).Name = "A";
 					tx.Commit();
 				}
 			});
