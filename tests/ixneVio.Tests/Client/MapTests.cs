@@ -44,13 +44,14 @@ namespace ixneVio.Tests.Client
 			// Run Stepped stops before each rule, with the rule focused in the mapping tree,
 			// until NextStep is clicked.
 			TreeList mapping = ClientServer.Field<TreeList>(debugger, "tlMapping");
+			BarItem next = ClientServer.Field<BarItem>(debugger, "biMapNextStep");
 			ArrayList stops = new ArrayList();
 			Timer user = new Timer();
 			user.Interval = 50;
 			user.Tick += delegate
 			{
 				if (mapping.FocusedNode != null && !stops.Contains(mapping.FocusedNode.Tag)) stops.Add(mapping.FocusedNode.Tag);
-				ClientServer.Field<BarItem>(debugger, "biMapNextStep").PerformClick(null);
+				next.PerformClick(null);
 			};
 			user.Start();
 			ClientServer.Click(debugger, "biRunStepped");
