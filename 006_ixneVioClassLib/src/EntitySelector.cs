@@ -153,7 +153,7 @@ namespace ixneVio.ClassLib
 			{
 				//Find partner if partner ID is given an reduce selection to that partner:
 				Partner selectedPartner = FindPartner(PartnerTNr);
-				if (selectedPartner != null)
+				if (selectedPartner is not null)
 					lc.Info("Entities for partner {0} only",selectedPartner.Name);
 				
 				// The state limits apply to message, attachment, interchange and document. A
@@ -241,7 +241,7 @@ namespace ixneVio.ClassLib
 						return false;
 
 					TypeSet ts = part.FindTypeSet(d.Message.Direction, d.EntityType, SelectEntityType);
-					if (ts != null) // we have found a typeset from this document to the target entity type, so we accept it
+					if (ts is not null) // we have found a typeset from this document to the target entity type, so we accept it
 						return true;
 					else
 						return false;

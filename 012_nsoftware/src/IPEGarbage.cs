@@ -109,7 +109,7 @@ internal struct ParseState
 {
   internal int Position;
   internal int Length;
-  internal IntPtr Handle;
+  internal nint Handle;
   internal ByteHandle Buffer;
   internal unsafe void* Context;
   internal int Line;

@@ -9,7 +9,7 @@ namespace core {
 internal struct NativeHandle
 {
   internal int Size;
-  internal IntPtr Pointer;
+  internal nint Pointer;
 }
 
 internal struct ByteHandle
@@ -43,9 +43,9 @@ internal struct CallbackInfo
 {
   internal int Id;
   internal int Flags;
-  internal IntPtr Target;
+  internal nint Target;
   internal ipe67b0.ec Callback;
-  internal IntPtr Context;
+  internal nint Context;
 }
 
 }

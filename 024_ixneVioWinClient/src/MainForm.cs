@@ -60,12 +60,12 @@ namespace ixneVio.WinClient
 		public MainForm(GuiControlContext context)
 		{
 			_context = context;
+			ApplicationSpace.DefaultApplicationSpace = _context.AppSpace;
 			InitializeComponent();
 			_context.MyContainer = _pnlView;
 			_context.OnRequestObjectView += new RequestObjectViewHandler(Context_OnRequestObjectView);
 			_context.OnNavigateTo += new NavigationHandler(Context_OnNavigateTo);
 			this.Text = "ixneVio - " + _context.Session.UserName + "@" + _context.Session.NodeName;
-			ApplicationSpace.DefaultApplicationSpace = _context.AppSpace;
 			using (_context.App.ReadTransaction())
 			{
 				_vwApplication.DataInstance = _context.App;

@@ -215,7 +215,7 @@ namespace ixneVio.ClassLib.Jobs
 			// The partner's type set takes precedence. The named mapping is the fallback when no
 			// partner or no type set exists.
 			case MappingSelectionStrategy.ByPartnersPreference:
-				if (p != null)
+				if (p is not null)
 				{
 					TypeSet ts = p.FindTypeSet(direction, sourceEntityType, TargetEntityType);
 					if (ts != null)
