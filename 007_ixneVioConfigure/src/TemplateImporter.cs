@@ -115,7 +115,7 @@ namespace ixneVio.Configure
         void AddFiles(string path, string pattern)
         {
             DirectoryInfo di = new DirectoryInfo(path);
-            FileInfo[] files = di.GetFiles(pattern);
+            FileInfo[] files = Array.FindAll(di.GetFiles(), f => string.Equals(f.Extension, Path.GetExtension(pattern), StringComparison.OrdinalIgnoreCase));
 
             foreach (FileInfo fi in files)
             {

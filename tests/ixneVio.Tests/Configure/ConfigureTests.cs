@@ -139,8 +139,21 @@ namespace ixneVio.Tests.Configure
 			string templates = Directory.CreateDirectory(Path.Combine(dir, "Templates")).FullName;
 			using (ITransaction t = app.WriteTransaction())
 			{
-				ixneVio.Data.MessageBox box = ((Node)Find(app, typeof(Node), "System")[0]).CreateMessageBox();
+				Node node = (Node)Find(app, typeof(Node), "System")[0];
+				ixneVio.Data.MessageBox box = node.CreateMessageBox();
 				box.Name = "Inbox";
+				JobDef jd = node.CreateJobDef();
+				User admin = (User)Find(app, typeof(User), "Admin")[0];
+				jd.Owner = admin;
+				jd.Job = new ixneVio.ClassLib.Job("Cleanup");
+				jd.SaveJob();
+				MapDef md = node.CreateMapping();
+				md.Owner = admin;
+				md.Mapping = new ixneVio.ClassLib.Maps.Mapping("Orders");
+				md.SaveMapping();
+				// named as the client's export names them
+				ixneVio.BaseLib.XmlSerializer.Serialize(templates + "/" + jd.Name + ".ejobXml", jd.Job);
+				ixneVio.BaseLib.XmlSerializer.Serialize(templates + "/" + md.Name + ".emapXml", md.Mapping);
 				t.Commit();
 				Assert.True(CommandTools.ExportMessageBox(new ArrayList(new object[] { box }), Path.Combine(templates, "MessageBoxes.xml"), app));
 			}
@@ -149,7 +162,11 @@ namespace ixneVio.Tests.Configure
 			Assert.Equal(0, Run(dir, "/CmdMode:New", "/DbTyp:SQLite", "/DbConnectionStr:Source=fresh.db3;New=True;Version=3;", "/TemplateDir:Templates", "/SilentMode:True"));
 			app = Open(Path.Combine(dir, "fresh.db3"));
 			using (app.ReadTransaction())
+			{
 				Assert.Equal("System", ((ixneVio.Data.MessageBox)Find(app, typeof(ixneVio.Data.MessageBox), "Inbox")[0]).Node.Name);
+				Assert.Single(Find(app, typeof(JobDef), "Cleanup"));
+				Assert.Single(Find(app, typeof(MapDef), "Orders"));
+			}
 		}
 
 		[Fact]
