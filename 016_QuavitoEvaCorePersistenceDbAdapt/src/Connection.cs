@@ -303,9 +303,8 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
             sql.Append(EscapeIdentifier(table.Name));
             sql.Append("]");
 
-            SQLiteCommand cmd = _conn.DbConnection.CreateCommand() as SQLiteCommand;
-            cmd.CommandText = sql.ToString();
-            cmd.ExecuteNonQuery();
+            // In the connection's transaction, so that a rollback takes the rename back.
+            _conn.Execute(sql.ToString(), false);
 
             return ReadTable(newName);
         }

@@ -23,5 +23,22 @@ namespace ixneVio.Tests.Persistence
 			Assert.Equal("Added,Node", EvaSqliteTests.Scalar(cs, "SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name)"));
 			Assert.Equal("00112233445566778899AABBCCDDEEFFroot010231.5", EvaSqliteTests.Scalar(cs, "SELECT hex(Oid) || Name || hex(Data) || Level || Amount FROM Node"));
 		}
+
+		[Fact]
+		public void AnUpdateThatFailsHalfWayLeavesTheTablesAsTheyWere()
+		{
+			string cs = EvaSqliteTests.NewDatabase(
+				"CREATE TABLE Node (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50));"
+				+ "CREATE TABLE Other (Oid GUID);"
+				+ "INSERT INTO Node VALUES (X'01', 'A');INSERT INTO Node VALUES (X'02', 'A')");
+			string ddl = Path.GetTempFileName();
+			File.WriteAllText(ddl, "CREATE TABLE Node (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50), CONSTRAINT UNIQUE_Node_Name UNIQUE (Name));\n"
+				+ "CREATE TABLE Other (Oid GUID)\n");
+
+			Assert.ThrowsAny<Quavito.Eva.Core.Persistence.Exception>(() => new Updater(EvaSqliteTests.Adapter, cs, ddl).Update());
+
+			Assert.Equal("Node,Other", EvaSqliteTests.Scalar(cs, "SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name)"));
+			Assert.Equal("01A02A", EvaSqliteTests.Scalar(cs, "SELECT group_concat(hex(Oid) || Name, '') FROM Node"));
+		}
 	}
 }
