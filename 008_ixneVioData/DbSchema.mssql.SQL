@@ -686,12 +686,11 @@ CREATE TABLE MessageBox (
 
 CREATE TABLE Node (
   Oid uniqueidentifier NOT NULL CONSTRAINT PK_Node PRIMARY KEY,
-  Name nvarchar(255) NOT NULL,
+  Name nvarchar(max) NOT NULL,
   ParentNode_oid uniqueidentifier NULL,
   DefaultSystemPartner_oid uniqueidentifier NULL,
   DefaultTemplatePartner_oid uniqueidentifier NULL,
-  Level int NULL CONSTRAINT DF_Node_Level DEFAULT -1,
-  CONSTRAINT UNIQUE_Node_Name UNIQUE (Name)
+  Level int NULL CONSTRAINT DF_Node_Level DEFAULT -1
 );
 
 CREATE TABLE ObjectReference (

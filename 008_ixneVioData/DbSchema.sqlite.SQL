@@ -690,8 +690,7 @@ CREATE TABLE Node (
   ParentNode_oid GUID,
   DefaultSystemPartner_oid GUID,
   DefaultTemplatePartner_oid GUID,
-  Level INTEGER DEFAULT -1,
-  CONSTRAINT UNIQUE_Node_Name UNIQUE (Name)
+  Level INTEGER DEFAULT -1
 );
 
 CREATE TABLE ObjectReference (

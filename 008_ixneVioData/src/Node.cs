@@ -29,7 +29,6 @@ namespace ixneVio.Data
 			get { return  (Application)_data.Application; }
 		}
 
-		[Constraint("UNIQUE_Node_Name", ConstraintTypes.Unique)]
 		[PersistentField("Name"), ResourceAttribute("SingleName", ResourceType.String, "AppSingleCaption"), ResourceAttribute("SingleIcon", ResourceType.Icon, "AppSingleIcon"), VisibilityContext("Default", 1), ManagedField(Mandatory=true, Default="[Unnamed]"), Column("Name", Mandatory=true)]
 		public string Name
 		{

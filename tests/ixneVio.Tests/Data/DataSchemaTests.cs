@@ -35,12 +35,25 @@ namespace ixneVio.Tests.Data
 		}
 
 		[Fact]
-		public void SecondNodeWithTheSameNameIsRefused()
+		public void SecondAccessRightOfAUserOnTheSameNodeIsRefused()
 		{
 			Application app = Open(NewDatabase());
+			Node node;
+			User user;
 			using (ITransaction tx = app.WriteTransaction())
 			{
-				((Node)app.CreateInstance(typeof(Node))).Name = "A";
+				node = (Node)app.CreateInstance(typeof(Node));
+				node.Name = "A";
+				Node other = node.CreateSubNode();
+				other.Name = "B";
+				user = node.CreateUser();
+				user.Name = "U";
+				foreach (Node n in new Node[] { node, other })
+				{
+					AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
+					right.User = user;
+					right.Node = n;
+				}
 				tx.Commit();
 			}
 
@@ -48,7 +61,9 @@ namespace ixneVio.Tests.Data
 			{
 				using (ITransaction tx = app.WriteTransaction())
 				{
-					((Node)app.CreateInstance(typeof(Node))).Name = "A";
+					AccessRight right = (AccessRight)app.CreateInstance(typeof(AccessRight));
+					right.User = user;
+					right.Node = node;
 					tx.Commit();
 				}
 			});

@@ -32,7 +32,7 @@ namespace ixneVio.Tests.Persistence
 				+ "CREATE TABLE Other (Oid GUID);"
 				+ "INSERT INTO Node VALUES (X'01', 'A');INSERT INTO Node VALUES (X'02', 'A')");
 			string ddl = Path.GetTempFileName();
-			File.WriteAllText(ddl, "CREATE TABLE Node (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50), CONSTRAINT UNIQUE_Node_Name UNIQUE (Name));\n"
+			File.WriteAllText(ddl, "CREATE TABLE Node (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50) UNIQUE);\n"
 				+ "CREATE TABLE Other (Oid GUID)\n");
 
 			Assert.ThrowsAny<Quavito.Eva.Core.Persistence.Exception>(() => new Updater(EvaSqliteTests.Adapter, cs, ddl).Update());
