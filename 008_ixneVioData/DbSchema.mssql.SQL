@@ -531,7 +531,7 @@ CREATE TABLE Interchange (
   EdiReference nvarchar(max) NULL,
   Partner_oid uniqueidentifier NULL,
   OwnLocation_oid uniqueidentifier NULL,
-  RawContent nvarchar(4096) NULL,
+  RawContent nvarchar(max) NULL,
   State smallint NULL,
   TaskState smallint NULL,
   SequenceNumber int NULL,
