@@ -2,7 +2,9 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.SideBar;
+using DevExpress.SideBar.Designer;
 using DevExpress.SideBar.Objects;
+using Quavito.Gui.Controls;
 using Xunit;
 
 namespace ixneVio.Tests.SideBar
@@ -57,6 +59,31 @@ namespace ixneVio.Tests.SideBar
 				bar.ClickAt(bar.Find(SideBarHitTest.Link, off));
 				Assert.Equal(new object[] { second, link }, log.ToArray());
 				Assert.Same(link, bar.StuckLink);
+			}
+		}
+
+		[Fact]
+		public void DesignerWindowsAndLogoPanelOpen()
+		{
+			SideBarCtl bar = new SideBarCtl();
+			bar.Groups[bar.Groups.Add()].Links.Add(bar.Items.Add());
+			using (frmEditor editor = new frmEditor())
+			using (frmAbout about = new frmAbout("XtraSideBar"))
+			using (Form host = new Form())
+			{
+				editor.InitControl(bar);
+				LinkDesigner links = new LinkDesigner();
+				links.InitFrame(new SideBarFrameInit(bar, "Link Designer", null));
+				host.Controls.Add(links);
+				host.Controls.Add(new LogoPanel());
+				editor.Show();
+				about.Show();
+				host.Show();
+				Assert.IsType<MainDesigner>(editor.Controls[0].Controls[0]);
+				Assert.True(editor.Visible && about.Visible && host.Visible);
+				editor.Close();
+				about.Close();
+				host.Close();
 			}
 		}
 	}
