@@ -6,6 +6,18 @@ namespace ixneVio.Api
 	/// </summary>
 	public class MapObjectItem : IMapObjectItem
 	{
+		/// <summary>
+		/// The values of the public fields in member order, each followed by '+', so that two
+		/// items give the same text only when their values are equal (an interchange record is a
+		/// container key).
+		/// </summary>
+		public override string ToString()
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach (System.Reflection.FieldInfo fi in GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+				sb.Append(fi.GetValue(this)).Append('+');
+			return sb.ToString();
+		}
 	}
 
 	/// <summary>

@@ -80,8 +80,8 @@ namespace ixneVio.ClassLib.Analyzers
                                 else if (seg.Name == "ST")
                                 {
                                     _current = new AnsiX12Document(seg, _reader.LastSegmentPosition, _gs);
-                                    // This reads ahead up to MaxScanSegments segments, so after it
-                                    // returns the reader is past the document header.
+                                    // This reads ahead up to SE or MaxScanSegments segments, so after
+                                    // it returns the reader is past the document header.
                                     ReadDocumentValues(_current as AnsiX12Document);
                                 }
                                 break;
@@ -95,9 +95,9 @@ namespace ixneVio.ClassLib.Analyzers
         }
 
         /// <summary>
-        /// Scans at most MaxScanSegments segments after ST. BEG, BSG and BIG all set Begin; if
-        /// several appear, the last one read wins and InitMessageType runs again. Segments consumed
-        /// here are not looked at again by ReadNext, so a GS or ST inside this window is skipped.
+        /// Stops at SE or after MaxScanSegments segments after ST. BEG, BSG and BIG all set Begin;
+        /// if several appear, the last one read wins and InitMessageType runs again. Segments
+        /// consumed here are not looked at again by ReadNext.
         /// </summary>
         void ReadDocumentValues(AnsiX12Document doc)
         {
@@ -128,6 +128,8 @@ namespace ixneVio.ClassLib.Analyzers
                             doc.InitMessageType();
                             break;
                         }
+                    case "SE":
+                        return;
                 }
             }
         }

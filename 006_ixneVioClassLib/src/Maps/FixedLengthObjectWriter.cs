@@ -142,9 +142,9 @@ namespace ixneVio.ClassLib.Maps
 				}
 				else 
 				{
-					// Numeric types are zero-padded on the left, e.g. 42 at size 5 gives "00042";
-					// everything else is space-padded on the right. A value already longer than
-					// Size is never padded.
+					// Numeric types are zero-padded on the left, after a minus sign, e.g. 42 at size
+					// 5 gives "00042" and -3 gives "-0003"; everything else is space-padded on the
+					// right. A value already longer than Size is never padded.
 					if (mi.DataType.IsValueType 
 						&& (mi.DataType==typeof(int) 
 						|| mi.DataType==typeof(double) 
@@ -152,7 +152,7 @@ namespace ixneVio.ClassLib.Maps
 						|| mi.DataType==typeof(float)
 						|| mi.DataType==typeof(short)))
 					{
-						s = s.PadLeft(mi.SizeAttribute.Size, '0');
+						s = s.StartsWith("-") ? "-" + s.Substring(1).PadLeft(mi.SizeAttribute.Size - 1, '0') : s.PadLeft(mi.SizeAttribute.Size, '0');
 					}
 					else 
 					{

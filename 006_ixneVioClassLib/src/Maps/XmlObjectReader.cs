@@ -282,8 +282,8 @@ namespace ixneVio.ClassLib.Maps
 					}
 					// go up
 					_curObj = _curObj.Parent;
-					// Reading stops once the walk reaches the root or above.
-					if (_curObj == null || _curObj.Parent == null)
+					// Reading stops once the walk goes above the root.
+					if (_curObj == null)
 						return false;
 					break;
 
