@@ -1549,6 +1549,18 @@ namespace ixneVio.GuiControls
 		{
 			Map.OnDebugNextStep += new DebugNextStepEventHandler(Map_OnDebugNextStep);
 
+			// the stepped run starts on a target of its own, as Run does
+			if( _curSourceDocSet != null )
+				Map.InitializeExecute( _curSourceDocSet );
+			else
+				Map.InitializeExecute( _curSource );
+			Map.CreateNewTargetDocument();
+			_curTarget = Map.TargetDoc;
+			tlTargetObject.ClearNodes();
+			DevExpress.XtraTreeList.Nodes.TreeListNode tn = tlTargetObject.AppendNode( new Object[]{ _curTarget.Root.Name }, null );
+			tn.Tag = _curTarget.Root;
+			_curTarget.Root.Tag = tn;
+
 			// make attach to Changes of TargetObject
 			Map.TargetDoc.OnElementInserted += new ElementEventHandler(TargetDoc_OnElementInserted);
 			Map.TargetDoc.OnCurrentSet += new ElementEventHandler(TargetDoc_OnCurrentSet);
@@ -1869,7 +1881,7 @@ namespace ixneVio.GuiControls
 				MessageBox.Show( Ex.Message );
 				return;
 			}
-			// a stepped run goes over the source and target documents of this run
+			// a stepped run goes over the source document of this run
 			biRunStepped.Enabled = true;
 
 			//direct message

@@ -106,6 +106,7 @@ namespace ixneVio.WinClient
 			this._vwApplication.Description = "Application view";
 			this._vwApplication.HostingControl = this;
 			this._tvaObjects.Component = this._tvObjects;
+			this._tvaObjects.CommandCreationStrategy = new TreeCommandCreationStrategyMetaField(this._tvaObjects);
 			this._tvaObjects.Field = "Node";
 			this._tvaObjects.ShowRootReference = true;
 			this.ClientSize = new System.Drawing.Size(960, 640);
@@ -171,6 +172,7 @@ namespace ixneVio.WinClient
 				}
 			}
 			DefaultGridControl vc = new DefaultGridControl();
+			vc.MainView.DataType = owner.GetType();
 			vc.SelectedField = field;
 			_context.ShowControl(vc, owner);
 			return vc;
@@ -182,8 +184,8 @@ namespace ixneVio.WinClient
 			if (data == null) return;
 			if (data.Instance != null)
 				ShowObject(data.Instance);
-			else if (data.StructureField != null && data.Parent != null)
-				ShowCollection(data.Parent, data.StructureField.Name);
+			else if (data.NodeType == NodeType.StructureNode)
+				ShowCollection(data.Parent, data.ParentField.Name);
 		}
 
 		private void Context_OnRequestObjectView(object sender, RequestObjectViewArgs args)

@@ -390,7 +390,7 @@ namespace ixneVio.ClassLib.Maps
 		/// <summary>
 		/// Each call adds another target document to the set and makes it the current TargetDoc.
 		/// </summary>
-		internal MapObjectElement CreateNewTargetDocument()
+		public MapObjectElement CreateNewTargetDocument()
 		{
 			MapObjectDocument mod = new MapObjectDocument (TargetObjectMeta);
 			_TargetDoc	= mod;

@@ -466,6 +466,8 @@ namespace ixneVio.GuiControls.Controls
       // The type picked here is persisted as SourceType right away, in its own write transaction,
       // independent of saving the layout.
       Type t = (Type)SelectorForm.Select(ixneVio.BaseLib.PluginManager.GetTypesByInterface("IMapObjectRoot"), "FullName");
+      if (t == null)
+        return;
       oj = new ixneVio.ClassLib.Maps.MapObjectMeta(t);
 
       object sampleObject = oj.Root.GetSample();

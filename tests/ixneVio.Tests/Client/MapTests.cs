@@ -56,7 +56,9 @@ namespace ixneVio.Tests.Client
 			user.Start();
 			ClientServer.Click(debugger, "biRunStepped");
 			user.Stop();
-			Assert.Equal(2, target.Root.Elements.Count);
+			// The stepped run fills a target of its own; the Run's target stays as it was.
+			Assert.Single(target.Root.Elements);
+			Assert.Single(ClientServer.Field<MapObjectDocument>(debugger, "_curTarget").Root.Elements);
 			Assert.Equal(new string[] { "BGM", "DE_1225", "DE_1004" }, Array.ConvertAll(stops.ToArray(), r => r is MappingRule ? ((MappingRule)r).Target : ((MappingRuleSet)r).Target));
 		}
 	}
