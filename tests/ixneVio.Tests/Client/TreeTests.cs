@@ -71,6 +71,8 @@ namespace ixneVio.Tests.Client
 
 			// The new partner is shown in the folder; the user opens it, names it and saves it.
 			create.PerformClick();
+			folder = Folder("TradingPartners");
+			folder.Expand();
 			Assert.Equal(shown.Count + 1, folder.Nodes.Count);
 			TreeNode added = null;
 			using (ClientServer.Form.Context.App.ReadTransaction())
