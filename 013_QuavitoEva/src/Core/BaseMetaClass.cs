@@ -642,6 +642,35 @@ namespace Quavito.Eva.Core
 			ValidateInstanceChange(managedInstance, changedField, true);
 		}
 
+		/// <summary>
+		/// Runs at commit for every created and changed instance: the OnCommit methods of this class
+		/// and its base classes (an inherited method once), then the commit validators of the fields
+		/// and of the class. A failure is thrown on to the commit, which then rolls back.
+		/// </summary>
+		internal void CommitInstance(object managedInstance)
+		{
+			ArrayList invoked = new ArrayList();
+			for (IMetaClass metaClass = this; metaClass != null; metaClass = metaClass.BaseClass)
+			{
+				foreach (IMethod method in metaClass.Methods.GetMethodsByType(MethodType.OnCommit))
+				{
+					if (!invoked.Contains(method.Reflector.Method.GetBaseDefinition().MethodHandle))
+					{
+						invoked.Add(method.Reflector.Method.GetBaseDefinition().MethodHandle);
+						method.Invoke(managedInstance);
+					}
+				}
+			}
+			for (IMetaClass metaClass = this; metaClass != null; metaClass = metaClass.BaseClass)
+			{
+				foreach (IMetaField metaField in metaClass.MetaFields)
+				{
+					Validate(metaField.Validators.GetValidatorsByType(ValidatorType.Commit), managedInstance);
+				}
+			}
+			Validate(this.Validators.GetValidatorsByType(ValidatorType.Commit), managedInstance);
+		}
+
 		private static void Validate(IFieldValidator[] validators, object managedInstance)
 		{
 			foreach (IFieldValidator validator in validators)

@@ -81,6 +81,13 @@ namespace ixneVio.Tests.Data
 			return last;
 		}
 
+		/// <summary>A field whose value the commit checks against its value set: it takes the first value of the set.</summary>
+		private static bool CommitChecked(Application app, Type type, string field)
+		{
+			IMetaFieldCollection fields = app[type].MetaFields;
+			return fields.Contains(field) && fields[field].Validators.GetValidatorsByType(Quavito.Eva.ValidatorType.Commit).Length > 0;
+		}
+
 		/// <summary>
 		/// One instance of the type, made as a part of its container where it has one, with every
 		/// column field set and every mandatory reference filled with an instance of its own.
@@ -104,8 +111,9 @@ namespace ixneVio.Tests.Data
 				if (f == null || c == null || c.Oid)
 					continue;
 				if (!p.IsDefined(typeof(ReferenceAttribute), false))
-					data[f.Name] = Sample(p.PropertyType);
-				else if (c.Mandatory && data[f.Name] == null)
+					data[f.Name] = CommitChecked(app, type, p.Name) ? app[type].MetaFields[p.Name].GetValueSet(instance).Head : Sample(p.PropertyType);
+				// a listener stamps its CoreEventListener when it is committed
+				else if ((c.Mandatory || p.PropertyType == typeof(CoreEventListener)) && data[f.Name] == null)
 					data[f.Name] = Make(app, p.PropertyType, made);
 			}
 			return instance;

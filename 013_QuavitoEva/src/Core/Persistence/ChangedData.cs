@@ -768,6 +768,10 @@ namespace Quavito.Eva.Core.Persistence
 								metaClass.CallbackHandler.Execute(
 									data, Goma.CallbackType.BeforeCreate);
 							}
+							if (metaClass.EvaMetaClass != null)
+							{
+								metaClass.EvaMetaClass.CommitInstance(data.Instance);
+							}
 						}
 					}
 
@@ -783,6 +787,10 @@ namespace Quavito.Eva.Core.Persistence
 								data[(MetaField)metaClass.ChangedAtFields[i]] = cbTime;
 							}
 							metaClass.CallbackHandler.Execute(data, Goma.CallbackType.BeforeUpdate);
+							if (metaClass.EvaMetaClass != null)
+							{
+								metaClass.EvaMetaClass.CommitInstance(data.Instance);
+							}
 						}
 					}
 
