@@ -22,8 +22,8 @@ namespace nsoftware.core {
     public void b(bool v) { } public void b(byte[] v) { } public void b(int v) { } public void b(ipe67d v) { }
     public void c(byte[] v) { } public void c(ipe67d v) { } public void d(byte[] v) { } public void d(ipe67d v) { }
     public void e(bool v) { } public void e(ipe67d v) { } public void f(bool v) { } public void f(ipe67d v) { } public void g(bool v) { }
-    public ipe67d a() { return ef; } public ipe67d ah() { return ef; } public ipe67d y() { return ef; }
-    public byte[] ab() { return null; } public byte[] z() { return null; } public byte[] ae() { return ipe67d9.b; } public byte[] aj() { return ipe67d9.b; }
+    public ipe67d a() { return ef; } public ipe67d ae() { return ef; } public ipe67d ah() { return ef; } public ipe67d y() { return ef; }
+    public byte[] ab() { return null; } public byte[] z() { return null; } public byte[] aj() { return ipe67d9.b; }
     public byte[] c(int i) { return ipe67d9.b; } public byte[] e() { return ipe67d9.b; } public byte[] g() { return ipe67d9.b; }
     public int af() { return 0; } public int i() { return 0; }
     public bool ai() { return false; } public bool t() { return false; }

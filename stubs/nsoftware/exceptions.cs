@@ -26,6 +26,38 @@ namespace nsoftware.core {
   internal class ipe67bz : ipe67y { public ipe67bz(int code) : base(code) { } public ipe67bz(int code, ipe67d m) : base(code, m) { } }
   internal class ipe67as : ipe67y { public ipe67as(int code) : base(code) { } }
 
+  // The error base under the other names some files give it. CodedException (of CodecException,
+  // thrown as ipe67gc) keeps code and message in errorCode and messageText, IPEException (of
+  // IPEIllegalArgumentException) in ErrorCode and ErrorMessage; their subclasses resolve the
+  // message from the code in GetMessage/getErrorMessage, which give the description a().
+  internal class CodedException : ipe67y {
+    protected internal int errorCode;
+    protected internal JavaString messageText;
+    internal CodedException(int code, JavaString message) : base(code, message) { errorCode = code; messageText = message; }
+    public virtual JavaString GetMessage() { return messageText; }
+    public override ipe67d a() { return GetMessage() ?? ipe67d.a(""); }
+  }
+  internal class ipe67gc : CodecException {
+    internal ipe67gc(int code) : base(code) { }
+    internal ipe67gc(int code, ipe67d message) : base(code, JavaString.From(ipe67d.a(message))) { }
+  }
+  internal class IPEException : ipe67y {
+    protected internal int ErrorCode;
+    protected internal JString ErrorMessage;
+    internal IPEException(int code, JString message) : base(code, message) { ErrorCode = code; ErrorMessage = message; }
+    public virtual JString getErrorMessage() { return ErrorMessage; }
+    public override ipe67d a() { return getErrorMessage() ?? ipe67d.a(""); }
+  }
+  // The As1receiver's name for the core error.
+  internal class SynoVelException : ipe67y { internal SynoVelException(ipe67d message) : base(0, message) { } }
+  // The name SynoVelAs3receiverException takes the core error under; it carries the ipe67y over.
+  internal sealed class CoreException {
+    private readonly ipe67y e;
+    private CoreException(ipe67y e) { this.e = e; }
+    public static implicit operator CoreException(ipe67y e) { return e == null ? null : new CoreException(e); }
+    public static implicit operator ipe67y(CoreException c) { return c == null ? null : c.e; }
+  }
+
   // Holds an error raised on another thread until the owner rethrows it.
   internal class ipe67dh : Exception { internal ipe67y a; public ipe67dh(ipe67y e) { a = e; } }
 }

@@ -4,7 +4,7 @@
 using nsoftware.core.j2cs;
 
 namespace nsoftware.core {
-  partial class ipe67fg {
+  partial class ipe67fg : ipe67c9, ipe67gh {
     internal ipe67d b(ipe67d headers) {
       return ipe67d.a(ipe67d.a(bd) + ": " + ipe67d.a(ipe67au.QuoteValue(az())) + "\r\n"
         + ipe67d.a(bc) + ": " + ipe67d.a(ipe67au.QuoteValue(a0())) + "\r\n"

@@ -56,6 +56,30 @@ namespace nsoftware.core.j2cs {
     public static byte[] a(string s) { return s == null ? null : ipe67d.L1.GetBytes(s); }
   }
 
+  // The string class under the other names some files give it, with their factory and converter
+  // methods.
+  internal class JavaString : ipe67d {
+    private JavaString(string s) : base(s) { }
+    public static JavaString From(string s) { return s == null ? null : new JavaString(s); }
+  }
+  internal class JString : ipe67d {
+    private JString(string s) : base(s) { }
+    public static JString FromString(string s) { return s == null ? null : new JString(s); }
+  }
+  internal class synovel : ipe67d {
+    private synovel(string s) : base(s) { }
+    public static synovel fromNETString(string s) { return s == null ? null : new synovel(s); }
+    public static string toNETString(synovel s) { return a(s); }
+  }
+
+  // ipe67a under the other names some files give it.
+  internal static class Bytes {
+    public static string toNETString(byte[] b) { return ipe67a.a(b); }
+    public static byte[] fromNETString(string s) { return ipe67a.a(s); }
+  }
+  internal static class ByteConverter { public static string ToText(byte[] b) { return ipe67a.a(b); } }
+  internal static class StringConverter { public static byte[] ToBytes(string s) { return ipe67a.a(s); } }
+
   // java.util.Vector.
   internal class ipe67i {
     private readonly ArrayList l = new ArrayList();

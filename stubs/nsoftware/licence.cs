@@ -1,27 +1,45 @@
-// Stand-ins for the vendor's licence classes, which are not in the tree and can't be had: the
-// licence manager ipe67a2 finds no key and refuses every request it gets, so nothing passes the
-// check; ipe67e5, ipe67c8 and the About dialog ipe67cp are plain holders.
+// Stand-ins for the vendor's licence classes, which are not in the tree and can't be had. No key
+// is known here, so nothing passes the check: the licence manager ipe67a2 (LicenseHelper and
+// SynoVelActivator where files name it so) refuses every request, and the licences ipe67e5 and
+// ComponentLicense refuse every key, a null one included, so a provider that hands out a licence
+// throws instead. KeyDecoder has no key scheme to decode with and refuses too. ipe67c8 and
+// RuntimeLicenseContext are plain run-time licence contexts, ipe67cp and AboutDialog the About
+// dialog.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace nsoftware.core {
   internal static class ipe67a2 {
-    private static LicenseException Refuse(Type type) { return new LicenseException(type ?? typeof(ipe67a2)); }
+    internal static LicenseException Refuse(Type type) { return new LicenseException(type ?? typeof(ipe67a2)); }
     public static void a(int id, Type type, string initKey) { throw Refuse(type); }
     public static string a(int id, Type type, ref int code) { throw Refuse(type); }
     public static void a(int id, Type type, License license) { throw Refuse(type); }
     public static string a(int id, Type type, ref int code, ref string key, bool flag) { throw Refuse(type); }
     public static string a(int code) { throw Refuse(null); }
   }
+  internal static class LicenseHelper {
+    public static string GetLicenseKey(int id, Type type, ref int code, ref string key, bool flag) { throw ipe67a2.Refuse(type); }
+    public static void RegisterLicense(int id, Type type, License license) { throw ipe67a2.Refuse(type); }
+    public static string GetLicenseInfo(int code) { throw ipe67a2.Refuse(null); }
+  }
+  internal static class SynoVelActivator {
+    public static void CreateInstance(int id, Type type, string initKey) { throw ipe67a2.Refuse(type); }
+    public static void CreateInstance(int id, Type type, ref int code) { throw ipe67a2.Refuse(type); }
+  }
+  internal static class KeyDecoder {
+    public static byte[] Decode(byte[] key) { throw ipe67a2.Refuse(null); }
+  }
 
   internal class ipe67e5 : License {
-    public ipe67e5(byte[] key) { }
+    public ipe67e5(byte[] key) { throw new LicenseException(typeof(ipe67e5)); }
     public override string LicenseKey { get { return null; } }
     public override void Dispose() { }
   }
+  internal class ComponentLicense : ipe67e5 { public ComponentLicense(byte[] key) : base(key) { } }
 
   internal class ipe67c8 : LicenseContext { }
+  internal class RuntimeLicenseContext : LicenseContext { }
 
   internal class ipe67cp : Form {
     public ipe67cp(string text) {
@@ -29,18 +47,18 @@ namespace nsoftware.core {
       Controls.Add(new Label { Text = text, Dock = DockStyle.Fill });
     }
   }
+  internal class AboutDialog : ipe67cp { public AboutDialog(string text) : base(text) { } }
 }
 
 namespace nsoftware.SynoVel {
   using nsoftware.core;
 
-  // The As2receiver provider, shaped like its sibling As1receiverExtraValues: at run time it asks
-  // the licence manager, which refuses.
+  // The As2receiver provider, shaped like its sibling As1receiverExtraValues, except that it asks
+  // the licence manager at run time and at design time alike; the manager refuses.
   internal class As2receiverExtraValues : LicenseProvider {
     public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions) {
-      if (context == null) return null;
-      if (context.UsageMode == LicenseUsageMode.Runtime) ipe67a2.a(92, type, (License)null);
-      return new ipe67e5(null);
+      ipe67a2.a(92, type, (License)null);
+      return null;
     }
   }
 

@@ -64,40 +64,40 @@ namespace nsoftware.SynoVel {
 				obj.d(ipe67d.a(""));
 				obj.k(ipe67d.a(""));
 				obj.e(ipe67d.a("1.0"));
-				((ipe67au)obj).SetAttachmentCount(0);
-				obj.SetCompressionFormat(0);
-				((ipe67au)obj).SetEDIData(new byte[0]);
-				obj.SetEDIFile(ipe67d.a(""));
-				obj.SetEDIType(ipe67d.a("application/edi-x12"));
-				obj.SetEncryptionAlgorithm(ipe67d.a("3DES"));
+				((ipe67au)obj).d(0);
+				obj.n(0);
+				((ipe67au)obj).h(new byte[0]);
+				obj.ai(ipe67d.a(""));
+				obj.an(ipe67d.a("application/edi-x12"));
+				obj.ad(ipe67d.a("3DES"));
 				obj.o(ipe67d.a(""));
 				obj.m(ipe67d.a(""));
 				obj.i(0);
 				obj.h(0);
 				obj.n(ipe67d.a(""));
-				obj.SetLogDirectory(ipe67d.a(""));
-				obj.SetMDNOptions(ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
-				obj.SetMDNTo(ipe67d.a(""));
-				obj.SetMIC(ipe67d.a(""));
+				obj.aa(ipe67d.a(""));
+				obj.aj(ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
+				obj.ab(ipe67d.a(""));
+				obj.z(ipe67d.a(""));
 				obj.b(false);
 				obj.g(ipe67d.a(""));
-				((ipe67au)obj).SetReceiptContent(new byte[0]);
+				((ipe67au)obj).g(new byte[0]);
 				obj.r(ipe67d.a(""));
-				obj.SetMDNReport(ipe67d.a(""));
-				((ipe67au)obj).SetReceiptSignerCert(new byte[0]);
+				obj.aq(ipe67d.a(""));
+				((ipe67au)obj).f(new byte[0]);
 				obj.u(ipe67d.a(""));
 				obj.t(ipe67d.a(""));
-				((ipe67au)obj).SetSigningCertStore(ipe67b5.b(ipe67d.a("MY")));
+				((ipe67au)obj).i(ipe67b5.b(ipe67d.a("MY")));
 				obj.am(ipe67d.a(""));
-				obj.SetSigningCertStoreType(0);
-				obj.SetSigningCertSubject(ipe67d.a(""));
+				obj.e(0);
+				obj.ae(ipe67d.a(""));
 				obj.c(ipe67b5.b(ipe67d.a("MY")));
 				obj.p(ipe67d.a(""));
 				obj.g(0);
 				obj.q(ipe67d.a(""));
 				// This is the only non-zero integer default in the list.
 				obj.f(3);
-				obj.SetSubject(ipe67d.a(""));
+				obj.al(ipe67d.a(""));
 				obj.f(ipe67d.a(""));
 			} catch (ipe67y ee) {}
 
@@ -190,14 +190,14 @@ namespace nsoftware.SynoVel {
 			public String this[int index] {
 				get {
 					try {
-						return ipe67d.a(obj.GetAttachment(index));
+						return ipe67d.a(obj.o(index));
 					}catch (ipe67y ee) { 
 						throw new SynoVelAs3senderException(ee);
 					}
 				}
 				set {
 					try {
-						obj.SetAttachment(index, ipe67d.a(value));
+						obj.e(index, ipe67d.a(value));
 					}catch (ipe67y ee) { 
 						throw new SynoVelAs3senderException(ee);
 					}
@@ -312,12 +312,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(0),Category("AS3Sender"),Description("The number of attachments to the EDI data."),Browsable(true)]
 		public int AttachmentCount {
 			get {
-				int retVal = obj.GetAttachmentCount();
+				int retVal = obj.cd();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetAttachmentCount(value);
+					((ipe67au)obj).d(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -342,12 +342,12 @@ namespace nsoftware.SynoVel {
 			get {
 				// The engine's integer is cast straight to the enum. An out-of-range value becomes
 				// an unnamed enum value rather than an error.
-				As3senderCompressionFormats retVal = (As3senderCompressionFormats) obj.GetCompressionFormat();
+				As3senderCompressionFormats retVal = (As3senderCompressionFormats) obj.b8();
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetCompressionFormat((int)value);
+					obj.n((int)value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -378,12 +378,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The EDI or other data to be sent."),Browsable(false)]
 		public byte[] EDIDataB {
 			get {
-				byte[] retVal = obj.GetEDIData();
+				byte[] retVal = obj.bs();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetEDIData(value);
+					((ipe67au)obj).h(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -395,12 +395,12 @@ namespace nsoftware.SynoVel {
 		[Description("The EDI or other data to be sent."),Browsable(true)]
 		public string EDIData {
 			get {
-				string retVal = ipe67a.a(obj.GetEDIData());
+				string retVal = ipe67a.a(obj.bs());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetEDIData(ipe67a.a(value));
+					((ipe67au)obj).h(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -415,7 +415,7 @@ namespace nsoftware.SynoVel {
 		public void SetEDIData(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.SetEDIData(value, offset, length);
+				obj.f(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -426,12 +426,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The name of the file containing the EDI or other data to be sent."),Browsable(true)]
 		public string EDIFile {
 			get {
-				string retVal = ipe67d.a(obj.GetEDIFile());
+				string retVal = ipe67d.a(obj.ch());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetEDIFile(ipe67d.a(value));
+					obj.ai(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -443,12 +443,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue("application/edi-x12"),Category("AS3Sender"),Description("The MIME type of the data to be sent."),Browsable(true)]
 		public string EDIType {
 			get {
-				string retVal = ipe67d.a(obj.GetEDIType());
+				string retVal = ipe67d.a(obj.bz());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetEDIType(ipe67d.a(value));
+					obj.an(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -460,12 +460,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue("3DES"),Category("AS3Sender"),Description("The algorithm, if any, used to encrypt the EDI data."),Browsable(true)]
 		public string EncryptingAlgorithm {
 			get {
-				string retVal = ipe67d.a(obj.GetEncryptionAlgorithm());
+				string retVal = ipe67d.a(obj.ce());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetEncryptionAlgorithm(ipe67d.a(value));
+					obj.ad(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -590,12 +590,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The path to a directory for logging."),Browsable(true)]
 		public string LogDirectory {
 			get {
-				string retVal = ipe67d.a(obj.GetLogDirectory());
+				string retVal = ipe67d.a(obj.bx());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetLogDirectory(ipe67d.a(value));
+					obj.aa(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -607,7 +607,7 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The log file written."),Browsable(true),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string LogFile {
 			get {
-				string retVal = ipe67d.a(obj.GetLogFile());
+				string retVal = ipe67d.a(obj.b6());
 				return retVal;
 			}
 		}
@@ -616,12 +616,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"),Category("AS3Sender"),Description("Used to indicate the options requested for the MDN receipt."),Browsable(true)]
 		public string MDNOptions {
 			get {
-				string retVal = ipe67d.a(obj.GetMDNOptions());
+				string retVal = ipe67d.a(obj.bp());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetMDNOptions(ipe67d.a(value));
+					obj.aj(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -633,12 +633,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The system to which an MDN should be directed."),Browsable(true)]
 		public string MDNTo {
 			get {
-				string retVal = ipe67d.a(obj.GetMDNTo());
+				string retVal = ipe67d.a(obj.bl());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetMDNTo(ipe67d.a(value));
+					obj.ab(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -650,12 +650,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The Id of the message."),Browsable(false),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string MessageId {
 			get {
-				string retVal = ipe67d.a(obj.GetMessageId());
+				string retVal = ipe67d.a(obj.bk());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.messageId = ipe67d.a(value);
+					obj.y(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -667,12 +667,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The Message Integrity Check(s) (one-way hash) of the outgoing message."),Browsable(true)]
 		public string OriginalContentMIC {
 			get {
-				string retVal = ipe67d.a(obj.GetMIC());
+				string retVal = ipe67d.a(obj.bw());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetMIC(ipe67d.a(value));
+					obj.z(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -718,12 +718,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The entire content of the receipt returned from the server."),Browsable(false)]
 		public byte[] ReceiptContentB {
 			get {
-				byte[] retVal = obj.GetReceiptContent();
+				byte[] retVal = obj.b4();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetReceiptContent(value);
+					((ipe67au)obj).g(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -735,12 +735,12 @@ namespace nsoftware.SynoVel {
 		[Description("The entire content of the receipt returned from the server."),Browsable(true)]
 		public string ReceiptContent {
 			get {
-				string retVal = ipe67a.a(obj.GetReceiptContent());
+				string retVal = ipe67a.a(obj.b4());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetReceiptContent(ipe67a.a(value));
+					((ipe67au)obj).g(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -754,7 +754,7 @@ namespace nsoftware.SynoVel {
 		public void SetReceiptContent(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.SetReceiptContent(value, offset, length);
+				obj.e(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -782,12 +782,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The MDN returned in the receipt."),Browsable(true)]
 		public string ReceiptMDN {
 			get {
-				string retVal = ipe67d.a(obj.GetMDNReport());
+				string retVal = ipe67d.a(obj.by());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetMDNReport(ipe67d.a(value));
+					obj.aq(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -799,7 +799,7 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The human-readable message returned in the receipt."),Browsable(true),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string ReceiptMessage {
 			get {
-				string retVal = ipe67d.a(obj.GetReceiptMessage());
+				string retVal = ipe67d.a(obj.b1());
 				return retVal;
 			}
 		}
@@ -808,12 +808,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The full text of the encoded certificate of the receipt signer."),Browsable(false)]
 		public byte[] ReceiptSignerCertB {
 			get {
-				byte[] retVal = obj.GetReceiptSignerCert();
+				byte[] retVal = obj.cc();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetReceiptSignerCert(value);
+					((ipe67au)obj).f(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -825,12 +825,12 @@ namespace nsoftware.SynoVel {
 		[Description("The full text of the encoded certificate of the receipt signer."),Browsable(true)]
 		public string ReceiptSignerCert {
 			get {
-				string retVal = ipe67a.a(obj.GetReceiptSignerCert());
+				string retVal = ipe67a.a(obj.cc());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetReceiptSignerCert(ipe67a.a(value));
+					((ipe67au)obj).f(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -844,7 +844,7 @@ namespace nsoftware.SynoVel {
 		public void SetReceiptSignerCert(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.SetReceiptSignerCert(value, offset, length);
+				obj.d(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -855,7 +855,7 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("Indicates the protocol used to sign the receipt."),Browsable(true),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string ReceiptSigningProtocol {
 			get {
-				string retVal = ipe67d.a(obj.GetReceiptSigningProtocol());
+				string retVal = ipe67d.a(obj.cf());
 				return retVal;
 			}
 		}
@@ -864,12 +864,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The (full) certificate of the recipient."),Browsable(false),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public byte[] RecipientCertB {
 			get {
-				byte[] retVal = obj.GetRecipientCert();
+				byte[] retVal = obj.bu();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetRecipientCert(value);
+					((ipe67au)obj).j(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -881,12 +881,12 @@ namespace nsoftware.SynoVel {
 		[Description("The (full) certificate of the recipient."),Browsable(false),DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string RecipientCert {
 			get {
-				string retVal = ipe67a.a(obj.GetRecipientCert());
+				string retVal = ipe67a.a(obj.bu());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetRecipientCert(ipe67a.a(value));
+					((ipe67au)obj).j(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -900,7 +900,7 @@ namespace nsoftware.SynoVel {
 		public void SetRecipientCert(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.SetRecipientCert(value, offset, length);
+				obj.h(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -962,12 +962,12 @@ namespace nsoftware.SynoVel {
 		[Category("AS3Sender"),Description("The certificate store to search for signing certificates."),Browsable(false)]
 		public byte[] SigningCertStoreB {
 			get {
-				byte[] retVal = obj.GetSigningCertStore();
+				byte[] retVal = obj.b7();
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetSigningCertStore(value);
+					((ipe67au)obj).i(value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -979,12 +979,12 @@ namespace nsoftware.SynoVel {
 		[Description("The certificate store to search for signing certificates."),Browsable(true)]
 		public string SigningCertStore {
 			get {
-				string retVal = ipe67a.a(obj.GetSigningCertStore());
+				string retVal = ipe67a.a(obj.b7());
 				return retVal;
 			}
 			set {
 				try { 
-					((ipe67au)obj).SetSigningCertStore(ipe67a.a(value));
+					((ipe67au)obj).i(ipe67a.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -999,7 +999,7 @@ namespace nsoftware.SynoVel {
 		public void SetSigningCertStore(byte[] value, int offset, int length) {
 		
 			try { 
-				obj.SetSigningCertStore(value, offset, length);
+				obj.g(value, offset, length);
 			}
 			catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
@@ -1027,12 +1027,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(As3senderSigningCertStoreTypes.cstUser),Category("AS3Sender"),Description("The type of certificate store for SigningCertStore ."),Browsable(true)]
 		public As3senderSigningCertStoreTypes SigningCertStoreType {
 			get {
-				As3senderSigningCertStoreTypes retVal = (As3senderSigningCertStoreTypes) obj.GetSigningCertStoreType();
+				As3senderSigningCertStoreTypes retVal = (As3senderSigningCertStoreTypes) obj.bv();
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetSigningCertStoreType((int)value);
+					obj.e((int)value);
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -1044,12 +1044,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The subject of the signing certificate."),Browsable(true)]
 		public string SigningCertSubject {
 			get {
-				string retVal = ipe67d.a(obj.GetSigningCertSubject());
+				string retVal = ipe67d.a(obj.bm());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetSigningCertSubject(ipe67d.a(value));
+					obj.ae(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -1298,12 +1298,12 @@ namespace nsoftware.SynoVel {
 		[DefaultValue(""),Category("AS3Sender"),Description("The subject of the message."),Browsable(true)]
 		public string Subject {
 			get {
-				string retVal = ipe67d.a(obj.GetSubject());
+				string retVal = ipe67d.a(obj.b9());
 				return retVal;
 			}
 			set {
 				try { 
-					obj.SetSubject(ipe67d.a(value));
+					obj.al(ipe67d.a(value));
 				}
 				catch (ipe67y e) { 
 					throw new SynoVelAs3senderException(e);
@@ -1350,7 +1350,7 @@ namespace nsoftware.SynoVel {
 		/* AddAttachment Method (AS3Sender Class) */
 		public void AddAttachment(string attachmentFile) {
 			try {
-				obj.AddAttachment(ipe67d.a(attachmentFile));
+				obj.ag(ipe67d.a(attachmentFile));
 			}catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
 			}
@@ -1440,7 +1440,7 @@ namespace nsoftware.SynoVel {
 		/* VerifyReceipt Method (AS3Sender Class) */
 		public void VerifyReceipt() {
 			try {
-				obj.VerifyReceipt();
+				obj.bt();
 			}catch (ipe67y e) { 
 				throw new SynoVelAs3senderException(e);
 			}

@@ -18,9 +18,9 @@ namespace nsoftware.SynoVel {
     /// </summary>
     [LicenseProviderAttribute(typeof(As1receiverExtraValues))]
     [DefaultEvent("OnSSLStatus")]
-     public class As1receiver : System.ComponentModel.Component, core.ipe67c5 {
+     public class As1receiver : System.ComponentModel.Component, core.IDelegateIP {
         #region Private
-        internal core.ipe67gi obj;
+        internal core.Synovel obj;
         private static readonly Object licenseManagerLock = new Object();
         #endregion
 
@@ -124,7 +124,7 @@ namespace nsoftware.SynoVel {
             // still reaches the license step; some properties may then hold the core's own values
             // instead of those set here.
             try {
-                obj = new core.ipe67gi(this, this);
+                obj = new core.Synovel(this, this);
 
                 // The indexers share the same core object, so they read attachments of whatever
                 // request that object last handled.
@@ -133,47 +133,47 @@ namespace nsoftware.SynoVel {
 
                 // Both certificate stores start as the byte form of the string "MY"; the string
                 // properties CertStore and SSLCertStore show the same value.
-                obj.f(core.ipe67b5.b(j2cs.ipe67d.a("MY")));
-                obj.o(0);
-                obj.ad(j2cs.ipe67d.a(""));
-                obj.w(j2cs.ipe67d.a(""));
-                obj.f(0);
-                obj.n(0);
-                obj.f(j2cs.ipe67d.a(""));
-                obj.e(j2cs.ipe67d.a(""));
-                obj.b(0);
-                obj.a(0);
-                obj.g(j2cs.ipe67d.a(""));
-                obj.l(j2cs.ipe67d.a(""));
-                obj.ab(j2cs.ipe67d.a(""));
-                obj.i(j2cs.ipe67d.a(""));
-                obj.m(0);
-                obj.x(j2cs.ipe67d.a(""));
-                obj.h(0);
-                obj.ae(j2cs.ipe67d.a(""));
-                obj.m(j2cs.ipe67d.a(""));
-                obj.af(j2cs.ipe67d.a(""));
-                obj.z(j2cs.ipe67d.a(""));
+                obj.SetCertStoreB(core.JNILocator.BytesOf(j2cs.synovel.fromNETString("MY")));
+                obj.SetCertStoreType(0);
+                obj.SetCertStorePassword(j2cs.synovel.fromNETString(""));
+                obj.SetCertSubject(j2cs.synovel.fromNETString(""));
+                obj.SetErrorProcessingFlags(0);
+                obj.SetErrorReportingFlags(0);
+                obj.SetFirewallHost(j2cs.synovel.fromNETString(""));
+                obj.SetFirewallPassword(j2cs.synovel.fromNETString(""));
+                obj.SetFirewallPort(0);
+                obj.SetFirewallType(0);
+                obj.SetFirewallUser(j2cs.synovel.fromNETString(""));
+                obj.SetFrom(j2cs.synovel.fromNETString(""));
+                obj.SetLogDirectory(j2cs.synovel.fromNETString(""));
+                obj.SetMailServer(j2cs.synovel.fromNETString(""));
+                obj.SetMDNMICAlgorithm(0);
+                obj.SetMDNReportingUA(j2cs.synovel.fromNETString(""));
+                obj.SetMDNSendingMode(0);
+                obj.SetMDNWarning(j2cs.synovel.fromNETString(""));
+                obj.SetPassword(j2cs.synovel.fromNETString(""));
+                obj.SetReceiptHeaders(j2cs.synovel.fromNETString(""));
+                obj.SetReceiptMessage(j2cs.synovel.fromNETString(""));
                 // An empty array, not null, so the byte-array getters return a zero-length request
                 // before anything is read.
-                obj.h(new byte[0]);
-                obj.y(j2cs.ipe67d.a(""));
-                obj.c(j2cs.ipe67d.a(""));
-                obj.c(core.ipe67b5.b(j2cs.ipe67d.a("MY")));
-                obj.k(j2cs.ipe67d.a(""));
-                obj.c(0);
-                obj.h(j2cs.ipe67d.a(""));
+                obj.SetRequestB(new byte[0]);
+                obj.SetRequestHeaders(j2cs.synovel.fromNETString(""));
+                obj.SetSendTo(j2cs.synovel.fromNETString(""));
+                obj.SetSSLCertStoreB(core.JNILocator.BytesOf(j2cs.synovel.fromNETString("MY")));
+                obj.SetSSLCertStorePassword(j2cs.synovel.fromNETString(""));
+                obj.SetSSLCertStoreType(0);
+                obj.SetSSLCertSubject(j2cs.synovel.fromNETString(""));
                 // This start mode is set as a raw number; the SSLStartMode property maps it to its
                 // enum.
-                obj.d(3);
-                obj.j(j2cs.ipe67d.a(""));
-            } catch ( core.ipe67y e ) {
+                obj.SetSSLStartMode(3);
+                obj.SetUser(j2cs.synovel.fromNETString(""));
+            } catch ( core.SynoVelException e ) {
             }
 
             // An init string, when one is given, takes the place of the license-manager checks
             // below; the local-host test runs only when it is null.
             if (iss != null)
-                core.ipe67a2.a(96, typeof(As1receiver), iss);
+                core.SynoVelActivator.CreateInstance(96, typeof(As1receiver), iss);
             else if (!FromLocalHost()) {
                 // The context swap is used only under ASP.NET and at runtime; at design time or
                 // outside a web request the plain Validate call below runs and its license is kept
@@ -186,7 +186,7 @@ namespace nsoftware.SynoVel {
                         // swap out the CurrentContext
                         LicenseContext oldContext = LicenseManager.CurrentContext;
                         try {
-                            LicenseManager.CurrentContext = new core.ipe67c8();
+                            LicenseManager.CurrentContext = new core.RuntimeLicenseContext();
                             // Validate re-enters the license provider named on this class; locking
                             // the context with a private key object lets that nested call proceed,
                             // and only the same key can unlock it.
@@ -195,7 +195,7 @@ namespace nsoftware.SynoVel {
                         }
                         catch (Exception ex) {
                             int res = 0;
-                            core.ipe67a2.a(96, typeof(As1receiver), ref res);
+                            core.SynoVelActivator.CreateInstance(96, typeof(As1receiver), ref res);
                         } finally {
                             // Unlocking in finally releases the context even when Validate throws,
                             // so later constructions in the process are not blocked by a leftover
@@ -288,20 +288,20 @@ namespace nsoftware.SynoVel {
         /// Each Fire method builds its event args only when a handler is attached, and any
         /// exception thrown by the handler is swallowed so it never propagates back into the core.
         /// </summary>
-        void core.ipe67c5.a(j2cs.ipe67d connectionEvent, int statusCode, j2cs.ipe67d description) {
+        void core.IDelegateIP.FireConnectionStatus(j2cs.synovel connectionEvent, int statusCode, j2cs.synovel description) {
             if (OnConnectionStatus != null) {
                 As1receiverConnectionStatusEventArgs e = new As1receiverConnectionStatusEventArgs();
-                e._ConnectionEvent = j2cs.ipe67d.a(connectionEvent);
+                e._ConnectionEvent = j2cs.synovel.toNETString(connectionEvent);
                 // The box-and-cast only converts the primitive; it does not alter the value.
                 e._StatusCode = (System.Int32)((object)statusCode);
-                e._Description = j2cs.ipe67d.a(description);
+                e._Description = j2cs.synovel.toNETString(description);
                 try {
                     OnConnectionStatus(this, e);
                 } catch(Exception) {}
             }
         }
         
-        void core.ipe67c5.a() {
+        void core.IDelegateIP.FireEndTransfer() {
             if (OnEndTransfer != null) {
                 As1receiverEndTransferEventArgs e = new As1receiverEndTransferEventArgs();
                 try {
@@ -310,40 +310,40 @@ namespace nsoftware.SynoVel {
             }
         }
         
-        void core.ipe67c5.b(int errorCode, j2cs.ipe67d description) {
+        void core.IDelegateIP.FireError(int errorCode, j2cs.synovel description) {
             if (OnError != null) {
                 As1receiverErrorEventArgs e = new As1receiverErrorEventArgs();
                 e._ErrorCode = (System.Int32)((object)errorCode);
-                e._Description = j2cs.ipe67d.a(description);
+                e._Description = j2cs.synovel.toNETString(description);
                 try {
                     OnError(this, e);
                 } catch(Exception) {}
             }
         }
         
-        void core.ipe67c5.a(j2cs.ipe67d field, j2cs.ipe67d value) {
+        void core.IDelegateIP.FireHeader(j2cs.synovel field, j2cs.synovel value) {
             if (OnHeader != null) {
                 As1receiverHeaderEventArgs e = new As1receiverHeaderEventArgs();
-                e._Field = j2cs.ipe67d.a(field);
-                e._Value = j2cs.ipe67d.a(value);
+                e._Field = j2cs.synovel.toNETString(field);
+                e._Value = j2cs.synovel.toNETString(value);
                 try {
                     OnHeader(this, e);
                 } catch(Exception) {}
             }
         }
 
-        void core.ipe67c5.a(int direction, j2cs.ipe67d message) {
+        void core.IDelegateIP.FirePITrail(int direction, j2cs.synovel message) {
             if (OnPITrail != null) {
                 As1receiverPITrailEventArgs e = new As1receiverPITrailEventArgs();
                 e._Direction = (System.Int32)((object)direction);
-                e._Message = j2cs.ipe67d.a(message);
+                e._Message = j2cs.synovel.toNETString(message);
                 try {
                     OnPITrail(this, e);
                 } catch(Exception) {}
             }
         }
         
-        void core.ipe67c5.b() {
+        void core.IDelegateIP.FireStartTransfer() {
             if (OnStartTransfer != null) {
                 As1receiverStartTransferEventArgs e = new As1receiverStartTransferEventArgs();
                 try {
@@ -352,7 +352,7 @@ namespace nsoftware.SynoVel {
             }
         }
         
-        void core.ipe67c5.a(long bytesTransferred) {
+        void core.IDelegateIP.FireTransfer(long bytesTransferred) {
             if (OnTransfer != null) {
                 As1receiverTransferEventArgs e = new As1receiverTransferEventArgs();
                 e._BytesTransferred = (System.Int64)((object)bytesTransferred);
@@ -366,13 +366,13 @@ namespace nsoftware.SynoVel {
         /// accept is a one-element array used as an out slot: its current value seeds e.Accept, and
         /// whatever the handler leaves there is written back.
         /// </summary>
-        void core.ipe67c5.a(byte[] certEncoded, j2cs.ipe67d certSubject, j2cs.ipe67d certIssuer, j2cs.ipe67d status, bool[] accept) {
+        void core.IDelegateIP.FireSSLServerAuthentication(byte[] certEncoded, j2cs.synovel certSubject, j2cs.synovel certIssuer, j2cs.synovel status, bool[] accept) {
             if (OnSSLServerAuthentication != null) {
                 As1receiverSSLServerAuthenticationEventArgs e = new As1receiverSSLServerAuthenticationEventArgs();
                 e._CertEncodedB = (byte[])((object)certEncoded);
-                e._CertSubject = j2cs.ipe67d.a(certSubject);
-                e._CertIssuer = j2cs.ipe67d.a(certIssuer);
-                e._Status = j2cs.ipe67d.a(status);
+                e._CertSubject = j2cs.synovel.toNETString(certSubject);
+                e._CertIssuer = j2cs.synovel.toNETString(certIssuer);
+                e._Status = j2cs.synovel.toNETString(status);
                 // When no handler is attached, accept[0] is left exactly as the core passed it.
                 e._Accept = (bool)((object)accept[0]);
                 try {
@@ -384,10 +384,10 @@ namespace nsoftware.SynoVel {
             }
         }
         
-        void core.ipe67c5.a(j2cs.ipe67d message) {
+        void core.IDelegateIP.FireSSLStatus(j2cs.synovel message) {
             if (OnSSLStatus != null) {
                 As1receiverSSLStatusEventArgs e = new As1receiverSSLStatusEventArgs();
-                e._Message = j2cs.ipe67d.a(message);
+                e._Message = j2cs.synovel.toNETString(message);
                 try {
                     OnSSLStatus(this, e);
                 } catch(Exception) {}
@@ -401,11 +401,11 @@ namespace nsoftware.SynoVel {
         /// Connects to the mail server.
         /// </summary>			
         public void Connect() {
-            // Every service method forwards to the core and rewraps core.ipe67y as
+            // Every service method forwards to the core and rewraps core.SynoVelException as
             // SynoVelAs1receiverException; other exception types pass through unchanged.
             try {
-                obj.a6();
-            } catch (core.ipe67y e) {
+                obj.connect();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -416,8 +416,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void CreateMDNReceipt() {
             try {
-                obj.a2();
-            } catch (core.ipe67y e) {
+                obj.createMDNReceipt();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -428,8 +428,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void DeleteMessage() {
             try {
-                obj.aa();
-            } catch (core.ipe67y e) {
+                obj.deleteMessage();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -440,8 +440,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void Disconnect() {
             try {
-                obj.af();
-            } catch (core.ipe67y e) {
+                obj.disconnect();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -452,8 +452,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ParseHeaders() {
             try {
-                obj.bv();
-            } catch (core.ipe67y e) {
+                obj.parseHeaders();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -464,8 +464,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ParseRequest() {
             try {
-                obj.ch();
-            } catch (core.ipe67y e) {
+                obj.parseRequest();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -476,8 +476,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ProcessRequest() {
             try {
-                obj.a3();
-            } catch (core.ipe67y e) {
+                obj.processRequest();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -488,8 +488,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void ReadRequest() {
             try {
-                obj.aw();
-            } catch (core.ipe67y e) {
+                obj.readRequest();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -500,8 +500,8 @@ namespace nsoftware.SynoVel {
         /// </summary>			
         public void SendResponse() {
             try {
-                obj.ay();
-            } catch (core.ipe67y e) {
+                obj.sendResponse();
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -518,8 +518,8 @@ namespace nsoftware.SynoVel {
             // call both sets and reads depending on the string passed.
             string retval;
             try {
-                retval = j2cs.ipe67d.a(obj.bi(j2cs.ipe67d.a(configurationString)));
-            } catch (core.ipe67y e) {
+                retval = j2cs.synovel.toNETString(obj.config(j2cs.synovel.fromNETString(configurationString)));
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
             return retval;
@@ -534,9 +534,9 @@ namespace nsoftware.SynoVel {
         /// core's state at the moment it is read.
         /// </summary>
         public class AttachmentIndexer {
-            private nsoftware.core.ipe67gi obj;
+            private nsoftware.core.Synovel obj;
             internal AttachmentIndexer(Object obj) {
-                this.obj = (nsoftware.core.ipe67gi) obj;
+                this.obj = (nsoftware.core.Synovel) obj;
             }
             
             /// <summary>
@@ -546,8 +546,8 @@ namespace nsoftware.SynoVel {
             public string this[int index] {
                 get {
                     try {
-                        return j2cs.ipe67d.a(obj.p(index));
-                    } catch (core.ipe67y e) {
+                        return j2cs.synovel.toNETString(obj.getAttachment(index));
+                    } catch (core.SynoVelException e) {
                         throw new SynoVelAs1receiverException(e);
                     }
                 }
@@ -572,23 +572,23 @@ namespace nsoftware.SynoVel {
             // rewrapped.
             get {
                 int retval =
-                    obj.b9();
+                    obj.getAttachmentCount();
                 return retval;
             }
         }
 
 
         public class AttachmentTypeIndexer {
-            private nsoftware.core.ipe67gi obj;
+            private nsoftware.core.Synovel obj;
             internal AttachmentTypeIndexer(Object obj) {
-                this.obj = (nsoftware.core.ipe67gi) obj;
+                this.obj = (nsoftware.core.Synovel) obj;
             }
             
             public string this[int index] {
                 get {
                     try {
-                        return j2cs.ipe67d.a(obj.k(index));
-                    } catch (core.ipe67y e) {
+                        return j2cs.synovel.toNETString(obj.getAttachmentType(index));
+                    } catch (core.SynoVelException e) {
                         throw new SynoVelAs1receiverException(e);
                     }
                 }
@@ -607,13 +607,13 @@ namespace nsoftware.SynoVel {
         public byte[] CertStoreB {
             get {
                 byte[] retval =
-                    obj.bq();
+                    obj.getCertStoreB();
                 return retval;
             }
             set {
                 try {
-                    obj.f(value);
-                } catch (core.ipe67y e) {
+                    obj.SetCertStoreB(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -629,13 +629,13 @@ namespace nsoftware.SynoVel {
             // what the other returns.
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.bq());
+                    j2cs.Bytes.toNETString(obj.getCertStoreB());
                 return retval;
             }
             set {
                 try {
-                    obj.f(j2cs.ipe67a.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetCertStoreB(j2cs.Bytes.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -647,8 +647,8 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void SetCertStore(byte[] value, int offset, int length) {
             try {
-                obj.e(value, offset, length);
-            } catch (core.ipe67y e) {
+                obj.setCertStoreB(value, offset, length);
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -664,13 +664,13 @@ namespace nsoftware.SynoVel {
         public string CertStorePassword {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.b7());
+                    j2cs.synovel.toNETString(obj.getCertStorePassword());
                 return retval;
             }
             set {
                 try {
-                    obj.ad(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetCertStorePassword(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -688,13 +688,13 @@ namespace nsoftware.SynoVel {
             get {
                 // The core integer is cast straight to the enum; a value with no named member
                 // still comes back as that number.
-                As1receiverCertStoreTypes retval = (As1receiverCertStoreTypes) ((int)obj.bn());
+                As1receiverCertStoreTypes retval = (As1receiverCertStoreTypes) ((int)obj.getCertStoreType());
                 return retval;
             }
             set {
                 try {
-                    obj.o((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetCertStoreType((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -711,13 +711,13 @@ namespace nsoftware.SynoVel {
         public string CertSubject {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bz());
+                    j2cs.synovel.toNETString(obj.getCertSubject());
                 return retval;
             }
             set {
                 try {
-                    obj.w(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetCertSubject(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -734,7 +734,7 @@ namespace nsoftware.SynoVel {
         [DefaultValue(As1receiverCompressionFormats.cfNone)]
         public As1receiverCompressionFormats CompressionFormat {
             get {
-                As1receiverCompressionFormats retval = (As1receiverCompressionFormats) ((int)obj.ca());
+                As1receiverCompressionFormats retval = (As1receiverCompressionFormats) ((int)obj.getCompressionFormat());
                 return retval;
             }
         }
@@ -751,15 +751,15 @@ namespace nsoftware.SynoVel {
         public bool Connected {
             get {
                 bool retval =
-                    obj.a7();
+                    obj.getConnected();
                 return retval;
             }
             // Setting Connected goes to the core like any other property, so it can fail with a
             // rewrapped core exception.
             set {
                 try {
-                    obj.a(value);
-                } catch (core.ipe67y e) {
+                    obj.SetConnected(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -776,7 +776,7 @@ namespace nsoftware.SynoVel {
         public byte[] EDIDataB {
             get {
                 byte[] retval =
-                    obj.bi();
+                    obj.getEDIDataB();
                 return retval;
             }
         }
@@ -792,7 +792,7 @@ namespace nsoftware.SynoVel {
             // j2cs.Bytes on each read.
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.bi());
+                    j2cs.Bytes.toNETString(obj.getEDIDataB());
                 return retval;
             }
         }
@@ -809,7 +809,7 @@ namespace nsoftware.SynoVel {
         public string EDIType {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bm());
+                    j2cs.synovel.toNETString(obj.getEDIType());
                 return retval;
             }
         }
@@ -826,7 +826,7 @@ namespace nsoftware.SynoVel {
         public string EncryptionType {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bx());
+                    j2cs.synovel.toNETString(obj.getEncryptionType());
                 return retval;
             }
         }
@@ -842,13 +842,13 @@ namespace nsoftware.SynoVel {
         public int ErrorProcessingFlags {
             get {
                 int retval =
-                    obj.be();
+                    obj.getErrorProcessingFlags();
                 return retval;
             }
             set {
                 try {
-                    obj.f(value);
-                } catch (core.ipe67y e) {
+                    obj.SetErrorProcessingFlags(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -865,13 +865,13 @@ namespace nsoftware.SynoVel {
         public int ErrorReportingFlags {
             get {
                 int retval =
-                    obj.cd();
+                    obj.getErrorReportingFlags();
                 return retval;
             }
             set {
                 try {
-                    obj.n(value);
-                } catch (core.ipe67y e) {
+                    obj.SetErrorReportingFlags(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -888,13 +888,13 @@ namespace nsoftware.SynoVel {
         public string FirewallHost {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.am());
+                    j2cs.synovel.toNETString(obj.getFirewallHost());
                 return retval;
             }
             set {
                 try {
-                    obj.f(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetFirewallHost(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -911,13 +911,13 @@ namespace nsoftware.SynoVel {
         public string FirewallPassword {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.al());
+                    j2cs.synovel.toNETString(obj.getFirewallPassword());
                 return retval;
             }
             set {
                 try {
-                    obj.e(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetFirewallPassword(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -934,13 +934,13 @@ namespace nsoftware.SynoVel {
         public int FirewallPort {
             get {
                 int retval =
-                    obj.ak();
+                    obj.getFirewallPort();
                 return retval;
             }
             set {
                 try {
-                    obj.b(value);
-                } catch (core.ipe67y e) {
+                    obj.SetFirewallPort(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -956,13 +956,13 @@ namespace nsoftware.SynoVel {
         [Browsable(true)]
         public As1receiverFirewallTypes FirewallType {
             get {
-                As1receiverFirewallTypes retval = (As1receiverFirewallTypes) ((int)obj.ah());
+                As1receiverFirewallTypes retval = (As1receiverFirewallTypes) ((int)obj.getFirewallType());
                 return retval;
             }
             set {
                 try {
-                    obj.a((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetFirewallType((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -979,13 +979,13 @@ namespace nsoftware.SynoVel {
         public string FirewallUser {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.aj());
+                    j2cs.synovel.toNETString(obj.getFirewallUser());
                 return retval;
             }
             set {
                 try {
-                    obj.g(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetFirewallUser(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1002,13 +1002,13 @@ namespace nsoftware.SynoVel {
         public string From {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.a9());
+                    j2cs.synovel.toNETString(obj.getFrom());
                 return retval;
             }
             set {
                 try {
-                    obj.l(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetFrom(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1025,13 +1025,13 @@ namespace nsoftware.SynoVel {
         public string LogDirectory {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.b0());
+                    j2cs.synovel.toNETString(obj.getLogDirectory());
                 return retval;
             }
             set {
                 try {
-                    obj.ab(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetLogDirectory(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1049,7 +1049,7 @@ namespace nsoftware.SynoVel {
         public string LogFile {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.by());
+                    j2cs.synovel.toNETString(obj.getLogFile());
                 return retval;
             }
         }
@@ -1066,7 +1066,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageCc {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ae());
+                    j2cs.synovel.toNETString(obj.getMailMessageCc());
                 return retval;
             }
         }
@@ -1083,7 +1083,7 @@ namespace nsoftware.SynoVel {
         public int MailMessageCount {
             get {
                 int retval =
-                    obj.t();
+                    obj.getMailMessageCount();
                 return retval;
             }
         }
@@ -1100,7 +1100,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageDate {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ap());
+                    j2cs.synovel.toNETString(obj.getMailMessageDate());
                 return retval;
             }
         }
@@ -1117,7 +1117,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageFrom {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ao());
+                    j2cs.synovel.toNETString(obj.getMailMessageFrom());
                 return retval;
             }
         }
@@ -1134,7 +1134,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageHeaders {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.c());
+                    j2cs.synovel.toNETString(obj.getMailMessageHeaders());
                 return retval;
             }
         }
@@ -1153,13 +1153,13 @@ namespace nsoftware.SynoVel {
             // DeleteMessage refer to.
             get {
                 int retval =
-                    obj.aq();
+                    obj.getMailMessageNumber();
                 return retval;
             }
             set {
                 try {
-                    obj.e(value);
-                } catch (core.ipe67y e) {
+                    obj.SetMailMessageNumber(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1177,7 +1177,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageReplyTo {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.au());
+                    j2cs.synovel.toNETString(obj.getMailMessageReplyTo());
                 return retval;
             }
         }
@@ -1194,7 +1194,7 @@ namespace nsoftware.SynoVel {
         public int MailMessageSize {
             get {
                 int retval =
-                    obj.@as();
+                    obj.getMailMessageSize();
                 return retval;
             }
         }
@@ -1211,7 +1211,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageSubject {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.e());
+                    j2cs.synovel.toNETString(obj.getMailMessageSubject());
                 return retval;
             }
         }
@@ -1228,7 +1228,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageText {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ar());
+                    j2cs.synovel.toNETString(obj.getMailMessageText());
                 return retval;
             }
         }
@@ -1245,7 +1245,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageTo {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ba());
+                    j2cs.synovel.toNETString(obj.getMailMessageTo());
                 return retval;
             }
         }
@@ -1262,7 +1262,7 @@ namespace nsoftware.SynoVel {
         public string MailMessageUID {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ag());
+                    j2cs.synovel.toNETString(obj.getMailMessageUID());
                 return retval;
             }
         }
@@ -1278,13 +1278,13 @@ namespace nsoftware.SynoVel {
         public string MailServer {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.av());
+                    j2cs.synovel.toNETString(obj.getMailServer());
                 return retval;
             }
             set {
                 try {
-                    obj.i(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetMailServer(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1302,15 +1302,15 @@ namespace nsoftware.SynoVel {
         public string MDN {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bo());
+                    j2cs.synovel.toNETString(obj.getMDN());
                 return retval;
             }
             // MDN is settable as well as readable, so a caller may overwrite what the component
             // generated before it is sent.
             set {
                 try {
-                    obj.aa(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetMDN(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1326,13 +1326,13 @@ namespace nsoftware.SynoVel {
         [Description("The algorithm used to sign the outgoing MDN.")]
         public As1receiverMDNMICAlgorithms MDNMICAlgorithm {
             get {
-                As1receiverMDNMICAlgorithms retval = (As1receiverMDNMICAlgorithms) ((int)obj.b5());
+                As1receiverMDNMICAlgorithms retval = (As1receiverMDNMICAlgorithms) ((int)obj.getMDNMICAlgorithm());
                 return retval;
             }
             set {
                 try {
-                    obj.m((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetMDNMICAlgorithm((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1350,7 +1350,7 @@ namespace nsoftware.SynoVel {
         public string MDNMICValue {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bw());
+                    j2cs.synovel.toNETString(obj.getMDNMICValue());
                 return retval;
             }
         }
@@ -1366,7 +1366,7 @@ namespace nsoftware.SynoVel {
         public byte[] MDNReceiptB {
             get {
                 byte[] retval =
-                    obj.bk();
+                    obj.getMDNReceiptB();
                 return retval;
             }
         }
@@ -1380,7 +1380,7 @@ namespace nsoftware.SynoVel {
         public string MDNReceipt {
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.bk());
+                    j2cs.Bytes.toNETString(obj.getMDNReceiptB());
                 return retval;
             }
         }
@@ -1396,13 +1396,13 @@ namespace nsoftware.SynoVel {
         public string MDNReportingUA {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.cf());
+                    j2cs.synovel.toNETString(obj.getMDNReportingUA());
                 return retval;
             }
             set {
                 try {
-                    obj.x(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetMDNReportingUA(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1418,13 +1418,13 @@ namespace nsoftware.SynoVel {
         [Category("AS1Receiver")]
         public As1receiverMDNSendingModes MDNSendingMode {
             get {
-                As1receiverMDNSendingModes retval = (As1receiverMDNSendingModes) ((int)obj.b4());
+                As1receiverMDNSendingModes retval = (As1receiverMDNSendingModes) ((int)obj.getMDNSendingMode());
                 return retval;
             }
             set {
                 try {
-                    obj.h((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetMDNSendingMode((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1442,7 +1442,7 @@ namespace nsoftware.SynoVel {
         public string MDNTo {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bu());
+                    j2cs.synovel.toNETString(obj.getMDNTo());
                 return retval;
             }
         }
@@ -1458,13 +1458,13 @@ namespace nsoftware.SynoVel {
         public string MDNWarning {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bh());
+                    j2cs.synovel.toNETString(obj.getMDNWarning());
                 return retval;
             }
             set {
                 try {
-                    obj.ae(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetMDNWarning(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1482,7 +1482,7 @@ namespace nsoftware.SynoVel {
         public string MessageId {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bf());
+                    j2cs.synovel.toNETString(obj.getMessageId());
                 return retval;
             }
         }
@@ -1498,13 +1498,13 @@ namespace nsoftware.SynoVel {
         public string Password {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.s());
+                    j2cs.synovel.toNETString(obj.getPassword());
                 return retval;
             }
             set {
                 try {
-                    obj.m(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetPassword(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1521,13 +1521,13 @@ namespace nsoftware.SynoVel {
         public string ReceiptHeaders {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.b6());
+                    j2cs.synovel.toNETString(obj.getReceiptHeaders());
                 return retval;
             }
             set {
                 try {
-                    obj.af(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetReceiptHeaders(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1544,13 +1544,13 @@ namespace nsoftware.SynoVel {
         public string ReceiptMessage {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.br());
+                    j2cs.synovel.toNETString(obj.getReceiptMessage());
                 return retval;
             }
             set {
                 try {
-                    obj.z(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetReceiptMessage(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1567,13 +1567,13 @@ namespace nsoftware.SynoVel {
         [Category("AS1Receiver")]
         public As1receiverReceiptSigningProtocols ReceiptSigningProtocol {
             get {
-                As1receiverReceiptSigningProtocols retval = (As1receiverReceiptSigningProtocols) ((int)obj.cc());
+                As1receiverReceiptSigningProtocols retval = (As1receiverReceiptSigningProtocols) ((int)obj.getReceiptSigningProtocol());
                 return retval;
             }
             set {
                 try {
-                    obj.l((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetReceiptSigningProtocol((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1589,15 +1589,15 @@ namespace nsoftware.SynoVel {
         public byte[] RequestB {
             get {
                 byte[] retval =
-                    obj.b2();
+                    obj.getRequestB();
                 return retval;
             }
             // RequestB, Request and SetRequest all write the same request buffer; the last one
             // called wins.
             set {
                 try {
-                    obj.h(value);
-                } catch (core.ipe67y e) {
+                    obj.SetRequestB(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1611,15 +1611,15 @@ namespace nsoftware.SynoVel {
         public string Request {
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.b2());
+                    j2cs.Bytes.toNETString(obj.getRequestB());
                 return retval;
             }
             // Setting the string form encodes it through j2cs.Bytes; a request with raw binary
             // content should go through RequestB or SetRequest.
             set {
                 try {
-                    obj.h(j2cs.ipe67a.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetRequestB(j2cs.Bytes.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1631,8 +1631,8 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void SetRequest(byte[] value, int offset, int length) {
             try {
-                obj.g(value, offset, length);
-            } catch (core.ipe67y e) {
+                obj.setRequestB(value, offset, length);
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1649,7 +1649,7 @@ namespace nsoftware.SynoVel {
         public string RequestedMICAlgorithms {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.cg());
+                    j2cs.synovel.toNETString(obj.getRequestedMICAlgorithms());
                 return retval;
             }
         }
@@ -1666,7 +1666,7 @@ namespace nsoftware.SynoVel {
         public string RequestedSigningProtocol {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.b3());
+                    j2cs.synovel.toNETString(obj.getRequestedSigningProtocol());
                 return retval;
             }
         }
@@ -1682,13 +1682,13 @@ namespace nsoftware.SynoVel {
         public string RequestHeaders {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bs());
+                    j2cs.synovel.toNETString(obj.getRequestHeaders());
                 return retval;
             }
             set {
                 try {
-                    obj.y(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetRequestHeaders(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1708,7 +1708,7 @@ namespace nsoftware.SynoVel {
             // core keeps that default.
             get {
                 int retval =
-                    obj.bl();
+                    obj.getScanResult();
                 return retval;
             }
         }
@@ -1724,13 +1724,13 @@ namespace nsoftware.SynoVel {
         public string SendTo {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.i());
+                    j2cs.synovel.toNETString(obj.getSendTo());
                 return retval;
             }
             set {
                 try {
-                    obj.c(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSendTo(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1748,7 +1748,7 @@ namespace nsoftware.SynoVel {
         public string SignatureType {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.bg());
+                    j2cs.synovel.toNETString(obj.getSignatureType());
                 return retval;
             }
         }
@@ -1764,15 +1764,15 @@ namespace nsoftware.SynoVel {
         public byte[] SignerCertB {
             get {
                 byte[] retval =
-                    obj.cb();
+                    obj.getSignerCertB();
                 return retval;
             }
             // SignerCertB and SignerCert write the same certificate in the core; either one
             // replaces the other.
             set {
                 try {
-                    obj.d(value);
-                } catch (core.ipe67y e) {
+                    obj.SetSignerCertB(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1787,13 +1787,13 @@ namespace nsoftware.SynoVel {
         public string SignerCert {
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.cb());
+                    j2cs.Bytes.toNETString(obj.getSignerCertB());
                 return retval;
             }
             set {
                 try {
-                    obj.d(j2cs.ipe67a.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSignerCertB(j2cs.Bytes.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1801,8 +1801,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSignerCert(byte[] value, int offset, int length) {
             try {
-                obj.d(value, offset, length);
-            } catch (core.ipe67y e) {
+                obj.setSignerCertB(value, offset, length);
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1818,15 +1818,15 @@ namespace nsoftware.SynoVel {
         public byte[] SSLAcceptServerCertB {
             get {
                 byte[] retval =
-                    obj.ai();
+                    obj.getSSLAcceptServerCertB();
                 return retval;
             }
             // SSLAcceptServerCertB and SSLAcceptServerCert share one value; setting either changes
             // what both return.
             set {
                 try {
-                    obj.b(value);
-                } catch (core.ipe67y e) {
+                    obj.SetSSLAcceptServerCertB(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1841,13 +1841,13 @@ namespace nsoftware.SynoVel {
         public string SSLAcceptServerCert {
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.ai());
+                    j2cs.Bytes.toNETString(obj.getSSLAcceptServerCertB());
                 return retval;
             }
             set {
                 try {
-                    obj.b(j2cs.ipe67a.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSSLAcceptServerCertB(j2cs.Bytes.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1855,8 +1855,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSSLAcceptServerCert(byte[] value, int offset, int length) {
             try {
-                obj.a(value, offset, length);
-            } catch (core.ipe67y e) {
+                obj.setSSLAcceptServerCertB(value, offset, length);
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1872,14 +1872,14 @@ namespace nsoftware.SynoVel {
         public byte[] SSLCertEncodedB {
             get {
                 byte[] retval =
-                    obj.a8();
+                    obj.getSSLCertEncodedB();
                 return retval;
             }
             // The byte and string forms of the encoded certificate share one value in the core.
             set {
                 try {
-                    obj.a(value);
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertEncodedB(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1896,13 +1896,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.ipe67a.a(obj.a8());
+                    j2cs.Bytes.toNETString(obj.getSSLCertEncodedB());
                 return retval;
             }
             set {
                 try {
-                    obj.a(j2cs.ipe67a.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertEncodedB(j2cs.Bytes.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1910,8 +1910,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSSLCertEncoded(byte[] value, int offset, int length) {
             try {
-                obj.b(value, offset, length);
-            } catch (core.ipe67y e) {
+                obj.setSSLCertEncodedB(value, offset, length);
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1926,15 +1926,15 @@ namespace nsoftware.SynoVel {
         public byte[] SSLCertStoreB {
             get {
                 byte[] retval =
-                    obj.z();
+                    obj.getSSLCertStoreB();
                 return retval;
             }
             // The byte and string forms of the SSL store share one value; both start as "MY" from
             // the constructor.
             set {
                 try {
-                    obj.c(value);
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertStoreB(value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1950,13 +1950,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.ipe67a.a(obj.z());
+                    j2cs.Bytes.toNETString(obj.getSSLCertStoreB());
                 return retval;
             }
             set {
                 try {
-                    obj.c(j2cs.ipe67a.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertStoreB(j2cs.Bytes.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -1964,8 +1964,8 @@ namespace nsoftware.SynoVel {
 
         public void SetSSLCertStore(byte[] value, int offset, int length) {
             try {
-                obj.c(value, offset, length);
-            } catch (core.ipe67y e) {
+                obj.setSSLCertStoreB(value, offset, length);
+            } catch (core.SynoVelException e) {
                 throw new SynoVelAs1receiverException(e);
             }
         }
@@ -1983,13 +1983,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.ipe67d.a(obj.g());
+                    j2cs.synovel.toNETString(obj.getSSLCertStorePassword());
                 return retval;
             }
             set {
                 try {
-                    obj.k(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertStorePassword(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2009,14 +2009,14 @@ namespace nsoftware.SynoVel {
             // number.
             get
             {
-                As1receiverSSLCertStoreTypes retval = (As1receiverSSLCertStoreTypes)((int)obj.at());
+                As1receiverSSLCertStoreTypes retval = (As1receiverSSLCertStoreTypes)((int)obj.getSSLCertStoreType());
                 return retval;
             }
             set
             {
                 try {
-                    obj.c((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertStoreType((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2035,13 +2035,13 @@ namespace nsoftware.SynoVel {
             get
             {
                 string retval =
-                    j2cs.ipe67d.a(obj.ac());
+                    j2cs.synovel.toNETString(obj.getSSLCertSubject());
                 return retval;
             }
             set {
                 try {
-                    obj.h(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetSSLCertSubject(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2058,7 +2058,7 @@ namespace nsoftware.SynoVel {
         public byte[] SSLServerCertB {
             get {
                 byte[] retval =
-                    obj.an();
+                    obj.getSSLServerCertB();
                 return retval;
             }
         }
@@ -2072,7 +2072,7 @@ namespace nsoftware.SynoVel {
         public string SSLServerCert {
             get {
                 string retval =
-                    j2cs.ipe67a.a(obj.an());
+                    j2cs.Bytes.toNETString(obj.getSSLServerCertB());
                 return retval;
             }
         }
@@ -2089,7 +2089,7 @@ namespace nsoftware.SynoVel {
         public string SSLServerCertStatus {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.y());
+                    j2cs.synovel.toNETString(obj.getSSLServerCertStatus());
                 return retval;
             }
         }
@@ -2105,13 +2105,13 @@ namespace nsoftware.SynoVel {
         public As1receiverSSLStartModes SSLStartMode {
             // The value written in the constructor is read back through this cast.
             get {
-                As1receiverSSLStartModes retval = (As1receiverSSLStartModes) ((int)obj.ab());
+                As1receiverSSLStartModes retval = (As1receiverSSLStartModes) ((int)obj.getSSLStartMode());
                 return retval;
             }
             set {
                 try {
-                    obj.d((int)value);
-                } catch (core.ipe67y e) {
+                    obj.SetSSLStartMode((int)value);
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }
@@ -2128,13 +2128,13 @@ namespace nsoftware.SynoVel {
         public string User {
             get {
                 string retval =
-                    j2cs.ipe67d.a(obj.ad());
+                    j2cs.synovel.toNETString(obj.getUser());
                 return retval;
             }
             set {
                 try {
-                    obj.j(j2cs.ipe67d.a(value));
-                } catch (core.ipe67y e) {
+                    obj.SetUser(j2cs.synovel.fromNETString(value));
+                } catch (core.SynoVelException e) {
                     throw new SynoVelAs1receiverException(e);
                 }
             }

@@ -89,42 +89,42 @@ namespace nsoftware.SynoVel {
                 // The indexer must be created after obj, because it captures that instance and
                 // never refreshes it.
                 this.AttachmentFile = new AttachmentFileIndexer(this.obj);
-                ((nsoftware.core.ipe67au)this.obj).SetAttachmentCount(0);
-                this.obj.SetCompressionFormat(0);
-                ((nsoftware.core.ipe67au)this.obj).SetEDIData(new System.Byte[0]);
-                this.obj.SetEDIFile(nsoftware.core.j2cs.ipe67d.a(""));
-                this.obj.SetEDIType(nsoftware.core.j2cs.ipe67d.a("application/edi-x12"));
-                this.obj.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a("3DES"));
+                ((nsoftware.core.ipe67au)this.obj).d(0);
+                this.obj.n(0);
+                ((nsoftware.core.ipe67au)this.obj).h(new System.Byte[0]);
+                this.obj.ai(nsoftware.core.j2cs.ipe67d.a(""));
+                this.obj.an(nsoftware.core.j2cs.ipe67d.a("application/edi-x12"));
+                this.obj.ad(nsoftware.core.j2cs.ipe67d.a("3DES"));
                 this.obj.o(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.m(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.i(0);
                 this.obj.h(0);
                 this.obj.n(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.h(nsoftware.core.j2cs.ipe67d.a(""));
-                this.obj.SetLogDirectory(nsoftware.core.j2cs.ipe67d.a(""));
+                this.obj.aa(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.b(nsoftware.core.j2cs.ipe67d.a(""));
                 // This string is the same default shown in MDNOptions' DefaultValue attribute; the
                 // two must stay identical.
-                this.obj.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
-                this.obj.SetMDNTo(nsoftware.core.j2cs.ipe67d.a(""));
-                this.obj.SetMIC(nsoftware.core.j2cs.ipe67d.a(""));
+                this.obj.aj(nsoftware.core.j2cs.ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
+                this.obj.ab(nsoftware.core.j2cs.ipe67d.a(""));
+                this.obj.z(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.g(nsoftware.core.j2cs.ipe67d.a(""));
-                ((nsoftware.core.ipe67au)this.obj).SetReceiptContent(new System.Byte[0]);
+                ((nsoftware.core.ipe67au)this.obj).g(new System.Byte[0]);
                 this.obj.d(nsoftware.core.j2cs.ipe67d.a(""));
-                this.obj.SetMDNReport(nsoftware.core.j2cs.ipe67d.a(""));
-                ((nsoftware.core.ipe67au)this.obj).SetReceiptSignerCert(new System.Byte[0]);
+                this.obj.aq(nsoftware.core.j2cs.ipe67d.a(""));
+                ((nsoftware.core.ipe67au)this.obj).f(new System.Byte[0]);
                 this.obj.c(nsoftware.core.j2cs.ipe67d.a(""));
-                ((nsoftware.core.ipe67au)this.obj).SetSigningCertStore(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
+                ((nsoftware.core.ipe67au)this.obj).i(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
                 this.obj.am(nsoftware.core.j2cs.ipe67d.a(""));
-                this.obj.SetSigningCertStoreType(0);
-                this.obj.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(""));
+                this.obj.e(0);
+                this.obj.ae(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.c(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
                 this.obj.p(nsoftware.core.j2cs.ipe67d.a(""));
                 this.obj.g(0);
                 this.obj.q(nsoftware.core.j2cs.ipe67d.a(""));
                 // 3 is the SSLStartMode default named in that property's attribute.
                 this.obj.f(3);
-                this.obj.SetSubject(nsoftware.core.j2cs.ipe67d.a("AS1 Message"));
+                this.obj.al(nsoftware.core.j2cs.ipe67d.a("AS1 Message"));
                 this.obj.f(nsoftware.core.j2cs.ipe67d.a(""));
             } catch (nsoftware.core.ipe67y) {
             }
@@ -425,14 +425,14 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue(0)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The number of attachments to the EDI data.")]
         public System.Int32 AttachmentCount {
             get {
-                System.Int32 retval = this.obj.GetAttachmentCount();
+                System.Int32 retval = this.obj.cd();
                 return retval;
             }
             // Every setter wraps only ipe67y in the public exception type. Other exceptions from
             // the core, such as argument errors, pass through unwrapped.
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetAttachmentCount(value);
+                    ((nsoftware.core.ipe67au)this.obj).d(value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -461,12 +461,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue(0)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The compression format (if any) to use.")]
         public As1senderCompressionFormats CompressionFormat {
             get {
-                As1senderCompressionFormats retval = (As1senderCompressionFormats) this.obj.GetCompressionFormat();
+                As1senderCompressionFormats retval = (As1senderCompressionFormats) this.obj.b8();
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetCompressionFormat((System.Int32)value);
+                    this.obj.n((System.Int32) value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -499,12 +499,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The EDI or other data to be sent.")]
         public System.Byte[] EDIDataB {
             get {
-                System.Byte[] retval = this.obj.GetEDIData();
+                System.Byte[] retval = this.obj.bs();
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetEDIData(value);
+                    ((nsoftware.core.ipe67au)this.obj).h(value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -517,12 +517,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.Description("The EDI or other data to be sent.")]
         public System.String EDIData {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.GetEDIData());
+                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.bs());
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetEDIData(nsoftware.core.j2cs.ipe67a.a(value));
+                    ((nsoftware.core.ipe67au)this.obj).h(nsoftware.core.j2cs.ipe67a.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -535,7 +535,7 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void SetEDIData(System.Byte[] value, System.Int32 offset, System.Int32 length) {
             try {
-                this.obj.SetEDIData(value, offset, length);
+                this.obj.f(value, offset, length);
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -547,12 +547,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The name of the file containing the EDI or other data to be sent.")]
         public System.String EDIFile {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetEDIFile());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.ch());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetEDIFile(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.ai(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -565,12 +565,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("application/edi-x12")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The MIME type of the data to be sent.")]
         public System.String EDIType {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetEDIType());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bz());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetEDIType(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.an(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -583,12 +583,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("3DES")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The algorithm, if any, used to encrypt the EDI data.")]
         public System.String EncryptingAlgorithm {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetEncryptionAlgorithm());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.ce());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.ad(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -709,12 +709,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The path to a directory for logging.")]
         public System.String LogDirectory {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetLogDirectory());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bx());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetLogDirectory(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.aa(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -727,7 +727,7 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The log file written.")]
         public System.String LogFile {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetLogFile());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.b6());
                 return retval;
             }
         }
@@ -895,12 +895,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("Used to indicate the options requested for the MDN receipt.")]
         public System.String MDNOptions {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetMDNOptions());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bp());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.aj(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -913,12 +913,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The system to which an MDN should be directed.")]
         public System.String MDNTo {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetMDNTo());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bl());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetMDNTo(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.ab(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -931,12 +931,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.DefaultValue("")][System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The Id of the message.")]
         public System.String MessageId {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetMessageId());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bk());
                 return retval;
             }
             set {
                 try {
-                    this.obj.messageId = nsoftware.core.j2cs.ipe67d.a(value);
+                    this.obj.y(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -949,12 +949,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The Message Integrity Check(s) (one-way hash) of the outgoing message.")]
         public System.String OriginalContentMIC {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetMIC());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bw());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetMIC(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.z(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -985,12 +985,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The entire content of the receipt returned from the server.")]
         public System.Byte[] ReceiptContentB {
             get {
-                System.Byte[] retval = this.obj.GetReceiptContent();
+                System.Byte[] retval = this.obj.b4();
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetReceiptContent(value);
+                    ((nsoftware.core.ipe67au)this.obj).g(value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1003,12 +1003,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.Description("The entire content of the receipt returned from the server.")]
         public System.String ReceiptContent {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.GetReceiptContent());
+                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.b4());
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetReceiptContent(nsoftware.core.j2cs.ipe67a.a(value));
+                    ((nsoftware.core.ipe67au)this.obj).g(nsoftware.core.j2cs.ipe67a.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1020,7 +1020,7 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void SetReceiptContent(System.Byte[] value, System.Int32 offset, System.Int32 length) {
             try {
-                this.obj.SetReceiptContent(value, offset, length);
+                this.obj.e(value, offset, length);
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -1050,12 +1050,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The MDN returned in the receipt.")]
         public System.String ReceiptMDN {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetMDNReport());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.by());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetMDNReport(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.aq(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1068,7 +1068,7 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The human-readable message returned in the receipt.")]
         public System.String ReceiptMessage {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetReceiptMessage());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.b1());
                 return retval;
             }
         }
@@ -1079,12 +1079,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The full text of the encoded certificate of the receipt signer.")]
         public System.Byte[] ReceiptSignerCertB {
             get {
-                System.Byte[] retval = this.obj.GetReceiptSignerCert();
+                System.Byte[] retval = this.obj.cc();
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetReceiptSignerCert(value);
+                    ((nsoftware.core.ipe67au)this.obj).f(value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1097,12 +1097,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.Description("The full text of the encoded certificate of the receipt signer.")]
         public System.String ReceiptSignerCert {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.GetReceiptSignerCert());
+                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.cc());
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetReceiptSignerCert(nsoftware.core.j2cs.ipe67a.a(value));
+                    ((nsoftware.core.ipe67au)this.obj).f(nsoftware.core.j2cs.ipe67a.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1111,7 +1111,7 @@ namespace nsoftware.SynoVel {
 
         public void SetReceiptSignerCert(System.Byte[] value, System.Int32 offset, System.Int32 length) {
             try {
-                this.obj.SetReceiptSignerCert(value, offset, length);
+                this.obj.d(value, offset, length);
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -1123,7 +1123,7 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("Indicates the protocol used to sign the receipt.")]
         public System.String ReceiptSigningProtocol {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetReceiptSigningProtocol());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.cf());
                 return retval;
             }
         }
@@ -1134,12 +1134,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The (full) certificate of the recipient.")]
         public System.Byte[] RecipientCertB {
             get {
-                System.Byte[] retval = this.obj.GetRecipientCert();
+                System.Byte[] retval = this.obj.bu();
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetRecipientCert(value);
+                    this.obj.j(value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1152,12 +1152,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)][System.ComponentModel.Description("The (full) certificate of the recipient.")]
         public System.String RecipientCert {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.GetRecipientCert());
+                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.bu());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetRecipientCert(nsoftware.core.j2cs.ipe67a.a(value));
+                    this.obj.j(nsoftware.core.j2cs.ipe67a.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1166,7 +1166,7 @@ namespace nsoftware.SynoVel {
 
         public void SetRecipientCert(System.Byte[] value, System.Int32 offset, System.Int32 length) {
             try {
-                this.obj.SetRecipientCert(value, offset, length);
+                this.obj.h(value, offset, length);
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -1196,12 +1196,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(false)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The certificate store to search for signing certificates.")]
         public System.Byte[] SigningCertStoreB {
             get {
-                System.Byte[] retval = this.obj.GetSigningCertStore();
+                System.Byte[] retval = this.obj.b7();
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetSigningCertStore(value);
+                    ((nsoftware.core.ipe67au)this.obj).i(value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1214,12 +1214,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.Description("The certificate store to search for signing certificates.")]
         public System.String SigningCertStore {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.GetSigningCertStore());
+                System.String retval = nsoftware.core.j2cs.ipe67a.a(this.obj.b7());
                 return retval;
             }
             set {
                 try {
-                    ((nsoftware.core.ipe67au)this.obj).SetSigningCertStore(nsoftware.core.j2cs.ipe67a.a(value));
+                    ((nsoftware.core.ipe67au)this.obj).i(nsoftware.core.j2cs.ipe67a.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1228,7 +1228,7 @@ namespace nsoftware.SynoVel {
 
         public void SetSigningCertStore(System.Byte[] value, System.Int32 offset, System.Int32 length) {
             try {
-                this.obj.SetSigningCertStore(value, offset, length);
+                this.obj.g(value, offset, length);
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -1258,12 +1258,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue(0)][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The type of certificate store for SigningCertStore .")]
         public As1senderSigningCertStoreTypes SigningCertStoreType {
             get {
-                As1senderSigningCertStoreTypes retval = (As1senderSigningCertStoreTypes) this.obj.GetSigningCertStoreType();
+                As1senderSigningCertStoreTypes retval = (As1senderSigningCertStoreTypes) this.obj.bv();
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetSigningCertStoreType((System.Int32)value);
+                    this.obj.e((System.Int32) value);
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1276,12 +1276,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The subject of the signing certificate.")]
         public System.String SigningCertSubject {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetSigningCertSubject());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.bm());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.ae(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1531,12 +1531,12 @@ namespace nsoftware.SynoVel {
         [System.ComponentModel.Browsable(true)][System.ComponentModel.DefaultValue("AS1 Message")][System.ComponentModel.Category("AS1Sender")][System.ComponentModel.Description("The subject of the message.")]
         public System.String Subject {
             get {
-                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.GetSubject());
+                System.String retval = nsoftware.core.j2cs.ipe67d.a(this.obj.b9());
                 return retval;
             }
             set {
                 try {
-                    this.obj.SetSubject(nsoftware.core.j2cs.ipe67d.a(value));
+                    this.obj.al(nsoftware.core.j2cs.ipe67d.a(value));
                 } catch (nsoftware.core.ipe67y ex) {
                     throw new SynoVelAs1senderException(ex);
                 }
@@ -1579,7 +1579,7 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void AddAttachment(System.String attachmentFile) {
             try {
-                this.obj.AddAttachment(nsoftware.core.j2cs.ipe67d.a(attachmentFile));
+                this.obj.ag(nsoftware.core.j2cs.ipe67d.a(attachmentFile));
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -1635,7 +1635,7 @@ namespace nsoftware.SynoVel {
         /// </summary>
         public void VerifyReceipt() {
             try {
-                this.obj.VerifyReceipt();
+                this.obj.bt();
             } catch (nsoftware.core.ipe67y ex) {
                 throw new SynoVelAs1senderException(ex);
             }
@@ -1660,14 +1660,14 @@ namespace nsoftware.SynoVel {
     		public System.String this[System.Int32 index] {
     			get {
     				try {
-    					return nsoftware.core.j2cs.ipe67d.a(this.obj.GetAttachment(index));
+    					return nsoftware.core.j2cs.ipe67d.a(this.obj.o(index));
     				} catch (nsoftware.core.ipe67y ex) {
                         throw new SynoVelAs1senderException(ex);
                     }
     			}
     			set {
     				try {
-    					this.obj.SetAttachment(index, nsoftware.core.j2cs.ipe67d.a(value));
+    					this.obj.e(index, nsoftware.core.j2cs.ipe67d.a(value));
     				} catch (nsoftware.core.ipe67y ex) {
                         throw new SynoVelAs1senderException(ex);
                     }

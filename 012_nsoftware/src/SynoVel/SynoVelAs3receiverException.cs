@@ -12,7 +12,7 @@ namespace nsoftware.SynoVel {
     public SynoVelAs3receiverException() : base() { }
     public SynoVelAs3receiverException(String msg) : base(msg) { }
     public SynoVelAs3receiverException(String msg, System.Exception e) : base(msg, e) { }
-    internal SynoVelAs3receiverException(ipe67y e) : base(e) { }
+    internal SynoVelAs3receiverException(CoreException e) : base(e) { }
   }
   #endregion
 

@@ -96,15 +96,15 @@ AttachmentFile = new AttachmentFileIndexer(obj);
 
         // These calls put the defaults into the core; each must match the DefaultValue attribute
         // on its property, or the designer will serialize values that were never changed.
-        obj.SetAS2From(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetAS2To(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetAS2Version(nsoftware.core.j2cs.ipe67d.a("1.1"));
-        obj.SetAttachmentCount(0);
-        obj.SetCompressionFormat(0);
-        obj.SetEDIData(new byte[0]);
-        obj.SetEDIFile(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetEDIType(nsoftware.core.j2cs.ipe67d.a("application/edi-x12"));
-        obj.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a("3DES"));
+        obj.ah(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.af(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.ap(nsoftware.core.j2cs.ipe67d.a("1.1"));
+        obj.d(0);
+        obj.n(0);
+        obj.h(new byte[0]);
+        obj.ai(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.an(nsoftware.core.j2cs.ipe67d.a("application/edi-x12"));
+        obj.ad(nsoftware.core.j2cs.ipe67d.a("3DES"));
         obj.o(nsoftware.core.j2cs.ipe67d.a(""));
         obj.m(nsoftware.core.j2cs.ipe67d.a(""));
         ((nsoftware.core.ipe67c3)obj).i(0);
@@ -119,26 +119,26 @@ AttachmentFile = new AttachmentFileIndexer(obj);
         obj.a0(nsoftware.core.j2cs.ipe67d.a(""));
         obj.q(0);
         obj.a1(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetLogDirectory(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetMDNDeliveryOption(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.aa(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.ao(nsoftware.core.j2cs.ipe67d.a(""));
         // The default MDN options ask for an optional pkcs7 signed receipt using sha1 or md5, the
         // same text as the MDNOptions DefaultValue.
-        obj.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
-        obj.SetMDNTo(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetMIC(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetReceiptContent(new byte[0]);
-        obj.SetMDNReport(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetReceiptSignerCert(new byte[0]);
-        obj.SetReceiptHeaders(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetSigningCertStore(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
+        obj.aj(nsoftware.core.j2cs.ipe67d.a("signed-receipt-protocol=optional, pkcs7-signature; signed-receipt-micalg=optional, sha1, md5"));
+        obj.ab(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.z(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.g(new byte[0]);
+        obj.aq(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.f(new byte[0]);
+        obj.ak(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.i(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
         obj.am(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetSigningCertStoreType(0);
-        obj.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.e(0);
+        obj.ae(nsoftware.core.j2cs.ipe67d.a(""));
         ((nsoftware.core.ipe67c3)obj).c(nsoftware.core.ipe67b5.b(nsoftware.core.j2cs.ipe67d.a("MY")));
         obj.p(nsoftware.core.j2cs.ipe67d.a(""));
         ((nsoftware.core.ipe67c3)obj).g(0);
         obj.q(nsoftware.core.j2cs.ipe67d.a(""));
-        obj.SetSubject(nsoftware.core.j2cs.ipe67d.a(""));
+        obj.al(nsoftware.core.j2cs.ipe67d.a(""));
         obj.av(nsoftware.core.j2cs.ipe67d.a(""));
         obj.a4(nsoftware.core.j2cs.ipe67d.a("IP*Works! V6 EDI Component - www.componentvendor.example"));
       } catch (nsoftware.core.ipe67y) {
@@ -374,12 +374,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string AS2From {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetAS2From());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.ca());
       return s;
     }
     set {
       try {
-        obj.SetAS2From(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ah(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -393,12 +393,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string AS2To {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetAS2To());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.cb());
       return s;
     }
     set {
       try {
-        obj.SetAS2To(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.af(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -412,12 +412,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string AS2Version {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetAS2Version());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.b0());
       return s;
     }
     set {
       try {
-        obj.SetAS2Version(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ap(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -432,12 +432,12 @@ accept[0] = e._Accept;
   public int AttachmentCount
   {
     get {
-      int i = obj.GetAttachmentCount();
+      int i = obj.cd();
       return i;
     }
     set {
       try {
-        obj.SetAttachmentCount(value);
+        obj.d(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -465,7 +465,7 @@ accept[0] = e._Accept;
     public string this[int index] {
       get {
         try {
-          return nsoftware.core.j2cs.ipe67d.a(obj.GetAttachment(index));
+          return nsoftware.core.j2cs.ipe67d.a(obj.o(index));
         }
         catch(nsoftware.core.ipe67y e){
           throw new SynoVelAs2senderException(e);
@@ -473,7 +473,7 @@ accept[0] = e._Accept;
       }
       set {
         try {
-          obj.SetAttachment(index,nsoftware.core.j2cs.ipe67d.a(value));
+          obj.e(index,nsoftware.core.j2cs.ipe67d.a(value));
         }
         catch(nsoftware.core.ipe67y e){
           throw new SynoVelAs2senderException(e);
@@ -493,12 +493,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public As2senderCompressionFormats CompressionFormat {
     get {
-      As2senderCompressionFormats ret = (As2senderCompressionFormats) obj.GetCompressionFormat();
+      As2senderCompressionFormats ret = (As2senderCompressionFormats) obj.b8();
       return ret;
     }
     set {
       try {
-        obj.SetCompressionFormat((int) value);
+        obj.n((int) value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -511,12 +511,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] EDIDataB {
     get {
-      byte[] b = obj.GetEDIData();
+      byte[] b = obj.bs();
       return b;
     }
     set {
       try {
-        obj.SetEDIData(value);
+        obj.h(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -531,12 +531,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EDIData {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetEDIData());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.bs());
       return s;
     }
     set {
       try {
-        obj.SetEDIData(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.h(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -548,7 +548,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void SetEDIData(byte[] value, int offset, int length) {
     try {
-      obj.SetEDIData(value,offset,length);
+      obj.f(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -561,12 +561,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EDIFile {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetEDIFile());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.ch());
       return s;
     }
     set {
       try {
-        obj.SetEDIFile(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ai(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -580,12 +580,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EDIType {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetEDIType());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bz());
       return s;
     }
     set {
       try {
-        obj.SetEDIType(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.an(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -599,12 +599,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string EncryptingAlgorithm {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetEncryptionAlgorithm());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.ce());
       return s;
     }
     set {
       try {
-        obj.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ad(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -948,12 +948,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string LogDirectory {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetLogDirectory());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bx());
       return s;
     }
     set {
       try {
-        obj.SetLogDirectory(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.aa(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -971,7 +971,7 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string LogFile {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetLogFile());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.b6());
       return s;
     }
   }
@@ -982,12 +982,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string MDNDeliveryOption {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNDeliveryOption());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bn());
       return s;
     }
     set {
       try {
-        obj.SetMDNDeliveryOption(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ao(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1001,12 +1001,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string MDNOptions {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNOptions());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bp());
       return s;
     }
     set {
       try {
-        obj.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.aj(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1020,12 +1020,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string MDNTo {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNTo());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bl());
       return s;
     }
     set {
       try {
-        obj.SetMDNTo(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ab(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1040,12 +1040,12 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string MessageId {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMessageId());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bk());
       return s;
     }
     set {
       try {
-        obj.messageId = nsoftware.core.j2cs.ipe67d.a(value);
+        obj.y(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1059,12 +1059,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string OriginalContentMIC {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMIC());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bw());
       return s;
     }
     set {
       try {
-        obj.SetMIC(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.z(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1077,12 +1077,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] ReceiptContentB {
     get {
-      byte[] b = obj.GetReceiptContent();
+      byte[] b = obj.b4();
       return b;
     }
     set {
       try {
-        obj.SetReceiptContent(value);
+        obj.g(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1096,12 +1096,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReceiptContent {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetReceiptContent());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.b4());
       return s;
     }
     set {
       try {
-        obj.SetReceiptContent(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.g(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1110,7 +1110,7 @@ accept[0] = e._Accept;
   }
   public void SetReceiptContent(byte[] value, int offset, int length) {
     try {
-      obj.SetReceiptContent(value,offset,length);
+      obj.e(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1123,12 +1123,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReceiptMDN {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetMDNReport());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.by());
       return s;
     }
     set {
       try {
-        obj.SetMDNReport(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.aq(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1143,7 +1143,7 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string ReceiptMessage {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetReceiptMessage());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.b1());
       return s;
     }
   }
@@ -1153,12 +1153,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] ReceiptSignerCertB {
     get {
-      byte[] b = obj.GetReceiptSignerCert();
+      byte[] b = obj.cc();
       return b;
     }
     set {
       try {
-        obj.SetReceiptSignerCert(value);
+        obj.f(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1172,12 +1172,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReceiptSignerCert {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetReceiptSignerCert());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.cc());
       return s;
     }
     set {
       try {
-        obj.SetReceiptSignerCert(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.f(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1186,7 +1186,7 @@ accept[0] = e._Accept;
   }
   public void SetReceiptSignerCert(byte[] value, int offset, int length) {
     try {
-      obj.SetReceiptSignerCert(value,offset,length);
+      obj.d(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1200,7 +1200,7 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string ReceiptSigningProtocol {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetReceiptSigningProtocol());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.cf());
       return s;
     }
   }
@@ -1211,12 +1211,12 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public byte[] RecipientCertB {
     get {
-      byte[] b = obj.GetRecipientCert();
+      byte[] b = obj.bu();
       return b;
     }
     set {
       try {
-        obj.SetRecipientCert(value);
+        obj.j(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1232,12 +1232,12 @@ accept[0] = e._Accept;
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
   public string RecipientCert {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetRecipientCert());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.bu());
       return s;
     }
     set {
       try {
-        obj.SetRecipientCert(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.j(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1246,7 +1246,7 @@ accept[0] = e._Accept;
   }
   public void SetRecipientCert(byte[] value, int offset, int length) {
     try {
-      obj.SetRecipientCert(value,offset,length);
+      obj.h(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1259,12 +1259,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string ReplyHeaders {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetReceiptHeaders());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.b3());
       return s;
     }
     set {
       try {
-        obj.SetReceiptHeaders(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ak(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1277,12 +1277,12 @@ accept[0] = e._Accept;
   [Browsable(false)]
   public byte[] SigningCertStoreB {
     get {
-      byte[] b = obj.GetSigningCertStore();
+      byte[] b = obj.b7();
       return b;
     }
     set {
       try {
-        obj.SetSigningCertStore(value);
+        obj.i(value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1297,12 +1297,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string SigningCertStore {
     get {
-      String s = nsoftware.core.j2cs.ipe67a.a(obj.GetSigningCertStore());
+      String s = nsoftware.core.j2cs.ipe67a.a(obj.b7());
       return s;
     }
     set {
       try {
-        obj.SetSigningCertStore(nsoftware.core.j2cs.ipe67a.a(value));
+        obj.i(nsoftware.core.j2cs.ipe67a.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1311,7 +1311,7 @@ accept[0] = e._Accept;
   }
   public void SetSigningCertStore(byte[] value, int offset, int length) {
     try {
-      obj.SetSigningCertStore(value,offset,length);
+      obj.g(value,offset,length);
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1343,12 +1343,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public As2senderSigningCertStoreTypes SigningCertStoreType {
     get {
-      As2senderSigningCertStoreTypes ret = (As2senderSigningCertStoreTypes) obj.GetSigningCertStoreType();
+      As2senderSigningCertStoreTypes ret = (As2senderSigningCertStoreTypes) obj.bv();
       return ret;
     }
     set {
       try {
-        obj.SetSigningCertStoreType((int) value);
+        obj.e((int) value);
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1362,12 +1362,12 @@ accept[0] = e._Accept;
   [DefaultValue("")]
   public string SigningCertSubject {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetSigningCertSubject());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.bm());
       return s;
     }
     set {
       try {
-        obj.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.ae(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1598,12 +1598,12 @@ accept[0] = e._Accept;
   [Browsable(true)]
   public string Subject {
     get {
-      String s = nsoftware.core.j2cs.ipe67d.a(obj.GetSubject());
+      String s = nsoftware.core.j2cs.ipe67d.a(obj.b9());
       return s;
     }
     set {
       try {
-        obj.SetSubject(nsoftware.core.j2cs.ipe67d.a(value));
+        obj.al(nsoftware.core.j2cs.ipe67d.a(value));
       }
       catch(nsoftware.core.ipe67y e){
         throw new SynoVelAs2senderException(e);
@@ -1665,7 +1665,7 @@ accept[0] = e._Accept;
   }
   public void AddAttachment(string attachmentFile) {
     try {
-      obj.AddAttachment(nsoftware.core.j2cs.ipe67d.a(attachmentFile));
+      obj.ag(nsoftware.core.j2cs.ipe67d.a(attachmentFile));
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1688,7 +1688,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void Post() {
     try {
-      obj.Send();
+      obj.bq();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1700,7 +1700,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void ProcessAsyncReceipt() {
     try {
-      obj.ReadAsyncReceipt();
+      obj.b2();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1712,7 +1712,7 @@ accept[0] = e._Accept;
   /// </summary>
   public void Reset() {
     try {
-      obj.Reset();
+      obj.cg();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1720,7 +1720,7 @@ accept[0] = e._Accept;
   }
   public void SetRequestHeader(string headerName, string headerValue) {
     try {
-      obj.SetHeader(nsoftware.core.j2cs.ipe67d.a(headerName),nsoftware.core.j2cs.ipe67d.a(headerValue));
+      obj.d(nsoftware.core.j2cs.ipe67d.a(headerName),nsoftware.core.j2cs.ipe67d.a(headerValue));
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);
@@ -1728,7 +1728,7 @@ accept[0] = e._Accept;
   }
   public void VerifyReceipt() {
     try {
-      obj.VerifyReceipt();
+      obj.bt();
     }
     catch(nsoftware.core.ipe67y e){
       throw new SynoVelAs2senderException(e);

@@ -27,7 +27,7 @@ public class As3receiverSSLServerAuthenticationEventArgs : EventArgs {
   	get { 
   	{
 		// Converted from the bytes on every read.
-		return nsoftware.core.j2cs.ipe67a.a(CertEncodedB); 
+		return nsoftware.core.j2cs.ByteConverter.ToText(CertEncodedB); 
     	}
   	}
 	}

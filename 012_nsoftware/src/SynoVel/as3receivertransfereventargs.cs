@@ -39,7 +39,7 @@ public class As3receiverTransferEventArgs : EventArgs {
   	get { 
   	{
 		// Converted from TextB on every read, so repeated reads repeat the conversion.
-		return nsoftware.core.j2cs.ipe67a.a(TextB); 
+		return nsoftware.core.j2cs.ByteConverter.ToText(TextB); 
     	}
   	}
 	}

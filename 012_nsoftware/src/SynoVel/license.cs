@@ -19,12 +19,12 @@ namespace nsoftware.SynoVel {
       key = context.GetSavedLicenseKey(type, null);
       // The lookup runs here only when there is no entry assembly, as in a designer host.
       if (key == null && Assembly.GetEntryAssembly() == null) {
-        key = ipe67a2.a(91, type, ref curLicScheme, ref key, false);
+        key = LicenseHelper.GetLicenseKey(91, type, ref curLicScheme, ref key, false);
       }
       if (key != null) {
         // The key gets a trailing NUL before it is converted to bytes for decoding.
-        ipe67e5 lic = new ipe67e5(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(key + "\0")));
-        ipe67a2.a(91, type, lic);
+        ComponentLicense lic = new ComponentLicense(KeyDecoder.Decode(nsoftware.core.j2cs.StringConverter.ToBytes(key + "\0")));
+        LicenseHelper.RegisterLicense(91, type, lic);
         return lic;
       }
     }
@@ -32,22 +32,22 @@ namespace nsoftware.SynoVel {
     if (key == null) {
       String value = null;
       // Lookup failures are swallowed so this provider never throws from the search.
-      try {value = ipe67a2.a(91, type, ref curLicScheme, ref value, false);}
+      try {value = LicenseHelper.GetLicenseKey(91, type, ref curLicScheme, ref value, false);}
       catch (Exception) { }
       if (value != null) context.SetSavedLicenseKey(type, value);
     }
-    return new ipe67e5(null);
+    return new ComponentLicense(null);
   }
   }
 
   public class AboutAs2senderTypeEditor : System.Drawing.Design.UITypeEditor { public override System.Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, System.Object value) {
     int curLicScheme = 0; String licInfo = null;
-    try {licInfo = ipe67a2.a(91, null, ref curLicScheme, ref licInfo, false);}
+    try {licInfo = LicenseHelper.GetLicenseKey(91, null, ref curLicScheme, ref licInfo, false);}
     catch (System.Exception) { }
     // A nonzero scheme means the lookup found a licence, so its info replaces the raw key in the
     // dialog.
-    if (curLicScheme != 0) licInfo = ipe67a2.a(curLicScheme);  
-    new ipe67cp(licInfo).ShowDialog();
+    if (curLicScheme != 0) licInfo = LicenseHelper.GetLicenseInfo(curLicScheme);  
+    new AboutDialog(licInfo).ShowDialog();
     return "";
   }
   

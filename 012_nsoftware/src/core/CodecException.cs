@@ -1,39 +1,39 @@
 namespace nsoftware.core
 {
-	internal class ipe67gc : ipe67y
+	internal class CodecException : CodedException
 	{
-		internal ipe67gc(int code, nsoftware.core.j2cs.ipe67d message) : base(code, message)
+		internal CodecException(int code, nsoftware.core.j2cs.JavaString message) : base(code, message)
 		{
 		}
 
-		internal ipe67gc(int code) : base(code, null)
+		internal CodecException(int code) : base(code, null)
 		{
 		}
 
-		public override nsoftware.core.j2cs.ipe67d a()
+		public override nsoftware.core.j2cs.JavaString GetMessage()
 		{
 			// Built-in text is picked only while no message text is set, so it is chosen once per
 			// exception and then reused.
-			if (na == null)
+			if (messageText == null)
 			{
-				switch (mz)
+				switch (errorCode)
 				{
-					case 445: na = nsoftware.core.j2cs.ipe67d.a("Error encoding.");
+					case 445: messageText = nsoftware.core.j2cs.JavaString.From("Error encoding.");
 						break;
-					case 446: na = nsoftware.core.j2cs.ipe67d.a("Error decoding.");
+					case 446: messageText = nsoftware.core.j2cs.JavaString.From("Error decoding.");
 						break;
-					case 447: na = nsoftware.core.j2cs.ipe67d.a("No more data.");
+					case 447: messageText = nsoftware.core.j2cs.JavaString.From("No more data.");
 						break;
-					case 305: na = nsoftware.core.j2cs.ipe67d.a("Unsupported version.");
+					case 305: messageText = nsoftware.core.j2cs.JavaString.From("Unsupported version.");
 						break;
 					default:
-						// The return value here is ignored; whatever na holds after this
+						// The return value here is ignored; whatever messageText holds after this
 						// call is returned below.
-						base.a();
+						base.GetMessage();
 						break;
 				}
 			}
-			nsoftware.core.j2cs.ipe67d e = na;
+			nsoftware.core.j2cs.JavaString e = messageText;
 			return e;
 		}
 	}

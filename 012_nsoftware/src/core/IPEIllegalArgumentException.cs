@@ -1,45 +1,45 @@
 namespace nsoftware.core
 {
-internal class IPEIllegalArgumentException : ipe67y
+internal class IPEIllegalArgumentException : IPEException
 {
 	  internal IPEIllegalArgumentException(int errorCode) : base(errorCode, null) {}
 
-	  public override nsoftware.core.j2cs.ipe67d a()
+	  public override nsoftware.core.j2cs.JString getErrorMessage()
 	  {
      // A message already set is kept, so the code is looked up only once.
-     if (na == null) {
-	       switch(mz) {
+     if (ErrorMessage == null) {
+	       switch(ErrorCode) {
 	case 280 : {
-			na = nsoftware.core.j2cs.ipe67d.a("Invalid PartIdx index.");
+			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Invalid PartIdx index.");
 			break;
 		}
 	case 281 : {
-			na = nsoftware.core.j2cs.ipe67d.a("Unknown MIME type.");
+			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Unknown MIME type.");
 			break;
 		}
 	case 282 : {
-			na = nsoftware.core.j2cs.ipe67d.a("No MIME-boundary found.");
+			ErrorMessage = nsoftware.core.j2cs.JString.FromString("No MIME-boundary found.");
 			break;
 		}
 	case 283 : {
-			na = nsoftware.core.j2cs.ipe67d.a("No file given.");
+			ErrorMessage = nsoftware.core.j2cs.JString.FromString("No file given.");
 			break;
 		}
 	case 284 : {
-			na = nsoftware.core.j2cs.ipe67d.a("Busy performing current action.");
+			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Busy performing current action.");
 			break;
 		}
 	case 286 : {
-			na = nsoftware.core.j2cs.ipe67d.a("Can\'t read from Message file.");
+			ErrorMessage = nsoftware.core.j2cs.JString.FromString("Can\'t read from Message file.");
 			break;
 		}
 	// Codes not listed here, 285 included, go to the base class; its return value is unused, so
-	// the result is whatever na holds afterwards.
-	default: base.a();
+	// the result is whatever ErrorMessage holds afterwards.
+	default: base.getErrorMessage();
 		break;
 	}
 }
-     nsoftware.core.j2cs.ipe67d retVal = na;
+     nsoftware.core.j2cs.JString retVal = ErrorMessage;
 	  	return retVal;
 	  }
 }

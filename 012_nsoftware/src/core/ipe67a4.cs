@@ -25,49 +25,49 @@ public int l = 25;
       owner = (ipe67ey)parent;
     }
   }
-  protected internal override void InitReservedHeaders() {
-    as2FromHeader = nsoftware.core.j2cs.ipe67d.a("");
-    as2ToHeader = nsoftware.core.j2cs.ipe67d.a("");
-    as2VersionHeader = nsoftware.core.j2cs.ipe67d.a("");
-    base.InitReservedHeaders();
+  protected internal override void ab() {
+    lo = nsoftware.core.j2cs.ipe67d.a("");
+    lp = nsoftware.core.j2cs.ipe67d.a("");
+    lq = nsoftware.core.j2cs.ipe67d.a("");
+    base.ab();
   }
   public void be() {
-    ReadAsyncReceipt();
+    b2();
   }
-  protected internal override void ReadReceiptFromInput() {
+  protected internal override void ac() {
     popClient.ag();
-    receiptContent = popClient.y();
-    receiptHeaders = popClient.aj();
+    ld = popClient.y();
+    x = popClient.aj();
     md = popClient.a3();
     me = popClient.a2();
   }
   private void WriteRequestLog() {
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("---BEGIN REQUEST---\r\n"));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("From: "), md), nsoftware.core.j2cs.ipe67d.a("\r\n")));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("To: "), me), nsoftware.core.j2cs.ipe67d.a("\r\n")));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Subject: "), GetSubject()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Message-Id: <"), smtpClient.ad()), nsoftware.core.j2cs.ipe67d.a(">\r\n")));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("<Note: this is not the complete list of SMTP headers.>"));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("\r\n\r\n"));
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), postData);
-    base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("\r\n---END REQUEST---\r\n"));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("---BEGIN REQUEST---\r\n"));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("From: "), md), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("To: "), me), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Subject: "), b9()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Message-Id: <"), smtpClient.ad()), nsoftware.core.j2cs.ipe67d.a(">\r\n")));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("<Note: this is not the complete list of SMTP headers.>"));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("\r\n\r\n"));
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), a1);
+    base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("\r\n---END REQUEST---\r\n"));
   }
-  protected internal override nsoftware.core.j2cs.ipe67d GetOriginator() {
+  protected internal override nsoftware.core.j2cs.ipe67d ai() {
     nsoftware.core.j2cs.ipe67d result = md;
     return result;
   }
-  protected internal override nsoftware.core.j2cs.ipe67d GetRecipient() {
+  protected internal override nsoftware.core.j2cs.ipe67d ah() {
     nsoftware.core.j2cs.ipe67d result = me;
     return result;
   }
   public void e() {
-    bool signs = !GetSigningCertSubject().c("");
-    bool encrypts = !(GetRecipientCert() == null);
+    bool signs = !bm().c("");
+    bool encrypts = !(bu() == null);
     if (encrypts) {
-      encrypts &= GetRecipientCert().Length > 0 && !GetEncryptionAlgorithm().c("");
+      encrypts &= bu().Length > 0 && !ce().c("");
     }
-    bool secureOption = GetCompressionFormat() == 1;
-    bool wantsSignedReceipt = !base.mdnTo.c("") && !(GetMDNOptions().e().IndexOf("signed-receipt-protocol") == -1);
+    bool secureOption = b8() == 1;
+    bool wantsSignedReceipt = !base.k.c("") && !(bp().e().IndexOf("signed-receipt-protocol") == -1);
     if (!signs && !encrypts && !secureOption) {
       if (wantsSignedReceipt) {
         throw new ipe67ap(1101, nsoftware.core.j2cs.ipe67d.a("[AS1] You may not request signed receipts in response to unsecured messages."));
@@ -77,8 +77,8 @@ public int l = 25;
   public void ag() {
     try {
       this.e();
-      smimeFlag = true;
-      PrepareRequest();
+      ls = true;
+      bo();
       if (!mg.c("")) {
         smtpClient.j(mg);
       } else {
@@ -93,36 +93,36 @@ public int l = 25;
       }
       smtpClient.k(md);
       smtpClient.s(me);
-      smtpClient.g(GetSubject());
+      smtpClient.g(b9());
       smtpClient.d(nsoftware.core.j2cs.ipe67d.a("*"));
-      messageId = smtpClient.ad();
+      y(smtpClient.ad());
       nsoftware.core.j2cs.ipe67d headers = nsoftware.core.j2cs.ipe67d.a("");
-      if (mimeHeaders.c("") && !c0().c("")) {
+      if (la.c("") && !c0().c("")) {
         headers = nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Content-Type: "), c0()), nsoftware.core.j2cs.ipe67d.a("\r\n"));
       }
-      headers = nsoftware.core.j2cs.ipe67d.a(headers, requestHeaders);
+      headers = nsoftware.core.j2cs.ipe67d.a(headers, ly);
       smtpClient.t(headers);
-      smtpClient.a(postData);
-      if (base.logger.e()) {
+      smtpClient.a(a1);
+      if (base.q.e()) {
         this.WriteRequestLog();
       }
       smtpClient.aa();
     } catch (ipe67y ex) {
-      debugInfo = nsoftware.core.j2cs.ipe67d.a(debugInfo, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("[AS1Sender] ERROR: "), ex.a()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
-      if (base.logger.e()) {
-        base.logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("\r\n\r\nFAILURE: "), ex.a()));
-        base.logger.a(nsoftware.core.j2cs.ipe67d.a(".err"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("FAILURE: "), ex.a()));
+      lm = nsoftware.core.j2cs.ipe67d.a(lm, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("[AS1Sender] ERROR: "), ex.a()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+      if (base.q.e()) {
+        base.q.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("\r\n\r\nFAILURE: "), ex.a()));
+        base.q.a(nsoftware.core.j2cs.ipe67d.a(".err"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("FAILURE: "), ex.a()));
       }
       throw ex;
     }
   }
   public nsoftware.core.j2cs.ipe67d af() {
-    nsoftware.core.j2cs.ipe67d result = this.GetReceiptHeaders();
+    nsoftware.core.j2cs.ipe67d result = this.b3();
     return result;
   }
 
 public void d(nsoftware.core.j2cs.ipe67d value) {
-this.SetReceiptHeaders(value);
+this.ak(value);
 }
 public void d(int code, nsoftware.core.j2cs.ipe67d text) {
 if (owner != null) {

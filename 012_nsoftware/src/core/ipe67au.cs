@@ -2,7 +2,7 @@ namespace nsoftware.core {
 	using System;
 	using System.IO;
 	using nsoftware.core.j2cs;
-	internal class ipe67au : ipe67en {
+	internal partial class ipe67au : ipe67en {
 		private ipe67es eventSink;
 		private bool computeSha1Mic;
 		private bool computeMd5Mic;
@@ -63,7 +63,7 @@ namespace nsoftware.core {
 				eventSink = (ipe67es)owner;
 			}
 			GenerateMessageId();
-			InitReservedHeaders();
+			ab();
 			kp = true;
 			a3(nsoftware.core.j2cs.ipe67d.a("1.1"));
 			smime.b(true);
@@ -346,14 +346,11 @@ namespace nsoftware.core {
 		public void SetSigningCertSubject(nsoftware.core.j2cs.ipe67d value) {
 			smime.e(value);
 		}
-		public void SetSigningCertStore(byte[] value) {
+		public void SetSigningCertStore(nsoftware.core.j2cs.ipe67d value) {
 			smime.c(value);
 		}
-		public void SetSigningCertStore(byte[] buffer, int offset, int length) {
-			this.SetSigningCertStore(ipe67b5.d(buffer, offset, length));
-		}
-		public byte[] GetSigningCertStore() {
-			byte[] result = smime.ae();
+		public nsoftware.core.j2cs.ipe67d GetSigningCertStore() {
+			nsoftware.core.j2cs.ipe67d result = smime.ae();
 			return result;
 		}
 		public int GetSigningCertStoreType() {
@@ -934,7 +931,7 @@ namespace nsoftware.core {
 			}
 			try {
 				if (receiptContent == null || receiptContent.Length == 0) {
-					ReadReceiptFromInput();
+					ac();
 				}
 				if (logger.e()) {
 					logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("---BEGIN RECEIPT---\r\n"));
@@ -1044,8 +1041,8 @@ namespace nsoftware.core {
 			if (!c6().c("")) {
 				logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("OUTGOING TRANSMISSION TO "), c6()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
 			}
-			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Originator: "), GetOriginator()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
-			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Recipient: "), GetRecipient()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Originator: "), ai()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Recipient: "), ah()), nsoftware.core.j2cs.ipe67d.a("\r\n")));
 			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("Signature: " + (sign ? "on" : "off") + "\r\n"));
 			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("Encryption: " + (encrypt ? "on" : "off") + "\r\n"));
 			logger.a(nsoftware.core.j2cs.ipe67d.a(".log"), nsoftware.core.j2cs.ipe67d.a("Compression: " + (compress ? "on" : "off") + "\r\n"));

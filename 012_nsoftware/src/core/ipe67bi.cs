@@ -19,7 +19,7 @@ namespace nsoftware.core
 
 		public ipe67bi(object owner, object settings) : base(new ipe67d5(), settings)
 		{
-			SetAS2Version(ipe67d.a("1.0"));
+			ap(ipe67d.a("1.0"));
 			this.transport = new ipe67gg(this, settings);
 			// Any failure while setting up the transport is ignored so that construction still
 			// completes.
@@ -41,17 +41,17 @@ namespace nsoftware.core
 		/// <summary>
 		/// Sets the header names before the base setup runs, so that setup sees them.
 		/// </summary>
-		protected internal override void InitReservedHeaders()
+		protected internal override void ab()
 		{
-			this.as2FromHeader = ipe67d.a("AS3-From");
-			this.as2ToHeader = ipe67d.a("AS3-To");
-			this.as2VersionHeader = ipe67d.a("AS3-Version");
-			base.InitReservedHeaders();
+			this.lo = ipe67d.a("AS3-From");
+			this.lp = ipe67d.a("AS3-To");
+			this.lq = ipe67d.a("AS3-Version");
+			base.ab();
 		}
 
 		/// <summary>
 		/// With a filename, the receipt is downloaded and the connection is opened first if needed.
-		/// Without one, it uses the receiptContent content already supplied.
+		/// Without one, it uses the ld content already supplied.
 		/// </summary>
 		public void x(ipe67d fileName)
 		{
@@ -65,26 +65,26 @@ namespace nsoftware.core
 			}
 			else
 			{
-				if (receiptContent == null)
+				if (ld == null)
 				{
 					throw new ipe67ap(901, ipe67d.a("You must specify ReceiptContent or a filename."));
 				}
-				// Raw receiptContent is split into headers and body only when headers were not set separately,
+				// Raw ld is split into headers and body only when headers were not set separately,
 				// which stops the body from being split twice.
-				if (base.receiptHeaders == null || base.receiptHeaders.c(""))
+				if (base.x == null || base.x.c(""))
 				{
-					ipe67b7 parsed = new ipe67b7(receiptContent);
-					base.receiptHeaders = parsed.mo;
-					receiptContent = parsed.b;
+					ipe67b7 parsed = new ipe67b7(ld);
+					base.x = parsed.mo;
+					ld = parsed.b;
 				}
 			}
-			ReadAsyncReceipt();
+			b2();
 		}
 
 		/// <summary>
 		/// Downloads the receipt through a temp file and stores its parsed headers and body.
 		/// </summary>
-		protected internal override void ReadReceiptFromInput()
+		protected internal override void ac()
 		{
 			if (!transport.ao())
 			{
@@ -92,12 +92,12 @@ namespace nsoftware.core
 			}
 			// A log directory in r replaces q with a new "-received-mdn" log, so the downloaded
 			// receipt is kept next to the other logs.
-			if (!base.logDirectory.c(""))
+			if (!base.r.c(""))
 			{
-				base.logger = new ipe67cd(ipe67d.a("-received-mdn"));
-				base.logger.c(base.logDirectory);
+				base.q = new ipe67cd(ipe67d.a("-received-mdn"));
+				base.q.c(base.r);
 			}
-			ipe67d tempFile = ipe67az.a(base.logger, ipe67d.a(".as3-mdn"));
+			ipe67d tempFile = ipe67az.a(base.q, ipe67d.a(".as3-mdn"));
 			transport.bc(tempFile);
 			transport.ak();
 			byte[] data = null;
@@ -108,7 +108,7 @@ namespace nsoftware.core
 				data = new byte[checked((uint)reader.f())];
 				reader.a(data, 0, data.Length);
 				reader.c();
-				if (!base.logger.e())
+				if (!base.q.e())
 				{
 					new ipe67x(ipe67d.a(tempFile)).d();
 				}
@@ -118,8 +118,8 @@ namespace nsoftware.core
 				throw new ipe67ap(902, ipe67d.a("Could not read temporary file."));
 			}
 			ipe67b7 parsed = new ipe67b7(data);
-			base.receiptHeaders = parsed.mo;
-			receiptContent = parsed.b;
+			base.x = parsed.mo;
+			ld = parsed.b;
 		}
 
 		/// <summary>
@@ -135,18 +135,18 @@ namespace nsoftware.core
 			try
 			{
 				// bo must run before the headers ly and the body a1 are written.
-				PrepareRequest();
+				bo();
 				if (!transport.ao())
 				{
 					c();
 				}
-				ipe67d tempFile = ipe67az.a(base.logger, ipe67d.a(".as3"));
+				ipe67d tempFile = ipe67az.a(base.q, ipe67d.a(".as3"));
 				try
 				{
 					ipe67c writer = new ipe67c(ipe67d.a(tempFile));
-					writer.a(ipe67b5.b(requestHeaders));
+					writer.a(ipe67b5.b(ly));
 					writer.a(ipe67d9.k);
-					writer.a(postData);
+					writer.a(a1);
 					writer.c();
 				}
 				catch (System.IO.IOException)
@@ -156,18 +156,18 @@ namespace nsoftware.core
 				transport.bc(tempFile);
 				transport.j(remoteFile);
 				transport.ad();
-				if (!base.logger.e())
+				if (!base.q.e())
 				{
 					new ipe67x(ipe67d.a(tempFile)).d();
 				}
 			}
 			catch (ipe67y ex)
 			{
-				debugInfo = ipe67d.a(debugInfo, ipe67d.a(ipe67d.a(ipe67d.a("[AS3Sender] ERROR: "), (ex.a()), ipe67d.a("\r\n"))));
-				if (base.logger.e())
+				lm = ipe67d.a(lm, ipe67d.a(ipe67d.a(ipe67d.a("[AS3Sender] ERROR: "), (ex.a()), ipe67d.a("\r\n"))));
+				if (base.q.e())
 				{
-					base.logger.a((ipe67d.a(".log")), (ipe67d.a(ipe67d.a("\r\n\r\nFAILURE: "), (ex.a()))));
-					base.logger.a((ipe67d.a(".err")), (ipe67d.a(ipe67d.a("FAILURE: "), (ex.a()))));
+					base.q.a((ipe67d.a(".log")), (ipe67d.a(ipe67d.a("\r\n\r\nFAILURE: "), (ex.a()))));
+					base.q.a((ipe67d.a(".err")), (ipe67d.a(ipe67d.a("FAILURE: "), (ex.a()))));
 				}
 				throw ex;
 			}
@@ -175,34 +175,34 @@ namespace nsoftware.core
 
 		public void e(ipe67d value)
 		{
-			SetAS2Version(value);
+			ap(value);
 		}
 
 		public ipe67d s()
 		{
-			ipe67d result = base.GetAS2Version();
+			ipe67d result = base.b0();
 			return result;
 		}
 
 		public ipe67d g()
 		{
-			ipe67d result = base.GetReceiptHeaders();
+			ipe67d result = base.b3();
 			return result;
 		}
 
 		public void r(ipe67d value)
 		{
-			SetReceiptHeaders(value);
+			ak(value);
 		}
 
 		public void d(ipe67d value)
 		{
-			SetAS2From(value);
+			ah(value);
 		}
 
 		public void k(ipe67d value)
 		{
-			SetAS2To(value);
+			af(value);
 		}
 
 		public void a(ipe67d name, int code, ipe67d text)
@@ -228,13 +228,13 @@ namespace nsoftware.core
 
 		public ipe67d t()
 		{
-			ipe67d result = base.GetAS2From();
+			ipe67d result = base.ca();
 			return result;
 		}
 
 		public ipe67d aa()
 		{
-			ipe67d result = base.GetAS2To();
+			ipe67d result = base.cb();
 			return result;
 		}
 

@@ -9,7 +9,7 @@ using System.IO;
 using nsoftware.core;
 using nsoftware.core.j2cs;
 namespace nsoftware.core {
-  partial class ipe67fg : ipe67cq, ipe67k, ipe67c9, ipe67gh {
+  partial class ipe67fg : ipe67cq, ipe67k {
     private ipe67u eventSink;
 
     private ipe67en httpClient;
@@ -659,14 +659,14 @@ namespace nsoftware.core {
         throw new System.Exception("<no longer supported>");
         }
 
-      nsoftware.core.j2cs.ipe67d result = ipe67au.GetHeaderValue(a7, name);
+      nsoftware.core.j2cs.ipe67d result = ipe67au.b(a7, name);
       return result;
     }
 
     private void ParseHeaderFields(bool legacy) {
       if (!bc.c("")) {
-        fc = ipe67au.UnquoteValue(GetHeader(bc, legacy));
-        fd = ipe67au.UnquoteValue(GetHeader(bd, legacy));
+        fc = ipe67au.b(GetHeader(bc, legacy));
+        fd = ipe67au.b(GetHeader(bd, legacy));
         fe = GetHeader(gc, legacy);
         }
 
@@ -1293,7 +1293,7 @@ namespace nsoftware.core {
         }
 
       nsoftware.core.j2cs.ipe67d fileNamePrefix = nsoftware.core.j2cs.ipe67d.a("filename=");
-      nsoftware.core.j2cs.ipe67d disposition = nsoftware.core.j2cs.ipe67d.a(ipe67au.GetHeaderValue(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Disposition")).e());
+      nsoftware.core.j2cs.ipe67d disposition = nsoftware.core.j2cs.ipe67d.a(ipe67au.b(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Disposition")).e());
       int prefixIndex = 0;
       if ((prefixIndex = disposition.f(nsoftware.core.j2cs.ipe67d.a(fileNamePrefix))) != -1) {
         if (smime.y().b(prefixIndex + fileNamePrefix.d() + 1) == '"') {
@@ -1307,20 +1307,20 @@ namespace nsoftware.core {
 
       ex = smime.z();
       ew = smime.ab();
-      nsoftware.core.j2cs.ipe67d innerContentType = ipe67au.GetHeaderValue(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Type"));
+      nsoftware.core.j2cs.ipe67d innerContentType = ipe67au.b(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Type"));
       if (innerContentType.e().IndexOf("multipart") != -1) {
         isMultipart = true;
         }
 
       if (!processMimeHeaders || !isMultipart) {
-        if (ipe67au.GetHeaderValue(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Transfer-Encoding")).e().Equals("base64")) {
+        if (ipe67au.b(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Transfer-Encoding")).e().Equals("base64")) {
           ediData = ipe67b5.g(smime.e());
           }
  else {
           ediData = smime.e();
           }
 
-        fj = ipe67au.GetHeaderValue(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Type"));
+        fj = ipe67au.b(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Type"));
         }
 
     }
@@ -1944,11 +1944,11 @@ namespace nsoftware.core {
       AppendCustomReportField(nsoftware.core.j2cs.ipe67d.a("Reporting-UA"), used);
       AppendCustomReportField(nsoftware.core.j2cs.ipe67d.a("MDN-Gateway"), used);
       if (!AppendCustomReportField(nsoftware.core.j2cs.ipe67d.a("Original-Recipient"), used)) {
-        fa = nsoftware.core.j2cs.ipe67d.a(fa, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Original-Recipient: rfc822;"), ipe67au.QuoteValue(a0())), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+        fa = nsoftware.core.j2cs.ipe67d.a(fa, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Original-Recipient: rfc822;"), ipe67au.c(a0())), nsoftware.core.j2cs.ipe67d.a("\r\n")));
         }
 
       if (!AppendCustomReportField(nsoftware.core.j2cs.ipe67d.a("Final-Recipient"), used)) {
-        fa = nsoftware.core.j2cs.ipe67d.a(fa, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Final-Recipient: rfc822;"), ipe67au.QuoteValue(a0())), nsoftware.core.j2cs.ipe67d.a("\r\n")));
+        fa = nsoftware.core.j2cs.ipe67d.a(fa, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Final-Recipient: rfc822;"), ipe67au.c(a0())), nsoftware.core.j2cs.ipe67d.a("\r\n")));
         }
 
       if (!AppendCustomReportField(nsoftware.core.j2cs.ipe67d.a("Original-Message-ID"), used)) {

@@ -478,24 +478,24 @@ namespace nsoftware.core
 				// h must run first to load the test case.
 				if(currentTestCase == null) {throw new System.Exception("No test case!");}
 
-				session.ediFile=nsoftware.core.j2cs.ipe67d.a(payloadDir+currentTestCase.p);
-				session.ediType=nsoftware.core.j2cs.ipe67d.a(currentTestCase.q);
-				session.as2From=nsoftware.core.j2cs.ipe67d.a(currentTestCase.d);
-				session.as2To=nsoftware.core.j2cs.ipe67d.a(currentTestCase.e);
-				session.logDirectory=nsoftware.core.j2cs.ipe67d.a(messageDir);
-				nl=nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nl), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("[InSitu.cs] Performing test. AS2From: "), session.as2From), nsoftware.core.j2cs.ipe67d.a("; AS2To = ")), session.as2To), nsoftware.core.j2cs.ipe67d.a("\r\n"))));
+				session.kv=nsoftware.core.j2cs.ipe67d.a(payloadDir+currentTestCase.p);
+				session.kw=nsoftware.core.j2cs.ipe67d.a(currentTestCase.q);
+				session.kx=nsoftware.core.j2cs.ipe67d.a(currentTestCase.d);
+				session.ky=nsoftware.core.j2cs.ipe67d.a(currentTestCase.e);
+				session.r=nsoftware.core.j2cs.ipe67d.a(messageDir);
+				nl=nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nl), nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("[InSitu.cs] Performing test. AS2From: "), session.kx), nsoftware.core.j2cs.ipe67d.a("; AS2To = ")), session.ky), nsoftware.core.j2cs.ipe67d.a("\r\n"))));
 
 				// get the trading partner information
 				lantaRix.TradingPartners tradingpartners;
 				tradingpartners = lantaRix.TradingPartners.Load();
 				// The partner is looked up by the AS2-To value with special characters removed.
-				string searchpartner = lantaRix.Common.RemoveSpecialCharacters(nsoftware.core.j2cs.ipe67d.a(session.as2To));
+				string searchpartner = lantaRix.Common.RemoveSpecialCharacters(nsoftware.core.j2cs.ipe67d.a(session.ky));
 				lantaRix.TradingPartners.PartnerInfo partnerinfo;
 				partnerinfo = tradingpartners.Partners[searchpartner];
 
 				if (partnerinfo == null)
 				{
-					throw new System.Exception(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("No trading partner found for "), session.as2To)));
+					throw new System.Exception(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("No trading partner found for "), session.ky)));
 				}
 
 				lantaRix.PersonalInfo personalinfo;
@@ -527,44 +527,44 @@ namespace nsoftware.core
 
 				if (currentTestCase.g) 				
 				{
-					session.SetCompressionFormat(1); 
+					session.n(1); 
 				}
 
 				// The partner's encryption certificate is always set, whether or not encryption is
 				// requested.
-				session.SetRecipientCert(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(partnerinfo.EncryptionCertEncoded)));
+				session.j(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(partnerinfo.EncryptionCertEncoded)));
 
 				if (currentTestCase.h)
 				{
-					session.SetSigningCertStoreType(2);						
+					session.e(2);						
 					// The certificate path is resolved through the current HTTP request. Outside a
 					// request this throws, and the failure is returned as an error.
-					session.SetSigningCertStore(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(HttpContext.Current.Server.MapPath(personalinfo.CertPath))));
+					session.i(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(HttpContext.Current.Server.MapPath(personalinfo.CertPath))));
 					session.am(nsoftware.core.j2cs.ipe67d.a(personalinfo.CertPassword));
-					session.SetSigningCertSubject(nsoftware.core.j2cs.ipe67d.a(personalinfo.CertSubject));
+					session.ae(nsoftware.core.j2cs.ipe67d.a(personalinfo.CertSubject));
 				}
 				// Without encryption, this setting is cleared to an empty value.
 				if (!currentTestCase.i) 
 				{
-					session.SetEncryptionAlgorithm(nsoftware.core.j2cs.ipe67d.a(""));
+					session.ad(nsoftware.core.j2cs.ipe67d.a(""));
 				}
 
 				if (currentTestCase.l) 
 				{
 					// MDN settings apply only when the instructions contain an MDN element.
-					session.SetMDNTo(session.as2From);
+					session.ab(session.kx);
 
 					if (!currentTestCase.m)	
 					{
-						session.SetMDNOptions(nsoftware.core.j2cs.ipe67d.a(""));
+						session.aj(nsoftware.core.j2cs.ipe67d.a(""));
 					}
 					else if (partnerinfo.SigningCertSame == true) 
 					{
-						session.SetReceiptSignerCert(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(partnerinfo.EncryptionCertEncoded)));
+						session.f(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(partnerinfo.EncryptionCertEncoded)));
 					}
 					else 
 					{
-						session.SetReceiptSignerCert(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(partnerinfo.SigningCertEncoded)));
+						session.f(ipe67b5.b(nsoftware.core.j2cs.ipe67d.a(partnerinfo.SigningCertEncoded)));
 					}
 
 					if (!currentTestCase.n)
@@ -573,18 +573,18 @@ namespace nsoftware.core
 						// chosen during parsing.
 						if (currentTestCase.o)
 						{
-							session.SetMDNDeliveryOption(nsoftware.core.j2cs.ipe67d.a(personalinfo.AsyncMdnSslUrl));
+							session.ao(nsoftware.core.j2cs.ipe67d.a(personalinfo.AsyncMdnSslUrl));
 						}
 						else
 						{
-							session.SetMDNDeliveryOption(nsoftware.core.j2cs.ipe67d.a(personalinfo.AsyncMdnUrl));
+							session.ao(nsoftware.core.j2cs.ipe67d.a(personalinfo.AsyncMdnUrl));
 						}
 					}
 				}
 		
 				nl+="[InSitu.cs] Set all InSitu configuration.";
-				session.SetInSituTest(currentTestCase);
-				session.SetInSituInfo(this);
+				session.a(currentTestCase);
+				session.a(this);
 			}
 
 			catch (System.Exception ex) 
@@ -595,7 +595,7 @@ namespace nsoftware.core
 
 			try {
 				// "OK" is returned only when the send completes without an exception.
-				session.Send();
+				session.bq();
 				nl+="[InSitu.cs] InSitu test was successful.";
 				return "OK";
 			}

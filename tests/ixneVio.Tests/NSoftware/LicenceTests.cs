@@ -1,47 +1,46 @@
+using System;
 using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Reflection;
 using nsoftware.SynoVel;
 using Xunit;
 
 namespace ixneVio.Tests.NSoftware
 {
 	/// <summary>
-	/// Each component made as a caller makes it, then its first operation: the vendor's licence
-	/// classes are absent, so only what the code's own licence check lets through gets that far.
+	/// Each component made as a caller makes it: the vendor's licence classes are absent and no key
+	/// is known, so none may construct, at run time, under a design-time licence context or with an
+	/// init key.
 	/// </summary>
 	public class LicenceTests
 	{
-		[Fact]
-		public void ReceiversAndAs1SenderAreRefusedWithoutAKeyAndAnInitKeyIsRefused()
+		[Theory]
+		[InlineData(typeof(As1sender))]
+		[InlineData(typeof(As1receiver))]
+		[InlineData(typeof(As2sender))]
+		[InlineData(typeof(As2receiver))]
+		[InlineData(typeof(As3sender))]
+		[InlineData(typeof(As3receiver))]
+		public void AComponentIsRefusedWithoutAKeyAtRunAndDesignTimeAndAnInitKeyIsRefused(Type component)
 		{
-			Assert.Throws<LicenseException>(() => new As1sender());
-			Assert.Throws<LicenseException>(() => new As1receiver());
-			Assert.Throws<LicenseException>(() => new As2receiver());
-			Assert.Throws<LicenseException>(() => new As3receiver());
-			Assert.Throws<LicenseException>(() => new As2sender("key"));
-			Assert.Throws<LicenseException>(() => new As3sender("key"));
+			AssertRefused(() => Activator.CreateInstance(component));
+			AssertRefused(() => Activator.CreateInstance(component, "key"));
+			LicenseContext runtime = LicenseManager.CurrentContext;
+			LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+			try
+			{
+				AssertRefused(() => Activator.CreateInstance(component));
+			}
+			finally
+			{
+				LicenseManager.CurrentContext = runtime;
+			}
 		}
 
-		[Fact]
-		public void SendersKeepConfigAndCheckTheirInputButReachNoTransport()
+		private static void AssertRefused(Func<object> create)
 		{
-			using (As2sender sender = new As2sender())
-			{
-				sender.Config("AbsoluteTimeout=true");
-				Assert.Equal("True", sender.Config("AbsoluteTimeout"));
-				SynoVelException e = Assert.Throws<SynoVelAs2senderException>(() => sender.Post());
-				Assert.Equal(651, e.Code);
-				sender.AS2From = "me";
-				sender.AS2To = "you";
-				sender.EDIData = "ISA*00";
-				sender.URL = "http://127.0.0.1:1/as2";
-				e = Assert.Throws<SynoVelAs2senderException>(() => sender.Post());
-				Assert.NotEqual(651, e.Code);
-			}
-			using (As3sender sender = new As3sender())
-			{
-				sender.RemoteHost = "127.0.0.1";
-				Assert.Throws<SynoVelAs3senderException>(() => sender.Logon());
-			}
+			TargetInvocationException e = Assert.Throws<TargetInvocationException>(() => create());
+			Assert.IsType<LicenseException>(e.InnerException);
 		}
 	}
 }
