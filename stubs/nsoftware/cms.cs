@@ -55,8 +55,9 @@ namespace nsoftware.core {
   internal class ipe67f : ipe67fw { internal ipe67fn yx = new ipe67fn(); internal ipe67e8 c = new ipe67e8(); } // CompressedData
   internal class ipe67ad : ipe67fw { internal ipe67fn yu = new ipe67fn(); internal ipe67gl yv = new ipe67gl(); } // DigestInfo
 
-  // RSA private-key blob: modulus c, private exponent i.
-  internal class ipe67gk { internal byte[] c, i; }
+  // RSA private-key blob: headers a and b, modulus c, primes d and e, exponents f and g,
+  // coefficient h, private exponent i.
+  internal class ipe67gk { internal ipe67bu a; internal ipe67bn b; internal byte[] c, d, e, f, g, h, i; }
 
   // RSA (PKCS#1) and the 3DES/RC2 content cipher.
   internal static class ipe67dn {

@@ -19,8 +19,9 @@ namespace nsoftware.core {
     public override string Message { get { return ipe67d.a(a()); } }
   }
 
-  // Coded errors of the certificate, FTP, HTTP, S/MIME and socket layers.
-  internal class ipe67a8 : ipe67y { public ipe67a8(int code, ipe67d m) : base(code, m) { } }
+  // Coded errors of the certificate, certificate manager, FTP, HTTP, S/MIME and socket layers.
+  internal class ipe67a8 : ipe67y { public ipe67a8(int code) : base(code) { } public ipe67a8(int code, ipe67d m) : base(code, m) { } }
+  internal class ipe67bf : ipe67y { public ipe67bf(int code) : base(code) { } public ipe67bf(int code, ipe67d m) : base(code, m) { } }
   internal class ipe67bg : ipe67y { public ipe67bg(int code) : base(code) { } public ipe67bg(int code, ipe67d m) : base(code, m) { } }
   internal class ipe67cr : ipe67y { public ipe67cr(int code) : base(code) { } public ipe67cr(int code, ipe67d m) : base(code, m) { } }
   internal class ipe67bz : ipe67y { public ipe67bz(int code) : base(code) { } public ipe67bz(int code, ipe67d m) : base(code, m) { } }
@@ -57,6 +58,12 @@ namespace nsoftware.core {
     public static implicit operator CoreException(ipe67y e) { return e == null ? null : new CoreException(e); }
     public static implicit operator ipe67y(CoreException c) { return c == null ? null : c.e; }
   }
+
+  // The I/O errors of the compression layer that ipe67ez tells apart besides ipe67eb, ipe67av and
+  // ipe67w: internal error, error with its own message, tar format error.
+  internal class ipe67df : System.IO.IOException { }
+  internal class ipe67bp : System.IO.IOException { }
+  internal class ipe67ed : System.IO.IOException { }
 
   // Holds an error raised on another thread until the owner rethrows it.
   internal class ipe67dh : Exception { internal ipe67y a; public ipe67dh(ipe67y e) { a = e; } }

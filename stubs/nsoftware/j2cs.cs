@@ -125,9 +125,12 @@ namespace nsoftware.core.j2cs {
     public int e() { int n = 0; for (int i = Skip(p); i < s.Length; i = Skip(i)) { n++; while (i < s.Length && delims.IndexOf(s[i]) < 0) i++; } return n; }
   }
 
+  // java.io.InputStream; with no source it reads nothing.
+  internal class ipe67w { public virtual int a(byte[] b, int off, int len) { return -1; } }
+
   // java.io.OutputStream over a .NET stream.
   internal class ipe67l {
-    protected Stream s;
+    protected internal Stream s;
     public ipe67l() { }
     public ipe67l(Stream s) { this.s = s; }
     public virtual void b(int v) { s.WriteByte((byte)v); }
@@ -135,6 +138,39 @@ namespace nsoftware.core.j2cs {
     public virtual void a(char c) { b(c); }
     public virtual void e() { s.Flush(); }
     public void c(long v) { b((int)v); }
+  }
+
+  // An input stream (ipe67q) and an output stream (ipe67u) as .NET streams; closing the .NET
+  // stream closes the wrapped one.
+  internal class ipe67q : Stream {
+    private readonly ipe67w input;
+    public ipe67q(ipe67w input) { this.input = input; }
+    public override int Read(byte[] b, int off, int len) { int n = input.a(b, off, len); return n < 0 ? 0 : n; }
+    protected override void Dispose(bool disposing) { if (disposing && input is IDisposable) ((IDisposable)input).Dispose(); base.Dispose(disposing); }
+    public override bool CanRead { get { return true; } }
+    public override bool CanSeek { get { return false; } }
+    public override bool CanWrite { get { return false; } }
+    public override long Length { get { throw new NotSupportedException(); } }
+    public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+    public override void Flush() { }
+    public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+    public override void SetLength(long value) { throw new NotSupportedException(); }
+    public override void Write(byte[] b, int off, int len) { throw new NotSupportedException(); }
+  }
+  internal class ipe67u : Stream {
+    private readonly ipe67l output;
+    public ipe67u(ipe67l output) { this.output = output; }
+    public override void Write(byte[] b, int off, int len) { output.b(b, off, len); }
+    public override void Flush() { output.e(); }
+    protected override void Dispose(bool disposing) { if (disposing && output is IDisposable) ((IDisposable)output).Dispose(); base.Dispose(disposing); }
+    public override bool CanRead { get { return false; } }
+    public override bool CanSeek { get { return false; } }
+    public override bool CanWrite { get { return true; } }
+    public override long Length { get { throw new NotSupportedException(); } }
+    public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+    public override int Read(byte[] b, int off, int len) { throw new NotSupportedException(); }
+    public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+    public override void SetLength(long value) { throw new NotSupportedException(); }
   }
 
   // java.io.ByteArrayOutputStream.
@@ -164,6 +200,7 @@ namespace nsoftware.core.j2cs {
     public void c() { s.Close(); }
     public int a(byte[] b, int off, int len) { int n = s.Read(b, off, len); return n == 0 && len > 0 ? -1 : n; }
     public int f() { return (int)(s.Length - s.Position); }
+    public int b(byte[] b) { return a(b, 0, b.Length); }
   }
 
   // java.io.FileOutputStream.

@@ -41,19 +41,28 @@ namespace nsoftware.core {
   internal interface ipe67ch { void a(); void a(int code, ipe67d text); void b(); void b(int code, ipe67d text); }
   internal interface ipe67eg { void a(ipe67d text); void a(); void a(int code, ipe67d text); void b(); void b(int code, ipe67d text); }
   internal interface ipe67gh { void a(ipe67d message); }
+  // Event sink of the certificate manager ipe67f7: certificate chain, certificate list, key list
+  // and store list entries.
+  internal interface ipe67do {
+    void a(byte[] cert, ipe67d subject, ipe67d issuer, ipe67d serial, int trustStatus, int trustFlags);
+    void a(byte[] cert, ipe67d subject, ipe67d issuer, ipe67d serial, bool hasPrivateKey);
+    void a(ipe67d container, int keySpec, ipe67d algorithm, int keyLength); void a(ipe67d store);
+  }
 
-  // Markers without members: HTTP-receive core, component base, checksum, certificate store.
+  // Markers without members: HTTP-receive core, component base, checksum.
   internal interface ipe67k { }
   internal interface ipe67b { }
   internal interface ipe67o { }
-  internal interface ipe67a0 { }
 }
 
 namespace nsoftware.core {
   // Certificate holder (ipe67at). Its compiled members differ only in return type, which C# can't
-  // declare, so those variants carry the return type in their name here and in ipe67at.
+  // declare, so those variants carry the return type in their name here and in ipe67at and ipe67e2.
   internal interface ipe67fc {
     void c(ipe67d v); ipe67d c(); int cInt(); void c(byte[] v); byte[] cBytes(); void cVoid(); byte[] c(int i);
     ipe67d s(); void s(byte[] v); byte[] sBytes(); void sVoid();
   }
+  // Certificate source of a store lookup (ipe67e2, ipe67f7): password a and store type, whose
+  // variant carries its return type in its name for the same reason.
+  internal interface ipe67a0 { ipe67d a(); int aInt(); }
 }

@@ -28,7 +28,7 @@ namespace nsoftware.core {
   }
 
   // Text and byte conversions in the component's charset (mode 0: one byte per character), plus
-  // the base64 (1), MD5 (6) and hex (8) encodings.
+  // the base64 (1), MD5 (6) and hex (8) encodings and PEM armour.
   internal class ipe67b5 {
     public static ipe67d pg = ipe67d.a("\r\n");
     private int mode;
@@ -58,6 +58,19 @@ namespace nsoftware.core {
       for (int i = 0; i < x.Length; i++) if (x[i] != y[i]) return false;
       return true;
     }
+    // PEM: data in "-----BEGIN label-----" / "-----END label-----" lines (c), and back (b; data
+    // without the armour is returned as it is).
+    public static byte[] c(byte[] der, ipe67d label) {
+      string l = ipe67d.a(label);
+      return ipe67d.L1.GetBytes("-----BEGIN " + l + "-----\r\n" + Convert.ToBase64String(der, Base64FormattingOptions.InsertLineBreaks) + "\r\n-----END " + l + "-----\r\n");
+    }
+    public static byte[] b(byte[] pem, ipe67d label) {
+      string s = ipe67d.L1.GetString(pem), begin = "-----BEGIN " + ipe67d.a(label) + "-----", end = "-----END " + ipe67d.a(label) + "-----";
+      int from = s.IndexOf(begin, StringComparison.Ordinal), to = s.IndexOf(end, StringComparison.Ordinal);
+      if (from < 0 || to < from) return pem;
+      from += begin.Length;
+      return Convert.FromBase64String(s.Substring(from, to - from));
+    }
     // Base64 encode (MIME lines) and decode of byte arrays.
     public static byte[] f(byte[] b) { return ipe67d.L1.GetBytes(Convert.ToBase64String(b, Base64FormattingOptions.InsertLineBreaks)); }
     public static byte[] g(byte[] b) { return Convert.FromBase64String(ipe67d.L1.GetString(b)); }
@@ -71,9 +84,6 @@ namespace nsoftware.core {
     }
     public static ipe67d a(int encoding, ipe67d s) { return a(a(encoding, b(s))); }
   }
-
-  // Base input stream of ipe67et (FTP data); nothing is read from it here.
-  internal class ipe67w { public virtual int a(byte[] b, int off, int len) { return -1; } }
 
   // The value of a TaggedValue (IPEVariant.cs), which nothing reads.
   internal struct ipe67a6 { }

@@ -482,7 +482,7 @@ internal partial class ipe67b0 {
 			return;
 		}
 		// The certificate supplies both the store type and the password for the store.
-		IntPtr store = a(storeData, (int) certificate.a(), j2cs.ipe67d.a(certificate.a()), readOnly);
+		IntPtr store = a(storeData, (int) certificate.aInt(), j2cs.ipe67d.a(certificate.a()), readOnly);
 		if (store == IntPtr.Zero) {
 			throw new ipe67a8(10271);
 		}

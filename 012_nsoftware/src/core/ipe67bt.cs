@@ -657,7 +657,7 @@ namespace nsoftware.core
     #endregion
 
     #region ipe67et
-    internal class ipe67et : ipe67w
+    internal class ipe67et : j2cs.ipe67w
     {
         private byte[] pending;
         private int position=0;

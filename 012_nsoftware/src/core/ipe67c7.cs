@@ -3,7 +3,7 @@ namespace nsoftware.core {
 /// aan, aao and c are the format codes accepted by a(int). Any other value leaves the reader or
 /// writer null.
 /// </summary>
-internal class ipe67c7:ipe67cq {
+internal partial class ipe67c7:ipe67cq {
 	public static int aan = 0;
 	public static int aao = 1;
 	public static int c = 2;

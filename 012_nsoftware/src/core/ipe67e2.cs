@@ -42,7 +42,7 @@ internal class ipe67e2 : ipe67du, ipe67a0, ipe67fc {
     return retVal;
   }
 
-  int ipe67fc.c() {
+  int ipe67fc.cInt() {
     return ab();
   }
 
@@ -60,7 +60,7 @@ internal class ipe67e2 : ipe67du, ipe67a0, ipe67fc {
     return retVal;
   }
 
-  int ipe67a0.a() {
+  int ipe67a0.aInt() {
     return aa();
   }
 
@@ -164,7 +164,7 @@ internal class ipe67e2 : ipe67du, ipe67a0, ipe67fc {
     return retVal;
   }
 
-  byte[] ipe67fc.c() {
+  byte[] ipe67fc.cBytes() {
     return ad();
   }
 
@@ -239,7 +239,7 @@ internal class ipe67e2 : ipe67du, ipe67a0, ipe67fc {
 
   }
 
-  byte[] ipe67fc.s() {
+  byte[] ipe67fc.sBytes() {
     return ai();
   }
 
@@ -384,7 +384,7 @@ internal class ipe67e2 : ipe67du, ipe67a0, ipe67fc {
     throw new SystemException(notSupportedMessage);
   }
 
-  void ipe67fc.c() {
+  void ipe67fc.cVoid() {
     a();
   }
 
@@ -392,7 +392,7 @@ internal class ipe67e2 : ipe67du, ipe67a0, ipe67fc {
     throw new SystemException(notSupportedMessage);
   }
 
-  void ipe67fc.s() {
+  void ipe67fc.sVoid() {
     y();
   }
 

@@ -282,7 +282,7 @@ namespace nsoftware.core
 			return value;
 		}
 		// method: get_CertStoreType
-		int ipe67a0.a()
+		int ipe67a0.aInt()
 		{
 			// Explicit interface members forward to the public getters, so both paths return the
 			// same value.
@@ -967,7 +967,7 @@ namespace nsoftware.core
 		// method: ListContainerKeys
 		internal unsafe bool a(IntPtr hProv, string containerName, int keySpec)
 		{
-			ipe67i* oidInfo = null;
+			ipe67b0.ipe67i* oidInfo = null;
 			IntPtr hKey = IntPtr.Zero;
 			int dwBufLen = 256;
 			byte[] pBuf = new byte[dwBufLen];
