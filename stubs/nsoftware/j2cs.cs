@@ -56,6 +56,30 @@ namespace nsoftware.core.j2cs {
     public static byte[] a(string s) { return s == null ? null : ipe67d.L1.GetBytes(s); }
   }
 
+  // The string class under the other names some files give it, with their factory and converter
+  // methods.
+  internal class JavaString : ipe67d {
+    private JavaString(string s) : base(s) { }
+    public static JavaString From(string s) { return s == null ? null : new JavaString(s); }
+  }
+  internal class JString : ipe67d {
+    private JString(string s) : base(s) { }
+    public static JString FromString(string s) { return s == null ? null : new JString(s); }
+  }
+  internal class synovel : ipe67d {
+    private synovel(string s) : base(s) { }
+    public static synovel fromNETString(string s) { return s == null ? null : new synovel(s); }
+    public static string toNETString(synovel s) { return a(s); }
+  }
+
+  // ipe67a under the other names some files give it.
+  internal static class Bytes {
+    public static string toNETString(byte[] b) { return ipe67a.a(b); }
+    public static byte[] fromNETString(string s) { return ipe67a.a(s); }
+  }
+  internal static class ByteConverter { public static string ToText(byte[] b) { return ipe67a.a(b); } }
+  internal static class StringConverter { public static byte[] ToBytes(string s) { return ipe67a.a(s); } }
+
   // java.util.Vector.
   internal class ipe67i {
     private readonly ArrayList l = new ArrayList();
@@ -101,9 +125,12 @@ namespace nsoftware.core.j2cs {
     public int e() { int n = 0; for (int i = Skip(p); i < s.Length; i = Skip(i)) { n++; while (i < s.Length && delims.IndexOf(s[i]) < 0) i++; } return n; }
   }
 
+  // java.io.InputStream; with no source it reads nothing.
+  internal class ipe67w { public virtual int a(byte[] b, int off, int len) { return -1; } }
+
   // java.io.OutputStream over a .NET stream.
   internal class ipe67l {
-    protected Stream s;
+    protected internal Stream s;
     public ipe67l() { }
     public ipe67l(Stream s) { this.s = s; }
     public virtual void b(int v) { s.WriteByte((byte)v); }
@@ -111,6 +138,39 @@ namespace nsoftware.core.j2cs {
     public virtual void a(char c) { b(c); }
     public virtual void e() { s.Flush(); }
     public void c(long v) { b((int)v); }
+  }
+
+  // An input stream (ipe67q) and an output stream (ipe67u) as .NET streams; closing the .NET
+  // stream closes the wrapped one.
+  internal class ipe67q : Stream {
+    private readonly ipe67w input;
+    public ipe67q(ipe67w input) { this.input = input; }
+    public override int Read(byte[] b, int off, int len) { int n = input.a(b, off, len); return n < 0 ? 0 : n; }
+    protected override void Dispose(bool disposing) { if (disposing && input is IDisposable) ((IDisposable)input).Dispose(); base.Dispose(disposing); }
+    public override bool CanRead { get { return true; } }
+    public override bool CanSeek { get { return false; } }
+    public override bool CanWrite { get { return false; } }
+    public override long Length { get { throw new NotSupportedException(); } }
+    public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+    public override void Flush() { }
+    public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+    public override void SetLength(long value) { throw new NotSupportedException(); }
+    public override void Write(byte[] b, int off, int len) { throw new NotSupportedException(); }
+  }
+  internal class ipe67u : Stream {
+    private readonly ipe67l output;
+    public ipe67u(ipe67l output) { this.output = output; }
+    public override void Write(byte[] b, int off, int len) { output.b(b, off, len); }
+    public override void Flush() { output.e(); }
+    protected override void Dispose(bool disposing) { if (disposing && output is IDisposable) ((IDisposable)output).Dispose(); base.Dispose(disposing); }
+    public override bool CanRead { get { return false; } }
+    public override bool CanSeek { get { return false; } }
+    public override bool CanWrite { get { return true; } }
+    public override long Length { get { throw new NotSupportedException(); } }
+    public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+    public override int Read(byte[] b, int off, int len) { throw new NotSupportedException(); }
+    public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+    public override void SetLength(long value) { throw new NotSupportedException(); }
   }
 
   // java.io.ByteArrayOutputStream.
@@ -140,6 +200,7 @@ namespace nsoftware.core.j2cs {
     public void c() { s.Close(); }
     public int a(byte[] b, int off, int len) { int n = s.Read(b, off, len); return n == 0 && len > 0 ? -1 : n; }
     public int f() { return (int)(s.Length - s.Position); }
+    public int b(byte[] b) { return a(b, 0, b.Length); }
   }
 
   // java.io.FileOutputStream.
