@@ -245,8 +245,9 @@ namespace ixneVio.GuiApi
 
 		private void _biSave_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			((Quavito.Eva.Core.Application)_hostedControl.Context.App).CommitChangeSet();
-			_viewController.Refresh();
+			// The ViewController's Save runs after this handler: it writes the pending edits and
+			// commits the change set, if one is active.
+			_hostedControl.SaveAdditionalChanges();
 		}
 	}
 }

@@ -163,7 +163,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 				// Autocomplete: if the formatted value is longer than the typed text, the added
 				// tail is selected. Typing "ber" and matching "Berlin" shows "Berlin" with "lin"
 				// selected, so further typing replaces it.
-				string formatted = Formatter.Format(FormatType.Edit,newValue);
+				string formatted = Formatter.FormatValue(FormatType.Edit,newValue);
 				string text      = Editor.Text;
 
 				Editor.Text = formatted;
@@ -300,7 +300,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			// create reverse lookup
 			foreach(object value in valueSet)
 			{
-				string text = Formatter.Format(FormatType.Edit,value);
+				string text = Formatter.FormatValue(FormatType.Edit,value);
 
 				// ensure case-insensitivity
 				if(CaseSensitive!=true)
@@ -603,7 +603,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					}
 					else
 					{
-						string oldMatch = Formatter.Format(FormatType.Edit,oldSelection);
+						string oldMatch = Formatter.FormatValue(FormatType.Edit,oldSelection);
 						string entry    = Editor.Text;
 
 						// If the typed text no longer prefixes the stored value, the popup result

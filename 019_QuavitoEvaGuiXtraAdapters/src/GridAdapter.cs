@@ -628,6 +628,16 @@ namespace Quavito.Eva.Gui.XtraAdapters
 #region Protected Methods
 
 		/// <summary>
+		/// The cell edits are written to the rows as they are made, so a commit only posts the
+		/// open editor.
+		/// </summary>
+		protected override bool OnCommit()
+		{
+			OnExternalCommit(this, null);
+			return true;
+		}
+
+		/// <summary>
 		/// Subscribes GridAdapter to XtraItemAdapter events.
 		/// </summary>
 		protected void SubscribeToXtraItemAdapterEvents()

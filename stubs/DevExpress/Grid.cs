@@ -68,7 +68,9 @@ namespace DevExpress.XtraGrid {
 		}
 		void OnListChanged(object sender, ListChangedEventArgs e) {
 			foreach(BaseView v in views.ToArray()) v.OnListChanged(e);
-			if(!IsUpdating) RefreshCells();
+			// A changed item (e.g. loaded while its row is painted) only redraws that row.
+			if(e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex >= 0 && e.NewIndex < Cells.RowCount) Cells.InvalidateRow(e.NewIndex);
+			else if(!IsUpdating) RefreshCells();
 		}
 
 		public BaseView MainView {

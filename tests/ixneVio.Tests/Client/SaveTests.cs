@@ -1,0 +1,223 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraNavBar;
+using ixneVio.ClassLib;
+using ixneVio.ClassLib.Maps;
+using ixneVio.Data;
+using ixneVio.GuiApi;
+using ixneVio.GuiControls;
+using ixneVio.WinClient;
+using MindFusion.FlowChartX;
+using Quavito.Eva.Core;
+using Quavito.Eva.Gui.Utilities;
+using Quavito.Eva.Gui.XtraAdapters.Forms;
+using Xunit;
+using Application = ixneVio.Data.Application;
+using MessageBox = ixneVio.Data.MessageBox;
+
+namespace ixneVio.Tests.Client
+{
+	/// <summary>
+	/// Save in the HostingControl's toolbar, the grids and the "..." value picker, as the user
+	/// clicks them.
+	/// </summary>
+	public class SaveTests
+	{
+		private static HostingControl Host
+		{
+			get { return ClientServer.Form.Context.HostingControl; }
+		}
+
+		/// <summary>
+		/// Makes an object in the client's application and commits it.
+		/// </summary>
+		private static T Create<T>(Func<Node, T> create)
+		{
+			Application app = ClientServer.Form.Context.App;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				T created = create((Node)app.Node);
+				tx.Commit();
+				return created;
+			}
+		}
+
+		/// <summary>
+		/// The value of what, read from the saved object of type t named name in a new application
+		/// on the database.
+		/// </summary>
+		private static object Saved(Type t, string name, Func<object, object> what)
+		{
+			Application app = Tests.Data.DataSchemaTests.Open(ClientServer.ConnectionString);
+			using (app.ReadTransaction())
+			{
+				Quavito.Goma.Query q = app.CreateQuery(t);
+				q.Criterion = q.Field("Name") == (object)name;
+				return what(q.Execute()[0]);
+			}
+		}
+
+		[Fact]
+		public void SaveWithoutAnEditAndWithTheCursorInTheEditedField()
+		{
+			Partner partner = Create(n => { Partner p = n.CreateTradingPartner(); p.Name = "Hooli"; return p; });
+			ViewControl vc = ClientServer.Form.ShowObject(partner);
+			ClientServer.Click(Host, "_biSave");
+
+			TextEdit name = ClientServer.Control<TextEdit>(vc, "_txName");
+			name.Focus();
+			name.Text = "Hooli XYZ";
+			ClientServer.Click(Host, "_biSave");
+			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Hooli XYZ"));
+		}
+
+		[Fact]
+		public void SaveWithAnEmptyNameShowsTheMessageAndSavesNothing()
+		{
+			Partner partner = Create(n => { Partner p = n.CreateTradingPartner(); p.Name = "Pied Piper"; return p; });
+			ViewControl vc = ClientServer.Form.ShowObject(partner);
+			TextEdit name = ClientServer.Control<TextEdit>(vc, "_txName");
+			name.Focus();
+			name.Text = "";
+			ClientServer.Click(Host, "_biSave");
+
+			InfoBox box = null;
+			foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				if (f is ControlErrorBox && ((InfoBox)f).Target == name) box = (InfoBox)f;
+			Assert.NotNull(box);
+			Assert.NotEmpty(box.Text);
+			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Pied Piper"));
+			ClientServer.Click(Host, "_biCancel");
+		}
+
+		[Fact]
+		public void SaveWritesARuleAddedInTheMapEditor()
+		{
+			MapDef md = Create(n => { MapDef d = n.CreateMapping(); d.Mapping = new Mapping("SaveRule"); d.SaveMapping(); return d; });
+			MapEditorControl editor = Assert.IsType<MapEditorControl>(ClientServer.Form.ShowObject(md));
+			ClientServer.Click(editor, "biMAddRuls");
+			ClientServer.Click(Host, "_biSave");
+
+			Assert.Equal(1, Saved(typeof(MapDef), "SaveRule", d => ((Mapping)((MapDef)d).Mapping).RuleSet.Rules.Count));
+		}
+
+		[Fact]
+		public void SaveWritesABoxAddedInTheJobDesigner()
+		{
+			User user = (User)ClientServer.Find(typeof(User), "Admin");
+			JobDef jd = Create(n => { JobDef d = n.CreateJobDef(); d.Job = new Job("SaveBox"); d.Owner = user; d.SaveJob(); return d; });
+			ViewControl designer = ClientServer.Form.ShowObject(jd);
+			FlowChart fc = ClientServer.Field<FlowChart>(designer, "fc");
+			NavBarItemLink link = ClientServer.Field<NavBarControl>(designer, "nbc").Groups[0].ItemLinks[0];
+			Point drop = fc.PointToScreen(new Point(40, 40));
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fc, new object[] { new DragEventArgs(new DataObject(link), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+			ClientServer.Click(Host, "_biSave");
+
+			Assert.Equal(1, Saved(typeof(JobDef), "SaveBox", d => ((Job)((JobDef)d).Job).Items.Count));
+		}
+
+		/// <summary>
+		/// Types text into the Name cell of the row named name and posts it, as Enter does.
+		/// </summary>
+		private static void EditName(GridControl grid, string name, string text)
+		{
+			GridView view = (GridView)grid.MainView;
+			grid.Focus();
+			for (int row = 0; row < view.RowCount; row++)
+				if (name.Equals(view.GetRowCellValue(row, "Name"))) view.FocusedRowHandle = row;
+			view.FocusedColumn = view.Columns["Name"];
+			view.ShowEditor();
+			view.ActiveEditor.Text = text;
+			view.CloseEditor();
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		[Fact]
+		public void SaveWritesAnEditedGridCell()
+		{
+			Create(n => { MessageBox b = n.CreateMessageBox(); b.Name = "Spare"; return b; });
+			Node node;
+			using (ClientServer.Form.Context.App.ReadTransaction())
+				node = (Node)ClientServer.Form.Context.App.Node;
+			GridControl grid = ClientServer.Field<GridControl>(ClientServer.Form.ShowCollection(node, "MessageBoxes"), "_grdMessageBoxes");
+			// Leaving the grid after the first edit opens the change set the second one goes to.
+			EditName(grid, "Spare", "Spare 1");
+			ClientServer.Field<TreeView>(ClientServer.Form, "_tvObjects").Focus();
+			System.Windows.Forms.Application.DoEvents();
+			EditName(grid, "Spare 1", "Spare box");
+			ClientServer.Click(Host, "_biSave");
+
+			Assert.NotNull(ClientServer.Saved(typeof(MessageBox), "Spare box"));
+		}
+
+		[Fact]
+		public void ValuePickerPicksAnotherMessageBoxForTheChannel()
+		{
+			MessageBox other = Create(n => { MessageBox b = n.CreateMessageBox(); b.Name = "Picked"; return b; });
+			ViewControl vc = ClientServer.Form.ShowObject(ClientServer.Find(typeof(CoreChannel), "in"));
+			ButtonEdit edit = ClientServer.Control<ButtonEdit>(vc, "_beMessageBox");
+			Timer user = new Timer();
+			user.Interval = 50;
+			user.Tick += delegate
+			{
+				foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				{
+					if (!(f is ValueSetGrid) || !f.Visible) continue;
+					user.Stop();
+					GridControl grid = ClientServer.Field<GridControl>(f, "_grid");
+					GridView view = (GridView)grid.MainView;
+					for (int row = 0; row < view.RowCount; row++)
+						if (view.GetRow(row) == other) view.FocusedRowHandle = row;
+					typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+					return;
+				}
+			};
+			user.Start();
+			edit.PerformClick(edit.Properties.Buttons[0]);
+			user.Stop();
+			ClientServer.Click(Host, "_biSave");
+
+			Assert.Equal("Picked", Saved(typeof(CoreChannel), "in", c => ((CoreChannel)c).MessageBox.Name));
+		}
+
+		[Fact]
+		public void NodeViewShowsItsJobDefinitions()
+		{
+			// A client of its own (logged on to the server the shared one started), as the user
+			// starts it: once the job designer was opened, its ProcessEnvironment keeps every row
+			// cached and none is read again while painted.
+			_ = ClientServer.Form;
+			ApplicationSpace space = ApplicationSpace.DefaultApplicationSpace;
+			GuiControlContext context = MainForm.Logon();
+			MainForm form = new MainForm(context);
+			ArrayList failures = new ArrayList();
+			System.Threading.ThreadExceptionEventHandler failed = (s, e) => failures.Add(e.Exception);
+			System.Windows.Forms.Application.ThreadException += failed;
+			try
+			{
+				form.Show();
+				Node node;
+				using (context.App.ReadTransaction())
+					node = (Node)context.App.Node;
+				ViewControl vc = form.ShowObject(node);
+				ClientServer.Field<TabControl>(vc, "_tcNode").SelectedTab = ClientServer.Field<TabPage>(vc, "_tpJobDefs");
+				form.Refresh();
+				System.Windows.Forms.Application.DoEvents();
+			}
+			finally
+			{
+				System.Windows.Forms.Application.ThreadException -= failed;
+				form.Dispose();
+				context.Session.Logoff();
+				ApplicationSpace.DefaultApplicationSpace = space;
+			}
+			Assert.Empty(failures);
+		}
+	}
+}
