@@ -83,7 +83,7 @@ namespace ixneVio.Data
         }
         [ManagedField(ProxyField = true)]
         [VisibilityContext("Default", eContextLevel.NoIcon)]
-        public string DisplayName { get { string returnValue = string.Empty; if (Reference != null) { Type type = Reference.GetType(); IMetaClass mc = Application[type]; if (mc != null) { try { returnValue = returnValue + mc.Resources.SingleName; returnValue = returnValue + " " + mc.Formatter.Format(FormatType.Display, Reference as object); } catch (Exception ex) { return "{ Formatting Exception for " + type.Name + " } [" + ex.Message + "]"; } } else { return "{ Unknown Type + " + type.Name + " }"; } } else { return "{ Empty Reference }"; } return returnValue; } }
+        public string DisplayName { get { string returnValue = string.Empty; if (Reference != null) { Type type = Reference.GetType(); IMetaClass mc = Application[type]; if (mc != null) { try { returnValue = returnValue + mc.Resources.SingleName; returnValue = returnValue + " " + mc.Formatter.Format(FormatType.String, Reference as object); } catch (Exception ex) { return "{ Formatting Exception for " + type.Name + " } [" + ex.Message + "]"; } } else { return "{ Unknown Type + " + type.Name + " }"; } } else { return "{ Empty Reference }"; } return returnValue; } }
         [ManagedMethod(MethodType.Delete)]
         public void Delete()
         { _data.Delete(); }

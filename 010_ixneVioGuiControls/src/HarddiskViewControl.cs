@@ -2,9 +2,12 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+
 using Quavito.Eva.Gui;
 using Quavito.Eva.Gui.XtraAdapters;
+
 using ixneVio.Data;
+
 namespace ixneVio.GuiControls
 {
 	/// <summary>

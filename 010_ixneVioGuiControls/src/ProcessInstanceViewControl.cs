@@ -10,6 +10,7 @@ using ixneVio.Data;
 using DevExpress.XtraEditors;
 using Quavito.Eva;
 using Quavito.Eva.Gui;
+
 namespace ixneVio.GuiControls
 {
 	/// <summary>

@@ -35,10 +35,18 @@ namespace Quavito.Eva.Gui
 		private const int WM_SETFOCUS = 0x0007;
 		private const int WM_KEYDOWN = 0x0100;
 
-		// Control to Post Messages to: queued like user32 PostMessage, which Mono lacks; a click
-		// focuses the control, a Tab key moves the focus on.
+		// Control to Post Messages to:
+        [DllImport("user32.dll", EntryPoint = "PostMessage")]
+        static extern bool PostMessageWin32(IntPtr hWnd, uint msg, int wParam, int lParam);
+
+		// user32 on Windows; Mono lacks it, so elsewhere a click focuses the control and a Tab key
+		// moves the focus on.
 		static bool PostMessage(IntPtr hWnd, uint msg, int wParam, int lParam)
 		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+			{
+				return PostMessageWin32(hWnd, msg, wParam, lParam);
+			}
 			Control control = Control.FromHandle(hWnd);
 			if (control == null)
 			{

@@ -741,7 +741,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					case SwapKey.Backspace:
 					{
 						// Each swap key counts only when pressed alone, or with Ctrl only for
-						// CtrlEnter and with Shift only for Shift (Shift+Enter); SwapKey.None never swaps.
+						// CtrlEnter; SwapKey.None never swaps.
 						isSwapEvent = e.Modifiers == Keys.None && e.KeyCode == Keys.Back;
 						break;
 					}
@@ -753,11 +753,6 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					case SwapKey.Delete:
 					{
 						isSwapEvent = e.Modifiers == Keys.None && e.KeyCode == Keys.Delete;
-						break;
-					}
-					case SwapKey.Shift:
-					{
-						isSwapEvent = e.Modifiers == Keys.Shift && e.KeyCode == Keys.Enter;
 						break;
 					}
 				}

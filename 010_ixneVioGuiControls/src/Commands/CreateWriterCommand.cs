@@ -5,6 +5,7 @@ using System;
 using Quavito.Services;
 using Quavito.Eva;
 using ixneVio.BaseLib;
+
 namespace ixneVio.GuiControls.Commands
 {
 	/// <summary>

@@ -14,6 +14,7 @@ using ixneVio.ClassLib;
 using ixneVio.BaseLib;
 using FileTools = ixneVio.GuiApi.FileTools;
 using ixneVio.GuiApi;
+
 namespace ixneVio.GuiControls.Commands
 {
   /// <summary>

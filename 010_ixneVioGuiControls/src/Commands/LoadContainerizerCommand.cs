@@ -4,6 +4,7 @@ using Quavito.Services.Commands;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Commands;
 using ixneVio.Api;
+
 using ixneVio.Data;
 using Quavito.Eva.Gui;
 using ixneVio.Data;

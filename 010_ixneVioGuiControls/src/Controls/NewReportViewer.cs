@@ -12,6 +12,7 @@ namespace ixneVio.GuiControls.Controls
   using ViewControl = ixneVio.GuiApi.ViewControl;
   using Quavito.Eva.Gui.Adapters;
   using Quavito.Eva.Gui.XtraAdapters;
+
   using ixneVio.GuiApi;
   using ixneVio.Api;
   using ixneVio.Data;
