@@ -18,13 +18,6 @@ namespace Quavito.Eva.Gui
 		{
 		}
 
-		/// <summary>Gets the bound detail view.</summary>
-		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public View DetailView
-		{
-			get { return _detailView; }
-		}
-
 		protected override void OnBindComponent(IComponent target)
 		{
 			_detailView = BoundView(target);

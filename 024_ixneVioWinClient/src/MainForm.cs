@@ -122,11 +122,6 @@ namespace ixneVio.WinClient
 			get { return _context; }
 		}
 
-		public TreeView ObjectTree
-		{
-			get { return _tvObjects; }
-		}
-
 		/// <summary>
 		/// Finds the view of a data type: the name of the table above or "&lt;Type&gt;ViewControl",
 		/// tried for the type and then its base types; DefaultClassViewControl where none exists.

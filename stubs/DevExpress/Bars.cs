@@ -12,35 +12,33 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars {
-	public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-	public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+	public enum BarDockStyle { None, Left, Top, Right, Bottom }
+	public enum BarCanDockStyle { Bottom = 16, All = 63 }
 	public enum BarButtonStyle { Default, Check, DropDown }
 	public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-	public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+	public enum BarItemVisibility { Always, Never }
 	public enum BarStaticItemSize { None, Content, Spring }
 	[Flags]
-	public enum BarLinkUserDefines { None = 0, Caption = 1, PaintStyle = 2, Width = 4, Glyph = 8, KeyTip = 16 }
+	public enum BarLinkUserDefines { None = 0, Caption = 1, PaintStyle = 2, Width = 4 }
 
 	public class ItemClickEventArgs : EventArgs {
 		readonly BarItem item;
-		readonly LinkPersistInfo link;
-		public ItemClickEventArgs(BarItem item, LinkPersistInfo link) { this.item = item; this.link = link; }
+		internal ItemClickEventArgs(BarItem item) { this.item = item; }
 		public BarItem Item { get { return item; } }
-		public LinkPersistInfo Link { get { return link; } }
 	}
 	public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
 	public class BarShortcut {
 		readonly Keys key;
 		public BarShortcut(Keys key) { this.key = key; }
-		public Keys Key { get { return key; } }
+		internal Keys Key { get { return key; } }
 		public override string ToString() { return key == Keys.None ? "" : new KeysConverter().ConvertToString(key); }
 	}
 
 	public class BarManagerCategory {
 		public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
-		public string Name { get; set; }
-		public Guid Guid { get; set; }
+		internal string Name { get; set; }
+		internal Guid Guid { get; set; }
 	}
 
 	/// <summary>A link of a bar item on a bar, sub-menu or popup menu, with the settings it overrides.</summary>
@@ -58,20 +56,19 @@ namespace DevExpress.XtraBars {
 			Glyph = glyph;
 			PaintStyle = paintStyle;
 		}
-		public BarLinkUserDefines UserDefine { get; set; }
-		public BarItem Item { get; set; }
-		public string Caption { get; set; }
-		public bool BeginGroup { get; set; }
-		public bool Visible { get; set; }
-		public int Width { get; set; }
-		public Image Glyph { get; set; }
-		public BarItemPaintStyle PaintStyle { get; set; }
+		internal BarLinkUserDefines UserDefine { get; set; }
+		internal BarItem Item { get; set; }
+		internal string Caption { get; set; }
+		internal bool BeginGroup { get; set; }
+		internal bool Visible { get; set; }
+		internal int Width { get; set; }
+		internal Image Glyph { get; set; }
+		internal BarItemPaintStyle PaintStyle { get; set; }
 	}
 
 	public class LinksInfo : CollectionBase {
-		public event EventHandler Changed;
-		public LinkPersistInfo this[int index] { get { return (LinkPersistInfo)List[index]; } }
-		public int Add(LinkPersistInfo link) { return List.Add(link); }
+		internal event EventHandler Changed;
+		internal int Add(LinkPersistInfo link) { return List.Add(link); }
 		public void AddRange(LinkPersistInfo[] links) { foreach(LinkPersistInfo l in links) List.Add(l); }
 		protected override void OnInsertComplete(int index, object value) { if(Changed != null) Changed(this, EventArgs.Empty); }
 		protected override void OnRemoveComplete(int index, object value) { if(Changed != null) Changed(this, EventArgs.Empty); }
@@ -127,7 +124,6 @@ namespace DevExpress.XtraBars {
 	}
 	public class BarAndDockingController : Component, ISupportInitialize {
 		readonly BarAndDockingControllerBarProperties propertiesBar = new BarAndDockingControllerBarProperties();
-		public BarAndDockingController() { }
 		public BarAndDockingController(IContainer container) { if(container != null) container.Add(this); }
 		public BarAndDockingControllerBarProperties PropertiesBar { get { return propertiesBar; } }
 		public void BeginInit() { }
@@ -146,7 +142,6 @@ namespace DevExpress.XtraBars {
 		int initCount;
 
 		public BarManager() { }
-		public BarManager(IContainer container) { if(container != null) container.Add(this); }
 		public BarCollection Bars { get { return new BarCollection(this, bars); } }
 		public ArrayList DockControls { get { return dockControls; } }
 		public IList DockWindows { get { return dockWindows.AsReadOnly(); } }
@@ -289,8 +284,6 @@ namespace DevExpress.XtraBars {
 	}
 
 	public class BarManagerCategoryCollection : CollectionBase {
-		public BarManagerCategory this[int index] { get { return (BarManagerCategory)List[index]; } }
-		public int Add(BarManagerCategory category) { return List.Add(category); }
 		public void AddRange(BarManagerCategory[] categories) { foreach(BarManagerCategory c in categories) List.Add(c); }
 	}
 
@@ -298,9 +291,6 @@ namespace DevExpress.XtraBars {
 		readonly BarManager manager;
 		readonly List<Bar> bars;
 		internal BarCollection(BarManager manager, List<Bar> bars) { this.manager = manager; this.bars = bars; }
-		public int Count { get { return bars.Count; } }
-		public Bar this[int index] { get { return bars[index]; } }
-		public void Add(Bar bar) { manager.AddBar(bar); }
 		public void AddRange(Bar[] list) { foreach(Bar b in list) manager.AddBar(b); }
 		public IEnumerator GetEnumerator() { return bars.ToArray().GetEnumerator(); }
 	}
@@ -309,9 +299,6 @@ namespace DevExpress.XtraBars {
 		readonly BarManager manager;
 		readonly List<BarItem> items;
 		internal BarItemCollection(BarManager manager, List<BarItem> items) { this.manager = manager; this.items = items; }
-		public int Count { get { return items.Count; } }
-		public BarItem this[int index] { get { return items[index]; } }
-		public void Add(BarItem item) { manager.AddItem(item); }
 		public void AddRange(BarItem[] list) { foreach(BarItem i in list) manager.AddItem(i); }
 		public IEnumerator GetEnumerator() { return items.ToArray().GetEnumerator(); }
 	}
@@ -339,16 +326,14 @@ namespace DevExpress.XtraBars {
 		public int Id { get; set; }
 		public string Name { get; set; } = "";
 		public BarShortcut ItemShortcut { get; set; }
-		public object Tag { get; set; }
-		public BarManager BarManager { get { return Manager; } }
 
 		/// <summary>Raises ItemClick (sender: the bar manager) when the item is enabled.</summary>
-		public virtual void PerformClick(LinkPersistInfo link) {
+		internal virtual void PerformClick(LinkPersistInfo link) {
 			if(!enabled) return;
-			if(ItemClick != null) ItemClick(Manager != null ? (object)Manager : this, new ItemClickEventArgs(this, link));
+			if(ItemClick != null) ItemClick(Manager != null ? (object)Manager : this, new ItemClickEventArgs(this));
 		}
 		protected void RaiseItemEvent(ItemClickEventHandler handler) {
-			if(handler != null) handler(Manager != null ? (object)Manager : this, new ItemClickEventArgs(this, null));
+			if(handler != null) handler(Manager != null ? (object)Manager : this, new ItemClickEventArgs(this));
 		}
 
 		internal ToolStripItem[] CreateStripItems(LinkPersistInfo link, BarManager manager, bool inMenu) {
@@ -397,11 +382,11 @@ namespace DevExpress.XtraBars {
 		public BarButtonStyle ButtonStyle { get; set; } = BarButtonStyle.Default;
 		public PopupMenu DropDownControl { get; set; }
 		/// <summary>The pressed state of a check button.</summary>
-		public bool Down {
+		internal bool Down {
 			get { return down; }
 			set { if(down == value) return; down = value; UpdateStripItems(); RaiseItemEvent(DownChanged); }
 		}
-		public override void PerformClick(LinkPersistInfo link) {
+		internal override void PerformClick(LinkPersistInfo link) {
 			if(!Enabled) return;
 			if(ButtonStyle == BarButtonStyle.Check) Down = !Down;
 			base.PerformClick(link);
@@ -458,9 +443,9 @@ namespace DevExpress.XtraBars {
 		object editValue;
 		readonly List<BaseEdit> editors = new List<BaseEdit>();
 		public event ItemClickEventHandler ShownEditor;
-		public event EventHandler EditValueChanged;
+		internal event EventHandler EditValueChanged;
 		public RepositoryItem Edit { get; set; }
-		public int Width { get; set; } = 100;
+		internal int Width { get; set; } = 100;
 		public bool AutoHideEdit { get; set; } = true;
 		public object EditValue {
 			get { return editValue; }
@@ -529,7 +514,6 @@ namespace DevExpress.XtraBars {
 		public SideStripAppearance SideStrip { get; } = new SideStripAppearance();
 	}
 	public class SideStripAppearance {
-		public Color BackColor { get; set; }
 		public Color BackColor2 { get; set; }
 	}
 
@@ -538,7 +522,6 @@ namespace DevExpress.XtraBars {
 		readonly LinksInfo linksPersistInfo = new LinksInfo();
 		ContextMenuStrip strip;
 		public PopupMenu() { }
-		public PopupMenu(IContainer container) { if(container != null) container.Add(this); }
 		public LinksInfo LinksPersistInfo { get { return linksPersistInfo; } }
 		public BarManager Manager { get; set; }
 		public string Name { get; set; } = "";
@@ -560,7 +543,6 @@ namespace DevExpress.XtraBars {
 			}
 			return strip;
 		}
-		public void ShowPopup(Point screenPoint) { GetStrip().Show(screenPoint); }
 		protected override void Dispose(bool disposing) {
 			if(disposing && strip != null) strip.Dispose();
 			base.Dispose(disposing);

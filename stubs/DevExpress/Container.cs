@@ -120,14 +120,14 @@ namespace DevExpress.XtraEditors.Container {
 			return true;
 		}
 		/// <summary>Posts and closes the editor; false when the value was refused and the editor stays.</summary>
-		public bool CloseEditor() {
+		internal bool CloseEditor() {
 			if(activeEditor == null) return true;
 			if(!PostEditor()) return false;
 			HideEditor();
 			return true;
 		}
 		/// <summary>Closes the editor without posting its value.</summary>
-		public void HideEditor() {
+		internal void HideEditor() {
 			BaseEdit edit = activeEditor;
 			if(edit == null || closing) return;
 			closing = true;

@@ -11,14 +11,13 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Docking {
 	public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
-	public enum DockVisibility { Visible, Hidden, AutoHide }
+	public enum DockVisibility { Visible, AutoHide }
 
 	public class DockManager : Component, ISupportInitialize {
 		readonly DockPanelCollection rootPanels = new DockPanelCollection();
 		readonly AutoHideContainerCollection autoHideContainers = new AutoHideContainerCollection();
 		readonly List<string> topZIndexControls = new List<string>();
 		public DockManager() { }
-		public DockManager(IContainer container) { if(container != null) container.Add(this); }
 		public Control Form { get; set; }
 		public object Images { get; set; }
 		public DockPanelCollection RootPanels { get { return rootPanels; } }
@@ -39,12 +38,9 @@ namespace DevExpress.XtraBars.Docking {
 	}
 
 	public class DockPanelCollection : CollectionBase {
-		public DockPanel this[int index] { get { return (DockPanel)List[index]; } }
-		public int Add(DockPanel panel) { return List.Add(panel); }
 		public void AddRange(DockPanel[] panels) { foreach(DockPanel p in panels) List.Add(p); }
 	}
 	public class AutoHideContainerCollection : CollectionBase {
-		public AutoHideContainer this[int index] { get { return (AutoHideContainer)List[index]; } }
 		public void AddRange(AutoHideContainer[] containers) { foreach(AutoHideContainer c in containers) List.Add(c); }
 	}
 
@@ -148,7 +144,7 @@ namespace DevExpress.XtraBars.Docking {
 
 namespace DevExpress.XtraNavBar {
 	[Flags]
-	public enum NavBarDragDrop { None = 0, AllowDrag = 1, AllowDrop = 2, AllowOuterDrop = 4, Default = 8 }
+	public enum NavBarDragDrop { None = 0, AllowDrag = 1, Default = 8 }
 
 	public class NavBarItem {
 		public string Caption { get; set; } = "";
@@ -160,10 +156,9 @@ namespace DevExpress.XtraNavBar {
 
 	public class NavBarItemLink {
 		readonly NavBarItem item;
-		public NavBarItemLink(NavBarItem item) { this.item = item; }
+		internal NavBarItemLink(NavBarItem item) { this.item = item; }
 		public NavBarItem Item { get { return item; } }
 		public string ItemName { get { return item.Name; } }
-		public string Caption { get { return item.Caption; } }
 	}
 
 	public class NavLinkCollection : IEnumerable {
@@ -171,7 +166,6 @@ namespace DevExpress.XtraNavBar {
 		readonly ArrayList links = new ArrayList();
 		internal NavLinkCollection(NavBarGroup group) { this.group = group; }
 		public int Count { get { return links.Count; } }
-		public NavBarItemLink this[int index] { get { return (NavBarItemLink)links[index]; } }
 		public NavBarItemLink Add(NavBarItem item) {
 			NavBarItemLink link = new NavBarItemLink(item);
 			links.Add(link);
@@ -186,7 +180,6 @@ namespace DevExpress.XtraNavBar {
 		readonly NavLinkCollection itemLinks;
 		internal NavBarControl Owner;
 		public NavBarGroup() { itemLinks = new NavLinkCollection(this); }
-		public NavBarGroup(string caption) : this() { Caption = caption; }
 		public string Caption { get; set; } = "";
 		public string Name { get; set; } = "";
 		public Image SmallImage { get; set; }
@@ -199,8 +192,6 @@ namespace DevExpress.XtraNavBar {
 		readonly NavBarControl owner;
 		readonly List<NavBarGroup> groups = new List<NavBarGroup>();
 		internal NavGroupCollection(NavBarControl owner) { this.owner = owner; }
-		public int Count { get { return groups.Count; } }
-		public NavBarGroup this[int index] { get { return groups[index]; } }
 		/// <summary>The group of that name, or null.</summary>
 		public NavBarGroup this[string name] { get { foreach(NavBarGroup g in groups) if(g.Name == name) return g; return null; } }
 		public NavBarGroup Add(NavBarGroup group) {
@@ -235,7 +226,7 @@ namespace DevExpress.XtraNavBar {
 		public NavGroupCollection Groups { get { return groups; } }
 		public NavBarDragDrop DragDropFlags { get; set; } = NavBarDragDrop.Default;
 		public object View { get; set; }
-		public ImageList SmallImages { get; set; }
+		internal ImageList SmallImages { get; set; }
 		public NavBarGroup ActiveGroup {
 			get { return activeGroup; }
 			set { activeGroup = value; RefreshGroups(); }

@@ -257,7 +257,7 @@ namespace DevExpress.XtraEditors {
 		protected virtual IEnumerable FaceButtons { get { return Properties.Buttons; } }
 		void OnFaceButtonClick(object sender, EventArgs e) { PerformClick((EditorButton)((Button)sender).Tag); }
 		/// <summary>Presses an editor button: raises ButtonPressed.</summary>
-		public virtual void PerformClick(EditorButton button) {
+		internal virtual void PerformClick(EditorButton button) {
 			if(button == null || !button.Enabled) return;
 			Properties.RaiseButtonPressed(this, new ButtonPressedEventArgs(button));
 		}
@@ -268,15 +268,14 @@ namespace DevExpress.XtraEditors {
 		PopupBaseForm popupForm;
 		Control popupContent;
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemPopupBase(); }
-		public new RepositoryItemPopupBase Properties { get { return (RepositoryItemPopupBase)base.Properties; } }
+		internal new RepositoryItemPopupBase Properties { get { return (RepositoryItemPopupBase)base.Properties; } }
 		public event CancelEventHandler QueryPopUp { add { Properties.QueryPopUp += value; } remove { Properties.QueryPopUp -= value; } }
 		public event CancelEventHandler QueryCloseUp { add { Properties.QueryCloseUp += value; } remove { Properties.QueryCloseUp -= value; } }
 		public event CloseUpEventHandler CloseUp { add { Properties.CloseUp += value; } remove { Properties.CloseUp -= value; } }
-		public event EventHandler Popup { add { Properties.Popup += value; } remove { Properties.Popup -= value; } }
 
 		public bool IsPopupOpen { get { return popupForm != null; } }
 
-		public override void PerformClick(EditorButton button) {
+		internal override void PerformClick(EditorButton button) {
 			base.PerformClick(button);
 			if(button != null && button.Enabled && (button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown)) {
 				if(IsPopupOpen) ClosePopup(); else ShowPopup();
@@ -359,7 +358,6 @@ namespace DevExpress.XtraEditors {
 			get { return Properties.Items.IndexOf(EditValue); }
 			set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; }
 		}
-		public object SelectedItem { get { return SelectedIndex >= 0 ? EditValue : null; } set { EditValue = value; } }
 		protected override void OnEditValueChanged() {
 			int index = SelectedIndex;
 			if(index != lastIndex) {
@@ -404,10 +402,6 @@ namespace DevExpress.XtraEditors {
 		MonthCalendar calendar;
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemDateEdit(); }
 		public new RepositoryItemDateEdit Properties { get { return (RepositoryItemDateEdit)base.Properties; } }
-		public DateTime DateTime {
-			get { return EditValue is DateTime ? (DateTime)EditValue : DateTime.MinValue; }
-			set { EditValue = value; }
-		}
 		protected override object ConvertText(string text, out bool ok) {
 			ok = true;
 			if(text.Trim().Length == 0) return null;
@@ -431,7 +425,7 @@ namespace DevExpress.XtraEditors {
 		NumericUpDown spinner;
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemCalcEdit(); }
 		public new RepositoryItemCalcEdit Properties { get { return (RepositoryItemCalcEdit)base.Properties; } }
-		public decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
+		internal decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
 		protected override object ConvertText(string text, out bool ok) { return ParseDecimal(text, out ok); }
 		/// <summary>The number in the text, or null for an empty text or (with ok false) one that is no number.</summary>
 		internal static object ParseDecimal(string text, out bool ok) {
@@ -496,7 +490,6 @@ namespace DevExpress.XtraEditors {
 	public class MemoExEdit : PopupBaseEdit {
 		TextBox memo;
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemMemoExEdit(); }
-		public new RepositoryItemMemoExEdit Properties { get { return (RepositoryItemMemoExEdit)base.Properties; } }
 		protected override Control CreatePopupContent() {
 			memo = new TextBox();
 			memo.Multiline = true;
@@ -544,7 +537,7 @@ namespace DevExpress.XtraEditors {
 		public SpinEdit() { EditValue = 0m; IsModified = false; }
 		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemSpinEdit(); }
 		public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
-		public decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
+		internal decimal Value { get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue); } set { EditValue = value; } }
 		protected override object ConvertText(string text, out bool ok) {
 			object d = CalcEdit.ParseDecimal(text, out ok);
 			return d == null ? null : (object)Properties.Clamp((decimal)d);
@@ -558,12 +551,12 @@ namespace DevExpress.XtraEditors {
 				return new EditorButton[] { up, down };
 			}
 		}
-		public override void PerformClick(EditorButton button) {
+		internal override void PerformClick(EditorButton button) {
 			base.PerformClick(button);
 			if(button != null && button.Enabled) Spin(button.Kind != ButtonPredefines.SpinDown);
 		}
 		/// <summary>Steps the value by Increment within MinValue..MaxValue.</summary>
-		public void Spin(bool up) {
+		internal void Spin(bool up) {
 			if(Properties.ReadOnly) return;
 			EditValue = Properties.Clamp(Value + (up ? Properties.Increment : -Properties.Increment));
 		}
@@ -611,7 +604,6 @@ namespace DevExpress.XtraEditors {
 			get { return EditValue is bool ? ((bool)EditValue ? CheckState.Checked : CheckState.Unchecked) : CheckState.Indeterminate; }
 			set { EditValue = StateToValue(value); }
 		}
-		public bool Checked { get { return CheckState == CheckState.Checked; } set { EditValue = value; } }
 		protected override object ConvertText(string text, out bool ok) {
 			bool b;
 			ok = true;
@@ -729,9 +721,8 @@ namespace DevExpress.XtraEditors {
 		internal CheckedListBoxItemCollection(CheckedListBoxControl owner) { this.owner = owner; }
 		public CheckedListBoxItem this[int index] { get { return (CheckedListBoxItem)List[index]; } }
 		public int Add(CheckedListBoxItem item) { List.Add(item); return IndexOf(item); }
-		public int Add(object value) { return Add(value as CheckedListBoxItem ?? new CheckedListBoxItem(value)); }
 		public void Remove(CheckedListBoxItem item) { List.Remove(item); }
-		public int IndexOf(CheckedListBoxItem item) { return List.IndexOf(item); }
+		internal int IndexOf(CheckedListBoxItem item) { return List.IndexOf(item); }
 		public void BeginUpdate() { UpdateCount++; }
 		public void EndUpdate() { if(--UpdateCount == 0) owner.Rebuild(); }
 		internal void Sort(SortOrder order) {

@@ -9,28 +9,24 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls {
-	public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Ellipsis, Delete, Combo, DropDown, SpinUp, SpinDown, SpinLeft, SpinRight }
+	public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Ellipsis, Delete, Combo, DropDown, SpinUp, SpinDown, SpinLeft, SpinRight }
 	public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 	public enum PictureSizeMode { Clip, Stretch, Zoom }
-	public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+	public enum BorderStyles { Default, Office2003 }
 
 	public class EditorButton {
 		ButtonPredefines kind = ButtonPredefines.Ellipsis;
-		string caption = "";
 		bool enabled = true, visible = true;
 		internal bool IsDefault;
-		public event EventHandler Changed;
+		internal event EventHandler Changed;
 		public EditorButton() { }
 		public EditorButton(ButtonPredefines kind) { this.kind = kind; }
 		public ButtonPredefines Kind { get { return kind; } set { if(kind == value) return; kind = value; OnChanged(); } }
-		public string Caption { get { return caption; } set { caption = value; OnChanged(); } }
 		public bool Enabled { get { return enabled; } set { if(enabled == value) return; enabled = value; OnChanged(); } }
-		public bool Visible { get { return visible; } set { if(visible == value) return; visible = value; OnChanged(); } }
-		public object Tag { get; set; }
+		internal bool Visible { get { return visible; } set { if(visible == value) return; visible = value; OnChanged(); } }
 		/// <summary>The text shown on the button face.</summary>
-		public string DisplayText {
+		internal string DisplayText {
 			get {
-				if(caption != null && caption.Length > 0) return caption;
 				switch(kind) {
 					case ButtonPredefines.Combo: case ButtonPredefines.DropDown: case ButtonPredefines.Down: case ButtonPredefines.SpinDown: return "v";
 					case ButtonPredefines.Up: case ButtonPredefines.SpinUp: return "^";
@@ -50,17 +46,12 @@ namespace DevExpress.XtraEditors.Controls {
 
 	/// <summary>The buttons of a button editor. Buttons the editor made by default give way to the first ones added.</summary>
 	public class EditorButtonCollection : CollectionBase {
-		public event EventHandler Changed;
-		public EditorButton this[int index] { get { return (EditorButton)List[index]; } }
-		public int Add(EditorButton button) {
-			RemoveDefaults();
-			return List.Add(button);
-		}
+		internal event EventHandler Changed;
+		internal EditorButton this[int index] { get { return (EditorButton)List[index]; } }
 		public void AddRange(EditorButton[] buttons) {
 			RemoveDefaults();
 			foreach(EditorButton b in buttons) List.Add(b);
 		}
-		public int IndexOf(EditorButton button) { return List.IndexOf(button); }
 		internal void AddDefault(EditorButton button) {
 			button.IsDefault = true;
 			List.Add(button);
@@ -78,18 +69,16 @@ namespace DevExpress.XtraEditors.Controls {
 	/// <summary>The choices of a combo box editor.</summary>
 	public class ComboBoxItemCollection : CollectionBase {
 		int updateCount;
-		public event EventHandler Changed;
-		public object this[int index] { get { return List[index]; } set { List[index] = value; } }
+		internal event EventHandler Changed;
+		internal object this[int index] { get { return List[index]; } set { List[index] = value; } }
 		public int Add(object item) { return List.Add(item); }
 		public void AddRange(object[] items) {
 			BeginUpdate();
 			try { foreach(object o in items) List.Add(o); } finally { EndUpdate(); }
 		}
-		public void Remove(object item) { List.Remove(item); }
-		public int IndexOf(object item) { return List.IndexOf(item); }
-		public bool Contains(object item) { return List.Contains(item); }
-		public void BeginUpdate() { updateCount++; }
-		public void EndUpdate() { if(--updateCount == 0) RaiseChanged(); }
+		internal int IndexOf(object item) { return List.IndexOf(item); }
+		internal void BeginUpdate() { updateCount++; }
+		internal void EndUpdate() { if(--updateCount == 0) RaiseChanged(); }
 		protected override void OnInsertComplete(int index, object value) { RaiseChanged(); }
 		protected override void OnRemoveComplete(int index, object value) { RaiseChanged(); }
 		protected override void OnSetComplete(int index, object oldValue, object newValue) { RaiseChanged(); }
@@ -104,7 +93,6 @@ namespace DevExpress.XtraEditors.Controls {
 		internal DevExpress.XtraEditors.CheckedListBoxControl Owner;
 		public CheckedListBoxItem() { }
 		public CheckedListBoxItem(object value) { this.value = value; }
-		public CheckedListBoxItem(object value, CheckState checkState) { this.value = value; this.checkState = checkState; }
 		public object Value {
 			get { return value; }
 			set { this.value = value; if(Owner != null) Owner.RefreshItem(this); }
@@ -119,7 +107,7 @@ namespace DevExpress.XtraEditors.Controls {
 
 	public class ButtonPressedEventArgs : EventArgs {
 		readonly EditorButton button;
-		public ButtonPressedEventArgs(EditorButton button) { this.button = button; }
+		internal ButtonPressedEventArgs(EditorButton button) { this.button = button; }
 		public EditorButton Button { get { return button; } }
 	}
 	public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
@@ -127,7 +115,7 @@ namespace DevExpress.XtraEditors.Controls {
 	public class ChangingEventArgs : CancelEventArgs {
 		readonly object oldValue;
 		object newValue;
-		public ChangingEventArgs(object oldValue, object newValue) { this.oldValue = oldValue; this.newValue = newValue; }
+		internal ChangingEventArgs(object oldValue, object newValue) { this.oldValue = oldValue; this.newValue = newValue; }
 		public object OldValue { get { return oldValue; } }
 		public object NewValue { get { return newValue; } set { newValue = value; } }
 	}
@@ -136,16 +124,16 @@ namespace DevExpress.XtraEditors.Controls {
 	public class CloseUpEventArgs : EventArgs {
 		object value;
 		bool acceptValue;
-		public CloseUpEventArgs(object value, bool acceptValue) { this.value = value; this.acceptValue = acceptValue; }
-		public object Value { get { return value; } set { this.value = value; } }
-		public bool AcceptValue { get { return acceptValue; } set { acceptValue = value; } }
+		internal CloseUpEventArgs(object value, bool acceptValue) { this.value = value; this.acceptValue = acceptValue; }
+		internal object Value { get { return value; } set { this.value = value; } }
+		internal bool AcceptValue { get { return acceptValue; } set { acceptValue = value; } }
 	}
 	public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
 
 	public class ConvertEditValueEventArgs : EventArgs {
 		object value;
 		bool handled;
-		public ConvertEditValueEventArgs(object value) { this.value = value; }
+		internal ConvertEditValueEventArgs(object value) { this.value = value; }
 		public object Value { get { return value; } set { this.value = value; } }
 		public bool Handled { get { return handled; } set { handled = value; } }
 	}
@@ -154,7 +142,7 @@ namespace DevExpress.XtraEditors.Controls {
 	public class ItemCheckEventArgs : EventArgs {
 		readonly int index;
 		readonly CheckState state;
-		public ItemCheckEventArgs(int index, CheckState state) { this.index = index; this.state = state; }
+		internal ItemCheckEventArgs(int index, CheckState state) { this.index = index; this.state = state; }
 		public int Index { get { return index; } }
 		public CheckState State { get { return state; } }
 	}
@@ -164,7 +152,7 @@ namespace DevExpress.XtraEditors.Controls {
 		object value;
 		bool valid = true;
 		string errorText = "";
-		public BaseContainerValidateEditorEventArgs(object value) { this.value = value; }
+		internal BaseContainerValidateEditorEventArgs(object value) { this.value = value; }
 		public object Value { get { return value; } set { this.value = value; } }
 		public bool Valid { get { return valid; } set { valid = value; } }
 		public string ErrorText { get { return errorText; } set { errorText = value; } }
@@ -182,7 +170,7 @@ namespace DevExpress.XtraEditors.Mask {
 		public MaskType MaskType { get { return maskType; } set { maskType = value; } }
 		public string EditMask { get { return editMask; } set { editMask = value == null ? "" : value; } }
 		/// <summary>Whether a complete input fits the mask (empty input always does).</summary>
-		public bool IsMatch(string text) {
+		internal bool IsMatch(string text) {
 			if(text == null || text.Length == 0 || editMask.Length == 0) return true;
 			switch(maskType) {
 				case MaskType.Regular:
@@ -197,7 +185,7 @@ namespace DevExpress.XtraEditors.Mask {
 
 	/// <summary>The text box inside a text editor.</summary>
 	public class MaskBox : TextBox {
-		public MaskBox() { BorderStyle = BorderStyle.None; }
+		internal MaskBox() { BorderStyle = BorderStyle.None; }
 	}
 }
 
@@ -206,7 +194,7 @@ namespace DevExpress.XtraEditors.Popup {
 	public class PopupBaseForm : Form {
 		readonly PopupBaseEdit ownerEdit;
 		internal bool Closing;
-		public PopupBaseForm(PopupBaseEdit ownerEdit) {
+		internal PopupBaseForm(PopupBaseEdit ownerEdit) {
 			this.ownerEdit = ownerEdit;
 			FormBorderStyle = FormBorderStyle.None;
 			ShowInTaskbar = false;

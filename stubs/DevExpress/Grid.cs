@@ -117,13 +117,13 @@ namespace DevExpress.XtraGrid {
 			Value1 = value1;
 			ApplyToRow = applyToRow;
 		}
-		public FormatConditionEnum Condition { get; set; }
-		public GridColumn Column { get; set; }
-		public string StyleName { get; set; }
-		public object Value1 { get; set; }
-		public bool ApplyToRow { get; set; }
+		internal FormatConditionEnum Condition { get; set; }
+		internal GridColumn Column { get; set; }
+		internal string StyleName { get; set; }
+		internal object Value1 { get; set; }
+		internal bool ApplyToRow { get; set; }
 		/// <summary>Whether a cell value meets the condition (compared as numbers when both sides are numbers, else as text).</summary>
-		public bool Check(object value) { return Condition == FormatConditionEnum.Equal && Compare(value, Value1) == 0; }
+		internal bool Check(object value) { return Condition == FormatConditionEnum.Equal && Compare(value, Value1) == 0; }
 		static int Compare(object a, object b) {
 			decimal x, y;
 			if(decimal.TryParse(Convert.ToString(a), out x) && decimal.TryParse(Convert.ToString(b), out y)) return x.CompareTo(y);
@@ -132,14 +132,12 @@ namespace DevExpress.XtraGrid {
 	}
 
 	public class StyleFormatConditionCollection : CollectionBase {
-		public StyleFormatCondition this[int index] { get { return (StyleFormatCondition)List[index]; } }
-		public int Add(StyleFormatCondition condition) { return List.Add(condition); }
 		public void AddRange(StyleFormatCondition[] conditions) { foreach(StyleFormatCondition c in conditions) List.Add(c); }
 	}
 
 	public class ViewOperationEventArgs : EventArgs {
 		readonly BaseView view;
-		public ViewOperationEventArgs(BaseView view) { this.view = view; }
+		internal ViewOperationEventArgs(BaseView view) { this.view = view; }
 		public BaseView View { get { return view; } }
 	}
 	public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
@@ -155,7 +153,6 @@ namespace DevExpress.XtraGrid.Columns {
 	public class GridSummaryItem {
 		public SummaryItemType SummaryType { get; set; } = SummaryItemType.None;
 		public string DisplayFormat { get; set; } = "";
-		public string FieldName { get; set; } = "";
 	}
 
 	public class GridColumn : Component {
@@ -184,7 +181,7 @@ namespace DevExpress.XtraGrid.Columns {
 				if(OwnerView != null) OwnerView.OnSortChanged();
 			}
 		}
-		public ColumnSortOrder SortOrder {
+		internal ColumnSortOrder SortOrder {
 			get { return sortOrder; }
 			set { sortOrder = value; if(value != ColumnSortOrder.None && sortIndex < 0) sortIndex = 0; if(OwnerView != null) OwnerView.OnSortChanged(); }
 		}
@@ -198,7 +195,6 @@ namespace DevExpress.XtraGrid.Columns {
 		/// <summary>The view the column belongs to.</summary>
 		public new ColumnView Container { get { return OwnerView; } }
 		public int AbsoluteIndex { get { return OwnerView == null ? -1 : OwnerView.Columns.IndexOf(this); } }
-		public bool Visible { get { return visibleIndex >= 0; } set { VisibleIndex = value ? Math.Max(visibleIndex, OwnerView == null ? 0 : OwnerView.Columns.Count) : -1; } }
 		internal PropertyDescriptor Descriptor { get { return OwnerView == null ? null : OwnerView.GetDescriptor(fieldName); } }
 		public Type ColumnType { get { PropertyDescriptor p = Descriptor; return p == null ? typeof(object) : p.PropertyType; } }
 		public bool ReadOnly { get { PropertyDescriptor p = Descriptor; return (options & (ColumnOptions.ReadOnly | ColumnOptions.NonEditable)) != 0 || (p != null && p.IsReadOnly); } }
@@ -226,15 +222,10 @@ namespace DevExpress.XtraGrid.Columns {
 		internal GridColumnCollection(ColumnView view, bool owned) { this.view = view; Owned = owned; }
 		internal GridColumnCollection(IEnumerable<GridColumn> columns) { foreach(GridColumn c in columns) InnerList.Add(c); }
 		public GridColumn this[int index] { get { return (GridColumn)List[index]; } }
-		public GridColumn this[string fieldName] {
-			get { foreach(GridColumn c in InnerList) if(c.FieldName == fieldName) return c; return null; }
-		}
-		public GridColumn Add() { GridColumn c = new GridColumn(); Add(c); return c; }
-		public int Add(GridColumn column) { return List.Add(column); }
+		internal int Add(GridColumn column) { return List.Add(column); }
 		public void AddRange(GridColumn[] columns) { foreach(GridColumn c in columns) List.Add(c); }
-		public void Remove(GridColumn column) { List.Remove(column); }
-		public int IndexOf(GridColumn column) { return List.IndexOf(column); }
-		public bool Contains(GridColumn column) { return List.Contains(column); }
+		internal int IndexOf(GridColumn column) { return List.IndexOf(column); }
+		internal bool Contains(GridColumn column) { return List.Contains(column); }
 		protected override void OnInsertComplete(int index, object value) { if(Owned) { ((GridColumn)value).OwnerView = view; view.OnColumnChanged(); } }
 		protected override void OnRemoveComplete(int index, object value) { if(Owned) { ((GridColumn)value).OwnerView = null; view.OnColumnChanged(); } }
 		protected override void OnClear() { if(Owned) foreach(GridColumn c in InnerList) c.OwnerView = null; }
@@ -250,23 +241,19 @@ namespace DevExpress.XtraGrid.Columns {
 }
 
 namespace DevExpress.XtraGrid.Views.Base {
-	public enum ScrollVisibility { Never, Always, Auto }
-	public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
+	public enum ScrollVisibility { Never, Auto }
+	public enum ShowButtonModeEnum { Default, ShowOnlyInEditor }
 
 	public class CellValueChangedEventArgs : EventArgs {
-		readonly int rowHandle;
 		readonly GridColumn column;
-		readonly object value;
-		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { this.rowHandle = rowHandle; this.column = column; this.value = value; }
-		public int RowHandle { get { return rowHandle; } }
+		internal CellValueChangedEventArgs(GridColumn column) { this.column = column; }
 		public GridColumn Column { get { return column; } }
-		public object Value { get { return value; } }
 	}
 	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
 	public class FocusedRowChangedEventArgs : EventArgs {
 		readonly int prevFocusedRowHandle, focusedRowHandle;
-		public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { this.prevFocusedRowHandle = prevFocusedRowHandle; this.focusedRowHandle = focusedRowHandle; }
+		internal FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { this.prevFocusedRowHandle = prevFocusedRowHandle; this.focusedRowHandle = focusedRowHandle; }
 		public int PrevFocusedRowHandle { get { return prevFocusedRowHandle; } }
 		public int FocusedRowHandle { get { return focusedRowHandle; } }
 	}
@@ -299,7 +286,6 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public virtual void PopulateColumns() { }
 		public virtual void ShowEditor() { }
 		public virtual bool PostEditor() { return gridControl == null || gridControl.PostEditor(); }
-		public void LayoutChanged() { if(gridControl != null) gridControl.RefreshCells(); }
 		internal protected virtual void OnDataSourceChanged() { }
 		internal protected virtual void OnListChanged(ListChangedEventArgs e) { }
 	}
@@ -320,8 +306,8 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public GridColumnCollection Columns { get { return columns; } }
 		public object Images { get; set; }
 		internal IList List { get { return GridControl == null ? null : GridControl.List; } }
-		public int RowCount { get { IList l = List; return l == null ? 0 : l.Count; } }
-		public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < RowCount; }
+		internal int RowCount { get { IList l = List; return l == null ? 0 : l.Count; } }
+		internal bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < RowCount; }
 		public BaseEdit ActiveEditor { get { return GridControl == null ? null : GridControl.ActiveEditor; } }
 
 		internal PropertyDescriptor GetDescriptor(string fieldName) {
@@ -365,18 +351,17 @@ namespace DevExpress.XtraGrid.Views.Base {
 			PropertyDescriptor p = column == null ? null : GetDescriptor(column.FieldName);
 			return row == null || p == null ? null : p.GetValue(row);
 		}
-		public object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, columns[fieldName]); }
-		public string GetRowCellDisplayText(int rowHandle, GridColumn column) {
+		internal string GetRowCellDisplayText(int rowHandle, GridColumn column) {
 			object v = GetRowCellValue(rowHandle, column);
 			if(column.DisplayFormat.FormatType != FormatType.None || column.ColumnEdit == null) return column.DisplayFormat.GetDisplayText(v);
 			return column.ColumnEdit.GetDisplayText(v);
 		}
 		/// <summary>Writes a cell value to its row (converting it to the property type), raising CellValueChanging and CellValueChanged.</summary>
-		public void SetRowCellValue(int rowHandle, GridColumn column, object value) {
+		internal void SetRowCellValue(int rowHandle, GridColumn column, object value) {
 			object row = GetRow(rowHandle);
 			PropertyDescriptor p = column == null ? null : GetDescriptor(column.FieldName);
 			if(row == null || p == null || p.IsReadOnly) return;
-			CellValueChangedEventArgs e = new CellValueChangedEventArgs(rowHandle, column, value);
+			CellValueChangedEventArgs e = new CellValueChangedEventArgs(column);
 			if(CellValueChanging != null) CellValueChanging(this, e);
 			p.SetValue(row, ConvertValue(value, p.PropertyType));
 			if(CellValueChanged != null) CellValueChanged(this, e);
@@ -426,7 +411,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 		}
 		protected virtual void OnFocusedRowSet(int rowHandle) { }
 
-		public GridColumn[] VisibleColumns {
+		internal GridColumn[] VisibleColumns {
 			get {
 				List<GridColumn> list = new List<GridColumn>();
 				foreach(GridColumn c in columns) if(c.VisibleIndex >= 0) list.Add(c);
@@ -450,8 +435,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 				return true;
 			});
 		}
-		public void HideEditor() { if(GridControl != null) GridControl.HideEditor(); }
-		public void CloseEditor() { if(GridControl != null) GridControl.CloseEditor(); }
+		internal void CloseEditor() { if(GridControl != null) GridControl.CloseEditor(); }
 		protected virtual bool CanEdit { get { return true; } }
 		static RepositoryItem DefaultItem(Type type) {
 			Type t = Nullable.GetUnderlyingType(type) ?? type;
@@ -576,13 +560,13 @@ namespace DevExpress.XtraGrid.Views.Base {
 namespace DevExpress.XtraGrid.Views.Grid {
 	public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
 	[Flags]
-	public enum ScrollStyleFlags { None = 0, LiveVertScroll = 1, LiveHorzScroll = 2 }
+	public enum ScrollStyleFlags { None = 0 }
 
 	public class RowCellStyleEventArgs : EventArgs {
 		readonly int rowHandle;
 		readonly GridColumn column;
 		ViewStyle cellStyle;
-		public RowCellStyleEventArgs(int rowHandle, GridColumn column, ViewStyle cellStyle) { this.rowHandle = rowHandle; this.column = column; this.cellStyle = cellStyle; }
+		internal RowCellStyleEventArgs(int rowHandle, GridColumn column, ViewStyle cellStyle) { this.rowHandle = rowHandle; this.column = column; this.cellStyle = cellStyle; }
 		public int RowHandle { get { return rowHandle; } }
 		public GridColumn Column { get { return column; } }
 		public ViewStyle CellStyle { get { return cellStyle; } set { cellStyle = value; } }
@@ -638,7 +622,7 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		int selectionLock;
 		bool selectionChanged, sorting;
 		public event RowCellStyleEventHandler RowCellStyle;
-		public event EventHandler SelectionChanged;
+		internal event EventHandler SelectionChanged;
 
 		public GridView() {
 			optionsBehavior.View = this;
@@ -686,11 +670,10 @@ namespace DevExpress.XtraGrid.Views.Grid {
 			return rows.ToArray();
 		}
 		public int SelectedRowsCount { get { return GetSelectedRows().Length; } }
-		public bool IsRowSelected(int rowHandle) { return optionsSelection.MultiSelect ? selection.ContainsKey(rowHandle) : rowHandle == FocusedRowHandle; }
+		internal bool IsRowSelected(int rowHandle) { return optionsSelection.MultiSelect ? selection.ContainsKey(rowHandle) : rowHandle == FocusedRowHandle; }
 		internal override bool IsRowHighlighted(int rowHandle) { return IsRowSelected(rowHandle); }
 		public void SelectRow(int rowHandle) { if(IsValidRowHandle(rowHandle) && !selection.ContainsKey(rowHandle)) { selection[rowHandle] = true; OnSelectionChanged(); } }
 		public void ClearSelection() { if(selection.Count == 0) return; selection.Clear(); OnSelectionChanged(); }
-		public void SelectAll() { for(int i = 0; i < RowCount; i++) selection[i] = true; OnSelectionChanged(); }
 		public void BeginSelection() { selectionLock++; }
 		public void EndSelection() { if(--selectionLock == 0 && selectionChanged) OnSelectionChanged(); }
 		void OnSelectionChanged() {
@@ -819,16 +802,15 @@ namespace DevExpress.XtraGrid.Views.Grid {
 			info.InColumn = h.Type == DataGridViewHitTestType.ColumnHeader;
 			return info;
 		}
-		public GridHitInfo CalcHitInfo(int x, int y) { return CalcHitInfo(new Point(x, y)); }
 	}
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo {
 	public class GridHitInfo {
 		public bool InRow { get; internal set; }
-		public bool InColumn { get; internal set; }
+		internal bool InColumn { get; set; }
 		public int RowHandle { get; internal set; } = GridControl.InvalidRowHandle;
-		public GridColumn Column { get; internal set; }
+		internal GridColumn Column { get; set; }
 	}
 }
 
@@ -841,7 +823,7 @@ namespace DevExpress.XtraGrid.Views.Card {
 		public int FocusedCardTopFieldIndex { get; set; }
 		public ScrollVisibility VertScrollVisibility { get; set; } = ScrollVisibility.Auto;
 		/// <summary>The caption of a card: CardCaptionFormat with {0} the record number and {n} the n-th column value.</summary>
-		public string GetCardCaption(int rowHandle) {
+		internal string GetCardCaption(int rowHandle) {
 			object[] args = new object[Columns.Count + 1];
 			args[0] = rowHandle + 1;
 			for(int i = 0; i < Columns.Count; i++) args[i + 1] = GetRowCellDisplayText(rowHandle, Columns[i]);

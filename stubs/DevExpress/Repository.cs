@@ -18,11 +18,12 @@ namespace DevExpress.XtraEditors.Repository {
 		readonly FormatInfo displayFormat = new FormatInfo(), editFormat = new FormatInfo();
 		ViewStyle style;
 		int initCount;
-		public event EventHandler PropertiesChanged;
+		internal event EventHandler PropertiesChanged;
 		public event EventHandler EditValueChanged, Enter, Leave;
-		public event ChangingEventHandler EditValueChanging;
+		internal event ChangingEventHandler EditValueChanging;
 		public event ConvertEditValueEventHandler ParseEditValue;
-		public event KeyEventHandler KeyDown, KeyUp;
+		internal event KeyEventHandler KeyDown;
+		public event KeyEventHandler KeyUp;
 
 		public string Name { get { return name; } set { name = value; } }
 		public bool AutoHeight { get { return autoHeight; } set { autoHeight = value; } }
@@ -32,13 +33,13 @@ namespace DevExpress.XtraEditors.Repository {
 		public FormatInfo DisplayFormat { get { return displayFormat; } }
 		public FormatInfo EditFormat { get { return editFormat; } }
 		public ViewStyle Style { get { return style; } set { style = value; OnPropertiesChanged(); } }
-		public bool IsLoading { get { return initCount > 0; } }
+		internal bool IsLoading { get { return initCount > 0; } }
 
 		public virtual void BeginInit() { initCount++; }
 		public virtual void EndInit() { if(--initCount == 0) OnPropertiesChanged(); }
 
 		/// <summary>Creates an editor of this kind that uses this item as its Properties.</summary>
-		public BaseEdit CreateEditor() {
+		internal BaseEdit CreateEditor() {
 			BaseEdit edit = CreateEditorInstance();
 			edit.SetProperties(this);
 			return edit;
@@ -46,7 +47,7 @@ namespace DevExpress.XtraEditors.Repository {
 		protected virtual BaseEdit CreateEditorInstance() { return new TextEdit(); }
 
 		/// <summary>The text a cell shows for a value.</summary>
-		public virtual string GetDisplayText(object value) { return DisplayFormat.GetDisplayText(value); }
+		internal virtual string GetDisplayText(object value) { return DisplayFormat.GetDisplayText(value); }
 
 		protected internal void OnPropertiesChanged() { if(!IsLoading && PropertiesChanged != null) PropertiesChanged(this, EventArgs.Empty); }
 		internal void RaiseEditValueChanged(object sender) { if(EditValueChanged != null) EditValueChanged(sender, EventArgs.Empty); }
@@ -91,7 +92,7 @@ namespace DevExpress.XtraEditors.Repository {
 		KeyShortcut closeUpKey = new KeyShortcut(Keys.F4);
 		public event CancelEventHandler QueryPopUp, QueryCloseUp;
 		public event CloseUpEventHandler CloseUp;
-		public event EventHandler Popup;
+		internal event EventHandler Popup;
 		protected override ButtonPredefines DefaultButtonKind { get { return ButtonPredefines.Combo; } }
 		public KeyShortcut CloseUpKey { get { return closeUpKey; } set { closeUpKey = value == null ? KeyShortcut.Empty : value; } }
 		public bool ShowPopupCloseButton { get; set; }
@@ -107,7 +108,7 @@ namespace DevExpress.XtraEditors.Repository {
 
 	public class RepositoryItemComboBox : RepositoryItemPopupBase {
 		readonly ComboBoxItemCollection items = new ComboBoxItemCollection();
-		public event EventHandler SelectedIndexChanged;
+		internal event EventHandler SelectedIndexChanged;
 		public RepositoryItemComboBox() { items.Changed += delegate { OnPropertiesChanged(); }; }
 		public ComboBoxItemCollection Items { get { return items; } }
 		public bool AutoComplete { get; set; } = true;
@@ -148,7 +149,7 @@ namespace DevExpress.XtraEditors.Repository {
 		protected override BaseEdit CreateEditorInstance() { return new ImageEdit(); }
 	}
 
-	public class RepositoryItemMemoExEdit : RepositoryItemPopupBase {
+	internal class RepositoryItemMemoExEdit : RepositoryItemPopupBase {
 		protected override BaseEdit CreateEditorInstance() { return new MemoExEdit(); }
 	}
 
@@ -164,10 +165,10 @@ namespace DevExpress.XtraEditors.Repository {
 		protected override ButtonPredefines DefaultButtonKind { get { return ButtonPredefines.SpinUp; } }
 		public decimal MinValue { get { return minValue; } set { minValue = value; } }
 		public decimal MaxValue { get { return maxValue; } set { maxValue = value; } }
-		public decimal Increment { get { return increment; } set { increment = value; } }
+		internal decimal Increment { get { return increment; } set { increment = value; } }
 		public bool UseCtrlIncrement { get; set; }
 		/// <summary>Keeps a value inside MinValue..MaxValue; with both 0 there is no limit.</summary>
-		public decimal Clamp(decimal value) {
+		internal decimal Clamp(decimal value) {
 			if(minValue == 0 && maxValue == 0) return value;
 			if(value < minValue) return minValue;
 			if(value > maxValue) return maxValue;
@@ -179,23 +180,20 @@ namespace DevExpress.XtraEditors.Repository {
 	public class RepositoryItemCheckEdit : RepositoryItem {
 		string caption = "";
 		public string Caption { get { return caption; } set { caption = value; OnPropertiesChanged(); } }
-		public override string GetDisplayText(object value) { return value is bool ? ((bool)value ? "Checked" : "Unchecked") : ""; }
+		internal override string GetDisplayText(object value) { return value is bool ? ((bool)value ? "Checked" : "Unchecked") : ""; }
 		protected override BaseEdit CreateEditorInstance() { return new CheckEdit(); }
 	}
 
 	public class RepositoryItemPictureEdit : RepositoryItem {
 		PictureSizeMode sizeMode = PictureSizeMode.Clip;
 		public PictureSizeMode SizeMode { get { return sizeMode; } set { sizeMode = value; OnPropertiesChanged(); } }
-		public override string GetDisplayText(object value) { return value is Image || value is Icon ? "" : base.GetDisplayText(value); }
+		internal override string GetDisplayText(object value) { return value is Image || value is Icon ? "" : base.GetDisplayText(value); }
 		protected override BaseEdit CreateEditorInstance() { return new PictureEdit(); }
 	}
 
 	/// <summary>The repository items owned by a grid, tree, vertical grid or bar manager.</summary>
 	public class RepositoryItemCollection : CollectionBase {
-		public RepositoryItem this[int index] { get { return (RepositoryItem)List[index]; } }
 		public int Add(RepositoryItem item) { return List.Add(item); }
 		public void AddRange(RepositoryItem[] items) { foreach(RepositoryItem i in items) List.Add(i); }
-		public void Remove(RepositoryItem item) { List.Remove(item); }
-		public bool Contains(RepositoryItem item) { return List.Contains(item); }
 	}
 }

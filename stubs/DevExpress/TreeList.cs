@@ -22,20 +22,20 @@ namespace DevExpress.XtraTreeList {
 		None = 0, AllowExpandOnDblClick = 1, AllowExpandOnCtrlRightArrow = 2, AllowExpandOnIncSearch = 4, AllowDrop = 8, AllowNodeDrag = 16,
 		AllowNodeMoving = 32, AllowRecursiveNodeChecking = 64, CheckNodesOnClick = 128, CheckWithCurrentNode = 256, CompleteDragging = 512,
 		CopyToClipboardWithFieldName = 1024, ExpandNodesOnIncrementalSearch = 2048, SelectNodesOnLeftClick = 4096, AllowResizePreview = 8192,
-		Editable = 16384, ImmediateEditor = 32768
+		Editable = 16384
 	}
 	[Flags]
 	public enum ViewOptionsFlags {
 		None = 0, AutoWidth = 1, DrawVertLines = 2, ShowAboveIndicator = 4, ShowBelowIndicator = 8, ShowButtonMode = 16, ShowDragNodes = 32,
 		ShowExpandButtons = 64, ShowIndentAsRowStyle = 128, ShowRoot = 256, ShowTreeLines = 512, ShowVertLines = 1024, UseFilterSeparatorLine = 2048,
-		UseScrollTip = 4096, UseStyleFormatMask = 8192, ShowColumns = 16384, ShowHorzLines = 32768, ShowIndicator = 65536
+		UseScrollTip = 4096, UseStyleFormatMask = 8192, ShowColumns = 16384
 	}
 	[Flags]
 	public enum PrintOptionsFlags {
-		None = 0, PrintBorder = 1, PrintCheckBoxes = 2, PrintColumnHeaders = 4, PrintHeader = 8, PrintImages = 16, PrintPageFooter = 32, PrintPageHeader = 64, PrintTree = 128
+		None = 0, PrintBorder = 1, PrintCheckBoxes = 2, PrintColumnHeaders = 4, PrintHeader = 8, PrintImages = 16, PrintPageFooter = 32, PrintPageHeader = 64
 	}
-	public enum HitInfoType { None, Empty, Cell, Column, Button, RowIndicator, StateImage, SelectImage, HScrollBar, VScrollBar }
-	public enum NodeChangeTypeEnum { Add, Remove, Expanded, Collapsed, Tag, ImageIndex, SelectImageIndex, Value, Parent }
+	public enum HitInfoType { None, Empty, Cell, Column, Button }
+	internal enum NodeChangeTypeEnum { Add, Remove, Expanded, Collapsed, Tag, ImageIndex, SelectImageIndex, Value }
 
 	public class TreeListHitInfo {
 		public TreeListNode Node { get; internal set; }
@@ -45,30 +45,25 @@ namespace DevExpress.XtraTreeList {
 
 	public class NodeEventArgs : EventArgs {
 		readonly TreeListNode node;
-		public NodeEventArgs(TreeListNode node) { this.node = node; }
+		internal NodeEventArgs(TreeListNode node) { this.node = node; }
 		public TreeListNode Node { get { return node; } }
 	}
 	public class FocusedNodeChangedEventArgs : NodeEventArgs {
-		public FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
+		internal FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
 	}
 	public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 	public class NodeChangedEventArgs : NodeEventArgs {
-		readonly NodeChangeTypeEnum changeType;
-		public NodeChangedEventArgs(TreeListNode node, NodeChangeTypeEnum changeType) : base(node) { this.changeType = changeType; }
-		public NodeChangeTypeEnum ChangeType { get { return changeType; } }
+		internal NodeChangedEventArgs(TreeListNode node) : base(node) { }
 	}
 	public delegate void NodeChangedEventHandler(object sender, NodeChangedEventArgs e);
 	public class GetCustomNodeCellStyleEventArgs : NodeEventArgs {
-		readonly TreeListColumn column;
-		public GetCustomNodeCellStyleEventArgs(TreeListNode node, TreeListColumn column, ViewStyle style) : base(node) { this.column = column; Style = style; }
-		public TreeListColumn Column { get { return column; } }
+		internal GetCustomNodeCellStyleEventArgs(TreeListNode node, ViewStyle style) : base(node) { Style = style; }
 		public ViewStyle Style { get; set; }
 	}
 	public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
 	public class CustomDrawNodeCellEventArgs : GetCustomNodeCellStyleEventArgs {
-		public CustomDrawNodeCellEventArgs(TreeListNode node, TreeListColumn column, ViewStyle style, string cellText) : base(node, column, style) { CellText = cellText; }
-		public string CellText { get; set; }
-		public bool Handled { get; set; }
+		internal CustomDrawNodeCellEventArgs(TreeListNode node, ViewStyle style, string cellText) : base(node, style) { CellText = cellText; }
+		internal string CellText { get; set; }
 	}
 	public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
 
@@ -77,12 +72,10 @@ namespace DevExpress.XtraTreeList {
 		readonly TreeList owner;
 		readonly List<TreeListNode> nodes = new List<TreeListNode>();
 		internal TreeListMultiSelection(TreeList owner) { this.owner = owner; }
-		public int Count { get { return nodes.Count; } }
-		public TreeListNode this[int index] { get { return nodes[index]; } }
 		public void Add(TreeListNode node) { if(node != null && !nodes.Contains(node)) { nodes.Add(node); owner.InvalidateCells(); } }
-		public void Remove(TreeListNode node) { if(nodes.Remove(node)) owner.InvalidateCells(); }
+		internal void Remove(TreeListNode node) { if(nodes.Remove(node)) owner.InvalidateCells(); }
 		public void Clear() { if(nodes.Count == 0) return; nodes.Clear(); owner.InvalidateCells(); }
-		public bool Contains(TreeListNode node) { return nodes.Contains(node); }
+		internal bool Contains(TreeListNode node) { return nodes.Contains(node); }
 		internal void Set(TreeListNode node) { nodes.Clear(); if(node != null) nodes.Add(node); owner.InvalidateCells(); }
 		public IEnumerator GetEnumerator() { return nodes.ToArray().GetEnumerator(); }
 	}
@@ -172,7 +165,7 @@ namespace DevExpress.XtraTreeList {
 			return node;
 		}
 		public TreeListNode AppendNode(object nodeData, int parentNodeId) { return AppendNode(nodeData, FindNodeByID(parentNodeId)); }
-		public TreeListNode FindNodeByID(int id) {
+		internal TreeListNode FindNodeByID(int id) {
 			foreach(TreeListNode n in AllNodes(nodes)) if(n.Id == id) return n;
 			return null;
 		}
@@ -239,7 +232,7 @@ namespace DevExpress.XtraTreeList {
 		internal void OnNodeChanged(TreeListNode node, NodeChangeTypeEnum change) {
 			if(change == NodeChangeTypeEnum.Value || change == NodeChangeTypeEnum.Tag || change == NodeChangeTypeEnum.ImageIndex || change == NodeChangeTypeEnum.SelectImageIndex) InvalidateCells();
 			else OnStructureChanged();
-			if(NodeChanged != null) NodeChanged(this, new NodeChangedEventArgs(node, change));
+			if(NodeChanged != null) NodeChanged(this, new NodeChangedEventArgs(node));
 		}
 		internal void OnStructureChanged() {
 			rowsDirty = true;
@@ -323,9 +316,9 @@ namespace DevExpress.XtraTreeList {
 			if(n == null || c == null) return;
 			if(e.ColumnIndex == 0) e.CellStyle.Padding = new Padding(FirstCellIndent(n), 0, 0, 0);
 			ViewStyle style = Styles[selection.Contains(n) ? (n == focusedNode ? "FocusedRow" : "SelectedRow") : "Row"];
-			GetCustomNodeCellStyleEventArgs g = new GetCustomNodeCellStyleEventArgs(n, c, style);
+			GetCustomNodeCellStyleEventArgs g = new GetCustomNodeCellStyleEventArgs(n, style);
 			if(GetCustomNodeCellStyle != null) GetCustomNodeCellStyle(this, g);
-			CustomDrawNodeCellEventArgs d = new CustomDrawNodeCellEventArgs(n, c, g.Style, Convert.ToString(e.Value));
+			CustomDrawNodeCellEventArgs d = new CustomDrawNodeCellEventArgs(n, g.Style, Convert.ToString(e.Value));
 			if(CustomDrawNodeCell != null) CustomDrawNodeCell(this, d);
 			if(d.Style != null) d.Style.ApplyTo(e.CellStyle);
 			if(d.CellText != Convert.ToString(e.Value)) { e.Value = d.CellText; e.FormattingApplied = true; }
@@ -439,10 +432,8 @@ namespace DevExpress.XtraTreeList.Columns {
 		public string Name { get { return name; } set { name = value; } }
 		public int VisibleIndex { get { return visibleIndex; } set { visibleIndex = value; Changed(); } }
 		public int Width { get { return width; } set { width = value; Changed(); } }
-		public RepositoryItem ColumnEdit { get { return columnEdit; } set { columnEdit = value; } }
-		public FormatInfo Format { get { return format; } }
-		public TreeList TreeList { get { return Owner; } }
-		public int AbsoluteIndex { get { return Owner == null ? -1 : Owner.Columns.IndexOf(this); } }
+		internal RepositoryItem ColumnEdit { get { return columnEdit; } set { columnEdit = value; } }
+		internal int AbsoluteIndex { get { return Owner == null ? -1 : Owner.Columns.IndexOf(this); } }
 		internal string GetDisplayText(object value) {
 			if(format.FormatType == FormatType.None && columnEdit != null) return columnEdit.GetDisplayText(value);
 			return format.GetDisplayText(value);
@@ -454,13 +445,10 @@ namespace DevExpress.XtraTreeList.Columns {
 	public class TreeListColumnCollection : CollectionBase {
 		readonly TreeList owner;
 		internal TreeListColumnCollection(TreeList owner) { this.owner = owner; }
-		public TreeListColumn this[int index] { get { return (TreeListColumn)List[index]; } }
-		public TreeListColumn this[string fieldName] { get { foreach(TreeListColumn c in InnerList) if(c.FieldName == fieldName) return c; return null; } }
-		public int Add(TreeListColumn column) { return List.Add(column); }
-		public TreeListColumn Add() { TreeListColumn c = new TreeListColumn(); c.VisibleIndex = Count; Add(c); return c; }
+		internal TreeListColumn this[string fieldName] { get { foreach(TreeListColumn c in InnerList) if(c.FieldName == fieldName) return c; return null; } }
 		public void AddRange(TreeListColumn[] columns) { foreach(TreeListColumn c in columns) List.Add(c); }
-		public int IndexOf(TreeListColumn column) { return List.IndexOf(column); }
-		public bool Contains(TreeListColumn column) { return List.Contains(column); }
+		internal int IndexOf(TreeListColumn column) { return List.IndexOf(column); }
+		internal bool Contains(TreeListColumn column) { return List.Contains(column); }
 		internal TreeListColumn[] Visible {
 			get {
 				List<TreeListColumn> list = new List<TreeListColumn>();
@@ -484,11 +472,11 @@ namespace DevExpress.XtraTreeList.Nodes {
 		int imageIndex = -1, selectImageIndex = -1;
 		internal TreeListNodes Owner;
 		internal TreeListNode(int id) { this.id = id; nodes = new TreeListNodes(null, this); }
-		public int Id { get { return id; } }
+		internal int Id { get { return id; } }
 		public TreeListNodes Nodes { get { return nodes; } }
 		public TreeListNode ParentNode { get { return Owner == null ? null : Owner.ParentNode; } }
 		public TreeList TreeList { get { return Owner == null ? null : Owner.TreeList; } }
-		public bool HasChildren { get { return nodes.Count > 0; } }
+		internal bool HasChildren { get { return nodes.Count > 0; } }
 		public int Level { get { int level = 0; for(TreeListNode p = ParentNode; p != null; p = p.ParentNode) level++; return level; } }
 		public bool Expanded {
 			get { return expanded; }
@@ -498,8 +486,6 @@ namespace DevExpress.XtraTreeList.Nodes {
 		public object Tag { get { return tag; } set { tag = value; Notify(NodeChangeTypeEnum.Tag); } }
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; Notify(NodeChangeTypeEnum.ImageIndex); } }
 		public int SelectImageIndex { get { return selectImageIndex; } set { selectImageIndex = value; Notify(NodeChangeTypeEnum.SelectImageIndex); } }
-		public bool Selected { get { TreeList t = TreeList; return t != null && t.Selection.Contains(this); } }
-		public bool Focused { get { TreeList t = TreeList; return t != null && t.FocusedNode == this; } }
 
 		/// <summary>Sets the value of a column, given as a TreeListColumn, its index or its field name.</summary>
 		public void SetValue(object columnID, object value) {
@@ -508,12 +494,10 @@ namespace DevExpress.XtraTreeList.Nodes {
 			SetValueCore(index, value);
 			Notify(NodeChangeTypeEnum.Value);
 		}
-		public object GetValue(object columnID) {
+		internal object GetValue(object columnID) {
 			int index = ColumnIndex(columnID);
 			return index >= 0 && index < values.Count ? values[index] : null;
 		}
-		public object this[object columnID] { get { return GetValue(columnID); } set { SetValue(columnID, value); } }
-		public string GetDisplayText(object columnID) { return Convert.ToString(GetValue(columnID)); }
 		internal void SetValueCore(int index, object value) {
 			while(values.Count <= index) values.Add(null);
 			values[index] = value;
@@ -540,11 +524,11 @@ namespace DevExpress.XtraTreeList.Nodes {
 		readonly TreeListNode parentNode;
 		readonly List<TreeListNode> list = new List<TreeListNode>();
 		internal TreeListNodes(TreeList treeList, TreeListNode parentNode) { this.treeList = treeList; this.parentNode = parentNode; }
-		public TreeList TreeList { get { return treeList != null ? treeList : parentNode == null ? null : parentNode.TreeList; } }
-		public TreeListNode ParentNode { get { return parentNode; } }
+		internal TreeList TreeList { get { return treeList != null ? treeList : parentNode == null ? null : parentNode.TreeList; } }
+		internal TreeListNode ParentNode { get { return parentNode; } }
 		public int Count { get { return list.Count; } }
 		public TreeListNode this[int index] { get { return list[index]; } }
-		public int IndexOf(TreeListNode node) { return list.IndexOf(node); }
+		internal int IndexOf(TreeListNode node) { return list.IndexOf(node); }
 		public void Clear() {
 			TreeList t = TreeList;
 			if(t != null) t.ClearChildren(this); else ClearNodes();

@@ -13,13 +13,12 @@ using System.Windows.Forms;
 namespace DevExpress.Utils {
 	public enum FormatType { None, Numeric, DateTime, Custom }
 	public enum HorzAlignment { Default, Near, Center, Far }
-	public enum VertAlignment { Default, Top, Center, Bottom }
+	public enum VertAlignment { Default, Center }
 
 	[Flags]
 	public enum StyleOptions {
 		None = 0, StyleEnabled = 1, UseBackColor = 2, UseForeColor = 4, UseFont = 8, UseBorderColor = 16,
-		UseDrawFocusRectangle = 32, UseImage = 64, UseHorzAlignment = 128, UseVertAlignment = 256,
-		UseWordWrap = 512, UseDrawEndEllipsis = 1024, StyleName = 2048
+		UseDrawFocusRectangle = 32, UseImage = 64, StyleName = 2048
 	}
 
 	/// <summary>Display or edit format of a value: the format type and its .NET format string.</summary>
@@ -28,7 +27,7 @@ namespace DevExpress.Utils {
 		string formatString = "";
 		public FormatType FormatType { get { return formatType; } set { formatType = value; } }
 		public string FormatString { get { return formatString; } set { formatString = value == null ? "" : value; } }
-		public virtual string GetDisplayText(object value) {
+		internal virtual string GetDisplayText(object value) {
 			if(value == null || value is DBNull) return "";
 			string fs = FormatString;
 			if(FormatType == FormatType.None || fs.Length == 0) return Convert.ToString(value, CultureInfo.CurrentCulture);
@@ -52,9 +51,9 @@ namespace DevExpress.Utils {
 	public class KeyShortcut {
 		Keys key;
 		public KeyShortcut(Keys key) { this.key = key; }
-		public Keys Key { get { return key; } }
-		public bool IsExist { get { return key != Keys.None; } }
-		public static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
+		internal Keys Key { get { return key; } }
+		internal bool IsExist { get { return key != Keys.None; } }
+		internal static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
 	}
 
 	/// <summary>A named look of cells and panels (old 2004 style API).</summary>
@@ -63,8 +62,7 @@ namespace DevExpress.Utils {
 		Font font;
 		Color backColor, foreColor;
 		HorzAlignment hAlignment;
-		public ViewStyle() : this("", "") { }
-		public ViewStyle(string styleName, string parentName) {
+		internal ViewStyle(string styleName, string parentName) {
 			this.styleName = styleName;
 			this.backColor = Color.Empty;
 			this.foreColor = Color.Empty;
@@ -76,11 +74,11 @@ namespace DevExpress.Utils {
 			this.foreColor = foreColor;
 		}
 		public string StyleName { get { return styleName; } set { styleName = value; } }
-		public Font Font { get { return font; } set { font = value; } }
+		internal Font Font { get { return font; } set { font = value; } }
 		public Color BackColor { get { return backColor; } set { backColor = value; } }
 		public Color ForeColor { get { return foreColor; } set { foreColor = value; } }
 		/// <summary>Copies the colours and font of this style onto a WinForms cell style.</summary>
-		public virtual void ApplyTo(DataGridViewCellStyle style) {
+		internal virtual void ApplyTo(DataGridViewCellStyle style) {
 			if(!BackColor.IsEmpty) style.BackColor = BackColor;
 			if(!ForeColor.IsEmpty) style.ForeColor = ForeColor;
 			if(Font != null) style.Font = Font;
@@ -106,13 +104,12 @@ namespace DevExpress.Utils {
 		readonly Hashtable styles = new Hashtable(StringComparer.Ordinal);
 		readonly ArrayList order = new ArrayList();
 		readonly string ownerName;
-		public event EventHandler Changed;
-		public ViewStyleCollection(string ownerName, params string[] standardNames) {
+		internal event EventHandler Changed;
+		internal ViewStyleCollection(string ownerName, params string[] standardNames) {
 			this.ownerName = ownerName;
 			foreach(string name in standardNames) AddReplace(name, new ViewStyle(name, ownerName));
 		}
 		public ViewStyle this[string name] { get { return name == null ? null : (ViewStyle)styles[name]; } }
-		public int Count { get { return order.Count; } }
 		public ViewStyle Add(string styleName, string parentName) {
 			ViewStyle style = new ViewStyle(styleName, parentName);
 			AddReplace(styleName, style);
@@ -134,7 +131,7 @@ namespace DevExpress.Utils.Drawing {
 }
 
 namespace DevExpress.LookAndFeel {
-	public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+	public enum LookAndFeelStyle { Flat, Office2003, WindowsXP }
 
 	/// <summary>Look-and-feel settings of a control; kept as plain settings (the stand-in draws with WinForms).</summary>
 	public class UserLookAndFeel {
@@ -146,12 +143,11 @@ namespace DevExpress.LookAndFeel {
 		}
 		public bool UseDefaultLookAndFeel { get { return useDefaultLookAndFeel; } set { useDefaultLookAndFeel = value; } }
 		public bool UseWindowsXPTheme { get { return useWindowsXPTheme; } set { useWindowsXPTheme = value; } }
-		public static readonly UserLookAndFeel Default = new UserLookAndFeel();
+		internal static readonly UserLookAndFeel Default = new UserLookAndFeel();
 	}
 
 	/// <summary>Component that sets the application-wide default look and feel.</summary>
 	public class DefaultLookAndFeel : Component {
-		public DefaultLookAndFeel() { }
 		public DefaultLookAndFeel(IContainer container) { if(container != null) container.Add(this); }
 		public UserLookAndFeel LookAndFeel { get { return UserLookAndFeel.Default; } }
 	}
@@ -159,11 +155,10 @@ namespace DevExpress.LookAndFeel {
 
 namespace DevExpress.Data {
 	public enum ColumnSortOrder { None, Ascending, Descending }
-	public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
+	public enum SummaryItemType { Sum, Count, None }
 
 	/// <summary>A list that hands out cell values by row and column index.</summary>
 	public interface IXtraList {
-		object GetRowValue(int rowIndex, int columnIndex);
 	}
 
 	/// <summary>A list that sorts itself on the grid's sort columns.</summary>
@@ -175,7 +170,7 @@ namespace DevExpress.Data {
 	public class SortColumnInfo {
 		readonly PropertyDescriptor propertyDescriptor;
 		readonly ColumnSortOrder order;
-		public SortColumnInfo(PropertyDescriptor propertyDescriptor, ColumnSortOrder order) {
+		internal SortColumnInfo(PropertyDescriptor propertyDescriptor, ColumnSortOrder order) {
 			this.propertyDescriptor = propertyDescriptor;
 			this.order = order;
 		}
@@ -185,7 +180,6 @@ namespace DevExpress.Data {
 
 	public class SortColumnInfoCollection : ReadOnlyCollectionBase {
 		public SortColumnInfoCollection(SortColumnInfo[] infos) { InnerList.AddRange(infos); }
-		public SortColumnInfo this[int index] { get { return (SortColumnInfo)InnerList[index]; } }
 	}
 }
 

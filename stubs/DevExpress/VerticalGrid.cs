@@ -18,11 +18,11 @@ using DevExpress.XtraVerticalGrid.Rows;
 namespace DevExpress.XtraVerticalGrid {
 	public enum LayoutViewStyle { BandsView, SingleRecordView, MultiRecordView }
 	[Flags]
-	public enum ViewOptionsFlags { None = 0, ShowButtons = 2, ShowEmptyRowImage = 4, ShowHorzLines = 8, ShowVertLines = 16, ShowRows = 32, ShowFocusedFrame = 64, AutoScaleBands = 128, FixRowHeaderPanelWidth = 256, ShowRootCategories = 512, ShowCollapsedHorzLine = 1024 }
+	public enum ViewOptionsFlags { None = 0 }
 
 	public class VGridHitInfo {
 		public int RecordIndex { get; internal set; } = -1;
-		public BaseRow Row { get; internal set; }
+		internal BaseRow Row { get; set; }
 	}
 
 	public class VGridControl : EditorContainer {
@@ -60,7 +60,7 @@ namespace DevExpress.XtraVerticalGrid {
 		public int RecordWidth { get; set; }
 		public int RowHeaderWidth { get; set; }
 		public ViewOptionsFlags ViewOptions { get; set; }
-		public int RecordCount { get { return list == null ? 0 : list.Count; } }
+		internal int RecordCount { get { return list == null ? 0 : list.Count; } }
 
 		public object DataSource {
 			get { return dataSource; }
@@ -136,15 +136,15 @@ namespace DevExpress.XtraVerticalGrid {
 		}
 		public void LayoutChanged() { RefreshCells(); }
 		internal void RefreshCellsInternal() { if(!IsUpdating) RefreshCells(); }
-		public object GetCellValue(BaseRow row, int recordIndex) {
+		internal object GetCellValue(BaseRow row, int recordIndex) {
 			PropertyDescriptor p = row == null ? null : GetDescriptor(row.Properties.FieldName);
 			return p == null || recordIndex < 0 || recordIndex >= RecordCount ? null : p.GetValue(list[recordIndex]);
 		}
 		/// <summary>Writes a value to a record (converting it to the property type), raising CellValueChanging and CellValueChanged.</summary>
-		public void SetCellValue(BaseRow row, int recordIndex, object value) {
+		internal void SetCellValue(BaseRow row, int recordIndex, object value) {
 			PropertyDescriptor p = row == null ? null : GetDescriptor(row.Properties.FieldName);
 			if(p == null || p.IsReadOnly || recordIndex < 0 || recordIndex >= RecordCount) return;
-			CellValueChangedEventArgs e = new CellValueChangedEventArgs(row, recordIndex, value);
+			CellValueChangedEventArgs e = new CellValueChangedEventArgs();
 			if(CellValueChanging != null) CellValueChanging(this, e);
 			p.SetValue(list[recordIndex], DevExpress.XtraGrid.Views.Base.ColumnView.ConvertValue(value, p.PropertyType));
 			if(CellValueChanged != null) CellValueChanged(this, e);
@@ -153,14 +153,6 @@ namespace DevExpress.XtraVerticalGrid {
 		internal Type GetRowType(BaseRow row) { PropertyDescriptor p = GetDescriptor(row.Properties.FieldName); return p == null ? typeof(object) : p.PropertyType; }
 
 		// ---- display ----
-		int[] ShownRecords {
-			get {
-				if(LayoutStyle == LayoutViewStyle.SingleRecordView) return focusedRecord >= 0 ? new int[] { focusedRecord } : new int[0];
-				int[] r = new int[RecordCount];
-				for(int i = 0; i < r.Length; i++) r[i] = i;
-				return r;
-			}
-		}
 		int RecordAt(int cell) {
 			if(cell < 1) return -1;
 			if(LayoutStyle == LayoutViewStyle.SingleRecordView) return focusedRecord;
@@ -292,19 +284,18 @@ namespace DevExpress.XtraVerticalGrid.Rows {
 		public string Name { get; set; } = "";
 		public RowProperties Properties { get { return properties; } }
 		public VGridRows ChildRows { get { return childRows; } }
-		public BaseRow ParentRow { get { return Owner == null ? null : Owner.ParentRow; } }
+		internal BaseRow ParentRow { get { return Owner == null ? null : Owner.ParentRow; } }
 		public VGridControl Grid { get { return Owner == null ? null : Owner.Grid; } }
 		/// <summary>The grid the row belongs to.</summary>
 		public new VGridControl Container { get { return Grid; } }
-		public int Level { get { int level = 0; for(BaseRow p = ParentRow; p != null; p = p.ParentRow) level++; return level; } }
+		internal int Level { get { int level = 0; for(BaseRow p = ParentRow; p != null; p = p.ParentRow) level++; return level; } }
 		public bool Expanded { get { return expanded; } set { expanded = value; Changed(); } }
-		public bool Visible { get { return visible; } set { visible = value; Changed(); } }
+		internal bool Visible { get { return visible; } set { visible = value; Changed(); } }
 		public int MaxCaptionLineCount { get; set; } = 1;
-		public int Height { get; set; } = -1;
 		internal void Changed() { VGridControl g = Grid; if(g != null) g.RefreshCellsInternal(); }
 		public override string ToString() { return properties.Caption; }
 	}
-	public class EditorRow : BaseRow {
+	internal class EditorRow : BaseRow {
 	}
 	public class CategoryRow : BaseRow {
 	}
@@ -315,11 +306,9 @@ namespace DevExpress.XtraVerticalGrid.Rows {
 		readonly BaseRow parentRow;
 		readonly List<BaseRow> list = new List<BaseRow>();
 		internal VGridRows(VGridControl grid, BaseRow parentRow) { this.grid = grid; this.parentRow = parentRow; }
-		public VGridControl Grid { get { return grid != null ? grid : parentRow == null ? null : parentRow.Grid; } }
-		public BaseRow ParentRow { get { return parentRow; } }
+		internal VGridControl Grid { get { return grid != null ? grid : parentRow == null ? null : parentRow.Grid; } }
+		internal BaseRow ParentRow { get { return parentRow; } }
 		public int Count { get { return list.Count; } }
-		public BaseRow this[int index] { get { return list[index]; } }
-		public BaseRow this[string name] { get { foreach(BaseRow r in list) if(r.Name == name) return r; return null; } }
 		public int Add(BaseRow row) {
 			if(row == null) return -1;
 			if(row.Owner != null) row.Owner.Remove(row);
@@ -334,8 +323,7 @@ namespace DevExpress.XtraVerticalGrid.Rows {
 			row.Owner = null;
 			Changed();
 		}
-		public void Clear() { foreach(BaseRow r in list) r.Owner = null; list.Clear(); Changed(); }
-		public int IndexOf(BaseRow row) { return list.IndexOf(row); }
+		internal void Clear() { foreach(BaseRow r in list) r.Owner = null; list.Clear(); Changed(); }
 		public IEnumerator GetEnumerator() { return list.ToArray().GetEnumerator(); }
 		void ICollection.CopyTo(Array array, int index) { ((ICollection)list).CopyTo(array, index); }
 		bool ICollection.IsSynchronized { get { return false; } }
@@ -346,19 +334,13 @@ namespace DevExpress.XtraVerticalGrid.Rows {
 
 namespace DevExpress.XtraVerticalGrid.Events {
 	public class CellValueChangedEventArgs : EventArgs {
-		readonly BaseRow row;
-		readonly int recordIndex;
-		readonly object value;
-		public CellValueChangedEventArgs(BaseRow row, int recordIndex, object value) { this.row = row; this.recordIndex = recordIndex; this.value = value; }
-		public BaseRow Row { get { return row; } }
-		public int RecordIndex { get { return recordIndex; } }
-		public object Value { get { return value; } }
+		internal CellValueChangedEventArgs() { }
 	}
 	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
 	public class IndexChangedEventArgs : EventArgs {
 		readonly int newIndex, oldIndex;
-		public IndexChangedEventArgs(int newIndex, int oldIndex) { this.newIndex = newIndex; this.oldIndex = oldIndex; }
+		internal IndexChangedEventArgs(int newIndex, int oldIndex) { this.newIndex = newIndex; this.oldIndex = oldIndex; }
 		public int NewIndex { get { return newIndex; } }
 		public int OldIndex { get { return oldIndex; } }
 	}

@@ -137,12 +137,54 @@ namespace ixneVio.Tests.Client
 		}
 
 		/// <summary>
-		/// Clicks the bar item held in the field of owner, as the user clicks it.
+		/// Clicks the bar item held in the field of owner, as the user clicks it: on the toolbar
+		/// button or menu entry that shows its caption.
 		/// </summary>
-		internal static void Click(object owner, string field)
+		internal static void Click(Control owner, string field)
 		{
-			Field<DevExpress.XtraBars.BarItem>(owner, field).PerformClick(null);
+			StripItems(owner, field)[0].PerformClick();
 			System.Windows.Forms.Application.DoEvents();
+		}
+
+		/// <summary>
+		/// The toolbar buttons or menu entries of owner's bars that show the bar items held in the
+		/// fields, found in one pass (opening a menu makes its entries anew).
+		/// </summary>
+		internal static ToolStripItem[] StripItems(Control owner, params string[] fields)
+		{
+			string[] captions = Array.ConvertAll(fields, f => Field<DevExpress.XtraBars.BarItem>(owner, f).Caption);
+			ToolStripItem[] found = new ToolStripItem[fields.Length];
+			foreach (ToolStrip strip in Strips(owner))
+				Find(strip.Items, captions, found);
+			if (Array.IndexOf(found, null) >= 0)
+				throw new InvalidOperationException("No toolbar button or menu entry shows " + fields[Array.IndexOf(found, null)]);
+			return found;
+		}
+
+		private static System.Collections.Generic.IEnumerable<ToolStrip> Strips(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is ToolStrip) yield return (ToolStrip)c;
+				foreach (ToolStrip s in Strips(c)) yield return s;
+			}
+		}
+
+		private static void Find(ToolStripItemCollection items, string[] captions, ToolStripItem[] found)
+		{
+			foreach (ToolStripItem item in items)
+			{
+				int i = Array.IndexOf(captions, item.Text);
+				if (i >= 0 && found[i] == null) found[i] = item;
+			}
+			foreach (ToolStripItem item in items)
+			{
+				ToolStripDropDownItem menu = item as ToolStripDropDownItem;
+				if (menu == null || Array.IndexOf(found, null) < 0) continue;
+				menu.ShowDropDown();
+				Find(menu.DropDownItems, captions, found);
+				menu.HideDropDown();
+			}
 		}
 
 		/// <summary>
@@ -160,7 +202,7 @@ namespace ixneVio.Tests.Client
 		{
 			editor.Focus();
 			editor.Text = text;
-			Form.ObjectTree.Focus();
+			Field<TreeView>(Form, "_tvObjects").Focus();
 			System.Windows.Forms.Application.DoEvents();
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using ixneVio.ClassLib.Maps;
 using ixneVio.Data;
@@ -44,17 +43,18 @@ namespace ixneVio.Tests.Client
 			// Run Stepped stops before each rule, with the rule focused in the mapping tree,
 			// until NextStep is clicked.
 			TreeList mapping = ClientServer.Field<TreeList>(debugger, "tlMapping");
-			BarItem next = ClientServer.Field<BarItem>(debugger, "biMapNextStep");
+			ToolStripItem[] menu = ClientServer.StripItems(debugger, "biRunStepped", "biMapNextStep");
 			ArrayList stops = new ArrayList();
 			Timer user = new Timer();
 			user.Interval = 50;
 			user.Tick += delegate
 			{
 				if (mapping.FocusedNode != null && !stops.Contains(mapping.FocusedNode.Tag)) stops.Add(mapping.FocusedNode.Tag);
-				next.PerformClick(null);
+				menu[1].PerformClick();
 			};
 			user.Start();
-			ClientServer.Click(debugger, "biRunStepped");
+			menu[0].PerformClick();
+			System.Windows.Forms.Application.DoEvents();
 			user.Stop();
 			Assert.Equal(2, target.Root.Elements.Count);
 			Assert.Equal(new string[] { "BGM", "DE_1225", "DE_1004" }, Array.ConvertAll(stops.ToArray(), r => r is MappingRule ? ((MappingRule)r).Target : ((MappingRuleSet)r).Target));

@@ -163,11 +163,11 @@ namespace ixneVio.Tests.Gui
 			CustomerControl vc = Show();
 			Assert.Equal("Ann", vc.NameEdit.Text);
 			Assert.Equal("30", vc.AgeEdit.Text);
-			Assert.False(vc.ActiveEdit.Checked);
+			Assert.Equal(CheckState.Unchecked, vc.ActiveEdit.CheckState);
 			Assert.Equal(2, vc.OrdersAdapter.Data.Count);
 
 			vc.NameEdit.Text = "Bob";
-			vc.ActiveEdit.Checked = true;
+			vc.ActiveEdit.CheckState = CheckState.Checked;
 			Assert.True(vc.NameAdapter.IsUncommitted);
 			Assert.Equal(0L, Sql("SELECT count(*) FROM Customer WHERE Name = 'Bob'"));
 			vc.SaveButton.PerformClick();

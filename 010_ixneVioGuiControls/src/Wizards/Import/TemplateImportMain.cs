@@ -67,12 +67,6 @@ namespace ixneVio.GuiControls.Wizards.Import
 			set { _wizardNode = value; }
 		}
 
-		public string TemplateFolder
-		{
-			get { return _tbFolder.Text; }
-			set { _tbFolder.Text = value; }
-		}
-
 		private void _btnBrowse_Click(object sender, EventArgs e)
 		{
 			FolderBrowserDialog fbd = new FolderBrowserDialog();
