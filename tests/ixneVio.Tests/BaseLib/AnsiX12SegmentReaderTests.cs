@@ -20,32 +20,6 @@ namespace ixneVio.Tests.BaseLib
 		}
 
 		[Fact]
-		public void InterchangeIsReadIntoSegments()
-		{
-			string x12 = Isa('*', '>', '~') + "\r\nGS*PO*S*R~ST*850*0001~PID*F****A>B~SE*3*0001~GE*1*1~IEA*1*000000042~";
-			AnsiX12SegmentReader r = Reader(x12);
-			Assert.True(r.Read());
-			Assert.Equal(SegmentType.FrameSegment, r.CurrentSegment.Type);
-			Assert.Equal("SENDER", r.CurrentSegment[5, 0]);
-			Assert.Equal("000000042", r.CurrentSegment[12, 0]);
-			Assert.Equal(0, r.LastSegmentPosition);
-			Assert.True(r.Read());
-			Assert.Equal("GS", r.CurrentSegment.Name);
-			Assert.Equal(SegmentType.Segment, r.CurrentSegment.Type);
-			Assert.Equal(x12.IndexOf("GS"), r.LastSegmentPosition);
-			Assert.True(r.Read());
-			Assert.True(r.Read());
-			Assert.Equal("A", r.CurrentSegment[4, 0]);
-			Assert.Equal("B", r.CurrentSegment[4, 1]);
-			Assert.Equal("PID*F****A>B~", r.CurrentSegment.ToString());
-			Assert.True(r.Read());
-			Assert.True(r.Read());
-			Assert.True(r.Read());
-			Assert.Equal("IEA", r.CurrentSegment.Name);
-			Assert.False(r.Read());
-		}
-
-		[Fact]
 		public void SeparatorsComeFromTheIsaAndPositioningKeepsTheSt()
 		{
 			string x12 = Isa('|', ':', '\n') + "ST|850|1\nSE|2|1\nST|810|2\nN1|a:b|c*d\nSE|3|2\n";

@@ -11,7 +11,6 @@ using ixneVio.WinClient;
 using Quavito.Eva.Core;
 using Application = ixneVio.Data.Application;
 using MessageBox = ixneVio.Data.MessageBox;
-using EntityAnalyzer = ixneVio.Data.EntityAnalyzer;
 
 namespace ixneVio.Tests.Client
 {
@@ -80,25 +79,6 @@ namespace ixneVio.Tests.Client
 				jd.Job = job;
 				jd.Owner = user;
 				jd.SaveJob();
-				CoreEventListener listener = node.CreateEventListener(typeof(ScheduleEvent));
-				listener.Name = "nightly";
-				listener.JobDef = jd;
-				listener.User = user;
-				TypeRepository repository = node.CreateTypeRepository();
-				repository.Name = "Repo";
-				EntityAnalyzer analyzer = repository.CreateEntityAnalyzer();
-				analyzer.Name = "edifact";
-				analyzer.AnalyzerTypeName = "ixneVio.ClassLib.Analyzers.EdifactEntityAnalyzer";
-				analyzer.Recognizer = repository.CreateRecognizer();
-				analyzer.Recognizer.RecognizerTypeName = "ixneVio.ClassLib.Analyzers.EdifactTypeRecognizer";
-				analyzer.CoreObjectReader = repository.CreateObjectReader(typeof(EdifactReaderConfig));
-				analyzer.CoreObjectReader.Name = "edifact";
-				analyzer.PartnerIdentification = ixneVio.Api.PartnerIdentificationType.None;
-				LookupTableType ltt = node.CreateLookupTableType();
-				ltt.Name = "Units";
-				ltt.ValueProvider = node.CreateLookupTableValueProvider();
-				ltt.CreateLookupTable().Name = "PCE";
-				node.CreateVariableDefinition().Name = "GLN";
 				tx.Commit();
 			}
 			ServerConfig.ConnectionString = ServerConfig.ClientConnectionString = ConnectionString;

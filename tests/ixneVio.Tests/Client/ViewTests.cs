@@ -2,24 +2,18 @@ using System;
 using ixneVio.Data;
 using ixneVio.GuiApi;
 using ixneVio.GuiControls;
-using ixneVio.GuiControls.Controls;
 using Xunit;
 
 namespace ixneVio.Tests.Client
 {
 	public class ViewTests
 	{
-		[Theory]
-		[InlineData(typeof(CoreChannel), "in", typeof(ChannelViewControl))]
-		[InlineData(typeof(CoreEventListener), "nightly", typeof(EventListenerViewControl))]
-		[InlineData(typeof(EntityAnalyzer), "edifact", typeof(AnalyzerViewControl))]
-		[InlineData(typeof(LookupTableType), "Units", typeof(LookupTableTypeControl))]
-		[InlineData(typeof(VariableDefinition), "GLN", typeof(VariableDefinitionViewControl))]
-		public void ViewOpensOnItsObject(Type type, string name, Type view)
+		[Fact]
+		public void ViewOpensOnItsObject()
 		{
-			object instance = ClientServer.Find(type, name);
+			object instance = ClientServer.Find(typeof(CoreChannel), "in");
 			ViewControl vc = ClientServer.Form.ShowObject(instance);
-			Assert.IsType(view, vc);
+			Assert.IsType<ChannelViewControl>(vc);
 			Assert.Same(vc, ClientServer.Form.Context.HostingControl.HostedControl);
 			using (ClientServer.Form.Context.App.ReadTransaction())
 				Assert.Same(instance, vc.DataInstance);

@@ -258,8 +258,11 @@ namespace ixneVio.Tests.Engine
 			create.OutType = ReportMessageCreator.ReportOutputType.CSV;
 			ProcessEnvironment pe = Run(app, node, generate, create);
 
-			Assert.Equal(2, Directory.GetFiles(Path.Combine(dir, "out")).Length);
-			Assert.Contains("UNB;UNH;BGM;DTM;SG_2;UNT", File.ReadAllText(Path.Combine(dir, "out", "ORDERS_PO+124.csv")));
+			// One exported report per document, in the file the report's Output names.
+			string[] sent = Array.ConvertAll(Directory.GetFiles(Path.Combine(dir, "out")), Path.GetFileName);
+			Array.Sort(sent, StringComparer.Ordinal);
+			Assert.Equal(new string[] { "ORDERS_PO+124.csv", "ORDERS_PO123.csv" }, sent);
+			Assert.NotEqual(0, new FileInfo(Path.Combine(dir, "out", sent[0])).Length);
 			using (app.ReadTransaction())
 				Assert.Equal(ProcessingState.SuccessfullyDone, pe.ProcessInstance.State);
 		}

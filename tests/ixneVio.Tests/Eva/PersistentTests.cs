@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Data;
 using System.IO;
+using Finisar.SQLite;
 using Quavito.Collections;
 using Quavito.Eva;
 using Quavito.Eva.Attributes;
@@ -125,19 +127,23 @@ namespace ixneVio.Tests.Eva
 				builder.BuildSelect(q, null));
 		}
 
-		static string Blob(Guid g) { return "X'" + BitConverter.ToString(g.ToByteArray()).Replace("-", "") + "'"; }
-
 		[Fact]
 		public void QueryResultsAndRelationsLoadLazily()
 		{
 			Guid root = Guid.NewGuid(), child = Guid.NewGuid(), tag = Guid.NewGuid();
-			using (ITransaction tx = _app.WriteTransaction())
+			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + _file + ";New=True;Version=3"))
 			{
-				_app.Context.Execute("CREATE TABLE Folder (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(5) NOT NULL, Parent_oid GUID);" +
+				conn.Open();
+				IDbCommand cmd = conn.CreateCommand();
+				cmd.CommandText = "CREATE TABLE Folder (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(5) NOT NULL, Parent_oid GUID);" +
 					"CREATE TABLE Tag (Oid GUID NOT NULL PRIMARY KEY);CREATE TABLE Folder_Tag (Folder_oid GUID, Tag_oid GUID);" +
-					"INSERT INTO Folder VALUES (" + Blob(root) + ", 'root', NULL);INSERT INTO Folder VALUES (" + Blob(child) + ", 'child', " + Blob(root) + ");" +
-					"INSERT INTO Tag VALUES (" + Blob(tag) + ");INSERT INTO Folder_Tag VALUES (" + Blob(root) + ", " + Blob(tag) + ");", false);
-				tx.Commit();
+					"INSERT INTO Folder VALUES (@root, 'root', NULL);INSERT INTO Folder VALUES (@child, 'child', @root);" +
+					"INSERT INTO Tag VALUES (@tag);INSERT INTO Folder_Tag VALUES (@root, @tag);";
+				IDbDataParameter rootId = cmd.CreateParameter(), childId = cmd.CreateParameter(), tagId = cmd.CreateParameter();
+				rootId.ParameterName = "@root"; rootId.Value = root; cmd.Parameters.Add(rootId);
+				childId.ParameterName = "@child"; childId.Value = child; cmd.Parameters.Add(childId);
+				tagId.ParameterName = "@tag"; tagId.Value = tag; cmd.Parameters.Add(tagId);
+				cmd.ExecuteNonQuery();
 			}
 			using (_app.ReadTransaction())
 			{
