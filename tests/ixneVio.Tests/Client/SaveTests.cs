@@ -114,7 +114,10 @@ namespace ixneVio.Tests.Client
 			JobDef jd = Create(n => { JobDef d = n.CreateJobDef(); d.Job = new Job("SaveBox"); d.Owner = user; d.SaveJob(); return d; });
 			ViewControl designer = ClientServer.Form.ShowObject(jd);
 			FlowChart fc = ClientServer.Field<FlowChart>(designer, "fc");
-			NavBarItemLink link = ClientServer.Field<NavBarControl>(designer, "nbc").Groups[0].ItemLinks[0];
+			// the first step of the list, as the user drags it out
+			NavBarItemLink link = null;
+			foreach (Control c in ClientServer.Field<NavBarControl>(designer, "nbc").Controls)
+				if (c is ListView) link = (NavBarItemLink)((ListView)c).Items[0].Tag;
 			Point drop = fc.PointToScreen(new Point(40, 40));
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fc, new object[] { new DragEventArgs(new DataObject(link), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
 			ClientServer.Click(Host, "_biSave");
@@ -128,13 +131,16 @@ namespace ixneVio.Tests.Client
 		private static void EditName(GridControl grid, string name, string text)
 		{
 			GridView view = (GridView)grid.MainView;
+			DevExpress.XtraGrid.Columns.GridColumn column = null;
+			foreach (DevExpress.XtraGrid.Columns.GridColumn c in view.Columns)
+				if (c.FieldName == "Name") column = c;
 			grid.Focus();
-			for (int row = 0; row < view.RowCount; row++)
-				if (name.Equals(view.GetRowCellValue(row, "Name"))) view.FocusedRowHandle = row;
-			view.FocusedColumn = view.Columns["Name"];
+			for (int row = 0; view.GetRow(row) != null; row++)
+				if (name.Equals(view.GetRowCellValue(row, column))) view.FocusedRowHandle = row;
+			view.FocusedColumn = column;
 			view.ShowEditor();
 			view.ActiveEditor.Text = text;
-			view.CloseEditor();
+			view.PostEditor();
 			System.Windows.Forms.Application.DoEvents();
 		}
 
@@ -172,14 +178,17 @@ namespace ixneVio.Tests.Client
 					user.Stop();
 					GridControl grid = ClientServer.Field<GridControl>(f, "_grid");
 					GridView view = (GridView)grid.MainView;
-					for (int row = 0; row < view.RowCount; row++)
+					for (int row = 0; view.GetRow(row) != null; row++)
 						if (view.GetRow(row) == other) view.FocusedRowHandle = row;
 					typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
 					return;
 				}
 			};
 			user.Start();
-			edit.PerformClick(edit.Properties.Buttons[0]);
+			// the "..." button, as the user clicks it
+			foreach (Control panel in edit.Controls)
+				foreach (Control button in panel.Controls)
+					if (button is Button) ((Button)button).PerformClick();
 			user.Stop();
 			ClientServer.Click(Host, "_biSave");
 

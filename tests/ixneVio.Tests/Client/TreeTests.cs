@@ -41,10 +41,7 @@ namespace ixneVio.Tests.Client
 			ViewControl shown = ClientServer.Form.Context.HostingControl.HostedControl;
 			Assert.IsType(grid, shown);
 			DevExpress.XtraGrid.Views.Grid.GridView rows = ClientServer.Field<DevExpress.XtraGrid.Views.Grid.GridView>(shown, "gridView1");
-			Assert.NotEqual(0, rows.RowCount);
-			// Not painted: a grid whose rows are reloaded while painted fails in DataGridView
-			// (issue 25, item 5).
-			shown.Dispose();
+			Assert.NotNull(rows.GetRow(0));
 		}
 
 		[Fact]
