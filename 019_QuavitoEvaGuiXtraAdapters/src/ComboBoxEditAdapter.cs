@@ -272,11 +272,11 @@ namespace Quavito.Eva.Gui.XtraAdapters
 
 						// Add value set members
 						//
-						IFormatter formatter = this.MetaField.Formatter;
+						IFieldFormatter formatter = this.MetaField.Formatter;
 						string text;
 						foreach (object value in values)
 						{
-							text = formatter.Format(FormatType.Storage, value);
+							text = formatter.FormatValue(FormatType.Storage, value);
 							index = _editor.Properties.Items.Add(text);
 							// Index keys follow Items order, so the list must be empty before
 							// loading or indexes shift.

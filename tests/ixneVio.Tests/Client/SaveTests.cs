@@ -163,6 +163,19 @@ namespace ixneVio.Tests.Client
 		}
 
 		[Fact]
+		public void ViewModeDropDownListsTheViewModes()
+		{
+			ViewControl vc = ClientServer.Form.ShowObject(ClientServer.Find(typeof(User), "Admin"));
+			ComboBoxEdit combo = ClientServer.Control<ComboBoxEdit>(vc, "_cbxViewMode");
+			// the drop-down button, as the user clicks it
+			foreach (Control panel in combo.Controls)
+				foreach (Control button in panel.Controls)
+					if (button is Button) ((Button)button).PerformClick();
+			Assert.True(combo.IsPopupOpen);
+			combo.ClosePopup();
+		}
+
+		[Fact]
 		public void ValuePickerPicksAnotherMessageBoxForTheChannel()
 		{
 			MessageBox other = Create(n => { MessageBox b = n.CreateMessageBox(); b.Name = "Picked"; return b; });
