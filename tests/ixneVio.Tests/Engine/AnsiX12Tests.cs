@@ -91,5 +91,22 @@ namespace ixneVio.Tests.Engine
 				"GS\\*PR\\*RECEIVER\\*SENDER\\*{3}1~ST\\*855\\*0001~BAK\\*00\\*AC\\*PO555\\*20200101~SE\\*4~GE\\*1\\*7~\r?\nIEA\\*1\\*000000007~\r?\n$",
 				Encoding.ASCII.GetString(output.ToArray()));
 		}
+
+		[Fact]
+		public void TwoShortTransactionSetsAreTwoDocuments()
+		{
+			string x12 = X12.Substring(0, X12.IndexOf("ST*")) +
+				"ST*850*0001~BEG*00*SA*PO1**20200101~N1*BY*A~N1*ST*B~N1*SU*C~N1*BT*D~CTT*4~SE*8*0001~" +
+				"ST*850*0002~BEG*00*SA*PO2**20200101~N1*BY*A~N1*ST*B~CTT*2~SE*6*0002~GE*2*1~IEA*1*000000001~";
+			AnsiX12EntityAnalyzer analyzer = new AnsiX12EntityAnalyzer();
+			analyzer.Initialize(new MemoryStream(Encoding.ASCII.GetBytes(x12)));
+			Assert.True(analyzer.ReadNext());
+			Assert.True(analyzer.ReadNext());
+			Assert.Equal("PO1", ((IEntityDocument)analyzer.Current).DocNumber);
+			Assert.True(analyzer.ReadNext());
+			Assert.Equal("PO2", ((IEntityDocument)analyzer.Current).DocNumber);
+			Assert.Equal(x12.IndexOf("ST*850*0002"), ((IEntityDocument)analyzer.Current).Offset);
+			Assert.False(analyzer.ReadNext());
+		}
 	}
 }

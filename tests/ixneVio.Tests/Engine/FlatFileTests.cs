@@ -55,5 +55,36 @@ namespace ixneVio.Tests.Engine
 			Assert.Equal("20200131", invoice.HEAD.Date);
 			Assert.Equal(12, ((LINE)invoice.LINE[1]).Quantity);
 		}
+
+		static MapObjectDocument Invoice(int quantity)
+		{
+			SDFObjectReaderEx reader = new SDFObjectReaderEx();
+			reader.SeperatorType = SdfSeperator.Semicolon;
+			return Read(reader, "HEAD;INV1;20200131\nLINE;A1;5\nLINE;B2;" + quantity + "\n");
+		}
+
+		[Fact]
+		public void XmlWithValuesAsElementTextIsReadBackWhole()
+		{
+			XmlObjectWriter writer = new XmlObjectWriter();
+			writer.XMLBehaviour = XmlObjectWriter.XMLProperty.PropertyAsText;
+			string xml = Write(writer, Invoice(12));
+			Assert.Contains("<Quantity>12</Quantity>", xml);
+			Invoice invoice = (Invoice)Read(new XmlObjectReader(), xml).Root.Instance;
+			Assert.Equal("20200131", invoice.HEAD.Date);
+			Assert.Equal(2, invoice.LINE.Count);
+			Assert.Equal(12, ((LINE)invoice.LINE[1]).Quantity);
+		}
+
+		[Fact]
+		public void NegativeNumberIsPaddedAfterItsSignAndReadBack()
+		{
+			string text = Write(new FixedLengthObjectWriter(), Invoice(-3));
+			Assert.Contains("LINEB2  -0003\n", text);
+			FixedLengthObjectReaderEx reader = new FixedLengthObjectReaderEx();
+			reader.RecordTagPosition = 0;
+			reader.RecordTagLength = 4;
+			Assert.Equal(-3, ((LINE)((Invoice)Read(reader, text).Root.Instance).LINE[1]).Quantity);
+		}
 	}
 }

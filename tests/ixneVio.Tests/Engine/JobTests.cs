@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Text.RegularExpressions;
 using System.Threading;
 using ixneVio.Api;
 using ixneVio.BaseLib;
@@ -265,6 +267,34 @@ namespace ixneVio.Tests.Engine
 			Assert.NotEqual(0, new FileInfo(Path.Combine(dir, "out", sent[0])).Length);
 			using (app.ReadTransaction())
 				Assert.Equal(ProcessingState.SuccessfullyDone, pe.ProcessInstance.State);
+		}
+
+		[Fact]
+		public void DocumentsOfTwoInterchangesFromTwoSendersLeaveInTwoEnvelopes()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N"));
+			Node node;
+			Application app = Setup(dir, out node, "orders.edi", EdifactTests.Edi + EdifactTests.Edi.Substring(EdifactTests.Edi.IndexOf("UNB")).Replace("4012345000009:14", "4000000000001:14"));
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				TypeRepository tr = (TypeRepository)Assert.Single(node.Repositories);
+				EntityContainerizer containerizer = tr.CreateContainerizer();
+				containerizer.Name = "edifact";
+				containerizer.ContainerizerTypeName = typeof(EdifactContainerizer).FullName;
+				containerizer.CoreObjectWriter = tr.CreateObjectWriter(typeof(EdifactWriterConfig));
+				containerizer.CoreObjectWriter.Name = "edifact";
+				foreach (EntityType type in tr.EntityTypes)
+					if (type.Name == "ORDERS") type.DefaultContainerizer = containerizer;
+				tx.Commit();
+			}
+			EntityMessageCreator create = new EntityMessageCreator();
+			create.MsgBoxName = "Out";
+			Run(app, node, create);
+
+			// Each file: its envelope's sender, the documents in it, its trailer.
+			string[] sent = Directory.GetFiles(Path.Combine(dir, "out"));
+			Assert.Equal(new string[] { "UNB+UNOC:3+4000000000001:14 UNH UNH UNZ+2", "UNB+UNOC:3+4012345000009:14 UNH UNH UNZ+2" },
+				sent.Select(f => string.Join(" ", Regex.Matches(File.ReadAllText(f), "UNB\\+UNOC:3\\+[^+]+|UNH|UNZ\\+2").Cast<Match>().Select(m => m.Value))).OrderBy(e => e));
 		}
 	}
 }
