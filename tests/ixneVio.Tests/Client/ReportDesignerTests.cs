@@ -1,5 +1,7 @@
 using System;
+using System.Windows.Forms;
 using ixneVio.Data;
+using ixneVio.GuiControls;
 using ixneVio.GuiControls.Controls;
 using Stimulsoft.Report;
 using Xunit;
@@ -8,24 +10,53 @@ namespace ixneVio.Tests.Client
 {
 	public class ReportDesignerTests
 	{
-		[Fact]
-		public void ReportDesignerOpensOnTheObjectModelOfAMap()
+		/// <summary>A new report of ORDERS named name, opened in the report designer.</summary>
+		static NewReportViewer Open(string name, out Reports report)
 		{
 			ixneVio.Data.Application app = ClientServer.Form.Context.App;
-			Reports report;
 			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
 			{
 				report = ((Node)app.Node).CreateReports();
-				report.Name = "Orders";
+				report.Name = name;
 				report.SourceType = typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).FullName;
 				tx.Commit();
 			}
-			NewReportViewer viewer = Assert.IsType<NewReportViewer>(ClientServer.Form.ShowObject(report));
+			return Assert.IsType<NewReportViewer>(ClientServer.Form.ShowObject(report));
+		}
+
+		[Fact]
+		public void ReportDesignerOpensOnTheObjectModelOfAMap()
+		{
+			Reports report;
+			NewReportViewer viewer = Open("Orders", out report);
 			StiReport sti = ClientServer.Field<Stimulsoft.Report.Design.StiDesignerControl>(viewer, "stiDesignerControl1").Report;
 			StiDataSource source = Assert.Single(sti.DataSources);
 			Assert.Equal("ORDERS", source.Name);
 			Assert.Contains("BGM", source.Columns);
 			Assert.Contains(typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).Assembly.CodeBase, sti.ReferencedAssemblies);
+		}
+
+		[Fact]
+		public void CancelInTheReportDesignersTypePickerKeepsTheSourceType()
+		{
+			Reports report;
+			NewReportViewer viewer = Open("Order list", out report);
+			Timer user = new Timer();
+			user.Interval = 50;
+			user.Tick += delegate
+			{
+				foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				{
+					if (!(f is SelectorForm)) continue;
+					f.CancelButton.PerformClick();
+					return;
+				}
+			};
+			user.Start();
+			ClientServer.Field<ToolStripSplitButton>(viewer, "toolStripSplitButton1").PerformClick();
+			user.Stop();
+			using (ClientServer.Form.Context.App.ReadTransaction())
+				Assert.Equal(typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).FullName, report.SourceType);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using ixneVio.Data;
 using ixneVio.GuiApi;
 using ixneVio.GuiControls;
-using ixneVio.GuiControls.Controls;
 using Quavito.Eva.Gui.Adapters;
 using Quavito.Gui.Menu;
 using Quavito.Services.Commands;
@@ -80,37 +79,6 @@ namespace ixneVio.Tests.Client
 			ClientServer.Type(ClientServer.Control<DevExpress.XtraEditors.TextEdit>(vc, "_txName"), "Hooli");
 			ClientServer.Click(ClientServer.Form.Context.HostingControl, "_biSave");
 			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Hooli"));
-		}
-
-		[Fact]
-		public void CancelInTheReportDesignersTypePickerKeepsTheSourceType()
-		{
-			ixneVio.Data.Application app = ClientServer.Form.Context.App;
-			Reports report;
-			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
-			{
-				report = ((Node)app.Node).CreateReports();
-				report.Name = "Order list";
-				report.SourceType = typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).FullName;
-				tx.Commit();
-			}
-			NewReportViewer viewer = Assert.IsType<NewReportViewer>(ClientServer.Form.ShowObject(report));
-			Timer user = new Timer();
-			user.Interval = 50;
-			user.Tick += delegate
-			{
-				foreach (Form f in System.Windows.Forms.Application.OpenForms)
-				{
-					if (!(f is SelectorForm)) continue;
-					f.CancelButton.PerformClick();
-					return;
-				}
-			};
-			user.Start();
-			ClientServer.Field<ToolStripSplitButton>(viewer, "toolStripSplitButton1").PerformClick();
-			user.Stop();
-			using (app.ReadTransaction())
-				Assert.Equal(typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).FullName, report.SourceType);
 		}
 	}
 }
