@@ -172,6 +172,13 @@ namespace ixneVio.Tests.Client
 				foreach (Control button in panel.Controls)
 					if (button is Button) ((Button)button).PerformClick();
 			Assert.True(combo.IsPopupOpen);
+			// the popup's list, item by item as the user reads it; the field is optional, so a blank comes first
+			ListBox list = null;
+			foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				if (f is DevExpress.XtraEditors.Popup.PopupBaseForm) list = (ListBox)f.Controls[0];
+			string[] texts = new string[list.Items.Count];
+			for (int i = 0; i < texts.Length; i++) texts[i] = list.GetItemText(list.Items[i]);
+			Assert.Equal(new[] { "", "Admin", "User", "Beginner", "Readable", "Detail" }, texts);
 			combo.ClosePopup();
 		}
 

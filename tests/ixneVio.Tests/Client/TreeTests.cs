@@ -76,9 +76,9 @@ namespace ixneVio.Tests.Client
 					if (!shown.Contains(((INodeData)n.Tag).Instance)) added = n;
 			folder.TreeView.SelectedNode = added;
 			ViewControl vc = Assert.IsType<PartnerViewControl>(ClientServer.Form.Context.HostingControl.HostedControl);
-			ClientServer.Type(ClientServer.Control<DevExpress.XtraEditors.TextEdit>(vc, "_txName"), "Hooli");
+			ClientServer.Type(ClientServer.Control<DevExpress.XtraEditors.TextEdit>(vc, "_txName"), "Vandelay");
 			ClientServer.Click(ClientServer.Form.Context.HostingControl, "_biSave");
-			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Hooli"));
+			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Vandelay"));
 		}
 	}
 }

@@ -69,13 +69,19 @@ namespace ixneVio.Tests.Persistence
 			return cs;
 		}
 
-		internal static object Scalar(string cs, string sql)
+		/// <summary>The first value the SQL reads; @p0, @p1, ... in it stand for the values.</summary>
+		internal static object Scalar(string cs, string sql, params object[] values)
 		{
 			using (IDbConnection conn = new SQLiteConnection(cs))
 			{
 				conn.Open();
 				IDbCommand cmd = conn.CreateCommand();
 				cmd.CommandText = sql;
+				for (int i = 0; i < values.Length; i++)
+				{
+					IDbDataParameter p = cmd.CreateParameter();
+					p.ParameterName = "@p" + i; p.Value = values[i]; cmd.Parameters.Add(p);
+				}
 				return cmd.ExecuteScalar();
 			}
 		}

@@ -5,7 +5,6 @@ using ixneVio.Data;
 using Quavito.Eva.Core;
 using Xunit;
 using Application = ixneVio.Data.Application;
-using EvaSqliteTests = ixneVio.Tests.Persistence.EvaSqliteTests;
 using Query = Quavito.Eva.Core.Persistence.Query;
 
 namespace ixneVio.Tests.Server
@@ -18,23 +17,6 @@ namespace ixneVio.Tests.Server
 		public CommitTests(ServerFixture f)
 		{
 			_f = f;
-		}
-
-		[Fact]
-		public void AMessageCreatedThroughTheSessionIsStoredInEntryWithTheSizeOfItsAttachments()
-		{
-			ISession s = _f.Api.Logon("Admin", "Password");
-			s.StartMessageCreation();
-			IMessage m = s.CreateMessage("Inbox");
-			m.CreateAttachment().Filename = "order.edi";
-			Guid msg = m.Oid;
-			s.FinishMessageCreation();
-			s.Logoff();
-
-			// no one gives the attachment a size here, so the sum is 0, not NULL
-			string row = " FROM Message WHERE Oid = X'" + BitConverter.ToString(msg.ToByteArray()).Replace("-", "") + "'";
-			Assert.Equal((long)MessageState.Entry, EvaSqliteTests.Scalar(_f.Cs, "SELECT State" + row));
-			Assert.Equal(0L, EvaSqliteTests.Scalar(_f.Cs, "SELECT Size" + row));
 		}
 
 		/// <summary>A new active listener of the type on the node System, running the stored job; set fills in its listener before the commit.</summary>

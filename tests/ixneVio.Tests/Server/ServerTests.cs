@@ -14,6 +14,7 @@ using Quavito.Eva.Core.Persistence;
 using Xunit;
 using Application = ixneVio.Data.Application;
 using DataSchemaTests = ixneVio.Tests.Data.DataSchemaTests;
+using EvaSqliteTests = ixneVio.Tests.Persistence.EvaSqliteTests;
 using Query = Quavito.Eva.Core.Persistence.Query;
 
 namespace ixneVio.Tests.Server
@@ -168,6 +169,9 @@ namespace ixneVio.Tests.Server
 			string month = m.EntryDate.ToString("yyyyMM");
 			Guid msg = m.Oid, att = a.Oid;
 			s.FinishMessageCreation();
+			// the commit puts the message in Entry; no one gives the attachment a size, so the sum is 0, not NULL
+			Assert.Equal((long)MessageState.Entry, EvaSqliteTests.Scalar(_f.Cs, "SELECT State FROM Message WHERE Oid = @p0", msg));
+			Assert.Equal(0L, EvaSqliteTests.Scalar(_f.Cs, "SELECT Size FROM Message WHERE Oid = @p0", msg));
 
 			Assert.True(File.Exists(Path.Combine(_f.Dir, "MessageStore/System.Inbox/" + month + "/" + att.ToString("N") + ".dat")));
 			using (StreamReader r = new StreamReader(((IeBSession)s).GetReadStreamFor(att)))

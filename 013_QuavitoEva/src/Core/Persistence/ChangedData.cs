@@ -768,10 +768,7 @@ namespace Quavito.Eva.Core.Persistence
 								metaClass.CallbackHandler.Execute(
 									data, Goma.CallbackType.BeforeCreate);
 							}
-							if (metaClass.EvaMetaClass != null)
-							{
-								metaClass.EvaMetaClass.CommitInstance(data.Instance);
-							}
+							metaClass.EvaMetaClass.CommitInstance(data.Instance);
 						}
 					}
 
@@ -787,10 +784,7 @@ namespace Quavito.Eva.Core.Persistence
 								data[(MetaField)metaClass.ChangedAtFields[i]] = cbTime;
 							}
 							metaClass.CallbackHandler.Execute(data, Goma.CallbackType.BeforeUpdate);
-							if (metaClass.EvaMetaClass != null)
-							{
-								metaClass.EvaMetaClass.CommitInstance(data.Instance);
-							}
+							metaClass.EvaMetaClass.CommitInstance(data.Instance);
 						}
 					}
 
