@@ -80,7 +80,9 @@ namespace ixneVio.Tests.Persistence
 				for (int i = 0; i < values.Length; i++)
 				{
 					IDbDataParameter p = cmd.CreateParameter();
-					p.ParameterName = "@p" + i; p.Value = values[i]; cmd.Parameters.Add(p);
+					p.ParameterName = "@p" + i;
+					p.Value = values[i];
+					cmd.Parameters.Add(p);
 				}
 				return cmd.ExecuteScalar();
 			}
