@@ -135,6 +135,8 @@ namespace DevExpress.XtraEditors.Container {
 				activeEditor = null;
 				edit.KeyDown -= OnEditorKeyDown;
 				edit.Leave -= OnEditorLeave;
+				// the cells keep the focus the editor had (a click on the cells leaves it while it has the focus)
+				if(edit.ContainsFocus) cells.Focus();
 				cells.Controls.Remove(edit);
 				edit.Dispose();
 				editRow = editColumn = -1;

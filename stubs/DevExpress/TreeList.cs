@@ -21,8 +21,7 @@ namespace DevExpress.XtraTreeList {
 	public enum BehaviorOptionsFlags {
 		None = 0, AllowExpandOnDblClick = 1, AllowExpandOnCtrlRightArrow = 2, AllowExpandOnIncSearch = 4, AllowDrop = 8, AllowNodeDrag = 16,
 		AllowNodeMoving = 32, AllowRecursiveNodeChecking = 64, CheckNodesOnClick = 128, CheckWithCurrentNode = 256, CompleteDragging = 512,
-		CopyToClipboardWithFieldName = 1024, ExpandNodesOnIncrementalSearch = 2048, SelectNodesOnLeftClick = 4096, AllowResizePreview = 8192,
-		Editable = 16384
+		CopyToClipboardWithFieldName = 1024, ExpandNodesOnIncrementalSearch = 2048, SelectNodesOnLeftClick = 4096, AllowResizePreview = 8192
 	}
 	[Flags]
 	public enum ViewOptionsFlags {
@@ -117,7 +116,7 @@ namespace DevExpress.XtraTreeList {
 			};
 			Cells.MouseMove += OnCellsMouseMove;
 			Cells.MouseUp += delegate { dragNode = null; };
-			BehaviorOptions = BehaviorOptionsFlags.AllowExpandOnDblClick | BehaviorOptionsFlags.Editable;
+			BehaviorOptions = BehaviorOptionsFlags.AllowExpandOnDblClick;
 			ViewOptions = ViewOptionsFlags.ShowRoot | ViewOptionsFlags.ShowExpandButtons | ViewOptionsFlags.ShowColumns | ViewOptionsFlags.AutoWidth;
 		}
 
@@ -401,7 +400,7 @@ namespace DevExpress.XtraTreeList {
 		public void ShowEditor() {
 			TreeListNode node = focusedNode;
 			TreeListColumn column = FocusedColumn;
-			if(node == null || column == null || (BehaviorOptions & BehaviorOptionsFlags.Editable) == 0) return;
+			if(node == null || column == null) return;
 			CancelEventArgs e = new CancelEventArgs();
 			if(ShowingEditor != null) ShowingEditor(this, e);
 			if(e.Cancel) return;

@@ -7,6 +7,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraNavBar;
+using DevExpress.XtraTreeList;
 using ixneVio.ClassLib;
 using ixneVio.ClassLib.Maps;
 using ixneVio.Data;
@@ -101,10 +102,24 @@ namespace ixneVio.Tests.Client
 		{
 			MapDef md = Create(n => { MapDef d = n.CreateMapping(); d.Mapping = new Mapping("SaveRule"); d.SaveMapping(); return d; });
 			MapEditorControl editor = Assert.IsType<MapEditorControl>(ClientServer.Form.ShowObject(md));
+			TreeList rules = ClientServer.Field<TreeList>(editor, "tlMapping");
+			DataGridView cells = (DataGridView)rules.Controls[0];
+			cells.Focus();
 			ClientServer.Click(editor, "biMAddRuls");
+			// Add Rule opens the editor of the new rule's Name; a click on the rule's Selection
+			// cell posts the Name and edits the Selection, with the focus for the keys typed next.
+			rules.ActiveEditor.Text = "ShipTo";
+			Rectangle cell = cells.GetCellDisplayRectangle(1, 1, false);
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+			foreach (string e in new string[] { "OnMouseDown", "OnMouseUp" })
+				typeof(DataGridView).GetMethod(e, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
+			System.Windows.Forms.Application.DoEvents();
+			Assert.True(rules.ActiveEditor.ContainsFocus);
+			ClientServer.Type(rules.ActiveEditor, "/ORDERS");
 			ClientServer.Click(Host, "_biSave");
 
-			Assert.Equal(1, Saved(typeof(MapDef), "SaveRule", d => ((Mapping)((MapDef)d).Mapping).RuleSet.Rules.Count));
+			MappingRule rule = (MappingRule)Saved(typeof(MapDef), "SaveRule", d => Assert.Single(((Mapping)((MapDef)d).Mapping).RuleSet.Rules));
+			Assert.Equal(new[] { "ShipTo", "/ORDERS" }, new[] { rule.Name, rule.Selector.Query });
 		}
 
 		[Fact]
