@@ -649,10 +649,13 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					}
 				}
 
-				// Raising the edit-changed path marks the value uncommitted, so the forced
-				// selection is applied on the next commit.
+				// Raising the edit-changed path marks the value uncommitted, and the forced
+				// selection is committed at once, so the editor shows it.
 				if(_newSelectionSet)
+				{
 					OnEditValueChanged(this,EventArgs.Empty);
+					CommitChange();
+				}
 			}
 		}
 		#endregion

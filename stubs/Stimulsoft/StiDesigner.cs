@@ -1,6 +1,6 @@
 // Stand-in for the Stimulsoft report designer (Stimulsoft.Report.Design). A report designer is a renderer, so
 // this is a plain stand-in that lets the code run: it shows the report's name and its dictionary (data
-// sources and their columns) and edits nothing.
+// sources and their columns), redrawn when the dictionary is synchronized, and edits nothing.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -18,8 +18,15 @@ namespace Stimulsoft.Report.Design {
 
 		public StiReport Report {
 			get { return _report; }
-			set { _report = value; InvokeRefreshDictionary(); }
+			set {
+				if (_report != null) _report.Dictionary.Synchronized -= OnSynchronized;
+				_report = value;
+				if (_report != null) _report.Dictionary.Synchronized += OnSynchronized;
+				InvokeRefreshDictionary();
+			}
 		}
+
+		private void OnSynchronized(object sender, EventArgs e) { InvokeRefreshDictionary(); }
 
 		public void InvokeRefreshDictionary() {
 			_tree.BeginUpdate();

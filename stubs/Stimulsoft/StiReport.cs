@@ -41,10 +41,14 @@ namespace Stimulsoft.Report {
 		public void ClearReportDatabase() { Clear(); }
 	}
 
-	/// <summary>The report dictionary: Synchronize adds a data source for each registered data.</summary>
+	/// <summary>
+	/// The report dictionary: Synchronize adds a data source for each registered data, then tells the
+	/// designers showing the report.
+	/// </summary>
 	public class StiDictionary {
 		private StiReport _report;
 		internal StiDictionary(StiReport report) { _report = report; }
+		internal event EventHandler Synchronized;
 
 		public void Clear() { _report.DataSources.Clear(); }
 
@@ -55,6 +59,7 @@ namespace Stimulsoft.Report {
 				foreach (PropertyDescriptor p in StiReport.Columns(d.Value)) cols.Add(p.Name);
 				_report.DataSources.Add(new StiDataSource(d.Key, cols.ToArray()));
 			}
+			if (Synchronized != null) Synchronized(this, EventArgs.Empty);
 		}
 	}
 

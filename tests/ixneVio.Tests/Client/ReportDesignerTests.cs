@@ -37,10 +37,11 @@ namespace ixneVio.Tests.Client
 		}
 
 		[Fact]
-		public void CancelInTheReportDesignersTypePickerKeepsTheSourceType()
+		public void SetSourceObjectShowsThePickedTypeInTheDesignerAndCancelKeepsIt()
 		{
 			Reports report;
 			NewReportViewer viewer = Open("Order list", out report);
+			Type ordrsp = typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDRSP), pick = ordrsp;
 			Timer user = new Timer();
 			user.Interval = 50;
 			user.Tick += delegate
@@ -48,15 +49,21 @@ namespace ixneVio.Tests.Client
 				foreach (Form f in System.Windows.Forms.Application.OpenForms)
 				{
 					if (!(f is SelectorForm)) continue;
-					f.CancelButton.PerformClick();
+					ClientServer.Field<ListBox>(f, "_lbItems").SelectedItem = pick;
+					(pick == null ? f.CancelButton : f.AcceptButton).PerformClick();
 					return;
 				}
 			};
 			user.Start();
-			ClientServer.Field<ToolStripSplitButton>(viewer, "toolStripSplitButton1").PerformClick();
+			ToolStripSplitButton setSource = ClientServer.Field<ToolStripSplitButton>(viewer, "toolStripSplitButton1");
+			setSource.PerformClick();
+			TreeView tree = ClientServer.Field<TreeView>(ClientServer.Field<Stimulsoft.Report.Design.StiDesignerControl>(viewer, "stiDesignerControl1"), "_tree");
+			Assert.Equal("ORDRSP", tree.Nodes[0].Nodes[0].Text);
+			pick = null;
+			setSource.PerformClick();
 			user.Stop();
 			using (ClientServer.Form.Context.App.ReadTransaction())
-				Assert.Equal(typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).FullName, report.SourceType);
+				Assert.Equal(ordrsp.FullName, report.SourceType);
 		}
 	}
 }

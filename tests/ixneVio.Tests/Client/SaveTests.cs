@@ -203,6 +203,7 @@ namespace ixneVio.Tests.Client
 				foreach (Control button in panel.Controls)
 					if (button is Button) ((Button)button).PerformClick();
 			user.Stop();
+			Assert.Equal("Picked", edit.Text);
 			ClientServer.Click(Host, "_biSave");
 
 			Assert.Equal("Picked", Saved(typeof(CoreChannel), "in", c => ((CoreChannel)c).MessageBox.Name));
