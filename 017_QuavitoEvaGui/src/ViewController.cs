@@ -68,6 +68,8 @@ namespace Quavito.Eva.Gui
 		private View _activeView = null;
 		private readonly AdapterCollection _adapters = new AdapterCollection();
 		private readonly ViewCollection _controlledViews = new ViewCollection();
+		private DataAdapter _failedAdapter = null;
+		private IMessage _failure = null;
 
 		public ViewController()
 		{
@@ -160,7 +162,7 @@ namespace Quavito.Eva.Gui
 		/// <summary>Shows the data of the controlled views again.</summary>
 		public void Refresh()
 		{
-			foreach (View view in _controlledViews)
+			foreach (View view in new ArrayList(_controlledViews))
 			{
 				view.Refresh();
 			}
@@ -203,6 +205,7 @@ namespace Quavito.Eva.Gui
 
 		private void OnViewRemoved(object sender, ViewEventArgs e)
 		{
+			ClearFailure();
 			e.View.ViewControllers.Remove(this);
 			if (_activeView == e.View)
 			{
@@ -230,6 +233,7 @@ namespace Quavito.Eva.Gui
 		private void OnActionClicked(object sender, EventArgs e)
 		{
 			ActionAdapter action = (ActionAdapter)sender;
+			ClearFailure();
 			try
 			{
 				switch (action.ActionType)
@@ -246,9 +250,46 @@ namespace Quavito.Eva.Gui
 			{
 				if (UnhandledException == null)
 				{
+					if (ShowFailure(ex))
+					{
+						return;
+					}
 					throw;
 				}
 				UnhandledException(this, new AdapterExceptionEventArgs(action, ex));
+			}
+		}
+
+		/// <summary>
+		/// Shows a failed action as an error message of the first control adapter of the controlled
+		/// views, in its error box as a failed edit is shown; the next action removes it. False if the
+		/// views have no control adapter.
+		/// </summary>
+		private bool ShowFailure(Exception ex)
+		{
+			foreach (View view in _controlledViews)
+			{
+				foreach (IBindingAdapter adapter in view.Adapters)
+				{
+					ControlAdapter controlAdapter = adapter as ControlAdapter;
+					if (controlAdapter != null && controlAdapter.IsActivated)
+					{
+						_failedAdapter = controlAdapter;
+						_failure = new Message(MessageType.Error, ex.Message);
+						_failedAdapter.Messages.Add(_failure);
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		private void ClearFailure()
+		{
+			if (_failedAdapter != null)
+			{
+				_failedAdapter.Messages.Remove(_failure);
+				_failedAdapter = null;
 			}
 		}
 
