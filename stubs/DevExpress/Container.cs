@@ -37,7 +37,8 @@ namespace DevExpress.XtraEditors.Container {
 			cells.AutoGenerateColumns = false;
 			cells.StandardTab = true;
 			Controls.Add(cells);
-			((CellsView)cells).CommandKey = delegate(object s, KeyEventArgs e) { OnCellsKeyDown(e); };
+			// Enter and Escape reach the editor here, before the cells take them as dialog keys.
+			((CellsView)cells).CommandKey = delegate(object s, KeyEventArgs e) { OnCellsKeyDown(e); if(activeEditor != null && activeEditor.ContainsFocus) OnEditorKeyDown(activeEditor, e); };
 			cells.KeyDown += delegate(object s, KeyEventArgs e) { OnKeyDown(e); };
 			cells.KeyUp += delegate(object s, KeyEventArgs e) { OnKeyUp(e); };
 			cells.MouseDown += delegate(object s, MouseEventArgs e) { OnMouseDown(e); };

@@ -432,10 +432,15 @@ namespace DevExpress.XtraGrid.Views.Base {
 			RepositoryItem item = column.ColumnEdit ?? DefaultItem(column.ColumnType);
 			int row = focusedRowHandle;
 			int cell = Array.IndexOf(VisibleColumns, column);
-			GridControl.OpenCellEditor(item, GetRowCellValue(row, column), row, cell, delegate(BaseEdit edit) {
+			BaseEdit editor = GridControl.OpenCellEditor(item, GetRowCellValue(row, column), row, cell, delegate(BaseEdit edit) {
 				SetRowCellValue(row, column, edit.EditValue);
 				return true;
 			});
+			if(editor == null) return;
+			// A value typed or picked in the editor is a cell value changing, before it is posted.
+			EventHandler changing = delegate(object s, EventArgs e) { if(s == editor && CellValueChanging != null) CellValueChanging(this, new CellValueChangedEventArgs(column)); };
+			item.EditValueChanged += changing;
+			editor.Disposed += delegate { item.EditValueChanged -= changing; };
 		}
 		internal void CloseEditor() { if(GridControl != null) GridControl.CloseEditor(); }
 		protected virtual bool CanEdit { get { return true; } }
@@ -541,6 +546,8 @@ namespace DevExpress.XtraGrid.Views.Base {
 		}
 		internal virtual void OnGridSelectionChanged() { }
 		internal void OnCellMouseDown(DataGridViewCellMouseEventArgs e) {
+			// A click focuses the grid, so the cell it made current is the user's (Mono moves it before this event).
+			if(!GridControl.CellsInternal.ContainsFocus) { GridControl.CellsInternal.Focus(); OnCurrentCellChanged(); }
 			DataGridViewCell cur = GridControl.CellsInternal.CurrentCell;
 			bool onFocused = cur != null && e.RowIndex == cur.RowIndex && e.ColumnIndex == cur.ColumnIndex;
 			clickRow = onFocused ? e.RowIndex : -1;

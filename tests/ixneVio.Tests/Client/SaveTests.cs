@@ -126,37 +126,57 @@ namespace ixneVio.Tests.Client
 		}
 
 		/// <summary>
-		/// Types text into the Name cell of the row named name and posts it, as Enter does.
+		/// Clicks the Name cell of the row named name and types text ("\r" for Enter) into the
+		/// focused control, as the user does: mouse and key messages go to the control under the
+		/// mouse or with the focus as the message loop hands them on.
 		/// </summary>
 		private static void EditName(GridControl grid, string name, string text)
 		{
-			GridView view = (GridView)grid.MainView;
+			DataGridView cells = (DataGridView)grid.Controls[0];
 			DevExpress.XtraGrid.Columns.GridColumn column = null;
-			foreach (DevExpress.XtraGrid.Columns.GridColumn c in view.Columns)
-				if (c.FieldName == "Name") column = c;
-			grid.Focus();
-			for (int row = 0; view.GetRow(row) != null; row++)
-				if (name.Equals(view.GetRowCellValue(row, column))) view.FocusedRowHandle = row;
-			view.FocusedColumn = column;
-			view.ShowEditor();
-			view.ActiveEditor.Text = text;
-			view.PostEditor();
+			int cell = -1, row = 0;
+			while (column == null || column.FieldName != "Name")
+				column = (DevExpress.XtraGrid.Columns.GridColumn)cells.Columns[++cell].Tag;
+			while (row < cells.RowCount && !name.Equals(((GridView)grid.MainView).GetRowCellValue(row, column)))
+				row++;
+			Rectangle r = cells.GetCellDisplayRectangle(cell, row, false);
+			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+			foreach (int msg in new int[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+				wndProc.Invoke(cells, new object[] { System.Windows.Forms.Message.Create(cells.Handle, msg, (IntPtr)(0x202 - msg), (IntPtr)((r.Y + r.Height / 2) << 16 | (r.X + r.Width / 2))) });
+			System.Windows.Forms.Application.DoEvents();
+			foreach (char ch in text)
+				foreach (int msg in new int[] { 0x100, 0x102, 0x101 }) // WM_KEYDOWN, WM_CHAR, WM_KEYUP
+				{
+					Control focused = ClientServer.Form;
+					for (Control inner = focused; inner != null; )
+					{
+						focused = inner;
+						inner = null;
+						foreach (Control c in focused.Controls)
+							if (c.ContainsFocus) inner = c;
+					}
+					System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(focused.Handle, msg, (IntPtr)(msg == 0x102 ? ch : char.ToUpper(ch)), IntPtr.Zero);
+					if (!focused.PreProcessMessage(ref m))
+						wndProc.Invoke(focused, new object[] { m });
+				}
 			System.Windows.Forms.Application.DoEvents();
 		}
 
 		[Fact]
-		public void SaveWritesAnEditedGridCell()
+		public void SaveWritesTextTypedIntoGridCells()
 		{
 			Create(n => { MessageBox b = n.CreateMessageBox(); b.Name = "Spare"; return b; });
 			Node node;
 			using (ClientServer.Form.Context.App.ReadTransaction())
 				node = (Node)ClientServer.Form.Context.App.Node;
 			GridControl grid = ClientServer.Field<GridControl>(ClientServer.Form.ShowCollection(node, "MessageBoxes"), "_grdMessageBoxes");
-			// Leaving the grid after the first edit opens the change set the second one goes to.
-			EditName(grid, "Spare", "Spare 1");
-			ClientServer.Field<TreeView>(ClientServer.Form, "_tvObjects").Focus();
-			System.Windows.Forms.Application.DoEvents();
-			EditName(grid, "Spare 1", "Spare box");
+			// The first click lands on a cell the grid has not focused; Enter posts the name, and
+			// the click after it edits again.
+			EditName(grid, "Spare", "Spare 1\r");
+			EditName(grid, "Spare 1", "Spare 2");
+			ClientServer.Click(Host, "_biSave");
+			// With nothing else pending, Save posts the name still in the editor.
+			EditName(grid, "Spare 2", "Spare box");
 			ClientServer.Click(Host, "_biSave");
 
 			Assert.NotNull(ClientServer.Saved(typeof(MessageBox), "Spare box"));
