@@ -1644,21 +1644,6 @@ namespace Quavito.Eva.Gui.XtraAdapters
 
 
 		/// <summary>
-		/// Called when the grid control loses the focus. The focus going to the grid's own
-		/// in-place editor does not leave the grid, so nothing is committed then.
-		/// </summary>
-		/// <param name="sender">The event sender.</param>
-		/// <param name="e">The event argument.</param>
-		protected override void OnLostFocus(object sender, EventArgs e)
-		{
-			if (_editor.ActiveEditor == null || !_editor.ActiveEditor.ContainsFocus)
-			{
-				base.OnLostFocus(sender, e);
-			}
-		}
-
-
-		/// <summary>
 		/// Called when grid control lost focus.
 		/// </summary>
 		/// <param name="sender">The event sender.</param>

@@ -48,7 +48,8 @@ namespace DevExpress.XtraEditors.Container {
 			cells.Click += delegate { OnClick(EventArgs.Empty); };
 			cells.DoubleClick += delegate { OnDoubleClick(EventArgs.Empty); };
 			cells.GotFocus += delegate { OnGotFocus(EventArgs.Empty); };
-			cells.LostFocus += delegate { OnLostFocus(EventArgs.Empty); };
+			// the focus going to the in-place editor stays in the control
+			cells.LostFocus += delegate { if(activeEditor == null || !activeEditor.ContainsFocus) OnLostFocus(EventArgs.Empty); };
 			cells.DragEnter += delegate(object s, DragEventArgs e) { OnDragEnter(e); };
 			cells.DragOver += delegate(object s, DragEventArgs e) { OnDragOver(e); };
 			cells.DragDrop += delegate(object s, DragEventArgs e) { OnDragDrop(e); };
