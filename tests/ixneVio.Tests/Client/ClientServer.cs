@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ixneVio.Client;
@@ -175,6 +176,43 @@ namespace ixneVio.Tests.Client
 		{
 			return (T)owner.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
 		}
+
+		/// <summary>
+		/// Clicks the middle of a cell as the user does: the mouse messages go to the cells.
+		/// </summary>
+		internal static void ClickCell(DataGridView cells, int column, int row)
+		{
+			Rectangle r = cells.GetCellDisplayRectangle(column, row, false);
+			foreach (int msg in new int[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+				WndProc.Invoke(cells, new object[] { System.Windows.Forms.Message.Create(cells.Handle, msg, (IntPtr)(0x202 - msg), (IntPtr)((r.Y + r.Height / 2) << 16 | (r.X + r.Width / 2))) });
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Types text ("\r" for Enter) as the user does: the key messages go to the focused control
+		/// of the client as the message loop hands them on.
+		/// </summary>
+		internal static void TypeKeys(string text)
+		{
+			foreach (char ch in text)
+				foreach (int msg in new int[] { 0x100, 0x102, 0x101 }) // WM_KEYDOWN, WM_CHAR, WM_KEYUP
+				{
+					Control focused = Form;
+					for (Control inner = focused; inner != null; )
+					{
+						focused = inner;
+						inner = null;
+						foreach (Control c in focused.Controls)
+							if (c.ContainsFocus) inner = c;
+					}
+					System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(focused.Handle, msg, (IntPtr)(msg == 0x102 ? ch : char.ToUpper(ch)), IntPtr.Zero);
+					if (!focused.PreProcessMessage(ref m))
+						WndProc.Invoke(focused, new object[] { m });
+				}
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		private static readonly System.Reflection.MethodInfo WndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
 		/// <summary>
 		/// Types text into an editor and leaves it for the object tree, as the user does.

@@ -56,7 +56,8 @@ namespace ixneVio.Tests.Client
 			// the new partner, opened from the tree, named and saved
 			foreach (TreeNode n in Partners(tree).Nodes)
 				if (n.Text == "") tree.SelectedNode = n;
-			ClientServer.Type(ClientServer.Control<TextEdit>(host.HostedControl, "_txName"), "Soylent");
+			ClientServer.Control<TextEdit>(host.HostedControl, "_txName").Focus();
+			ClientServer.TypeKeys("Soylent");
 			ClientServer.Click(host, "_biSave");
 			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Soylent"));
 		}

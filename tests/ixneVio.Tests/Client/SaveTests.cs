@@ -108,14 +108,10 @@ namespace ixneVio.Tests.Client
 			ClientServer.Click(editor, "biMAddRuls");
 			// Add Rule opens the editor of the new rule's Name; a click on the rule's Selection
 			// cell posts the Name and edits the Selection, with the focus for the keys typed next.
-			rules.ActiveEditor.Text = "ShipTo";
-			Rectangle cell = cells.GetCellDisplayRectangle(1, 1, false);
-			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
-			foreach (string e in new string[] { "OnMouseDown", "OnMouseUp" })
-				typeof(DataGridView).GetMethod(e, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
-			System.Windows.Forms.Application.DoEvents();
+			ClientServer.TypeKeys("ShipTo");
+			ClientServer.ClickCell(cells, 1, 1);
 			Assert.True(rules.ActiveEditor.ContainsFocus);
-			ClientServer.Type(rules.ActiveEditor, "/ORDERS");
+			ClientServer.TypeKeys("/ORDERS\r");
 			ClientServer.Click(Host, "_biSave");
 
 			MappingRule rule = (MappingRule)Saved(typeof(MapDef), "SaveRule", d => Assert.Single(((Mapping)((MapDef)d).Mapping).RuleSet.Rules));
@@ -141,9 +137,7 @@ namespace ixneVio.Tests.Client
 		}
 
 		/// <summary>
-		/// Clicks the Name cell of the row named name and types text ("\r" for Enter) into the
-		/// focused control, as the user does: mouse and key messages go to the control under the
-		/// mouse or with the focus as the message loop hands them on.
+		/// Clicks the Name cell of the row named name and types text ("\r" for Enter), as the user does.
 		/// </summary>
 		private static void EditName(GridControl grid, string name, string text)
 		{
@@ -154,27 +148,8 @@ namespace ixneVio.Tests.Client
 				column = (DevExpress.XtraGrid.Columns.GridColumn)cells.Columns[++cell].Tag;
 			while (row < cells.RowCount && !name.Equals(((GridView)grid.MainView).GetRowCellValue(row, column)))
 				row++;
-			Rectangle r = cells.GetCellDisplayRectangle(cell, row, false);
-			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-			foreach (int msg in new int[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
-				wndProc.Invoke(cells, new object[] { System.Windows.Forms.Message.Create(cells.Handle, msg, (IntPtr)(0x202 - msg), (IntPtr)((r.Y + r.Height / 2) << 16 | (r.X + r.Width / 2))) });
-			System.Windows.Forms.Application.DoEvents();
-			foreach (char ch in text)
-				foreach (int msg in new int[] { 0x100, 0x102, 0x101 }) // WM_KEYDOWN, WM_CHAR, WM_KEYUP
-				{
-					Control focused = ClientServer.Form;
-					for (Control inner = focused; inner != null; )
-					{
-						focused = inner;
-						inner = null;
-						foreach (Control c in focused.Controls)
-							if (c.ContainsFocus) inner = c;
-					}
-					System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(focused.Handle, msg, (IntPtr)(msg == 0x102 ? ch : char.ToUpper(ch)), IntPtr.Zero);
-					if (!focused.PreProcessMessage(ref m))
-						wndProc.Invoke(focused, new object[] { m });
-				}
-			System.Windows.Forms.Application.DoEvents();
+			ClientServer.ClickCell(cells, cell, row);
+			ClientServer.TypeKeys(text);
 		}
 
 		[Fact]
