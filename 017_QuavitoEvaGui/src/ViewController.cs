@@ -250,7 +250,7 @@ namespace Quavito.Eva.Gui
 			{
 				if (UnhandledException == null)
 				{
-					if (ShowFailure(ex))
+					if (ShowFailure(_controlledViews, ex))
 					{
 						return;
 					}
@@ -261,13 +261,13 @@ namespace Quavito.Eva.Gui
 		}
 
 		/// <summary>
-		/// Shows a failed action as an error message of the first control adapter of the controlled
-		/// views, in its error box as a failed edit is shown; the next action removes it. False if the
-		/// views have no control adapter.
+		/// Shows a failed action as an error message of the first control adapter of the views or
+		/// their detail views, in its error box as a failed edit is shown; the next action removes it.
+		/// False if the views have no control adapter.
 		/// </summary>
-		private bool ShowFailure(Exception ex)
+		private bool ShowFailure(IEnumerable views, Exception ex)
 		{
-			foreach (View view in _controlledViews)
+			foreach (View view in views)
 			{
 				foreach (IBindingAdapter adapter in view.Adapters)
 				{
@@ -279,6 +279,15 @@ namespace Quavito.Eva.Gui
 						_failedAdapter.Messages.Add(_failure);
 						return true;
 					}
+				}
+				ArrayList details = new ArrayList();
+				foreach (ViewRelationship relationship in view.ViewRelationships)
+				{
+					details.Add(relationship.View);
+				}
+				if (ShowFailure(details, ex))
+				{
+					return true;
 				}
 			}
 			return false;

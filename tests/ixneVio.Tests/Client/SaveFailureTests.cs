@@ -35,8 +35,8 @@ namespace ixneVio.Tests.Client
 		public void AFailedSaveShowsItsMessageAndKeepsTheChangeSet()
 		{
 			TreeView tree = ClientServer.Field<TreeView>(ClientServer.Form, "_tvObjects");
-			using (ClientServer.Form.Context.App.ReadTransaction())
-				ClientServer.Form.ShowObject(ClientServer.Form.Context.App.Node);
+			// a message box's view holds its control adapters in a detail view
+			ClientServer.Form.ShowObject(ClientServer.Find(typeof(MessageBox), "In"));
 			// "New ..." (below a separator) of the folder's context menu, built as the tree adapter builds it on a right click
 			ContextMenu menu;
 			using (ClientServer.Form.Context.App.ReadTransaction())
