@@ -79,6 +79,16 @@ namespace ixneVio.Tests.Client
 		}
 
 		[Fact]
+		public void SaveOnAMessageBoxsViewShowsNoFailure()
+		{
+			// the view's refresh changes the views the Save refreshes
+			ClientServer.Form.ShowObject(ClientServer.Find(typeof(MessageBox), "In"));
+			ClientServer.Click(Host, "_biSave");
+			foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				Assert.False(f is ControlErrorBox && f.Visible, f.Text);
+		}
+
+		[Fact]
 		public void SaveWithAnEmptyNameShowsTheMessageAndSavesNothing()
 		{
 			Partner partner = Create(n => { Partner p = n.CreateTradingPartner(); p.Name = "Pied Piper"; return p; });

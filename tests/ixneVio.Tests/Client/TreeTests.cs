@@ -4,9 +4,11 @@ using ixneVio.Data;
 using ixneVio.GuiApi;
 using ixneVio.GuiControls;
 using Quavito.Eva.Gui.Adapters;
+using Quavito.Eva.Gui.Utilities;
 using Quavito.Gui.Menu;
 using Quavito.Services.Commands;
 using Xunit;
+using MessageBox = ixneVio.Data.MessageBox;
 
 namespace ixneVio.Tests.Client
 {
@@ -46,6 +48,8 @@ namespace ixneVio.Tests.Client
 		[Fact]
 		public void NewInAFoldersContextMenuCreatesAnObject()
 		{
+			// a message box's view, which holds its control adapters in a detail view
+			ClientServer.Form.ShowObject(ClientServer.Find(typeof(MessageBox), "In"));
 			TreeNode folder = Folder("TradingPartners");
 			folder.Expand();
 			System.Collections.ArrayList shown = new System.Collections.ArrayList();
@@ -67,6 +71,12 @@ namespace ixneVio.Tests.Client
 
 			// The new partner is shown in the folder; the user opens it, names it and saves it.
 			create.PerformClick();
+			// Saved without its Name, the commit fails: the message is shown and the change set stays.
+			ClientServer.Click(ClientServer.Form.Context.HostingControl, "_biSave");
+			InfoBox box = null;
+			foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				if (f is ControlErrorBox && f.Visible) box = (InfoBox)f;
+			Assert.Contains("Mandatory violation", box.Text);
 			folder = Folder("TradingPartners");
 			folder.Expand();
 			Assert.Equal(shown.Count + 1, folder.Nodes.Count);
@@ -76,7 +86,8 @@ namespace ixneVio.Tests.Client
 					if (!shown.Contains(((INodeData)n.Tag).Instance)) added = n;
 			folder.TreeView.SelectedNode = added;
 			ViewControl vc = Assert.IsType<PartnerViewControl>(ClientServer.Form.Context.HostingControl.HostedControl);
-			ClientServer.Type(ClientServer.Control<DevExpress.XtraEditors.TextEdit>(vc, "_txName"), "Vandelay");
+			ClientServer.Control<DevExpress.XtraEditors.TextEdit>(vc, "_txName").Focus();
+			ClientServer.TypeKeys("Vandelay");
 			ClientServer.Click(ClientServer.Form.Context.HostingControl, "_biSave");
 			Assert.NotNull(ClientServer.Saved(typeof(Partner), "Vandelay"));
 		}
