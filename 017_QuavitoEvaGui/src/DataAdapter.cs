@@ -276,12 +276,8 @@ namespace Quavito.Eva.Gui
 			_isCommitting = true;
 			try
 			{
-				Application application = Application;
-				if (View.AutoChangeSet && application.IsConnected && !application.IsChangeSetActive)
-				{
-					application.BeginChangeSet();
-				}
-				using (ITransaction transaction = application.WriteTransaction())
+				View.BeginChangeSet();
+				using (ITransaction transaction = Application.WriteTransaction())
 				{
 					committed = OnCommit();
 					if (committed)
@@ -390,10 +386,17 @@ namespace Quavito.Eva.Gui
 
 		#region Raising
 
-		/// <summary>Marks the edit as pending; called when the user starts changing the value.</summary>
+		/// <summary>
+		/// Marks the edit as pending and opens the view's change set, as a control may write the
+		/// value itself before it is committed; called when the user starts changing the value.
+		/// </summary>
 		protected void RaiseDataChanging()
 		{
 			_isUncommitted = true;
+			if (IsAssigned)
+			{
+				View.BeginChangeSet();
+			}
 			if (DataChanging != null)
 			{
 				DataChanging(this, new DataAdapterEventArgs(this));

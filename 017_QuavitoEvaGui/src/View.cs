@@ -451,7 +451,7 @@ namespace Quavito.Eva.Gui
 			RaiseChanged();
 		}
 
-		private void BeginChangeSet()
+		internal void BeginChangeSet()
 		{
 			if (_autoChangeSet && Application.IsConnected && !Application.IsChangeSetActive)
 			{

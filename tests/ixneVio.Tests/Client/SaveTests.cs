@@ -158,6 +158,7 @@ namespace ixneVio.Tests.Client
 				column = (DevExpress.XtraGrid.Columns.GridColumn)cells.Columns[++cell].Tag;
 			while (row < cells.RowCount && !name.Equals(((GridView)grid.MainView).GetRowCellValue(row, column)))
 				row++;
+			Assert.True(row < cells.RowCount, name + " is not in the grid");
 			ClientServer.ClickCell(cells, cell, row);
 			ClientServer.TypeKeys(text);
 		}
@@ -180,6 +181,13 @@ namespace ixneVio.Tests.Client
 			ClientServer.Click(Host, "_biSave");
 
 			Assert.NotNull(ClientServer.Saved(typeof(MessageBox), "Spare box"));
+			// A name posted with Enter waits in the change set; Cancel rolls it back.
+			EditName(grid, "Spare box", "Spare 3\r");
+			ClientServer.Click(Host, "_biCancel");
+			Assert.NotNull(ClientServer.Saved(typeof(MessageBox), "Spare box"));
+			Assert.Null(ClientServer.Saved(typeof(MessageBox), "Spare 3"));
+			// the grid shows the old name again; Escape leaves its editor
+			EditName(grid, "Spare box", "\x1b");
 		}
 
 		[Fact]
