@@ -654,9 +654,10 @@ namespace Quavito.Eva.Core
 			{
 				foreach (IMethod method in metaClass.Methods.GetMethodsByType(MethodType.OnCommit))
 				{
-					if (!invoked.Contains(method.Reflector.Method.GetBaseDefinition().MethodHandle))
+					RuntimeMethodHandle handle = method.Reflector.Method.GetBaseDefinition().MethodHandle;
+					if (!invoked.Contains(handle))
 					{
-						invoked.Add(method.Reflector.Method.GetBaseDefinition().MethodHandle);
+						invoked.Add(handle);
 						method.Invoke(managedInstance);
 					}
 				}
