@@ -226,10 +226,10 @@ namespace ixneVio.Tests.Client
 		}
 
 		/// <summary>
-		/// The object of type t named name, read in a new application on the database, so only
-		/// what was saved is seen.
+		/// The object of type t named name, or what is read of it, in a new application on the
+		/// database, so only what was saved is seen.
 		/// </summary>
-		internal static object Saved(Type t, string name)
+		internal static object Saved(Type t, string name, Func<object, object> what = null)
 		{
 			Application app = Tests.Data.DataSchemaTests.Open(ConnectionString);
 			using (app.ReadTransaction())
@@ -237,7 +237,7 @@ namespace ixneVio.Tests.Client
 				Quavito.Goma.Query q = app.CreateQuery(t);
 				q.Criterion = q.Field("Name") == (object)name;
 				Quavito.Eva.Core.Persistence.IQuerySet r = q.Execute();
-				return r.Count == 0 ? null : r[0];
+				return r.Count == 0 ? null : what == null ? r[0] : what(r[0]);
 			}
 		}
 

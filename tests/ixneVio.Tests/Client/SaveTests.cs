@@ -49,21 +49,6 @@ namespace ixneVio.Tests.Client
 			}
 		}
 
-		/// <summary>
-		/// The value of what, read from the saved object of type t named name in a new application
-		/// on the database.
-		/// </summary>
-		private static object Saved(Type t, string name, Func<object, object> what)
-		{
-			Application app = Tests.Data.DataSchemaTests.Open(ClientServer.ConnectionString);
-			using (app.ReadTransaction())
-			{
-				Quavito.Goma.Query q = app.CreateQuery(t);
-				q.Criterion = q.Field("Name") == (object)name;
-				return what(q.Execute()[0]);
-			}
-		}
-
 		[Fact]
 		public void SaveWithoutAnEditAndWithTheCursorInTheEditedField()
 		{
@@ -124,7 +109,7 @@ namespace ixneVio.Tests.Client
 			ClientServer.TypeKeys("/ORDERS\r");
 			ClientServer.Click(Host, "_biSave");
 
-			MappingRule rule = (MappingRule)Saved(typeof(MapDef), "SaveRule", d => Assert.Single(((Mapping)((MapDef)d).Mapping).RuleSet.Rules));
+			MappingRule rule = (MappingRule)ClientServer.Saved(typeof(MapDef), "SaveRule", d => Assert.Single(((Mapping)((MapDef)d).Mapping).RuleSet.Rules));
 			Assert.Equal(new[] { "ShipTo", "/ORDERS" }, new[] { rule.Name, rule.Selector.Query });
 		}
 
@@ -143,7 +128,7 @@ namespace ixneVio.Tests.Client
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fc, new object[] { new DragEventArgs(new DataObject(link), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
 			ClientServer.Click(Host, "_biSave");
 
-			Assert.Equal(1, Saved(typeof(JobDef), "SaveBox", d => ((Job)((JobDef)d).Job).Items.Count));
+			Assert.Equal(1, ClientServer.Saved(typeof(JobDef), "SaveBox", d => ((Job)((JobDef)d).Job).Items.Count));
 		}
 
 		/// <summary>
@@ -241,7 +226,7 @@ namespace ixneVio.Tests.Client
 			Assert.Equal("Picked", edit.Text);
 			ClientServer.Click(Host, "_biSave");
 
-			Assert.Equal("Picked", Saved(typeof(CoreChannel), "in", c => ((CoreChannel)c).MessageBox.Name));
+			Assert.Equal("Picked", ClientServer.Saved(typeof(CoreChannel), "in", c => ((CoreChannel)c).MessageBox.Name));
 		}
 
 		[Fact]
