@@ -416,8 +416,8 @@ namespace DBDumpLib
 			else if (Type == DatabaseType.SQLite)
 			{
 				// sqlite_master also lists internal tables such as sqlite_sequence, which are
-				// dumped like any other table.
-				return "Select name from sqlite_master where type = 'table'";
+				// left out of the dump.
+				return "Select name from sqlite_master where type = 'table' and substr(name,1,7) <> 'sqlite_'";
 			}
 			return string.Empty;
 		}
@@ -461,8 +461,12 @@ namespace DBDumpLib
 			} 
 			else if (this.DatabaseTyp == DatabaseType.SQLite)
 			{
-				// The SQLite branch uses the cached connection as is and does not create it here;
+				// The SQLite branch creates the cached connection when none exists;
 				// the adapter opens and closes it for Fill when it is closed.
+				if (sqlliteConnection == null)
+				{
+					this.CreateSQLConnection(this.GetConnectionString(this.DatabaseTyp,mDatabase,mHost,mUsername,mPassword),this.DatabaseTyp);
+				}
 				SQLiteCommand comm = new SQLiteCommand();
 				comm.Connection = sqlliteConnection;
 				comm.CommandText = "Select * from " + QuoteTableName(tablename) ;
@@ -512,7 +516,7 @@ namespace DBDumpLib
 
 				SQLiteCommand comm = new SQLiteCommand();
 				comm.Connection = sqlliteConnection;
-				comm.CommandText = "Select name from sqlite_master where type = 'table'";
+				comm.CommandText = "Select name from sqlite_master where type = 'table' and substr(name,1,7) <> 'sqlite_'";
 				SQLAdapter = new SQLiteDataAdapter(comm.CommandText, sqlliteConnection);
 
 
