@@ -157,8 +157,8 @@ namespace DevExpress.SideBar.Objects {
 		}
 
 		/// <summary>
-		/// The link is put into the list here because AddObject below only wires up ownership and
-		/// does not add it.
+		/// The link is put into the list here; AddObject below adds it only when it is not already
+		/// listed.
 		/// </summary>
 		public Link Add(Item item) {
 			if(item == null) return null;
@@ -172,6 +172,7 @@ namespace DevExpress.SideBar.Objects {
 		protected override int AddObject(object obj) {
 			Link lnk = obj as Link;
 			if(lnk == null) return -1;
+			if(!list.Contains(lnk)) list.Add(lnk);
 			lnk.links = this;
 			if(Group != null) Group.LinkAdded(lnk);
 			if(lnk.Item != null) lnk.Item.links.Add(lnk);
