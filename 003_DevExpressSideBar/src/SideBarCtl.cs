@@ -805,7 +805,7 @@ namespace DevExpress.SideBar
 						// A new link to the same item is added to the open group and then moved to
 						// the gap. With Move, the original link is deleted afterwards.
 						Link lnk = ActiveGroup.Links.Add(dragLink.Item);
-						lnk.Index = TargetLinkIndex;
+						lnk.Index = TargetLinkIndex + ActiveGroup.TopLinkIndex;
 						if (e.Effect == DragDropEffects.Move)
 						{
 							dragLink.Delete();
