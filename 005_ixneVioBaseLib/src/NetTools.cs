@@ -26,7 +26,7 @@ namespace ixneVio.BaseLib
 				total -= read;
 			} while (read > 0 && total > 0);
 
-			return true;
+			return total == 0;
 		}
 	}
 }
