@@ -369,10 +369,10 @@ namespace ixneVio.BaseLib
 
 		public static Type[] GetTypesByBaseClass(string base_class_name)
 		{
-			// Without an assembly qualifier, Type.GetType searches only the calling assembly and
-			// mscorlib. A name it cannot resolve gives null, and the IsSubclassOf check then
-			// throws in the catch below, so the result is an empty array.
-			Type t = Type.GetType(base_class_name);
+			// GetTypeByName also searches every loaded assembly, plugins included. A name it
+			// cannot resolve gives null, and the IsSubclassOf check then throws in the catch
+			// below, so the result is an empty array.
+			Type t = GetTypeByName(base_class_name);
 			return GetTypesByBaseClass(t);
 		}
 
