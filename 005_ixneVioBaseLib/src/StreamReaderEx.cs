@@ -287,14 +287,18 @@ namespace ixneVio.BaseLib
             do
             {
                 // if we've lmited the byte Buffer  - limit the size of our buffer read count
-                int bufferSize = _byteBuffer.Length;
+                int bufferSize = _byteBuffer.Length - _byteCount;
                 // Caps the read at the limit. For example, limit 1000, buffered up to 900 and
                 // buffer 32768 gives a read of 100 bytes.
                 if (_byteBufferReadLimit != -1 && _byteBufferReadLimit < EffectiveFilePosition + bufferSize)
                 {
                     bufferSize = (int)(_byteBufferReadLimit - EffectiveFilePosition);
                     if (bufferSize == 0)
+                    {
+                        if (_byteCount > 0)
+                            return true;
                         throw new Exception("Try to read beyond the limit of: " + _byteBufferReadLimit);
+                    }
                 }
 
                 // if we're using a network stream wait until data is available
@@ -303,15 +307,16 @@ namespace ixneVio.BaseLib
                     return false;
 
                 // Read the raw buffer
-                _byteCount = _stream.Read(_byteBuffer, 0, bufferSize);
+                int read = _stream.Read(_byteBuffer, _byteCount, bufferSize);
                 // Zero bytes read means end of stream.
-                if (_byteCount == 0)
+                if (read == 0)
                     return false;
 
                 // keep track of the absolute block position
-                _fileBlockPosition += _byteCount;
+                _fileBlockPosition += read;
 
-                _charCount = _decoder.GetChars(_byteBuffer, 0, _byteCount, _charBuffer, 0);
+                _charCount = _decoder.GetChars(_byteBuffer, _byteCount, read, _charBuffer, 0);
+                _byteCount += read;
             } while (_charCount == 0);
 
             return true;
