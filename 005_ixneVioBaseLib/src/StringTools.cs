@@ -34,6 +34,8 @@ namespace ixneVio.BaseLib
                 return subject.Substring(iPos + 1);
 
             int iPos2 = subject.IndexOfAny(end.ToCharArray(), iPos + 1);
+            if (iPos2 < 0)
+                return null;
             return subject.Substring(iPos + 1, iPos2 - iPos - 1);
         }
 
