@@ -124,10 +124,10 @@ namespace ixneVio.BaseLib
 				}
 			}
 
-            // The cast to double is an unboxing cast, so it only succeeds when val is a boxed
-            // double.
+            // The value is converted to double through IConvertible, so any boxed numeric type
+            // is accepted.
             if (targetType == typeof(NullableNumeric) && val is IConvertible)
-                return (NullableNumeric)((double)val);
+                return (NullableNumeric)(System.Convert.ToDouble(val, CultureInfo.InvariantCulture));
             
             // There are no custom formats to deal with.
 			if (val is IConvertible)
