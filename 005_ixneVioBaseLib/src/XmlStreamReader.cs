@@ -302,6 +302,10 @@ namespace ixneVio.BaseLib
 					break;
 				}
 				sb.Append((char)ch);
+				if(sb.ToString() == sXmlCommentTag)
+				{
+					break;
+				}
 				ch = _reader.ReadChar();
 			}
 
@@ -332,13 +336,14 @@ namespace ixneVio.BaseLib
 			while(ch != -1)
 			{
 				// On "--" not followed by '>' the text keeps both dashes; when it is followed by
-				// '>', that '>' stays in the stream and the next Read picks it up as text.
+				// '>', that '>' is consumed as the end of the comment.
 				if(ch == sXmlCommentTag[0] && _reader.Peek() == sXmlCommentTag[0])
 				{
 					// we're at the end??
 					ch = _reader.ReadChar(); // second '-'
 					if(_reader.Peek() == sTagEnd)
 					{
+						_reader.ReadChar(); // closing '>'
 						break; // end of comment
 					}
 					else
@@ -373,26 +378,18 @@ namespace ixneVio.BaseLib
 			}
 			// the next thing should be all the text up to the next ]]>
 			ch = _reader.ReadChar();
-			// Ends at the first ']', so a CDATA body that contains ']' fails with an exception
-			// instead of being read in full.
-			while(ch != -1 && ch != sBracket1End)
+			// Ends at the first "]]>", so a ']' in the body, also a last one, is kept as text.
+			while(ch != -1 && !(ch == sTagEnd && sb.Length >= 2 && sb[sb.Length - 1] == sBracket1End && sb[sb.Length - 2] == sBracket1End))
 			{
 				sb.Append((char)ch);
 				ch = _reader.ReadChar();
 			}
-			// now we should have one of the ]]>'s
-			ch = _reader.ReadChar();
-			if(ch != sBracket1End)
+			if(ch == -1)
 			{
-				throw new XmlReaderException("Expecting CData close bracket; got " + (char)ch);
+				throw new XmlReaderException("Expecting CData close \"]]>\"; got end of file");
 			}
-
-			// eat the last >
-			ch = _reader.ReadChar();
-			if(ch != sTagEnd)
-			{
-				throw new XmlReaderException("Expecting Tag End after CData; got " + (char)ch);
-			}
+			// drop the "]]" of the closing "]]>"
+			sb.Length -= 2;
 
 			_currentNode.NodeType = XmlNodeType.CDATA;
 			_currentNode.Value = sb.ToString();
@@ -510,25 +507,16 @@ namespace ixneVio.BaseLib
 				ch = _reader.ReadChar();
 			}
 
-			bool escaping = false;
-			// A backslash is handled as an escape, which plain XML does not define; unquoted
-			// values end at whitespace.
-			while(ch != -1 && (!escaping && ch != quoteStart))
+			// A backslash is an ordinary character, as in plain XML, so a file path is read in
+			// full; unquoted values end at whitespace.
+			while(ch != -1 && ch != quoteStart)
 			{
-				if(ch == sEscape)
+				if(Char.IsWhiteSpace((char)ch) && quoteStart == -1)
 				{
-					escaping = true;
+					break;
 				}
-				else
-				{
-					if(Char.IsWhiteSpace((char)ch) && quoteStart == -1)
-					{
-						break;
-					}
-					sb.Append((char)ch);
-					escaping = false;
-					ch = _reader.ReadChar();
-				}
+				sb.Append((char)ch);
+				ch = _reader.ReadChar();
 			}
 			return sb.ToString();
 		}
