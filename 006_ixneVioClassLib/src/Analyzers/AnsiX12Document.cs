@@ -47,7 +47,7 @@ namespace ixneVio.ClassLib.Analyzers
         {
             // The group code decides which Begin elements hold number, subtype and date. An
             // unknown code leaves all four fields null, so TypeName then ends in "Messages..".
-            switch (GS[0, 0])
+            switch (GS != null ? GS[0, 0] : null)
             {
                 case "PO":
                     _messageType = "ORDERS";
@@ -114,14 +114,14 @@ namespace ixneVio.ClassLib.Analyzers
         {
             // Reference and DocType come from GS rather than ST, so every document in one group
             // shares them.
-            get { return this.GS[5,0]; }
+            get { return this.GS != null ? this.GS[5,0] : null; }
         }
         /// <summary>
         /// Document type
         /// </summary>
         public string DocType
         {
-            get { return this.GS[0,0]; }
+            get { return this.GS != null ? this.GS[0,0] : null; }
         }
         /// <summary>
         /// Full qualified type name
