@@ -261,7 +261,7 @@ namespace ixneVio.ClassLib.Analyzers
 		/// </summary>
 		void CheckInterchange(MapObjectMeta documentMeta)
 		{
-			if(_currentInterchange != null && documentMeta.InterchangeRecord != null && 
+			if(_currentInterchange != null && _currentInterchangeMetaItem != null && documentMeta.InterchangeRecord != null && 
 				_currentInterchangeMetaItem.DataType != documentMeta.InterchangeRecord.DataType)
 			{
 				throw new Exception("Wrong current interchange: " + _currentInterchangeMetaItem.Name + " for Document " + documentMeta.Name);
