@@ -141,6 +141,8 @@ namespace ixneVio.ClassLib.Analyzers
 			{
 				if (!_reader.ReadNextElement())
 					return false;
+				if (_interchangeRecordTags[_reader.CurrentReadElement.Tag] != null)
+					ReadInterchange(_interchangeRecordTags[_reader.CurrentReadElement.Tag] as MetaItem);
 				documentMeta = _documentRecordTags[_reader.CurrentReadElement.Tag] as MapObjectMeta;
 			}
 			ReadDocument(documentMeta);
