@@ -425,12 +425,17 @@ namespace ixneVio.ClassLib
 				if (zip.Size != 1 && handling == AutoUncompressHandling.UncompressIfSingleFileContent)
 				{
 					lc .Warning( "Will not uncompress {0}. It has {1} entries (more than one)", zip .Name, zip.Size);
+					zip .IsStreamOwner = false;
 					zip .Close();
+					s.Seek(0, SeekOrigin.Begin);
 					return s;
 				}
 				ZipEntry fe = zip[0];
 				newFileName  = Path.GetFileName( fe.Name);
-				InflaterInputStream fis = zip.GetInputStream( fe ) as InflaterInputStream;
+				Stream es = zip.GetInputStream( fe );
+				InflaterInputStream fis = es as InflaterInputStream;
+				if (fis == null)
+					return es;
 				fis.IsStreamOwner =  true;
 				return fis;
 			}
