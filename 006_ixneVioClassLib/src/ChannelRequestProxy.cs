@@ -132,11 +132,16 @@ namespace ixneVio.ClassLib
 							break;
 
 						case ProxyEventTreatment.ChangeProcessingNodeInPlace:
-							// If the node cannot be changed, only an error is logged; the job
-							// event is left as it was and the step still returns Ok.
+							// If the node cannot be changed, an error is logged, the proxy is
+							// disposed and the job ends; the job event is left as it was.
 							if (!Job.Environment.ChangeExecutionNode(proxyEvent.RouteToNodeOid))
 							{
 								lc.Error("Unable to route event to Node Oid {0}", proxyEvent.RouteToNodeOid);
+								if (_proxy is IDisposable)
+								{
+									(_proxy as IDisposable).Dispose();
+								}
+								ret = ActionState.ExitJob;
 								break;
 							}
 							lc.Info("Execution Node has been changed to {0}", App.Node.Name);
@@ -149,8 +154,8 @@ namespace ixneVio.ClassLib
 				else
 				{
 					lc.Error("Proxy returned no event");
-					// The proxy is disposed only when no event came back or an exception occurred;
-					// on the success paths it stays open.
+					// The proxy is disposed only when no event came back, the node change failed
+					// or an exception occurred; on the success paths it stays open.
 					if (_proxy is IDisposable)
 					{
 						(_proxy as IDisposable).Dispose();
