@@ -412,9 +412,10 @@ namespace ixneVio.ClassLib
 						// bytes can still be read.
 						gzip.IsStreamOwner = false;
 
-						Stream rOutput = attch.OpenReadStream();
-
-						FileTools.WriteThrough(rOutput, gzip);
+						using (Stream rOutput = attch.OpenReadStream())
+						{
+							FileTools.WriteThrough(rOutput, gzip);
+						}
 
 						gzip.Finish();
 						gzip.Close();
@@ -437,9 +438,10 @@ namespace ixneVio.ClassLib
 						ICSharpCode.SharpZipLib.Zip.ZipEntry ze = new ICSharpCode.SharpZipLib.Zip.ZipEntry(attch.Filename);
 						zip.PutNextEntry(ze);
 
-						Stream rOutput = attch.OpenReadStream();
-
-						FileTools.WriteThrough(rOutput, zip);
+						using (Stream rOutput = attch.OpenReadStream())
+						{
+							FileTools.WriteThrough(rOutput, zip);
+						}
 
 						zip.Finish();
 						zip.Close();
