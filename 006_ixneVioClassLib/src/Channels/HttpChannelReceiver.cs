@@ -179,7 +179,7 @@ namespace ixneVio.ClassLib.Channels
       }
       proxyEvent = new ChannelProxyEvent();
       proxyEvent.Channel = this;
-      proxyEvent.ChannelConfigType = typeof(SmtpReceiveChannel);
+      proxyEvent.ChannelConfigType = typeof(HttpReceiveChannel);
       proxyEvent.RouteToNodeOid = _routeToNodeOid;
       proxyEvent.Uri = _routeToUri;
       return proxyEvent;
