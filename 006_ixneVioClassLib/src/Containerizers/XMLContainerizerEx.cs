@@ -96,7 +96,7 @@ namespace ixneVio.ClassLib.Containerizers {
 			_w.WriteLastDocumentTag();
 			// The end tags go out innermost first: the interchange, then the RootPath elements in
 			// reverse.
-			WriteInterchangeEndTag(s,(iDoc as Maps.MapObjectDocument).RootMeta.InterchangeRecord.EffectiveExternalName);
+			WriteInterchangeEndTag(s,(iDoc as Maps.MapObjectDocument).RootMeta.InterchangeRecord == null ? null : (iDoc as Maps.MapObjectDocument).RootMeta.InterchangeRecord.EffectiveExternalName);
 			if (RootPath != null && RootPath != string.Empty) {
 				WriteRootEndTags(s);
 			}
