@@ -159,10 +159,12 @@ namespace ixneVio.ClassLib.Containerizers {
 				}
 			}
 			string interchangeID = iInterchange.Reference;
-			// An ID already on the record wins. Otherwise both the returned ID and the record's ID
-			// become "0", so iInterchange.Reference is never the result.
+			// An ID already on the record wins. Otherwise iInterchange.Reference is used, or "0"
+			// if it is empty, for both the returned ID and the record's ID.
 			if (interchange.InterchangeID!=null && interchange.InterchangeID != string.Empty){
 				interchangeID=interchange.InterchangeID;
+			} else if (interchangeID != null && interchangeID != string.Empty) {
+				interchange.InterchangeID = interchangeID;
 			} else {
 				interchangeID=interchange.InterchangeID="0";
 			}
