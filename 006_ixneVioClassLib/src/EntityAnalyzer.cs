@@ -512,7 +512,8 @@ namespace ixneVio.ClassLib
 						{
 							comAddress = msg.ComReceiver;
 						}
-						// If the partner is null here this throws.
+						// A missing interchange partner keeps the existing message partner.
+						if (partner != null)
 						foreach(AddressBase ab in partner.Addresses)
 						{
 							if ((ab.AddressType == comAddressType)&&(ab.Address == comAddress))
