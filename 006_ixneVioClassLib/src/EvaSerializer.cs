@@ -258,7 +258,7 @@ namespace ixneVio.ClassLib
                 if (new_instance == null)
                     throw new Exception("Unable to create root object");
 
-                LoadObject(docNav, mc, ref new_instance);
+                LoadObject(docNav, _app[t], ref new_instance);
 
                 txn.Commit();
 
@@ -292,8 +292,7 @@ namespace ixneVio.ClassLib
                         if ((mf != null) && (mf.Name == "Oid"))
                             continue; // no assignment of oids
 
-                        // Unknown attributes are ignored; AssignValue drops types outside its
-                        // list, including Boolean, even though the writer emits them.
+                        // Unknown attributes are ignored.
                         if (mf != null )
                             AssignValue(mf, new_instance, xpn.Value);
 
@@ -464,6 +463,14 @@ namespace ixneVio.ClassLib
             else if (mf.Type == typeof(System.Decimal))
             {
                 mf.SetValue(instance, (object)System.Xml.XmlConvert.ToDecimal(val));
+            }
+            else if (mf.Type.IsEnum)
+            {
+                mf.SetValue(instance, Enum.Parse(mf.Type, val));
+            }
+            else
+            {
+                mf.SetValue(instance, ConvertFromXmlString(mf.Type, val));
             }
         }
   
