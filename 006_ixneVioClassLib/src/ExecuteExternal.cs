@@ -120,6 +120,16 @@ namespace ixneVio.ClassLib
                         }                        
                     }
                 }
+                if (TraceStandardOutput)
+                {
+                    // Read what is still in the pipe after the process has exited.
+                    string remainingOut;
+                    while ((remainingOut = process.StandardOutput.ReadLine()) != null)
+                    {
+                        nextStandardOut = remainingOut;
+                        lc.Trace(nextStandardOut);
+                    }
+                }
                 lc.Info("Process ended {1} and returned: {0}", process.ExitCode,process.ExitTime);
 
                 // A non-zero exit code adds a ProcessFault task, but the step still returns Ok;
