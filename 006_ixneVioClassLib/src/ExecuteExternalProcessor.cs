@@ -177,6 +177,15 @@ namespace ixneVio.ClassLib
 						}
 					}
 				}	
+				if(TraceStandardOutput)
+				{
+					string line;
+					while((line = p.StandardOutput.ReadLine()) != null)
+					{
+						stdOut = line;
+						lc.Trace(stdOut);
+					}
+				}
 				lc.Info("Process ended at {1} and returned: {0}", p.ExitCode, p.ExitTime);
                 if (ThrowTaskOnNonZeroExit && p.ExitCode != 0)
                 {
