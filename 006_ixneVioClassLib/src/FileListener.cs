@@ -115,9 +115,9 @@ namespace ixneVio.ClassLib
                     // disappeared can be dropped after the event.
                     _preparedClearCacheEntries[fi.FullName] = fi;
 
-                    if (_cacheHash.ContainsKey(s))
+                    if (_cacheHash.ContainsKey(fi.FullName))
                     {
-                        DateTime fileTime = (DateTime)_cacheHash[s];
+                        DateTime fileTime = (DateTime)_cacheHash[fi.FullName];
 
                         if (DateTime.Compare(fileTime, fi.LastWriteTime) == 0)
                         {
