@@ -205,6 +205,7 @@ namespace ixneVio.ClassLib.Jobs
 						{
 							// A null handle marks an entry whose waiter has already timed out; it
 							// is dropped from the queue without taking a running slot.
+							lock(qje)
 							if(qje.QueueWaitHandle != null)
 							{
 								qe.RunningItems.Add(qje);
