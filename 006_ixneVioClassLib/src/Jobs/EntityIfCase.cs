@@ -116,8 +116,8 @@ namespace ixneVio.ClassLib.Jobs
 		} // CheckExpression
 
 		/// <summary>
-		/// True for true, a positive int, a non-empty string other than "false" ignoring case, or a
-		/// non-empty node set; a double result or null counts as false.
+		/// True for true, a positive int or double, a non-empty string other than "false" ignoring case, or a
+		/// non-empty node set; any other result counts as false.
 		/// </summary>
 		private bool GetBoolOf(object o)
 		{
@@ -132,6 +132,10 @@ namespace ixneVio.ClassLib.Jobs
 				if (o is Int32)
 				{
 					result = (int)o > 0;
+				}
+				else if (o is double)
+				{
+					result = (double)o > 0;
 				}
 				else if (o is string)
 				{
