@@ -21,7 +21,7 @@ namespace ixneVio.ClassLib.Jobs
 	{
 		
 		/// <summary>
-		/// Default Committed; the state given here is written to every matching message.
+		/// Default Committed; the state given here is written to every matching message, unless it is None.
 		/// </summary>
 		private MessageState _stateToSet = MessageState.CommittedByRemote;
 		[Description("The state the message should receive, if this actions succeeds, or None if no state should be set")]
@@ -150,7 +150,8 @@ namespace ixneVio.ClassLib.Jobs
 							continue;
 						}
 						lc.Info("Message {0} comitted by {1} setting State {2}", m.DisplayName, msg.NotificationSenderUA, MessageStateToSet);
-						m.State = MessageStateToSet;
+						if (MessageStateToSet != MessageState.None)
+							m.State = MessageStateToSet;
 					}
 				
 					// True once any message matched the reference, even if CommitMode filtered all
@@ -173,9 +174,9 @@ namespace ixneVio.ClassLib.Jobs
 			switch(CommitMode)
 			{
 				case MessageCommitMode.ByFixedMessageBox:
-					// Throws if the message has no MessageBox, although Global mode documents such
-					// messages as possible.
-					if (m.MessageBox.Name != _msgBoxName) 
+					// A message without a MessageBox, which Global mode documents as possible,
+					// does not match.
+					if (m.MessageBox == null || m.MessageBox.Name != _msgBoxName) 
 						res =  false;
 					break;
 				case MessageCommitMode.ByCurrentNode:
