@@ -166,8 +166,8 @@ namespace ixneVio.ClassLib
 
 
 		/// <summary>
-		/// Failures of either booking are only logged; this always returns true, so one bad item
-		/// never stops the loop or causes a rollback.
+		/// Failures of either booking are logged and return false, so one bad item stops the loop
+		/// and causes a rollback.
 		/// </summary>
 		protected bool bookItem(LookupValueItem lvi)
 		{
@@ -178,6 +178,7 @@ namespace ixneVio.ClassLib
 			if (!bookValueProviderEntry(lvi, ref vpe, ref Message))
 			{
 				Log.Error("Unable to write ValueProviderEntry to DataBase: {0}  {1} ", lvi.ValueProviderKey, Message);
+				return false;
 			}
 
 			//*** HANDLE LOOKUP_TABLE_ENTRY TABLE ***
@@ -185,6 +186,7 @@ namespace ixneVio.ClassLib
 			if (!bookLookupTableEntry(lvi, vpe, ref Message))
 			{
 				Log.Error("Unable to write LookupTableEntry to DataBase: {0}  {1} ", lvi.LookupTableKey, Message);
+				return false;
 			}
 
 			return true;
