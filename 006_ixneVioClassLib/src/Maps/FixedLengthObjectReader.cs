@@ -225,6 +225,7 @@ namespace ixneVio.ClassLib.Maps
 		public bool ReadStep() 
 		{
 			if (!ReadNextElement()) return false;
+			bool firstRecord = _Doc == null;
 			MetaItem mim;
 			if (RecordTagLength == -1) {
 				mim = Doc.FindMatchingMetaItemByPartialName(_recordTag,1);  // max level 1
@@ -233,8 +234,9 @@ namespace ixneVio.ClassLib.Maps
 				mim = Doc.FindMatchingMetaItemByName(_recordTag, 1); // max level 1
 			}
 			// A record not known at level 1 ends the current object and is pushed back for the
-			// next read.
+			// next read; at the start of an object it is skipped.
 			if (mim == null) {
+				if (firstRecord) return true;
 				PushBackElement();
 				return false;
 			} else if (mim.IgnoreOnRead) {
