@@ -37,6 +37,12 @@ namespace ixneVio.ClassLib.Maps
                 // An empty tag means the line cannot be matched by name.
                 RecordTag = string.Empty;
             }
+            else if (ReadLine.Length < RecordTagPosition)
+            {
+                // The line ends before the tag position, so it carries no tag.
+                RecordTag = string.Empty;
+                SearchPartial = RecordTagLength == -1;
+            }
             else if (RecordTagLength == -1)
             {
                 // With no configured length, up to 30 characters are taken and matched partially.
@@ -46,8 +52,8 @@ namespace ixneVio.ClassLib.Maps
             }
             else
             {
-                // Throws when the line is shorter than RecordTagPosition, because Substring then
-                // gets a negative length.
+                // Lines shorter than RecordTagPosition are handled above, so the length is never
+                // negative here.
                 RecordTag = ReadLine.Substring(RecordTagPosition, Math.Min(ReadLine.Length - RecordTagPosition, RecordTagLength));
                 SearchPartial = false;
             }
