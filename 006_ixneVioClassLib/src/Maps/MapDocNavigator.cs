@@ -281,6 +281,7 @@ namespace ixneVio.ClassLib.Maps
 				}
 				// Walks up from the other position; reached only when this one is an element, so
 				// both element fields are set.
+				if (cast._Element == null) return false;
 				MapObjectElement p = cast._Element.Parent;
 				while (p!=null)
 				{
@@ -483,7 +484,13 @@ namespace ixneVio.ClassLib.Maps
 				return true;
 			}
 			
-			if (this._Element.Parent == null) return false;
+			if (this._Element.Parent == null)
+			{
+				// A top-level element's parent is the root node, which lists the document roots
+				// as its children.
+				this.MoveToRoot();
+				return true;
+			}
 			MapObjectElement parent = this._Element.Parent;
 			int ix=0;
 			// The parent's own index is needed for later sibling moves; a top-level parent gets 0
