@@ -268,7 +268,7 @@ namespace ixneVio.ClassLib.Maps
 			// unless its SupressRecordEndCondition regex matches the name.
 			if(mi_cur.Parent!=null && mi_cur==mi_cur.Parent.DefaultSubRecord)
 			{
-				if(!CheckEndCondition(mi_cur.SupressRecordEndCondition, name))
+				if(!CheckEndCondition(mi_cur.SupressRecordEndCondition, name == null ? String.Empty : name))
 					return mi_cur;
 			}
 
