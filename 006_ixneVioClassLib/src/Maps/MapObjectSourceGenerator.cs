@@ -162,7 +162,7 @@ public class MapObjectSourceGenerator
 		/// <summary>
 		/// Builds one bracketed attribute list, such as "[MapIgnore,MapMinOccurs(1)]" followed by a
 		/// newline, or an empty result when no attribute applies. Description and external name are
-		/// inserted without escaping quotes, and MapSize omits the overflow argument.
+		/// inserted with backslashes and quotes escaped, and MapSize omits the overflow argument.
 		/// </summary>
 		public StringBuilder GenerateAttributes(MetaItem mi)
 		{
@@ -180,13 +180,13 @@ public class MapObjectSourceGenerator
 			if (mi.IsList)
 				sb.AppendFormat("MapListType(typeof({0})),", mi.SubType.Name);
 			if (mi.Description !=null && mi.Description.Length>0)
-				sb.Append("Description(\""+mi.Description+"\"),");
+				sb.Append("Description(\""+mi.Description.Replace("\\", "\\\\").Replace("\"", "\\\"")+"\"),");
 			if (mi.SizeAttribute != null)
 				sb.AppendFormat("MapSize({0}),", mi.SizeAttribute.Size.ToString());
 			if (mi.IsInterchangeRecord)
 				sb.AppendFormat("{0},", "MapInterchangeRecord");
 			if (mi.ExternalName !=null)
-				sb.Append("MapExternalName(\"" + mi.ExternalName + "\"),");
+				sb.Append("MapExternalName(\"" + mi.ExternalName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"),");
 			if (mi.XmlHandling != MapXmlHandlingAttribute.HandlingType.Normal)
 				sb.AppendFormat("MapXmlHandlingAttribute(MapXmlHandlingAttribute.HandlingType.{0}),", mi.XmlHandling);
 
