@@ -64,7 +64,10 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 						numberFormatInfo.NumberGroupSeparator = digitSeperator;						
 					}
 					else
+					{
 						digitSeperator = string.Empty;
+						numberFormatInfo.NumberGroupSeparator = string.Empty;
+					}
 				}
 					
 				formated = number.ToString(format, numberFormatInfo);
@@ -72,8 +75,8 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				// An empty separator argument strips every '.' from the output, even after another
 				// separator was set; for example 1234.5 with "0.00" and "" gives "123450".
 				if(decimalSeperator == string.Empty) formated = formated.Replace(".", string.Empty);
-				// Likewise an empty group separator strips every ',' from the result.
-				if(digitSeperator == string.Empty) formated = formated.Replace(",", string.Empty);
+				// Likewise an empty group separator strips every ',' from the result, unless ',' is the decimal separator.
+				if(digitSeperator == string.Empty && !decimalSeperator.Contains(",")) formated = formated.Replace(",", string.Empty);
 				
 			}
 			else
