@@ -106,12 +106,19 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 		/// </summary>
 		private ArticleRef GetArticleDetailByAdditionalEan(MappingContext context, string ean, ArticleRef ar){
 			Query qC = context.App.CreateQuery( typeof(ArticleEAN) );
-			// This query has no node filter, so an additional EAN from any node can match.
+			// Matches are restricted to article details of the current node below.
 			qC.Criterion &= qC.Field("EAN") == ean ;
 			IReadSet results = qC.Execute();
-			if(results.Count > 0){
-				// Only the first match is used when several additional EANs are equal.
-				ArticleEAN aCd = results[0] as ArticleEAN;
+			ArticleEAN aCd = null;
+			for(int i=0;i<results.Count;i++){
+				ArticleEAN cand = results[i] as ArticleEAN;
+				if(cand != null && cand.ArticleDetail != null && object.Equals(cand.ArticleDetail.Node, context.App.Node)){
+					aCd = cand;
+					break;
+				}
+			}
+			if(aCd != null){
+				// Only the first match of the current node is used when several additional EANs are equal.
 				ar.Detail.Add( aCd.ArticleDetail);
 				if(ar.Detail.Count > 0)
 	        		return ar ;
