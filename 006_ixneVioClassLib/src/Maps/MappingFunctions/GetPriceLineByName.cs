@@ -77,8 +77,10 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			
         	IReadSet priceLineRef = q.Execute();
 
-        	// The first price line with this name is taken; an empty result set is indexed here
-        	// without a count check.
+        	// The first price line with this name is taken; an empty result set yields null.
+        	if(priceLineRef.Count == 0) {
+        		return null;
+        	}
         	Preislinien p = priceLineRef[0] as Preislinien;
         	if(p == null) {
         		return null;
