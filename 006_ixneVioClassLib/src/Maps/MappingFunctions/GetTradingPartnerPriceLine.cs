@@ -83,7 +83,10 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			
         	IReadSet priceLineRef = q.Execute();
 
-        	// Only the first partner is used; the set is indexed without a count check.
+        	// Only the first partner is used; an empty set yields null.
+        	if(priceLineRef.Count == 0) {
+        		return null;
+        	}
         	Partner p = priceLineRef[0] as Partner;
         	if(p == null) {
         		return null;
