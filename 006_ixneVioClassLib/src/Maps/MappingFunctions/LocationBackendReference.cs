@@ -114,7 +114,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			{
 				l = set[0] as ixneVio.Data.Location;
 			}
-			else if (!addOnErrorIfMissing)
+			else
 			{
 				l = null;
 			}
