@@ -222,8 +222,17 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				if (auto_add)
 				{
 					// FindCreateEntry reuses an existing entry with the given key, so an existing
-					// key can be relinked to this value.
-					res = lt.FindCreateEntry(lookup_key);
+					// key can be relinked to this value; without a key each value gets its own
+					// new entry.
+					if (lookup_key == null || lookup_key.Length == 0)
+					{
+						res = lt.CreateEntry();
+						res.Key = lookup_key;
+					}
+					else
+					{
+						res = lt.FindCreateEntry(lookup_key);
+					}
 					res.Description = lookup_keydesc;
 					res.ValueEntry = vr;
 
