@@ -134,6 +134,10 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				(_lookupTables[lt] as Hashtable)[te.Key] = te;
 				_context.AddIssue(IssueLevel.Info, "New lookup key created " + lookupKey + " [" + lookupValDesc + "] in Lookuptable: " + lt.Name, lt);
 			}
+			if (te == null)
+			{
+				throw new Exception("Unknown key " + lookupKey + " in table " + lt.Name);
+			}
 			
 			//disclose the lookupTableValueProvider as last ressort
 			ixneVio.Data.LookupTableValueProviderEntry vpe = ltt.ValueProvider.FindLookupEntry(lookupVal);
