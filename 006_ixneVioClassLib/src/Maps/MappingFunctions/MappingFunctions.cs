@@ -345,11 +345,11 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				case 7:
 				case 12:
 				case 17:
-					iHalten = 1;
+					iHalten = (sEan.Length % 2 == 0) ? 1 : 3;
 					iSumme = 0;
 					foreach (char b in sEan)
 					{
-						// Weights alternate 1,3,1,... from the left, e.g. body 400638133393 sums
+						// Weights alternate 3,1,3,... from the right, e.g. body 400638133393 sums
 						// to 89, so the check digit is 1.
 						iSumme = iSumme + Convert.ToInt32(b.ToString()) * iHalten;
 						if (iHalten == 1) iHalten = 3; else iHalten = 1;
