@@ -185,8 +185,10 @@ namespace ixneVio.ClassLib.Maps
 		public void MoveItemBefore(IRuleExec ire, IRuleExec ire_before)
 		{
 			// The item is removed before the anchor is looked up, so the index is taken from the
-			// shortened list; if the anchor is not in the list, the item stays removed and the
-			// exception is thrown.
+			// shortened list; if the anchor is not in the list, the exception is thrown before
+			// anything is removed.
+			if(ire_before==ire || _Rules.IndexOf(ire_before)==-1)
+				throw new IndexOutOfRangeException("-1 out of legal range");
 			_Rules.Remove(ire);	// Handles sucessful remove event
 
 			int i= _Rules.IndexOf(ire_before);
@@ -198,6 +200,8 @@ namespace ixneVio.ClassLib.Maps
 
 		public void MoveItemAfter(IRuleExec ire, IRuleExec ire_after)
 		{
+			if(ire_after==ire || _Rules.IndexOf(ire_after)==-1)
+				throw new IndexOutOfRangeException("-1 out of legal range");
 			_Rules.Remove(ire);	// Handles sucessful remove event
 			int i= _Rules.IndexOf(ire_after);
 			if(i==-1)
