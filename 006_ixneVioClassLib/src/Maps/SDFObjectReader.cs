@@ -93,6 +93,7 @@ namespace ixneVio.ClassLib.Maps
 			if (index < _lineCount)
 			{
 				_Reader.DiscardBufferedData();
+				_pushBackLines.Clear();
 				_Reader.BaseStream.Seek(0,SeekOrigin.Begin);
 				_lineCount = 0;
 				// fallthrough wanted
@@ -101,7 +102,7 @@ namespace ixneVio.ClassLib.Maps
 			{
 				// Positioning on the line just read re-queues it once, so the next read returns it
 				// again; the check keeps repeated calls from queueing it twice.
-				if (!_pushBackLines.Contains(this.CurrentElementTag))
+				if (!_pushBackLines.Contains(_readLine))
 				{
 					PushBackElement();
 				}
