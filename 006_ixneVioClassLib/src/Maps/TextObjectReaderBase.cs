@@ -239,13 +239,20 @@ namespace ixneVio.ClassLib.Maps
             // fails.
             while (InternalReadNextElement())
             {
-                // The record that meets the end condition is not appended here; the next call to
-                // ReadNextObject starts from an empty document.
+                // The record that meets the end condition is not appended here; it is pushed back so
+                // the next call to ReadNextObject starts its document with it.
                 if (InternalReadDocumentElement())
                 {
                     if (_curElement != null)
-                        if (InternalCheckEndCondition() || !InternalAppendCurrentElement())
+                    {
+                        if (InternalCheckEndCondition())
+                        {
+                            _pushBackLines.Add(_readLine);
                             break;
+                        }
+                        if (!InternalAppendCurrentElement())
+                            break;
+                    }
                 }
             }
             return _document;
