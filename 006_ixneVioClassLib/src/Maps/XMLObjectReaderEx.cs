@@ -127,9 +127,10 @@ namespace ixneVio.ClassLib.Maps
 			_recordTag = null;
 			if (!_Reader.Read())
 			{
-			    // Throws if no node produced a read element before end of input, because
-			    // _curReadElement is still null.
-			    _curReadElement.Tag = string.Empty;
+			    // If no node produced a read element before end of input, _curReadElement is
+			    // still null and there is no tag to clear.
+			    if (_curReadElement != null)
+			        _curReadElement.Tag = string.Empty;
 				return false;
 			}
 
@@ -281,15 +282,15 @@ namespace ixneVio.ClassLib.Maps
                                 new System.Collections.DictionaryEntry[_Reader.CurrentNode.Attributes.Count];
                             _Reader.CurrentNode.Attributes.CopyTo(attributes, 0);
 
-                            // Attributes are read last to first, and an ignored attribute stops
-                            // the loop, so attributes before it are not read.
+                            // Attributes are read last to first, and an ignored attribute is
+                            // skipped while the others are still read.
                             for (int i = attributes.Length - 1; i >= 0; i--)
                             {
                                 MetaItem currentMetaItem = _curElement.MetaItem.Items.FindLower(attributes[i].Key.ToString());
                                 if (currentMetaItem != null)
                                 {
                                     if (currentMetaItem.IgnoreOnRead)
-                                        break;
+                                        continue;
                                     _curElement.SetValue(currentMetaItem,
                                         _ne.ReplaceXMLEntities(attributes[i].Value.ToString()));
                                 }
