@@ -113,11 +113,11 @@ namespace ixneVio.ClassLib.Maps
 				{
 					// Takes the text between the leading slash and the last slash, e.g. "/a/b"
 					// gives "a".
-					rootNodeName = _nodePath.Substring(1, _nodePath.LastIndexOf("/")-1);
+					rootNodeName = (_nodePath.LastIndexOf("/") > 0) ? _nodePath.Substring(1, _nodePath.LastIndexOf("/")-1) : _nodePath.Substring(1);
 				}
 				else
 				{
-					rootNodeName = _nodePath.Substring(0, _nodePath.LastIndexOf("/")-1);
+					rootNodeName = (_nodePath.LastIndexOf("/") > 0) ? _nodePath.Substring(0, _nodePath.LastIndexOf("/")) : _nodePath;
 				}
 			}
 
@@ -155,19 +155,28 @@ namespace ixneVio.ClassLib.Maps
 		}
 
 		/// <summary>
+		/// Returns the value as an XPath string literal.
+		/// </summary>
+		private static string XPathLiteral(string value)
+		{
+			if (value.IndexOf("'") < 0) return "'" + value + "'";
+			if (value.IndexOf("\"") < 0) return "\"" + value + "\"";
+			return "concat('" + value.Replace("'", "',\"'\",'") + "')";
+		}
+
+		/// <summary>
 		/// Used to create a child node structure until no child nodes remain available
 		/// </summary>
 		/// <param name="xni"></param>
 		/// <param name="xn"></param>
 		private void CreateCildNotes(XPathNodeIterator xni, XmlNode xn)
 		{
-			// The group value goes into the XPath literal unescaped, so a value containing an
-			// apostrophe breaks the expression.
+			// The group value is written as an XPath literal whose quoting suits its content.
 			string curGrpVal = xni.Current.GetAttribute(this._attrbName,String.Empty).ToString();
 
 			string nodeCount = _docContext.Evaluate(
-				"count(" + _nodePath + "[./@" + _attrbName + "='"
-				+ curGrpVal + "'])").ToString();
+				"count(" + _nodePath + "[./@" + _attrbName + "="
+				+ XPathLiteral(curGrpVal) + "])").ToString();
 
 			// Every group node gets a count attribute holding the number of document nodes sharing
 			// its attribute value.
@@ -175,8 +184,8 @@ namespace ixneVio.ClassLib.Maps
 
 			//Create new Xpath iterator
 			XPathNodeIterator xni1 = _docContext.Select(
-				_nodePath + "[./@" + _attrbName + "='"
-				+ curGrpVal + "']");
+				_nodePath + "[./@" + _attrbName + "="
+				+ XPathLiteral(curGrpVal) + "]");
 
 			// Members are only copied as children when the group holds more than one node.
 			while (xni1.MoveNext() && (Convert.ToInt32(nodeCount) > 1))
