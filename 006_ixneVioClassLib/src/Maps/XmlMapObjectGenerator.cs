@@ -215,9 +215,9 @@ namespace ixneVio.ClassLib.Maps
 			{
 				InitAttributeMI(i.Name,parent,ref isNew);
 			}
-			// The Value item is added only when the last attribute seen was new, so a repeated
+			// The Value item is added only when the group does not hold one yet, so a repeated
 			// element does not get a second one.
-			if (isNew)
+			if (parent.FindSubMetaItemByName("Value",1,false)==null)
 			{
 				parent.AddItem(CreateAttributeValueMI());
 			}
