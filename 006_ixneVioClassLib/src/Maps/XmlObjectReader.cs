@@ -22,6 +22,7 @@ namespace ixneVio.ClassLib.Maps
 
 
 		bool in_attrs;
+		bool _keepPosition;
 
 		public XmlObjectReader()
 		{
@@ -91,6 +92,7 @@ namespace ixneVio.ClassLib.Maps
 					_Reader.GetAttribute("CommunicationId") == doc_ref)
 				{
 					_Reader.Read();	// skip node
+					_keepPosition = true;
 					return true;
 				}
 			}
@@ -153,6 +155,11 @@ namespace ixneVio.ClassLib.Maps
 		{
 			// After an element with attributes, each attribute is returned as its own token before
 			// reading continues past the element.
+			if (_keepPosition)
+			{
+				_keepPosition = false;
+				return true;
+			}
 			if (!in_attrs)
 			{
 				if (_Reader.HasAttributes)
@@ -194,6 +201,7 @@ namespace ixneVio.ClassLib.Maps
 			{
 				case XmlNodeType.XmlDeclaration:
 					_Reader.Skip();
+					_keepPosition = true;
 					break;
 				
 				case XmlNodeType.Element:
@@ -205,6 +213,7 @@ namespace ixneVio.ClassLib.Maps
 					if (mi.IgnoreOnRead)
 					{
 						_Reader.Skip();
+						_keepPosition = true;
 						break;
 					}
 					if (mi.IsPrimitive)
