@@ -453,12 +453,12 @@ namespace ixneVio.ClassLib.Maps
             }
 
             // Wenn das Root Tag nicht geschrieben werden soll dann nur die Tags schreiben deren Parent das ROOT tag ist
-            if (_writeRootEnd && e.EffectiveExternalName == _Doc.Root.Name)
+            if (_writeRootEnd && e.EffectiveExternalName == doc.Root.Name)
             {
                 if (e.MetaItem.IsInterchangeRecord == false)
                 {    Writer.WriteEndElement(); }
             }
-            else if (e.EffectiveExternalName != _Doc.Root.Name)
+            else if (e.EffectiveExternalName != doc.Root.Name)
             {
                 if (e.MetaItem.IsInterchangeRecord == false)
                 {    Writer.WriteEndElement(); }
