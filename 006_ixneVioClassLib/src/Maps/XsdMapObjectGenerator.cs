@@ -204,9 +204,10 @@ namespace ixneVio.ClassLib.Maps
             bool hasSpecialChar = false;
 
             mi.Name = element.Name;
-            // The first assignment is overwritten right away. The XSD name is kept as ExternalName
+            // The first assignment is overwritten when a name is present. The XSD name is kept as ExternalName
             // only when it was changed.
-            mi.Name = ValidateName(element.Name, ref hasSpecialChar);
+            if (element.Name != null)
+                mi.Name = ValidateName(element.Name, ref hasSpecialChar);
             if (hasSpecialChar) { mi.ExternalName = element.Name; }
 
             if (element.Annotation != null)
@@ -366,9 +367,11 @@ namespace ixneVio.ClassLib.Maps
 
                     foreach (XmlSchemaObject o in sceType.Attributes)
                     {
-                        // This hard cast assumes that only XmlSchemaAttribute appears here. An
-                        // attribute group reference would throw an InvalidCastException.
-                        XmlSchemaAttribute sceAttribute = (XmlSchemaAttribute)o;
+                        // Only XmlSchemaAttribute items are read here. Other items, such as
+                        // attribute group references, are skipped.
+                        XmlSchemaAttribute sceAttribute = o as XmlSchemaAttribute;
+                        if (sceAttribute == null)
+                            continue;
 
                         ReadXmlSchemaAttribute(sceAttribute, parent);
                         hasAttributes = true;
@@ -438,6 +441,9 @@ namespace ixneVio.ClassLib.Maps
 
             if (attribute == null)
                 throw new Exception("Empty attribute in XsdMapObjectGenerator.ReadXmlSchemaAttribute. ");
+
+            if (attribute.Name == null)
+                return;
 
             MetaItem mi = new MetaItem();
             bool hasSpecialChar = false;
