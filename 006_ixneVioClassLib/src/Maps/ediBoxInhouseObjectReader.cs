@@ -72,6 +72,7 @@ namespace ixneVio.ClassLib.Maps
     public ixneVio.Api.IMapObjectDocument ReadNextObject()
     {
       _Doc = null;
+      _curElement = null;
       do
       { } while (this.Read());
       return Doc;
@@ -95,6 +96,7 @@ namespace ixneVio.ClassLib.Maps
     {
       _Reader = sr;
       _htTriggers = new Hashtable();
+      _lineCounter = 0;
     }
 
     public void EndSteppedRead()
@@ -179,7 +181,10 @@ namespace ixneVio.ClassLib.Maps
     protected void CreateSetItemValue(string key, string val)
     {
       if(_curElement==null && this.Doc.Current==null )
+      {
         _curElement = new MapObjectElement(Doc.RootMeta.Root, null);
+        Doc.AppendElement(_curElement);
+      }
 
       // first check, ob der Wert schon im aktuellen Satz gefunden wird
       MetaItem miTemp = _curElement.FindSubMetaItemByEffectiveName(key, false);
