@@ -56,7 +56,7 @@ namespace ixneVio.ClassLib
 
 
 		/// <summary>
-		/// The HTML variant has the same layout inside a pre block. Task values are written without
+		/// The HTML variant has the same layout inside a pre block. Task values are written with
 		/// HTML encoding.
 		/// </summary>
 		public void CreateNotificationMessageHTML(Stream attachContent, Task t, string urlRef)
@@ -71,31 +71,35 @@ namespace ixneVio.ClassLib
 			sw.WriteLine(@"</head>");
 			sw.WriteLine(@"<body bgcolor=""#ffffff"" text=""#000000"">");
 			sw.WriteLine(@"<pre wrap="""">{0}", new string('=', 80));
-			sw.WriteLine("  Task:            {0} ", t.DisplayName);
+			sw.WriteLine("  Task:            {0} ", Html(t.DisplayName));
 			sw.WriteLine("  Created:         {0} ", t.CreationDate);
-			// Builds a mailto link from the notification address. The address is inserted
-			// verbatim.
-			string sWeb = @"<a href=""mailto:" + t.ResponsibleUser.NotificationAddress + @""">" + t.ResponsibleUser.NotificationAddress + "</a>";
-			sw.WriteLine("  ResponsableUser: {0}, {1} ", t.ResponsibleUser.Name, sWeb);
+			// Builds a mailto link from the notification address. The address is HTML
+			// encoded.
+			string sWeb = @"<a href=""mailto:" + Html(t.ResponsibleUser.NotificationAddress) + @""">" + Html(t.ResponsibleUser.NotificationAddress) + "</a>";
+			sw.WriteLine("  ResponsableUser: {0}, {1} ", Html(t.ResponsibleUser.Name), sWeb);
 			if (t.ResolvObjectReference != null)
 			{
-				sw.WriteLine("  ResolveObject:   {0} ", t.ResolvObjectReference.DisplayName);
+				sw.WriteLine("  ResolveObject:   {0} ", Html(t.ResolvObjectReference.DisplayName));
 			}
-			sw.WriteLine("  TaskMessage:     {0} ", t.TaskMessage);
+			sw.WriteLine("  TaskMessage:     {0} ", Html(t.TaskMessage));
 
 			if (urlRef != null && urlRef != String.Empty)
 			{
 				string sUrl = urlRef;
 				sUrl = sUrl.Insert(sUrl.Length, "?TaskOID=" + t.Oid.ToString());
-                sWeb = @"<a href=""" + sUrl + @""">" + sUrl + "</a>";
+                sWeb = @"<a href=""" + Html(sUrl) + @""">" + Html(sUrl) + "</a>";
 				sw.WriteLine("  URL:             {0}", sWeb);
 			}
 			sw.WriteLine(new string('=', 80));
 			sw.WriteLine();
-			WriteSourceObjectInfo(attachContent, sw, t);
+			MemoryStream sourceInfo = new MemoryStream();
+			StreamWriter sourceWriter = new StreamWriter(sourceInfo, new UTF8Encoding(false));
+			WriteSourceObjectInfo(sourceInfo, sourceWriter, t);
+			sourceWriter.Flush();
+			sw.Write(Html(Encoding.UTF8.GetString(sourceInfo.ToArray())));
 			sw.WriteLine();
 			sw.WriteLine();
-			sw.WriteLine("  Additional Info: {0}", t.Info);
+			sw.WriteLine("  Additional Info: {0}", Html(t.Info));
 			sw.WriteLine(String.Empty);
 			sw.WriteLine(@"</pre>");
 			sw.WriteLine(@"</body>");
@@ -103,6 +107,11 @@ namespace ixneVio.ClassLib
 			sw.Flush();
 
 			attachContent.Seek(0, SeekOrigin.Begin);
+		}
+
+		private static string Html(object value)
+		{
+			return value == null ? String.Empty : System.Net.WebUtility.HtmlEncode(value.ToString());
 		}
 
 		/// <summary>
