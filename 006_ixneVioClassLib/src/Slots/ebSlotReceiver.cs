@@ -187,8 +187,8 @@ namespace ixneVio.ClassLib.Slots
 				// lacks that key.
 				ebSlotAttachment att = new ebSlotAttachment(m, ht["OrigFile"] as string);
                 att.Fullname = Path.ChangeExtension(hdata[n].FullName, ".dat");
-	            // Size is taken from the header file, not the .dat file it points at.
-	            att.Size = hdata[n].Length;
+	            // Size is taken from the .dat file the header points at.
+	            att.Size = new FileInfo(att.Fullname).Length;
 
                 // With auto grouping, consecutive headers with the same non-empty subject and
                 // sender join one message. Headers are not sorted, so this depends on directory
