@@ -433,7 +433,7 @@ namespace ixneVio.ImportExport
 					ltp = _app.FindObject(_node.LookupTableTypes, "Name", lld.LookupTableTypeName) as LookupTableType;
 					if (ltp != null) ll.TableType = ltp;
 				}
-				if (lld.LookupTableName != null)
+				if (lld.LookupTableName != null && ll.TableType != null)
 				{
 					// Tables are searched within the table type just assigned. This needs a type
 					// set on the lookup before the table name is resolved.
