@@ -241,6 +241,7 @@ namespace ixneVio.Configure.ConfiguratorWizard
                 _login = tbLogin.Text;
                 _password = tbPW.Text;
                 CreateNodeAndUser();
+                NextStep = "StartTemplateWizard";
             }
             catch (Exception e1)
             {
