@@ -902,11 +902,19 @@ namespace ixneVio.Data
 		[ManagedMethod(MethodType.OnCommit)]
 		private void OnCommit()
 		{
-			// The commit hook stamps the local clock through the ModificationTime setter rather
-			// than _data directly, so every commit also runs the BackendAccepted reset above. A
-			// detail accepted before this commit is therefore marked unaccepted by the save
-			// itself.
-			ModificationTime = DateTime.Now;
+			// The commit hook stamps the local clock through the ModificationTime setter, so a
+			// commit normally also runs the BackendAccepted reset above. When the acceptance is
+			// newer than the previous ModificationTime, the stamp is written to _data directly,
+			// so that acceptance is kept by the save.
+			var previous = _data["ModificationTime"] as System.DateTime?;
+			if (Equals(_data["BackendAccepted"], true) && (previous == null || BackendAcceptedTime > previous.Value))
+			{
+				_data["ModificationTime"] = DateTime.Now;
+			}
+			else
+			{
+				ModificationTime = DateTime.Now;
+			}
 			// The parent Article's LastChange is set to the same instant as this detail, so
 			// editing one variant counts as a change of the whole product. Article is mandatory,
 			// so it is expected to be set here; a detail committed without one would fail on this
