@@ -121,9 +121,8 @@ namespace ixneVio.Data
 				// cached, and null is returned when there is none.
 				if (sd == null)
 				{
-					// This depends on ChannelTypeName resolving through Type.GetType. A full name
-					// without an assembly only resolves for types in the calling assembly or
-					// mscorlib.
+					// This depends on ChannelSystemType resolving ChannelTypeName, which also
+					// searches the assemblies loaded in the current application domain.
 					Query q = this.Application.CreateQuery(ChannelSystemType);
 					q.Criterion = q.Field("CoreChannel") == this;
 					IReadSet set = q.Execute();
@@ -164,7 +163,17 @@ namespace ixneVio.Data
 			{
 				// Gives null when the name cannot be resolved, and also when ChannelTypeName
 				// itself is null.
-				return Type.GetType(ChannelTypeName);
+				Type t = Type.GetType(ChannelTypeName);
+				if (t == null && ChannelTypeName != null)
+				{
+					foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+					{
+						t = a.GetType(ChannelTypeName);
+						if (t != null)
+							break;
+					}
+				}
+				return t;
 			}
 		}
 
