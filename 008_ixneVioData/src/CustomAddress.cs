@@ -78,13 +78,16 @@ namespace ixneVio.Data
 		protected void FromAddress()
 		{
 			// Colon-separated pieces fill Id to Id4 in order. Pieces past the fourth are dropped,
-			// and fields beyond the piece count keep their old values.
+			// and fields beyond the piece count are cleared.
 			string[] parts = AddressBase.Uri.Split(':');
 
 			if (parts.Length > 0)
 			{
 				// Fields are written through _data rather than the setters, so ToAddress does not
 				// rebuild the Uri from half-parsed fields.
+				_data["Id2"] = null;
+				_data["Id3"] = null;
+				_data["Id4"] = null;
 				_data["Id"] = parts[0];
 				if (parts.Length > 1)
 				{
