@@ -80,7 +80,15 @@ namespace ixneVio.Data
 		/// <returns></returns>
 		public bool Parse(string s)
 		{
-			string[] parts = ParseGetParts(s);
+			string[] parts;
+			try
+			{
+				parts = ParseGetParts(s);
+			}
+			catch (IndexOutOfRangeException)
+			{
+				return false;
+			}
 			if (parts.Length > 0)
 			{
 				// ParseGetParts always returns three elements, so both assignments always run.
