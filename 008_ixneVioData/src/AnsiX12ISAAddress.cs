@@ -75,7 +75,7 @@ namespace ixneVio.Data
         private void Initialize(AddressBase ab)
         {
             // The owner must be set before FromAddress, which reads its Uri; a null Uri there
-            // throws.
+            // leaves the fields unset.
             _data["AddressBase"] = ab;
             FromAddress();
         }
@@ -84,6 +84,8 @@ namespace ixneVio.Data
         {
             // Split always returns at least one element, so Type is always set. Any text after a
             // second '*' is dropped, for example "ZZ*abc*x" gives Type "ZZ" and Url "abc".
+            if (AddressBase.Uri == null)
+                return;
             string[] p = AddressBase.Uri.Split('*');
             if (p.Length > 0)
             {

@@ -79,6 +79,8 @@ namespace ixneVio.Data
 		{
 			// Colon-separated pieces fill Id to Id4 in order. Pieces past the fourth are dropped,
 			// and fields beyond the piece count are cleared.
+			if (AddressBase.Uri == null)
+				return;
 			string[] parts = AddressBase.Uri.Split(':');
 
 			if (parts.Length > 0)

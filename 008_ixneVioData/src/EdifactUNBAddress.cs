@@ -112,6 +112,8 @@ namespace ixneVio.Data
 			/// </summary>
 			protected void FromAddress()
 			{
+				if(AddressBase.Uri == null)
+					return;
 				string[] split = AddressBase.Uri.Split(':');
 				if(split.Length > 0)
 				{

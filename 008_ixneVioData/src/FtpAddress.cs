@@ -52,6 +52,7 @@ namespace ixneVio.Data
 
 		protected void FromAddress()
 		{
+			if ( AddressBase.Uri == null ) return;
 			string[] parts = AddressBase.Uri.Split(';');
 			if ( parts.Length > 0 ) _data["Url"] = parts[0];
 		}

@@ -70,12 +70,14 @@ namespace ixneVio.Data
 		
 		/// <summary>
 		/// Keeps only the text before the first ';'. For example, "C:\in;x" gives "C:\in". Split
-		/// always returns at least one element, so the branch always runs. A null Uri throws
-		/// NullReferenceException.
+		/// always returns at least one element, so the branch always runs. A null Uri leaves
+		/// Directory unchanged.
 		/// </summary>
 		protected void FromAddress()
 		{
 			string addr = this.AddressBase.Uri;
+			if (addr == null)
+				return;
 			string[] arr = addr.Split(';');
 			if (arr.Length > 0)
 			{

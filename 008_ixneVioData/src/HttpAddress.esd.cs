@@ -69,6 +69,8 @@ namespace ixneVio.Data
 		protected void FromAddress()
 		{
 			string addr = this.AddressBase.Uri;
+			if (addr == null)
+				return;
 			string[] arr = addr.Split(';');
 			if (arr.Length > 0)
 			{
