@@ -63,6 +63,10 @@ namespace ixneVio.Data
 			/// </summary>
 			protected void FromAddress()
 			{
+				if(AddressBase.Uri == null)
+				{
+					return;
+				}
 				string[] split = AddressBase.Uri.Split(';');
 				if(split.Length > 0)
 				{
