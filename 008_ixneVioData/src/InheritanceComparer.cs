@@ -74,6 +74,10 @@ namespace ixneVio.Data {
             // Only reached on equal levels. This is a culture-sensitive comparison, and a null
             // name sorts before any other name.
             int nameResult = String.Compare(xName, yName);
+            if ((nameResult == 0)) {
+                this.CheckAddDuplicate(x);
+                this.CheckAddDuplicate(y);
+            }
             return nameResult;
         }
         
