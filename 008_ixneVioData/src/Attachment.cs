@@ -151,10 +151,12 @@ namespace ixneVio.Data
 			Interchange result =
 				(Interchange)_data.Application.CreatePart(typeof (Interchange), 
 				this);
-			// Sequence numbers start at 1 and follow the current count. For example, with 3
-			// interchanges the new one gets 4. Gaps left by deleted interchanges can give
-			// duplicates.
-			result.SequenceNumber = Interchanges.Count  + 1;
+			// Sequence numbers start at 1 and follow the highest one in use. For example, with
+			// interchanges numbered up to 3 the new one gets 4, also after a deletion.
+			int last = 0;
+			foreach (Interchange existing in Interchanges)
+				last = Math.Max(last, existing.SequenceNumber);
+			result.SequenceNumber = last + 1;
 			_data.Relations["Interchanges"].Add(result);
 			return result;
 		}

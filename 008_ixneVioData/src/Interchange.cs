@@ -146,12 +146,18 @@ namespace ixneVio.Data
 		{
 			Document doc = (Document) _data.Application.CreatePart(
 					typeof(Document), this);
-			// On the first insert of this instance the counter starts at the current document
-			// count, so numbering continues after documents already loaded. If the count is zero
-			// the check runs again on the next insert.
+			// On the first insert of this instance the counter starts at the highest existing
+			// sequence number, so numbering continues after documents already loaded. If that is
+			// zero the check runs again on the next insert.
 			if (_lastSequenceNumber == 0)
-				_lastSequenceNumber = Documents.Count;
-			// With three existing documents the first new one gets 4, the next 5.
+			{
+				foreach (Document existing in Documents)
+				{
+					if (existing.SequenceNumber > _lastSequenceNumber)
+						_lastSequenceNumber = existing.SequenceNumber;
+				}
+			}
+			// With a highest existing number of 3 the first new one gets 4, the next 5.
 			doc.SequenceNumber = ++_lastSequenceNumber;
 			// The sequence number is set before the document joins the relation.
 			_data.Relations["Documents"].Add(doc);

@@ -169,9 +169,12 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   [ManagedMethod(Quavito.Eva.MethodType.Create, Property = "Attachments")]
   public Attachment CreateAttachment() {
     Attachment att = (Attachment)_data.Application.CreatePart(typeof(Attachment), this);
-    // Sequence numbers start at 1 and follow the current count. With two attachments the new one
-    // gets 3; after a deletion, numbers can repeat.
-    att.SequenceNumber = Attachments.Count + 1;
+    // Sequence numbers start at 1 and follow the highest one in use. With attachments numbered up
+    // to 2 the new one gets 3, also after a deletion.
+    int last = 0;
+    foreach (Attachment existing in Attachments)
+      last = Math.Max(last, existing.SequenceNumber);
+    att.SequenceNumber = last + 1;
     _data.Relations["Attachments"].Add(att);
     return att;
   }
