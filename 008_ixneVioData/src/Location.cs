@@ -587,8 +587,8 @@ namespace ixneVio.Data
         }
         /// <summary>
         /// Orders by Type first and then by Name. A non-Location or null argument sorts before this
-        /// one. When the types are equal, a null Name on this side always sorts first, even when
-        /// the other Name is also null.
+        /// one. When the types are equal, a null Name sorts first, and two null Names compare
+        /// equal.
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -600,7 +600,7 @@ namespace ixneVio.Data
             if (iRes == 0)
             {
                 if (Name == null)
-                    return -1;
+                    return loc2.Name == null ? 0 : -1;
                 // If the other Name is null, string.CompareTo returns a positive value, so this
                 // address sorts after it.
                 iRes=Name.CompareTo(loc2.Name);
