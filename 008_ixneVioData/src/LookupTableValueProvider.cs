@@ -159,9 +159,10 @@ namespace ixneVio.Data
             set 
             {
                 // This writes the name field directly, bypassing the BackendLookupProviderTypeName
-                // setter, so the cached provider instance is not cleared here. A null value throws
+                // setter, so the cached provider instance is cleared here as well. A null value throws
                 // on FullName.
                 _data["BackendLookupProviderTypeName"] = value.FullName;
+                _backendProvider = null;
                 // Raised by hand because this proxy field has no storage of its own, so no change
                 // notice would be raised for it otherwise.
                 _data.RaiseFieldChanged("BackendLookupProviderType");
