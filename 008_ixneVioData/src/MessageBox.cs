@@ -397,9 +397,14 @@ namespace ixneVio.Data
 
 			Query docQuery = this.Application.CreateQuery(typeof(Document));
 			docQuery.Criterion = docQuery.Field("Interchange").IsIn(intQuery);
-			query.OrderByFields.AddOrderBy("EntryDate", SortType.Descending);
 			if (ViewType == MsgBoxViewType.Documents)
-				return docQuery.Execute();
+			{
+				// A document's EntryDate is its message's and has no column, so the documents are
+				// sorted after the query, newest first.
+				ClassComparer byEntryDate = this.Application.CreateComparer(typeof(Document));
+				byEntryDate.Sort("EntryDate", SortType.Descending);
+				return docQuery.Execute().Sort(byEntryDate);
+			}
 			// This is reached only when ViewType is none of the four handled values.
 			return null;
 		}
@@ -525,8 +530,10 @@ namespace ixneVio.Data
 			if (this.ViewTypeUpdate == "Documents")
 			{
 				this.ApplyUpdateDocumentFilters(docQuery);
-				query.OrderByFields.AddOrderBy("EntryDate", SortType.Descending);
-				return docQuery.Execute();
+				// Sorted after the query, as EntryDate is the message's and has no column here.
+				ClassComparer byEntryDate = this.Application.CreateComparer(typeof(Document));
+				byEntryDate.Sort("EntryDate", SortType.Descending);
+				return docQuery.Execute().Sort(byEntryDate);
 			}
 			// This is reached only when ViewTypeUpdate matches none of the four names.
 			return null;
