@@ -1159,10 +1159,10 @@ namespace ixneVio.Data
 
 		public void RecalculateLevel()
 		{
-			// This counts the node itself plus every ancestor, so a root gets 1 here, while the
-			// ParentNode setter gives a root 0. Example: a grandchild of a root gets 3 here but 2
-			// from the setter. The two ways of setting Level therefore differ by one.
-			int level = GetNodeHierarchy(true).Count;
+			// This counts every ancestor of the node, so a root gets 0 here, as the ParentNode
+			// setter gives a root 0. Example: a grandchild of a root gets 2 here and 2 from the
+			// setter. The two ways of setting Level therefore agree.
+			int level = GetNodeHierarchy(true).Count - 1;
 			_data["Level"] = level;
 		}
 		
