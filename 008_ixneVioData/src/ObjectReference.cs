@@ -67,8 +67,8 @@ namespace ixneVio.Data
             set
             {
                 _data[Fields.Reference] = value;
-                // Setting null clears the cached object but leaves TypeName and RefOid as they
-                // were, so the next read can load the old target again.
+                // Setting null clears the cached object and TypeName, so the next read does not
+                // load the old target again.
                 if (value != null) {
                     IMetaClass mc = Application[value.GetType()];
                     // Objects whose type has no meta class are refused, because TypeName and
@@ -78,6 +78,8 @@ namespace ixneVio.Data
                     // GetObjectId returns an object array; only its first element is taken as the
                     // id, so the referenced class must be keyed by a single Guid.
                     RefOid = (Guid)((object[])mc.GetObjectId(value))[0];
+                } else {
+                    TypeName = null;
                 }
             }
         }
