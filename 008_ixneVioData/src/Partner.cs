@@ -636,11 +636,13 @@ namespace ixneVio.Data
 
         public Location FindCreateLocationByGLN(string gln)
         {
-            // Walks the locations in set order. The first location whose GLN equals the argument
-            // is returned, but the loop stops even earlier at the first location with a null or
-            // empty GLN, which is claimed by writing the argument into it. So the location made by
-            // Initialize is filled before any new one is created. A match that comes after an
-            // empty location is never reached.
+            // A location whose GLN equals the argument is returned first. Otherwise the locations
+            // are walked in set order and the first one with a null or empty GLN is claimed by
+            // writing the argument into it. So the location made by Initialize is filled before
+            // any new one is created.
+            Location found = FindLocationByGLN(gln);
+            if (found != null)
+                return found;
             foreach (Location l in Locations)
             {
                 if (l.GLN == gln)
@@ -778,7 +780,11 @@ namespace ixneVio.Data
                 }
             }
             if (result == null)
+            {
               result = CreateTypeSet();
+              result.Direction = direction;
+              result.Type = source;
+            }
             return result;
         }
 
