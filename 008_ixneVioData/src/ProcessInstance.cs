@@ -352,9 +352,10 @@ namespace ixneVio.Data
 		[ManagedMethod(MethodType.Custom, Property="Tasks")]
 		public Task CreateTask()
 		{
-            // The task is created but not attached here. The framework attaches it to Tasks
-            // because of the Custom method on that property.
+            // The task is created and attached to Tasks, which also sets its ProcessInstance
+            // back-reference.
             Task task  = (Task) _data.Application.CreateInstance(typeof(Task));
+			_data.Relations["Tasks"].Add(task);
 			return task;
 		}
 
