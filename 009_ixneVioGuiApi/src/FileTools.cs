@@ -94,7 +94,7 @@ namespace ixneVio.GuiApi
 			of.Filter			  = filter;
 			of.FilterIndex		  = 1;
 			of.RestoreDirectory	  = true;
-			of.CheckFileExists	  = false;
+			of.CheckFileExists	  = mustExist;
 			of.FileName           = file;
 			of.Title              = title;
 
