@@ -195,11 +195,11 @@ namespace ixneVio.GuiApi
 
 		public void ShowControl(ViewControl vc, object instance)
 		{
+			ApplicationSpace appSpace = Quavito.Eva.Core.ApplicationSpace.DefaultApplicationSpace;
 			try
 			{
 				// The global default space is switched to this context's space while the view is
 				// bound and shown, then set back. Any exception is swallowed.
-				ApplicationSpace appSpace = Quavito.Eva.Core.ApplicationSpace.DefaultApplicationSpace;
 				Quavito.Eva.Core.ApplicationSpace.DefaultApplicationSpace = this.AppSpace;
 
 				using (_app.ReadTransaction())
@@ -212,9 +212,12 @@ namespace ixneVio.GuiApi
 				
                 MyContainer.Text = vc.ViewCpation + " - " + _app.AppName;
 				MyContainer.Show();
-				Quavito.Eva.Core.ApplicationSpace.DefaultApplicationSpace = appSpace;
 			}
 			catch {}
+			finally
+			{
+				Quavito.Eva.Core.ApplicationSpace.DefaultApplicationSpace = appSpace;
+			}
 		}
 
 		/// <summary>
@@ -273,6 +276,7 @@ namespace ixneVio.GuiApi
 			ctl.Dock = DockStyle.Fill;
 			
 			MyContainer.Controls.Clear();
+			_hostingControl = null;
 			MyContainer.Controls.Add(ctl);
 
 			MyContainer.Text = "Running Job " + name + " - ixneVio";
