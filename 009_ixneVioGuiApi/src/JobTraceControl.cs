@@ -25,6 +25,11 @@ namespace ixneVio.GuiApi
 		{
 			if( disposing )
 			{
+				if(_remoteEventHandler != null)
+				{
+					JobTraceDialog_Closing(this, null);
+					_remoteEventHandler = null;
+				}
 				if(components != null)
 				{
 					components.Dispose();
