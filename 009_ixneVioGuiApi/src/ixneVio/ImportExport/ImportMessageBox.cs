@@ -18,8 +18,7 @@ namespace ixneVio.ImportExport
 		private System.ComponentModel.Container components;
 
 		/// <summary>
-		/// Static and shared by every dialog. If the form closes without a button, it keeps the
-		/// previous call's choice, or 0 if no button was ever clicked.
+		/// Static and shared by every dialog. If the form closes without a button, it is 0.
 		/// </summary>
 		public static ImportDialogResult ImportMBResult;
 
@@ -145,6 +144,7 @@ namespace ixneVio.ImportExport
 		public static ImportDialogResult ShowImportMB() 
 		{
 			ImportMessageBox imb = new ImportMessageBox();
+			ImportMBResult = 0;
 			imb.ShowDialog();
 			return ImportMBResult;
 		}
