@@ -31,12 +31,13 @@ namespace ixneVio.GuiControls.Commands
         protected override void OnExecute(Quavito.Services.Commands.ICommandContext context, out Quavito.Services.Commands.ICommandInvocation invocation)
         {
             invocation = null;
+            // Not in a using block because the transaction is replaced below; it is disposed
+            // in the finally block.
+            ITransaction transaction = null;
 
             try
             {
-                // Not in a using block because the transaction is replaced below; it is not
-                // disposed if an exception is thrown.
-                ITransaction transaction = Application.WriteTransaction();
+                transaction = Application.WriteTransaction();
                 Location currentLoc;
 
                 foreach (object objActive in context.Targets)
@@ -78,6 +79,11 @@ namespace ixneVio.GuiControls.Commands
                 // Errors are shown rather than rethrown; a temporary location already committed
                 // stays in place.
                 MessageBox.Show(ex.Message +" ChangeLocationPartner.OnExecute ", "ixneVio.ChangeLocationPartner", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (transaction != null)
+                    transaction.Dispose();
             }
         }
 
