@@ -4,6 +4,7 @@ using Quavito.Eva.Core;
 using Quavito.Services.Commands;
 using ixneVio.Data;
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace ixneVio.GuiControls.Commands
@@ -120,6 +121,7 @@ namespace ixneVio.GuiControls.Commands
                     ixneVio.Data.Application app = Application as ixneVio.Data.Application;
                     if (app == null)
                         throw new Exception("Could not get the Application-Object. ");
+                    List<Data.Attachment> attachments = new List<Data.Attachment>();
                     foreach (object obj in context.Targets)
                     {
                         Data.MessageBox obj_ = obj as Data.MessageBox;
@@ -129,18 +131,21 @@ namespace ixneVio.GuiControls.Commands
                             throw new Exception("Coud notget reference to MessageBox.");
                         foreach (Data.Message m in obj_.Messages)
                         {
-                            // Attached files are deleted right away while the message rows wait
-                            // for the commit, so a later failure can leave messages without their
-                            // files.
+                            // Attached files are collected here and deleted only after the
+                            // commit, so a failure leaves the messages and their files intact.
                             foreach (Data.Attachment a in m.Attachments)
                             {
-                                a.DeleteAttachedFile();
+                                attachments.Add(a);
                             }
                             app.DeleteInstance(m);
                         }
                     }
 
                     tx.Commit();
+                    foreach (Data.Attachment a in attachments)
+                    {
+                        a.DeleteAttachedFile();
+                    }
                 }
             }
             catch (Exception ex)
