@@ -192,17 +192,17 @@ namespace ixneVio.GuiControls.Commands
 						ltvpe.Val				= strA[2].Trim();
 						if (strA.Length > 3 && strA[3].Trim() != null && strA[3].Trim() != string.Empty)
 						{
-							// strDescr is not reset between rows, so a new value with no
-							// description stores the previous row's description in the index.
+							// strDescr is not reset between rows; it is set here before it is
+							// stored as this entry's description.
 							strDescr	=  strA[3].Trim();
 							ltvpe.Description	= strDescr;
 						}
 
-						// The index now holds a string rather than an entry, so a later row with
-						// the same value finds no entry and creates another one.
+						// The index now holds the new entry, so a later row with the same value
+						// finds it and updates it.
 						if (!htValueEntry.ContainsKey(strA[2].Trim()))
 						{
-							htValueEntry.Add(strA[2].Trim(), strDescr);
+							htValueEntry.Add(strA[2].Trim(), ltvpe);
 						}
 					}
 					sRow						= sRd.ReadLine();
