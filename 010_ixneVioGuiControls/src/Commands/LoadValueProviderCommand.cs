@@ -116,9 +116,8 @@ namespace ixneVio.GuiControls.Commands
       }
       foreach ( object o in context.Targets )
       {
-        // Enabled only when the first target is a Node, although OnExecute also accepts a value
-        // provider.
-        if ( !( o is Node ) )
+        // Enabled only when the first target is a Node or a lookup table value provider.
+        if ( !( o is Node ) && !( o is LookupTableValueProvider ) )
           break;
         return true;
       }
