@@ -152,7 +152,7 @@ namespace ixneVio.ClassLib.Jobs
 			PropertyDescriptor[] listAccessors)
 		{
 			PropertyDescriptorCollection pdc = new PropertyDescriptorCollection(null);
-			if (listAccessors == null)
+			if (listAccessors == null || listAccessors.Length == 0)
 			{
 				foreach (MetaItem mi in ClassMeta.Items)
 				{

@@ -130,6 +130,15 @@ namespace ixneVio.GuiControls.Common
 
 		private ListChangedEventHandler _ListChangedEventHandler; 
 
+		private void OnListChanged(ListChangedType type, int index)
+		{
+			ListChangedEventHandler handler = _ListChangedEventHandler;
+			if (handler != null)
+			{
+				handler(this, new ListChangedEventArgs(type, index));
+			}
+		}
+
 		public event ListChangedEventHandler ListChanged
 		{
 			add
@@ -178,7 +187,7 @@ namespace ixneVio.GuiControls.Common
         public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
         {
             PropertyDescriptorCollection ret = new PropertyDescriptorCollection(null);
-            if (listAccessors == null)
+            if (listAccessors == null || listAccessors.Length == 0)
             {
                 foreach (MetaItem mi in ClassMeta.Items)
                 {
@@ -238,16 +247,23 @@ namespace ixneVio.GuiControls.Common
         public void RemoveAt(int index)
         {
             _dataList.RemoveAt(index);
+            OnListChanged(ListChangedType.ItemDeleted, index);
         }
 
         public void Insert(int index, object value)
         {
             _dataList.Insert(index, value);
+            OnListChanged(ListChangedType.ItemAdded, index);
         }
 
         public void Remove(object value)
         {
+            int index = _dataList.IndexOf(value);
             _dataList.Remove(value);
+            if (index >= 0)
+            {
+                OnListChanged(ListChangedType.ItemDeleted, index);
+            }
         }
 
         public bool Contains(object value)
@@ -258,6 +274,7 @@ namespace ixneVio.GuiControls.Common
         public void Clear()
         {
             _dataList.Clear();
+            OnListChanged(ListChangedType.Reset, -1);
         }
 
         public int IndexOf(object value)
@@ -267,7 +284,9 @@ namespace ixneVio.GuiControls.Common
 
         public int Add(object value)
         {
-            return _dataList.Add(value);
+            int index = _dataList.Add(value);
+            OnListChanged(index >= 0 ? ListChangedType.ItemAdded : ListChangedType.Reset, index);
+            return index;
         }
 
         #endregion
