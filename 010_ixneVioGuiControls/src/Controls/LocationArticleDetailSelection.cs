@@ -211,10 +211,14 @@ namespace ixneVio.GuiControls.Controls
                 {
                     ArticleDetail articledetail = null;
 
+                    List<ArticleDetail> selectedDetails = new List<ArticleDetail>();
                     foreach (int index in selectedIndex)
+                        selectedDetails.Add(gridView.GetRow(index) as ArticleDetail);
+
+                    foreach (ArticleDetail selected in selectedDetails)
                     {
                         // check object
-                        articledetail = gridView.GetRow(index) as ArticleDetail;
+                        articledetail = selected;
                         this.App.DeleteInstance(articledetail);
                         _articledetails.Remove(articledetail);
                     }
