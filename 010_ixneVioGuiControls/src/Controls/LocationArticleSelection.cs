@@ -132,8 +132,12 @@ namespace ixneVio.GuiControls.Controls {
 
           // Each article's details are deleted before the article itself, all inside one write
           // transaction.
+          List<Article> selectedArticles = new List<Article>();
           foreach (int row in selectedRows) {
-            art = (view.GetRow(row) as Article);
+            selectedArticles.Add(view.GetRow(row) as Article);
+          }
+          foreach (Article selected in selectedArticles) {
+            art = selected;
 
             foreach (ArticleDetail det in art.Details) {
               App.DeleteInstance(det); 
