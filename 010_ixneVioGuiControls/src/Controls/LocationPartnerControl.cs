@@ -141,6 +141,10 @@ namespace ixneVio.GuiControls.Controls
             if (gridView1.FocusedRowHandle == DevExpress.XtraGrid.GridControl.InvalidRowHandle) {
                 return;
             }
+            DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo = gridView1.CalcHitInfo(_gcPartners.PointToClient(Control.MousePosition));
+            if (!hitInfo.InRow) {
+                return;
+            }
 
             // Rows that are not partners are ignored.
             ixneVio.Data.Partner _newPartner = gridView1.GetRow(gridView1.FocusedRowHandle) as ixneVio.Data.Partner;
