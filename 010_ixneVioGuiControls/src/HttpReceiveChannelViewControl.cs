@@ -36,6 +36,8 @@ namespace ixneVio.GuiControls {
 		private ComboBoxEdit _cbxProxyHandling;
 		private Label _lblProxyHandling;
 		private ComboBoxEditAdapter comboBoxEditAdapter1;
+		private CheckEditAdapter checkEditAdapter2;
+		private TextEditAdapter textEditAdapter4;
 		private System.ComponentModel.IContainer components = null;
 
 		public HttpReceiveChannelViewControl() {
@@ -73,6 +75,8 @@ namespace ixneVio.GuiControls {
 			this._cbxProxyHandling = new DevExpress.XtraEditors.ComboBoxEdit();
 			this._lblProxyHandling = new System.Windows.Forms.Label();
 			this.comboBoxEditAdapter1 = new Quavito.Eva.Gui.XtraAdapters.ComboBoxEditAdapter();
+			this.checkEditAdapter2 = new Quavito.Eva.Gui.XtraAdapters.CheckEditAdapter();
+			this.textEditAdapter4 = new Quavito.Eva.Gui.XtraAdapters.TextEditAdapter();
 			((System.ComponentModel.ISupportInitialize)(this.view)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this._teURI.Properties)).BeginInit();
 			this._tc.SuspendLayout();
@@ -96,6 +100,8 @@ namespace ixneVio.GuiControls {
 			this.view.Adapters.Add(this.textEditAdapter2);
 			this.view.Adapters.Add(this.textEditAdapter3);
 			this.view.Adapters.Add(this.comboBoxEditAdapter1);
+			this.view.Adapters.Add(this.checkEditAdapter2);
+			this.view.Adapters.Add(this.textEditAdapter4);
 			this.view.ApplicationType = typeof(ixneVio.Data.Application);
 			this.view.DataType = typeof(ixneVio.Data.HttpReceiveChannel);
 			this.view.Description = "HttpReceiveChannel view";
@@ -290,6 +296,18 @@ namespace ixneVio.GuiControls {
 			this.comboBoxEditAdapter1.Component = this._cbxProxyHandling;
 			this.comboBoxEditAdapter1.Field = "ProxyBehaviour";
 			this.comboBoxEditAdapter1.Label = this._lblProxyHandling;
+			// 
+			// checkEditAdapter2
+			// 
+			this.checkEditAdapter2.Component = this._chkUseTLS;
+			this.checkEditAdapter2.Field = "UseTLS";
+			this.checkEditAdapter2.Label = this._chkUseTLS;
+			// 
+			// textEditAdapter4
+			// 
+			this.textEditAdapter4.Component = this._beCertificate;
+			this.textEditAdapter4.Field = "CertificateFile";
+			this.textEditAdapter4.Label = this._lblCertificate;
 			// 
 			// HttpReceiveChannelViewControl
 			// 
