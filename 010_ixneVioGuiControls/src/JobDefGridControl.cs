@@ -279,6 +279,8 @@ namespace ixneVio.GuiControls
                 return ;
 
             JobDef job = gridView1.GetRow( gridView1.FocusedRowHandle ) as JobDef;
+            if( job == null )
+                return ;
             string jobName = string.Empty;
             string nodeName = null;
 
