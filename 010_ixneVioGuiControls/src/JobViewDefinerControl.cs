@@ -91,12 +91,13 @@ namespace ixneVio.GuiControls {
 		/// </summary>
 		private void JobChanged() {
 			_JobChanging = true;
-			// _CurJob is dereferenced here before the null check further down, so a null job fails
-			// at this point rather than disabling the chart.
-			_CurJob.Environment = _processEnvironment;
-			_CurJob.JobDef = _CurJobDef;
+			// A null job skips this setup, and the chart is left disabled further down.
+			if (_CurJob != null) {
+				_CurJob.Environment = _processEnvironment;
+				_CurJob.JobDef = _CurJobDef;
 
-			foreach (WorkflowBox wfb in _CurJob.Items) wfb.Job = _CurJob;
+				foreach (WorkflowBox wfb in _CurJob.Items) wfb.Job = _CurJob;
+			}
 
 			string title = "ixneVio JobDefiner";
 			fc.ClearAll();
@@ -550,10 +551,12 @@ namespace ixneVio.GuiControls {
 				}
 				_CurJob.Items.Remove(wb);
 
-				while (b.SubordinateGroup.AttachedObjects.Count > 0) {
-					fc.DeleteObject(b.SubordinateGroup.AttachedObjects[0]);
+				if (b.SubordinateGroup != null) {
+					while (b.SubordinateGroup.AttachedObjects.Count > 0) {
+						fc.DeleteObject(b.SubordinateGroup.AttachedObjects[0]);
+					}
+					fc.DestroyGroup(b.SubordinateGroup);
 				}
-				fc.DestroyGroup(b.SubordinateGroup);
 				fc.DeleteObject(b);
 
 				SetChanged();
@@ -701,6 +704,7 @@ namespace ixneVio.GuiControls {
 			x = x + (hsp/2F);
 			y = y + j.BoundingRect.Height + vsp;
 
+			_layoutVisited.Clear();
 			JobStep js;
 			for (js = j.NextJob; js != null; js = js.NextJob) {
 				RectangleF rr = LayoutBox(js, x, y, hsp, vsp);
@@ -727,22 +731,25 @@ namespace ixneVio.GuiControls {
 		/// <summary>
 		/// Returns the union of this box's rect with all rects laid out beneath it, so the caller
 		/// can stack the next sibling below the whole subtree. Run pointers are not followed,
-		/// because those chains are laid out from NextJob.
+		/// because those chains are laid out from NextJob, nor is a box already on the current
+		/// path, so a loop of pointers ends there.
 		/// </summary>
 		private RectangleF LayoutBox(WorkflowBox b, float cur_x, float cur_y, float h_spacing, float v_spacing) {
 			b.BoundingRect = new RectangleF(cur_x, cur_y, b.BoundingRect.Width, b.BoundingRect.Height);
 			UpdateChartObject(b);
+			_layoutVisited.Add(b);
 
 			RectangleF me = b.BoundingRect;
 			cur_x = cur_x + b.BoundingRect.Width + h_spacing;
 			cur_y = cur_y + (v_spacing / 2F);
 			foreach (WorkflowPointer o in b.OutPointers) {
-				if (o.DelegateType != typeof(RunHandler)) {
+				if (o.DelegateType != typeof(RunHandler) && !_layoutVisited.Contains(o.DestinationBox)) {
 					RectangleF rr = LayoutBox(o.DestinationBox, cur_x, cur_y, h_spacing, v_spacing);
 					cur_y = cur_y + rr.Height + v_spacing;
 					me = RectangleF.Union(me, rr);
 				}
 			}
+			_layoutVisited.Remove(b);
 			return me;
 		}
         #endregion Auto Layout
@@ -868,5 +875,6 @@ namespace ixneVio.GuiControls {
 		private JobDef _CurJobDef = null;
 		private Job _CurJob = null;
 		private bool _JobChanging = false;
+		private ArrayList _layoutVisited = new ArrayList();
 	}
 }
