@@ -541,6 +541,8 @@ namespace ixneVio.GuiControls
             this._teLocationGLN.Name = "_teLocationGLN";
             this._teLocationGLN.Size = new System.Drawing.Size(424, 20);
             this._teLocationGLN.TabIndex = 3;
+            this._teLocationGLN.Enter += new System.EventHandler(this._teLocationGLN_Enter);
+            this._teLocationGLN.Leave += new System.EventHandler(this._teLocationGLN_Leave);
             // 
             // _lblLocationGLN
             // 
@@ -1208,7 +1210,9 @@ namespace ixneVio.GuiControls
                 return;
             }
             // The location, its node and the query are all read inside one read transaction, so
-            // the node and the result come from the same state.
+            // the node and the result come from the same state. The message is shown after it, as
+            // the field's edit is written while the message is open.
+            string msg = null;
             using (app.ReadTransaction())
             {
                 ixneVio.Data.Location loc = this.view.DataInstance as ixneVio.Data.Location;
@@ -1223,15 +1227,18 @@ namespace ixneVio.GuiControls
                 bool exists = this.GlnExists(n, loc.PartnerType, gln.Trim());
                 if (exists)
                 {
-                    string msg = string.Format("{0}.\n\nNode: \"{1}\"  GLN: \"{2}\".",
+                    msg = string.Format("{0}.\n\nNode: \"{1}\"  GLN: \"{2}\".",
                                                 Properties.Resources.GLNExists, n.Name, gln);
-                    MessageBox.Show(msg, "ixneVio.LocationViewControl", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    // Focus returns to the field and the whole untrimmed text is selected, ready
-                    // to be overwritten. For " 123" that selects 4 characters, not 3.
-                    this._teLocationGLN.Focus();
-                    _teLocationGLN.SelectionStart = 0;
-                    _teLocationGLN.SelectionLength = gln.Length;
                 }
+            }
+            if (msg != null)
+            {
+                MessageBox.Show(msg, "ixneVio.LocationViewControl", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                // Focus returns to the field and the whole untrimmed text is selected, ready
+                // to be overwritten. For " 123" that selects 4 characters, not 3.
+                this._teLocationGLN.Focus();
+                _teLocationGLN.SelectionStart = 0;
+                _teLocationGLN.SelectionLength = gln.Length;
             }
 
         }
