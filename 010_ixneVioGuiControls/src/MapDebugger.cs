@@ -1451,9 +1451,9 @@ namespace ixneVio.GuiControls
 						if( tn.Nodes.Count > 100 )
 						{
 							tl.AppendNode(  new Object[]{ "elements skipped", "100 of " + e.Elements.Count.ToString() + " entries are displayed" }, tn );
-							// This return also skips the FocusedNode, EndUpdate and dock window
-							// handling at the end of the method.
-							return;
+							// Stops listing elements for this sub-item; the remaining sub-items and
+							// the handling at the end of the method still run.
+							break;
 						}
 						else
 						{
@@ -1696,17 +1696,18 @@ namespace ixneVio.GuiControls
 
 					// Attributes are listed first as child nodes; MoveToParent brings the
 					// navigator back to the element so ShowChilds starts from it.
-					if( ni.Current.MoveToFirstAttribute() )
+					XPathNavigator nav = ni.Current.Clone();
+					if( nav.MoveToFirstAttribute() )
 					{
 						do
 						{
-							tn_Global.TreeList.AppendNode( new Object[]{ ni.Current.Name, ni.Current.Value }, tn );
+							tn_Global.TreeList.AppendNode( new Object[]{ nav.Name, nav.Value }, tn );
 						}
-						while( ni.Current.MoveToNextAttribute() );
-						ni.Current.MoveToParent();
+						while( nav.MoveToNextAttribute() );
+						nav.MoveToParent();
 					}
 
-					ShowChilds( tn, ni.Current );
+					ShowChilds( tn, nav );
 				}
 			}
 			else if( o != null )
@@ -2280,6 +2281,7 @@ namespace ixneVio.GuiControls
 				// _curSource is assigned before the tree is built, so it changes even when
 				// building the tree fails.
 				_curSource = doc;
+				_curSourceDocSet = null;
 				tlSourceObject.BeginUpdate();
 				// remove all nodes
 				tlSourceObject.ClearNodes();
