@@ -1032,13 +1032,23 @@ namespace ixneVio.GuiControls
 				if ( tlc == tlcMSelection )
 				{
 					// The path is made relative to the parent's Selection, not the node's own. The
-					// root rule set has no parent and would fail here.
+					// root rule set has no parent and takes the absolute path.
+					if ( i_dst.Parent == null )
+					{
+						( i_dst as MappingRuleSet ).Selection = "/" + miSource.GetPathString();
+						return;
+					}
 					oldVal = i_dst.Parent.Selection;
 					( i_dst as MappingRuleSet ).Selection = RelPath( miSource.GetPathString(), oldVal );
 					return;
 				}
 				if ( tlc == tlcMTarget )
 				{
+					if ( i_dst.Parent == null )
+					{
+						( i_dst as MappingRuleSet ).Target = "/" + miSource.GetPathString();
+						return;
+					}
 					oldVal = i_dst.Parent.Target;
 					( i_dst as MappingRuleSet ).Target = RelPath( miSource.GetPathString(), oldVal );
 					return;
@@ -1380,6 +1390,7 @@ namespace ixneVio.GuiControls
 			// Create new TreeListNode and move the selection to it
 			TreeListNode new_tn = tlMapping.AppendNode( new object[] { null, ms.Query, null }, tn );
 			new_tn.Tag = ms;
+			ms.Tag = new_tn;
 			// Image index 3 is used for selectors, matching InsertMappingNode.
 			new_tn.SelectImageIndex = new_tn.ImageIndex = 3;
 			tlMapping.FocusedNode = new_tn;
@@ -1467,13 +1478,19 @@ namespace ixneVio.GuiControls
 
 			try
 			{
-				// A file that deserializes to something other than a Mapping gives null, and the
-				// Map setter then fails in UpdateUI_Mapping.
+				// A file that deserializes to something other than a Mapping gives null and is
+				// not loaded.
 				map = ixneVio.BaseLib.LazySerializer.Deserialize( ofdImport.FileName ) as Mapping;
 			}
 			catch ( Exception ex )
 			{
 				MessageBox.Show( ex.Message, "Unable to load mapping" );
+				return;
+			}
+
+			if ( map == null )
+			{
+				MessageBox.Show( "The file does not contain a mapping", "Unable to load mapping" );
 				return;
 			}
 
@@ -1593,8 +1610,8 @@ namespace ixneVio.GuiControls
 		private void biCut_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 			ArrayList nodes = GetSelection();
-			// The clipboard holds the live model objects. Cut then detaches them, so a later paste
-			// re-adds those same instances.
+			// The clipboard holds the live model objects. Cut then detaches them, and a later paste
+			// adds copies of them.
 			System.Windows.Forms.Clipboard.SetDataObject( nodes );
 			DeleteObjects( nodes );
 		}
@@ -1619,20 +1636,36 @@ namespace ixneVio.GuiControls
 			// the target rule set.
 			foreach( object o in nodes )
 			{
+				IRuleExec copy;
 				if ( o is MappingRuleSet ) 
-					mrs.AddRuleSet( o as MappingRuleSet );
+				{
+					copy = CloneObject( o ) as MappingRuleSet;
+					mrs.AddRuleSet( copy as MappingRuleSet );
+				}
 				else if ( o is MappingRule )
-					mrs.AddRule( o as MappingRule );
+				{
+					copy = CloneObject( o ) as MappingRule;
+					mrs.AddRule( copy as MappingRule );
+				}
 				else
 					continue;
 				
 				// Select the last object
-				ire = o as IRuleExec;
+				ire = copy;
 			}
 
 			RefreshMappingTree( mrs );
 			SelectedIRule = ire;
 			SetChanged( mrs );
+		}
+
+		private object CloneObject( object o )
+		{
+			System.IO.MemoryStream ms = new System.IO.MemoryStream();
+			ixneVio.BaseLib.XmlSerializer serializer = new ixneVio.BaseLib.XmlSerializer();
+			serializer.Serialize( ms, o );
+			ms.Seek( 0, System.IO.SeekOrigin.Begin );
+			return serializer.Deserialize( ms );
 		}
 
 		#endregion
