@@ -1072,9 +1072,9 @@ namespace ixneVio.GuiControls
 					string line = sr.ReadLine();
 					while (line != null)
 					{
-						// Each text line becomes one RTF line. The line text is appended without
-						// escaping.
-						rtb.Append(line + @"\line ");
+						// Each text line becomes one RTF line. Backslashes and braces in the line
+						// text are escaped, so they show as text.
+						rtb.Append(line.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}") + @"\line ");
 						line = sr.ReadLine();
 					}
 					break;
@@ -1120,9 +1120,10 @@ namespace ixneVio.GuiControls
 								break;
 							
 							default:
-								// Tokens with no value contribute nothing.
+								// Tokens with no value contribute nothing; backslashes and braces
+								// are escaped as in text lines.
 								if (ediReader.CurrentToken.Value != null)
-									rtb.Append(ediReader.CurrentToken.Value);
+									rtb.Append(ediReader.CurrentToken.Value.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}"));
 								break;
 						}
 					}
@@ -1168,6 +1169,8 @@ namespace ixneVio.GuiControls
 				return;
 		
 			// Copy from the source stream onto the file stream
+			if (_currentAttachment == null)
+				return;
 			Stream source = this.Context.Session.GetReadStreamFor(_currentAttachment.Oid);
 			source.Seek(0, SeekOrigin.Begin);
 			ixneVio.BaseLib.FileTools.WriteFile(source, fileName);
