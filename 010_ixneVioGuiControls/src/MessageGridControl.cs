@@ -707,13 +707,17 @@ namespace ixneVio.GuiControls {
         using (ITransaction tx = Context.App.WriteTransaction()) {
           // The chosen name is looked up among the jobs the node can access. If no job matches,
           // nothing is changed and nothing runs.
-          JobDef jd = Context.App.FindObject(msgNode.AccessableJobs, "Name", dlg.DelegatedJob) as JobDef;
-          if (jd == null) {
-            System.Windows.Forms.MessageBox.Show("Unable to find Job " + dlg.DelegatedJob);
-            return false;
+          JobDef jd = null;
+          if (dlg.DelegatedJob != string.Empty && dlg.DelegatedJob != "<multiple>") {
+            jd = Context.App.FindObject(msgNode.AccessableJobs, "Name", dlg.DelegatedJob) as JobDef;
+            if (jd == null) {
+              System.Windows.Forms.MessageBox.Show("Unable to find Job " + dlg.DelegatedJob);
+              return false;
+            }
           }
           foreach (Message msg in msgs) {
-            msg.DelegatedJob = jd;
+            if (jd != null)
+              msg.DelegatedJob = jd;
             if (dlg.ResetMessageStates)
               msg.SetRetryStates();
           }
