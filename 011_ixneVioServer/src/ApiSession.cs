@@ -377,11 +377,14 @@ namespace ixneVio.Server
 			catch (Exception e)
 			{
 				LogContext.Exception(e);
+				throw;
 			}
-
-			_msgTransaction.Dispose();
-			_msgTransaction = null;
-			_msgsInserted	= 0;
+			finally
+			{
+				_msgTransaction.Dispose();
+				_msgTransaction = null;
+				_msgsInserted	= 0;
+			}
 		}
 
 		public IMessage CreateMessage(string msgBox)
@@ -474,7 +477,11 @@ namespace ixneVio.Server
 		{
 			lock (this)
 			{
-				if (_processEnvironment != null) _processEnvironment = null;
+				if (_processEnvironment != null)
+				{
+					_processEnvironment.OnEndRun -= new EndRunHandler(_processEnvironment_OnEndRun);
+					_processEnvironment = null;
+				}
 				InternalLogoff();
 			}
 		}
