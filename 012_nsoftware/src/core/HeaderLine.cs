@@ -32,7 +32,7 @@ namespace nsoftware.core {
         // Remove any double quotes that are around the value
         int start = tagValue.f("\"") + 1;
         int end = tagValue.d("\"");
-        if (start > 0 && end < 0)
+        if (end < start)
           end = tagValue.d();
         if (start < 0)
           start = 0;
