@@ -36,7 +36,7 @@ namespace nsoftware.core
 			if (value.c("*")) {
 				// The en-US format info fixes the day and month names regardless of the server
 				// culture.
-				value = nsoftware.core.j2cs.ipe67d.a("*" + System.DateTime.Now.ToString("ddd, d MMM yyyy HH:mm:ss zzz", httpDateFormat));
+				value = nsoftware.core.j2cs.ipe67d.a(System.DateTime.Now.ToString("ddd, d MMM yyyy HH:mm:ss zzz", httpDateFormat));
 				int h = value.d(":");
 				if (h > 0)
 					value = nsoftware.core.j2cs.ipe67d.a(value.a(0,h) + value.a(h+1));
