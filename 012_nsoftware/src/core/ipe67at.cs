@@ -150,7 +150,7 @@ internal class ipe67at : ipe67du, ipe67fc {
     }
 
     // An empty array is treated like null so the slot is cleared.
-    if (certEncoded.Length == 0) {
+    if (certEncoded != null && certEncoded.Length == 0) {
       certEncoded = null;
     }
 
