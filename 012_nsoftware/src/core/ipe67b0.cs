@@ -388,14 +388,13 @@ internal partial class ipe67b0 {
 	}
 
 	/// <summary>
-	/// Opens a named store in the current user's location, read-only when requested. storeName must
-	/// be non-empty, because the fixed statement takes the first character's address and an empty
-	/// name throws.
+	/// Opens a named store in the current user's location, read-only when requested. storeName is
+	/// passed to the native call with a terminating null character appended.
 	/// </summary>
 	private unsafe IntPtr OpenUserStore(String storeName, bool readOnly) {
 		IntPtr store;
 		char [] name;
-		name = storeName.ToCharArray();
+		name = (storeName + "\0").ToCharArray();
 		unsafe{
 		fixed ( char *namePointer = &name[0]){
 		store = CertOpenStore(10, 0, IntPtr.Zero, 81920 | (readOnly == true ? 32768 : 0), namePointer);
@@ -405,13 +404,13 @@ internal partial class ipe67b0 {
 	}
 
 	/// <summary>
-	/// Same as OpenUserStore but opens the store in the machine location. An empty name throws in
-	/// the same way.
+	/// Same as OpenUserStore but opens the store in the machine location. The name is
+	/// null-terminated in the same way.
 	/// </summary>
 	private unsafe IntPtr OpenMachineStore(String storeName, bool readOnly) {
 		IntPtr store;
 		char [] name;
-		name = storeName.ToCharArray();
+		name = (storeName + "\0").ToCharArray();
 		unsafe{
 		fixed ( char *namePointer = &name[0]){
 		store = CertOpenStore(10, 0, IntPtr.Zero, 147456 | (readOnly == true ? 32768 : 0), namePointer);
