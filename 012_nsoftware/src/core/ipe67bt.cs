@@ -668,9 +668,9 @@ namespace nsoftware.core
         private static byte Newline = (byte)'\n';
 
         /// <summary>
-        /// Reads from the base stream, turning each '.' that follows a newline into a single '.' by
-        /// dropping the next byte. Unread bytes are kept in pending for the next call. At the end
-        /// of the stream -1 is returned only when nothing is left over.
+        /// Reads from the base stream, dropping each '.' that follows a newline, so a dot-stuffed
+        /// ".." at the start of a line becomes a single '.'. Unread bytes are kept in pending for
+        /// the next call. At the end of the stream -1 is returned only when nothing is left over.
         /// </summary>
         public override int a(byte[] target, int offset, int count)
         {
@@ -702,12 +702,11 @@ namespace nsoftware.core
 
             while (written < count && position < end)
             {
-                // A dot after a newline is written once and the position does not advance. The
-                // second pass over the same byte then copies it normally, so the two bytes ".."
-                // become one ".".
+                // A dot after a newline is skipped without being written. The next byte is then
+                // copied normally, so the two bytes ".." become one ".".
                 if (pending[position] == Dot && afterNewline)
                 {
-                    target[written++] = Dot;
+                    position++;
                     afterNewline = false;
                 }
                 else
@@ -828,8 +827,7 @@ namespace nsoftware.core
 
         /// <summary>
         /// Same unfolding as NextHeader, but from a given start and without keeping state. When no
-        /// CRLF is left, start becomes 1, which is below the length, so the fold test then looks at
-        /// character 1.
+        /// CRLF is left, the rest of the text is added and the header is returned.
         /// </summary>
         internal static ipe67d a(ipe67d source, int start)
         {
@@ -839,7 +837,7 @@ namespace nsoftware.core
                 var lineEnd = source.b("\r\n", start);
                 if (lineEnd == -1)
                 {
-                    header = ipe67d.a(header, ipe67d.a(source.a(start)));
+                    return ipe67d.a(header, ipe67d.a(source.a(start)));
                 }
                 else
                 {
