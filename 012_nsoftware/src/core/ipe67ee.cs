@@ -40,6 +40,6 @@ internal class ipe67ee {
   public static nsoftware.core.j2cs.ipe67d y = nsoftware.core.j2cs.ipe67d.a("0.9.2342.19200300.100.1.1");
   public static nsoftware.core.j2cs.ipe67d z = nsoftware.core.j2cs.ipe67d.a("0.9.2342.19200300.100.1.3");
   public static nsoftware.core.j2cs.ipe67d aa = nsoftware.core.j2cs.ipe67d.a("1.2.840.113549.1.9.1");
-  public static nsoftware.core.j2cs.ipe67d ab = nsoftware.core.j2cs.ipe67d.a("0.9.2342.19200300.100.1.2.25");
+  public static nsoftware.core.j2cs.ipe67d ab = nsoftware.core.j2cs.ipe67d.a("0.9.2342.19200300.100.1.25");
 }
 }
