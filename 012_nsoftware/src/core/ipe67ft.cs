@@ -345,6 +345,7 @@ namespace nsoftware.core
 
 			// If there are no MDN settings we must still broadcast the payload.
 			try {
+				doc.g(nsoftware.core.j2cs.ipe67d.a(TRANSMISSION_XPATH + "/Settings/MDN"));
 				instructions.m = GetBool(GetAttrValue (TRANSMISSION_XPATH + "/Settings/MDN", "Signed"));
 				instructions.n = GetBool(GetAttrValue (TRANSMISSION_XPATH + "/Settings/MDN", "Sync"));
 				instructions.l = true;
@@ -460,12 +461,13 @@ namespace nsoftware.core
 
 			// moves old test cases out of the way
 			string ret="";
-			// The file is copied to the reports folder and then deleted. Errors are collected and
-			// joined with " | ", and the result is "" when both steps succeed.
+			// The file is copied to the reports folder and then deleted only if the copy succeeded.
+			// Errors are joined with " | ", and the result is "" when both steps succeed.
 			try { System.IO.File.Copy (testCaseDir+currentFilename ,reportsDir+currentFilename); }
 			catch (System.Exception e)
 			{
 				ret+= e.Message;
+				return ret;
 			}
 			try { System.IO.File.Delete (testCaseDir+currentFilename); } catch (System.Exception e){ret+= " | " + e.Message;}
 			return ret;
