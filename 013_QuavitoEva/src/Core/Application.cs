@@ -476,8 +476,8 @@ namespace Quavito.Eva.Core
       try
       {
         // Switching to a different connection string drops the current session first. Logout also
-        // removes this application from the space's services, so after such a switch the space no
-        // longer finds it by type. Logging in again to the same string keeps the session.
+        // removes this application from the space's services; a successful login below adds it
+        // back. Logging in again to the same string keeps the session.
         if (_session != null && _session.ConnectionString != connectionString)
           this.Logout();
         try
@@ -497,6 +497,12 @@ namespace Quavito.Eva.Core
 
           // Contexts are looked up by name within the session and created on a miss, so two
           // applications using the same name on a shared session get the same context.
+          if (_context != null)
+          {
+            _context.Committing -= new Persistence.CommittingEventHandler(this.OnCommitting);
+            _context.Committed -= new Persistence.ContextEventHandler(this.OnCommitted);
+            _context.RolledBack -= new Persistence.ContextEventHandler(this.OnRolledback);
+          }
           _context = _session.Contexts[contextName];
           if (_context == null)
             _context = _session.CreateContext(contextName);
@@ -514,6 +520,9 @@ namespace Quavito.Eva.Core
           _context.Committing += new Persistence.CommittingEventHandler(this.OnCommitting);
           _context.Committed += new Persistence.ContextEventHandler(this.OnCommitted);
           _context.RolledBack += new Persistence.ContextEventHandler(this.OnRolledback);
+          // A Logout on a switch of connection string took this application out of the space.
+          if (_space.GetService(this.GetType()) == null)
+            _space.AddService(this.GetType(), this);
         }
         catch
         {
@@ -542,9 +551,12 @@ namespace Quavito.Eva.Core
           // The session is closed before the handlers are detached and the fields cleared, so no
           // context events reach this application after Logout returns.
           _session.Close();
-          _context.Committing -= new Persistence.CommittingEventHandler(this.OnCommitting);
-          _context.Committed -= new Persistence.ContextEventHandler(this.OnCommitted);
-          _context.RolledBack -= new Persistence.ContextEventHandler(this.OnRolledback);
+          if (_context != null)
+          {
+            _context.Committing -= new Persistence.CommittingEventHandler(this.OnCommitting);
+            _context.Committed -= new Persistence.ContextEventHandler(this.OnCommitted);
+            _context.RolledBack -= new Persistence.ContextEventHandler(this.OnRolledback);
+          }
 					_session = null;
 					_context = null;
           // This undoes the registration made in the constructor under the runtime type. With
