@@ -831,9 +831,9 @@ internal class PersistentData : BaseData
 		}
 		bool rValue = true;
 		if(field.IsPersistent) {
-			rValue = this._internalData.IsModified(field.Name);
+			rValue = this._internalData.IsLoaded(field.Name);
 		} else {
-			rValue = base.IsModified(field);
+			rValue = base.IsLoaded(field);
 		}
 		return rValue;
 	}
