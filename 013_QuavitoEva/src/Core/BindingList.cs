@@ -141,6 +141,7 @@ namespace Quavito.Eva.Core
             {
                 _visibility = value;
                 _properties = null;
+                _cacheLines = new Hashtable();
                 _elementFields = _elementClass.MetaFields.GetValueFieldsByVisibility(_visibility);
                 // Raises a Reset, which also drops any sort state.
                 RaiseListChanged();
@@ -201,7 +202,7 @@ namespace Quavito.Eva.Core
         /// </summary>
         protected virtual void Dispose(bool dispose)
         {
-            if (dispose)
+            if (dispose && !IsDisposed)
             {
                 _allowEvents = false;
 
@@ -321,6 +322,7 @@ namespace Quavito.Eva.Core
             // leaves the previous state in place.
             _sortDirection = direction;
             _sortProperty = property;
+            InternalRaiseListChanged(ListChangedType.Reset, -1);
         }
         public PropertyDescriptor SortProperty
         {
