@@ -73,6 +73,9 @@ namespace Quavito.Eva.Core
 			// that was already disposed.
 			if (_application != null)
 			{
+				// The external service may still be shared with live callers, so it is detached
+				// before local clearing and left untouched here.
+				_cacheService = null;
 				Dispose();
 			}
 			GC.SuppressFinalize(this);
