@@ -32,9 +32,11 @@ namespace Quavito.Eva.Core.Formatters
 		private string GetResourceId(object value)
 		{
 			string resourceId = null;
-			// The attributes are read from the value's enum type, so one EnumName resource applies
-			// to every member of that enum.
-			foreach (Attribute attr in value.GetType().GetCustomAttributes(false))
+			// The attributes are read from the enum member's field, so each member may carry its own
+			// EnumName resource.
+			string memberName = Enum.GetName(MetaField.Type, value);
+			System.Reflection.FieldInfo memberField = memberName == null ? null : MetaField.Type.GetField(memberName);
+			foreach (Attribute attr in (memberField == null ? new object[0] : memberField.GetCustomAttributes(false)))
 			{
 				Attributes.ResourceAttribute res = attr as Attributes.ResourceAttribute;
 				if (res != null && res.Name == "EnumName")
