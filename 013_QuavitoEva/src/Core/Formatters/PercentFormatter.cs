@@ -13,7 +13,7 @@ namespace Quavito.Eva.Core.Formatters
 			
 			if (value != null)
 			{
-				decimal fraction = (decimal)value;
+				decimal fraction = Convert.ToDecimal(value);
 				fraction *= 100;
 				formattedValue = fraction.ToString(DisplayFormatString);
 			}
