@@ -124,11 +124,11 @@ namespace Quavito.Eva.Core
 		}
 
 		/// <summary>
-		/// These read the backing field, not the lazy MetaField property, so a method only named by
-		/// its attribute still counts as a class method until MetaField is read.
+		/// These read the lazy MetaField property, so a method named by its attribute counts as a
+		/// field method once the class has that field.
 		/// </summary>
-		public bool IsClassMethod { get { return _metaField==null; } }
-		public bool IsFieldMethod { get { return _metaField!=null; } }
+		public bool IsClassMethod { get { return MetaField==null; } }
+		public bool IsFieldMethod { get { return MetaField!=null; } }
 
 		#endregion
 
