@@ -72,7 +72,14 @@ namespace Quavito.Eva.Core
 
 				if(field == null && MetaClass.BaseClass != null)
 				{
-					field = MetaClass.BaseClass.MetaFields[name];
+					try
+					{
+						field = MetaClass.BaseClass.MetaFields[name];
+					}
+					catch(ArgumentException)
+					{
+						field = null;
+					}
 				}
 
 				if(field == null && MetaClass.Interfaces.Length > 0)
@@ -80,7 +87,14 @@ namespace Quavito.Eva.Core
 					for(int i =0 ; i < MetaClass.Interfaces.Length ; i++)
 					{
 						IMetaClass metaClass = MetaClass.Interfaces[i];
-						field = metaClass.MetaFields[name];
+						try
+						{
+							field = metaClass.MetaFields[name];
+						}
+						catch(ArgumentException)
+						{
+							field = null;
+						}
 						if(field != null)
 							break;
 					}
