@@ -45,6 +45,7 @@ namespace Quavito.Eva.Core.Persistence.Caching
 						GomaTrace.WriteLine(field.Context, "Use index on field: " + field.Name,GomaTrace.AdapterAccessTag );
 				
 					instances = index.CheckIndex(_hashtableOfCachedData, value);
+					_cacheIndicesLoaded = true;
 					if (instances == null)
 						instances = new ArrayList();
 					indexUsed = true;
@@ -129,8 +130,9 @@ namespace Quavito.Eva.Core.Persistence.Caching
 				bool entry = false;
 				if (op != null)
 				{
-					PossibleLookupColumns(op.RightSide, op.OperatorType, criterions);
-					PossibleLookupColumns(op.LeftSide, op.OperatorType, criterions); 
+					OperatorType type = prevType == OperatorType.And ? op.OperatorType : prevType;
+					PossibleLookupColumns(op.RightSide, type, criterions);
+					PossibleLookupColumns(op.LeftSide, type, criterions); 
 				}
 				else if (prevType == OperatorType.And)
 				{
