@@ -76,6 +76,7 @@ namespace Quavito.Eva.Core.Persistence {
 			}
 			method.Invoke(data.Instance, null);
 		    }catch(System.Reflection.TargetInvocationException e) {
+			data.Context.Transaction.ForceRollback();
 			if (e.InnerException != null) {
 			    ExceptionServices.SetInnerStackTrace(e);
 			    throw e.InnerException;
