@@ -417,6 +417,7 @@ namespace Quavito.Eva.Core.Persistence
                 {
                     _changeSet = null;
                     _changedDataMap.Clear();
+                    _notAddedToChangeMap.Clear();
                     _currentTransaction = null;
                     _dbTransactionRunning = false;
                     _currentChangedData = null;
@@ -478,6 +479,7 @@ namespace Quavito.Eva.Core.Persistence
                 {
                     _changeSet = null;
                     _changedDataMap.Clear();
+                    _notAddedToChangeMap.Clear();
                     _currentChangedData = null;
                     _currentTransaction = null;
                     _dbTransactionRunning = false;
