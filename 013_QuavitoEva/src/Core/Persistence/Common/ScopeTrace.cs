@@ -64,12 +64,12 @@ namespace Quavito.Eva.Core.Persistence.Common
         /// </summary>
         public void Dispose()
         {
-            // Dispose after Exit does nothing; without Exit it unindents and writes the scope name
-            // in the Error category.
+            // Dispose after Exit does nothing; without Exit it unindents and writes the exit trace
+            // for the scope name.
             if (doTrace_)
             {
                 Trace.Unindent();
-                GomaTrace.WriteError(scopeName_);
+                GomaTrace.WriteExit(scopeName_);
                 Trace.Flush();
             }
         }
