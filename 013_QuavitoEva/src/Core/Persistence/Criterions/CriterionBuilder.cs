@@ -94,7 +94,8 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 			}
 			// With no sort order given, the Oid field is added as an ascending sort so that pages
 			// come out in a fixed order.
-			if (additionalBuilder.Length == 0 && baseQuery.PageSize > 0)
+			if (additionalBuilder.Length == 0 && baseQuery.PageSize > 0
+				&& baseQuery.QueryFunctionType == QueryFunctionType.Query && baseQuery is Query)
 			{
 				Query query = baseQuery as Query;
 				query.OrderByFields.AddOrderBy(query.MetaClass.OidField.Name, SortType.Ascending);
