@@ -29,6 +29,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 				throw new Quavito.Services.Exceptions.Exception(ExceptionType.General, "Column not set");
 			}
 		
+			_regex = null;
 			_criterionValue = (string)row[_column];
 		}
 
@@ -213,11 +214,11 @@ namespace Quavito.Eva.Core.Persistence.Criterions
             
             if (_regex == null)
             {
-                string pattern = Value.Replace("%", ".*");				
+                string pattern = System.Text.RegularExpressions.Regex.Escape(Value).Replace("%", ".*");				
                 pattern = pattern.Replace("_", ".");
-                // The regex is anchored only at the start, so "ab%" matches "abc" and "ab" also
-                // matches "abx".
-                _regex = new System.Text.RegularExpressions.Regex("^" + pattern);
+                // The regex is anchored at both ends, so "ab%" matches "abc" but "ab" does not
+                // match "abx".
+                _regex = new System.Text.RegularExpressions.Regex("^" + pattern + "$");
             }
             
             bool result = _regex.IsMatch(dataValueString);
