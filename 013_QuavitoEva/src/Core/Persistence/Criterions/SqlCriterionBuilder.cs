@@ -73,7 +73,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 			{
 				case OperatorType.Not :
 					Builder.Append(" NOT ");
-					op.LeftSide.AcceptBuilder(this);
+					AcceptGrouped(op.LeftSide, true);
 					break;
 				case OperatorType.Or :
 					op.LeftSide.AcceptBuilder(this);
@@ -81,9 +81,9 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 					op.RightSide.AcceptBuilder(this);
 					break;
 				case OperatorType.And :
-					op.LeftSide.AcceptBuilder(this);
+					AcceptGrouped(op.LeftSide, false);
 					Builder.Append(" AND ");
-					op.RightSide.AcceptBuilder(this);
+					AcceptGrouped(op.RightSide, false);
 					break;
 				case OperatorType.Brace :
 					Builder.Append("(");
@@ -94,6 +94,22 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 					Builder.Append(" invalid operator ");
 					break;
 			}
+		}
+
+
+		/// <summary>
+		/// Writes an operand in parentheses when it is an unbraced Or (or, with groupAnd, an And),
+		/// so SQL precedence cannot regroup it against the tree.
+		/// </summary>
+		private void AcceptGrouped(QueryElement operand, bool groupAnd)
+		{
+			CriterionOperator inner = operand as CriterionOperator;
+			bool group = inner != null && (inner.OperatorType == OperatorType.Or || (groupAnd && inner.OperatorType == OperatorType.And));
+			if (group)
+				Builder.Append("(");
+			operand.AcceptBuilder(this);
+			if (group)
+				Builder.Append(")");
 		}
 
 
@@ -422,7 +438,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 							break;
 
 						case System.TypeCode.Decimal :
-							Builder.Append(System.Convert.ToDecimal(criterionValue, CultureInfo.CurrentCulture).ToString(CultureInfo.CurrentCulture));
+							Builder.Append(System.Convert.ToDecimal(criterionValue, CultureInfo.CurrentCulture).ToString(CultureInfo.InvariantCulture));
 							break;
 
 						case System.TypeCode.Int16 :
