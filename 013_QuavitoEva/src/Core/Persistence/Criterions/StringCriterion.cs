@@ -118,10 +118,15 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 				return (Value == null);
 			}
 
+			if (Value == null)
+			{
+				return false;
+			}
+
 			// Here '?' maps to "." and '_' stays a plain character, and the regex is not anchored,
 			// so a match anywhere in the string counts.
-			string pattern = Value.Replace("%", ".*");				
-			pattern = pattern.Replace("?", ".");				
+			string pattern = Regex.Escape(Value).Replace("%", ".*");				
+			pattern = pattern.Replace("\\?", ".");				
 
 			return Regex.IsMatch(dataValueString, pattern);
 		} 
