@@ -68,7 +68,7 @@ namespace Quavito.Eva.Core.Persistence
                     embeddingContainer.References.Attach(child_metaReference);
                     // The target class is told about the reference so it can be found from the
                     // other side.
-                    if (ownRelationship.FirstClass == metaClass) //is the embedded object
+                    if (ownRelationship.FirstClass == embeddedItem) //is the embedded object
                     {
                         this.Context.AddUnidirectionalReference(ownRelationship.SecondClass, child_metaReference);
                     }
