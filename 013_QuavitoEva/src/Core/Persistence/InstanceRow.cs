@@ -660,12 +660,27 @@ namespace Quavito.Eva.Core.Persistence
 
             if (DataState == DataState.Deleted)
             {
+                if (wrEvent != null)
+                {
+                    wrEvent.Dispose();
+                }
                 throw new Quavito.Services.Exceptions.Exception(ExceptionType.LOGIC, "Access deleted data");
             }
 
             if (IsCached == false)
             {
-                ValidateCached();
+                try
+                {
+                    ValidateCached();
+                }
+                catch
+                {
+                    if (wrEvent != null)
+                    {
+                        wrEvent.Dispose();
+                    }
+                    throw;
+                }
             }
 
 
