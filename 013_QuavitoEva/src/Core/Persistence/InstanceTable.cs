@@ -19,7 +19,7 @@ namespace Quavito.Eva.Core.Persistence
 		private readonly Columns _columns = new Columns();
 		private readonly QueryElement keyClause_ = null;
 		private readonly Column primaryKey_;
-		private Criterion _reloadCriterion;
+		private QueryElement _reloadCriterion;
 		private Query _reloadQuery;
 
 		/// <summary>
@@ -171,7 +171,13 @@ namespace Quavito.Eva.Core.Persistence
 					if( !MarkerType.IsStandardMark( row[lfd.Column] ) && (bool)row[lfd.Column] )
 					{
 						reloadQuery = new Query( metaClass_, row );
-						reloadQuery.Criterion = reloadQuery.Field( primaryKey_.Name ) == row[primaryKey_];
+						QueryElement keyCriterion = null;
+						foreach( Column col in _columns )
+						{
+							if( col.PrimaryKey )
+								keyCriterion &= reloadQuery.Field( col.Name ) == row[col];
+						}
+						reloadQuery.Criterion = keyCriterion;
 					}
 				}
 			}
@@ -181,13 +187,25 @@ namespace Quavito.Eva.Core.Persistence
 				// changes per call, so concurrent reloads would share one criterion.
 				if( _reloadQuery == null )
 				{
-					_reloadCriterion = new Criterion( primaryKey_ );
-					_reloadCriterion.CriterionType = CriterionType.Equal;
+					QueryElement reloadClause = null;
+					foreach( Column col in _columns )
+					{
+						if( col.PrimaryKey )
+						{
+							Criterion keyEquals = new Criterion( col );
+							keyEquals.CriterionType = CriterionType.Equal;
+							if( reloadClause == null )
+								reloadClause = keyEquals;
+							else
+								reloadClause &= keyEquals;
+						}
+					}
+					_reloadCriterion = reloadClause;
 
 					_reloadQuery = new Query( metaClass_, QueryStateType.All );
 					_reloadQuery.Criterion = _reloadCriterion;
 				}
-				_reloadCriterion.Value = row[primaryKey_];
+				_reloadCriterion.SetValues( row );
 				reloadQuery = _reloadQuery;
 			}
 
