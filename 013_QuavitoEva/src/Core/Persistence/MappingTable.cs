@@ -223,8 +223,8 @@ namespace Quavito.Eva.Core.Persistence
             {
                 values = new object[] {OidValue, data.OidValue};
             }
-            // The id is the two oids' strings concatenated with no separator. For example, oids 12
-            // and 3 give "123", which is the same id as oids 1 and 23.
+            // The id is the two oids' strings, each prefixed with its length, so different pairs
+            // give different ids.
             string id = GetID(values);
             MappingRow row = this.knownRows_[id] as MappingRow;
             if (row == null)
@@ -392,7 +392,8 @@ namespace Quavito.Eva.Core.Persistence
             StringBuilder builder = new StringBuilder(64);
             foreach (object obj in values)
             {
-                builder.Append(obj.ToString());
+                string text = obj.ToString();
+                builder.Append(text.Length).Append(':').Append(text);
             }
             return builder.ToString();
         }
