@@ -553,8 +553,8 @@ namespace Quavito.Eva.Core.Persistence
 						// dont check the database for the object
 						// create a new one an add it to cache and the loaded data lookup table
 						// This improves the performance when the user knowns for sure, that the object has been created/exist!
-						object[] values = new object[table_.Columns.Count];
-						foreach ( Column col in table_.Columns )
+						object[] values = new object[Table.Columns.Count];
+						foreach ( Column col in Table.Columns )
 						{
 							if ( col.PrimaryKey )
 							{
@@ -565,7 +565,7 @@ namespace Quavito.Eva.Core.Persistence
 								values[col.Index] = MarkerType.SimpleMark;
 							}
 						}
-						data = new InstanceRow( table_, values );
+						data = new InstanceRow( Table, values );
 						// do not use XCheckedAdd here, because the data reference must be hold for future use
 						this.Context.CacheManagement.CheckedAdd( data, DataCache );
 						AddLoadedData(data);
@@ -574,7 +574,7 @@ namespace Quavito.Eva.Core.Persistence
 					else
 					{
 						// check the database for the object
-						Criterion criterion = new Criterion(table_.PrimaryKey);
+						Criterion criterion = new Criterion(Table.PrimaryKey);
 
 						Query query = CreateQuery();
 						query.Criterion = (criterion == oid);
@@ -913,9 +913,10 @@ namespace Quavito.Eva.Core.Persistence
 			// Look for the {VirtualSub,PersistentClass} attribute class level.
 			foreach (Attribute attribute in _type.GetCustomAttributes(false))
 			{
-				persistentVirtualSubClassAttribute_ = attribute as PersistentVirtualSubClassAttribute;
-				if (persistentVirtualSubClassAttribute_ != null)
+				PersistentVirtualSubClassAttribute virtualSubClassAttribute = attribute as PersistentVirtualSubClassAttribute;
+				if (virtualSubClassAttribute != null)
 				{
+					persistentVirtualSubClassAttribute_ = virtualSubClassAttribute;
 					// A virtual subclass shares the base class's table, fields, OID, generator and
 					// cache strategy through _virtualBaseClassParent. The base table is switched
 					// over to this meta class.
@@ -1482,7 +1483,7 @@ namespace Quavito.Eva.Core.Persistence
 		private void SetConcurrencyMode()
 		{
 			// we should not modify the original so get a copy!
-			_concurrencyMode = _classInfo.ConcurrencyMode;
+			_concurrencyMode = _virtualBaseClassParent != null ? _virtualBaseClassParent.ConcurrencyMode : _classInfo.ConcurrencyMode;
 
 			switch(_concurrencyMode)
 			{
