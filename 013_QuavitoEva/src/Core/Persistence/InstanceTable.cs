@@ -168,7 +168,7 @@ namespace Quavito.Eva.Core.Persistence
 			{
 				foreach( MetaField lfd in metaClass_.LogicalDeleteFields )
 				{
-					if( !MarkerType.IsStandardMark( row[lfd.Column] ) && (bool)row[lfd.Column] )
+					if( !MarkerType.IsStandardMark( row[lfd.Column] ) && row[lfd.Column] is bool && (bool)row[lfd.Column] )
 					{
 						reloadQuery = new Query( metaClass_, row );
 						QueryElement keyCriterion = null;

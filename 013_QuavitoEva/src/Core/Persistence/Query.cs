@@ -116,9 +116,12 @@ namespace Quavito.Eva.Core.Persistence {
         /// same as not deleted. This path ignores the search type.
         /// </summary>
         private void EvalLogicalDeleted4ReloadQuery() {
+            if (_deleteFieldsCriterionEvaluated) {
+                return;
+            }
             bool flag;
             foreach (MetaField metaField in MetaClass.LogicalDeleteFields) {
-                flag = (bool)_reloadRow[metaField.Column];
+                flag = _reloadRow[metaField.Column] is bool && (bool)_reloadRow[metaField.Column];
                 if (flag) {
                     _deleteFieldsCriterion &= Field(metaField) == flag;
                 } else {
