@@ -479,7 +479,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 							{
 							Data otherData = otherMetaClass.GetData(relationInstance);
 							EvalDeleted (otherData, addNotChangedReference, true, data);
-							if (!addNotChangedReference)
+							if (!addNotChangedReference && null != otherMember)
 								{
 								if(GomaTrace.ChangeLogDeletorSwitch.TraceVerbose)
 									{
