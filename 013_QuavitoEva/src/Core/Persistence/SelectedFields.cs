@@ -119,8 +119,9 @@ namespace Quavito.Eva.Core.Persistence {
     }
 
     public void CopyTo(SelectedFields selectedFields) {
-      // Copies only the names; the target keeps its evaluation state until its next change.
+      // Copies only the names; the target is re-evaluated on its next use.
       selectedFields._selectedFields = (Hashtable) _selectedFields.Clone();
+      selectedFields.ResetState();
     }
 
     public void RemoveAllFields() {
