@@ -232,7 +232,7 @@ namespace Quavito.Eva.Core.Persistence
 			// Checks the default context first, then every attached context; any open transaction
 			// blocks the close.
 			bool running = false;
-			if (_defaultContext.Transaction != null)
+			if (_defaultContext != null && _defaultContext.Transaction != null)
 			{
 				running = true;
 			}
@@ -277,7 +277,10 @@ namespace Quavito.Eva.Core.Persistence
 
 			// Only the default context is detached; contexts made with CreateContext stay
 			// attached.
-			_contexts.Detach(_defaultContext);
+			if (_defaultContext != null)
+			{
+				_contexts.Detach(_defaultContext);
+			}
 			_defaultContext = null;
 		}
 
@@ -509,8 +512,8 @@ namespace Quavito.Eva.Core.Persistence
 						);
 				}
 
-				_dbTransactionRunning = true;
 				_connection.BeginTransaction(readOnly);
+				_dbTransactionRunning = true;
 			}
 		}
 
