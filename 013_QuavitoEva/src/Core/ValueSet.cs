@@ -96,7 +96,7 @@ namespace Quavito.Eva.Core
 		{
 			// The clone keeps the application and type and copies the members, so the same type
 			// check applies to later inserts.
-			ValueSet clone = new ValueSet(this.Application, this.Type);
+			ValueSet clone = (this.Application == null) ? new ValueSet(this.Type) : new ValueSet(this.Application, this.Type);
 			clone.InsertRange(this);
 			return clone;
 		}
