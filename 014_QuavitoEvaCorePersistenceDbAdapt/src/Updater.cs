@@ -58,13 +58,14 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 				sb.Append(_table.Name);
 				sb.Append(" SET ");
 
+				_sqlCommand.Parameters.Clear();
 				HostVariableContainer hostVariables = new HostVariableContainer (_sqlCommand);
 				IHostVariableContainer hVars = hostVariables;
 				bool first = true;
 				foreach (Column column in _table.Columns)
 				{
 					// At most one column can match, so the SET list has one entry; if it is
-					// unmodified the statement has an empty SET list.
+					// unmodified no statement is sent.
 					if (Object.ReferenceEquals(column, columnToBeUpdated) && row.IsModified(column))
 					{
 						if (!first)
@@ -76,6 +77,12 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 						sb.Append(CreateHostVariable(hVars, column, row));
 						first = false;
 					}
+				}
+
+				if (first)
+				{
+					// Do not write dataset back, if nothing has been changed
+					return 1;
 				}
 
 				sb.Append(" ");
