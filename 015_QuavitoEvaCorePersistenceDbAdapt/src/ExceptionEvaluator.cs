@@ -32,14 +32,14 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.MsSql
 			MetaClass currentClass = null;
 			using ( ScopeTrace scopeTrace = new ScopeTrace( AdapterTraces.Adapter.TraceVerbose, AdapterTraces.Adapter.Category + "ConvertToGOMAException(SqlException, IRow, string)" ) )
 			{
-				// Branches on the error severity class, not on the error number, so every error of
-				// class 14 counts as a unique violation and every error of class 16 as a missing
-				// mandatory value.
-				byte dbExceptionNumber = sqlexception.Class;
+				// Branches on the SQL Server error number: 2627 and 2601 count as a unique violation
+				// and 515 as a missing mandatory value.
+				int dbExceptionNumber = sqlexception.Number;
 				switch ( dbExceptionNumber )
 				{
 					// constraint violation...
-					case 14:
+					case 2627:
+					case 2601:
 						pex = new Quavito.Eva.Core.Persistence.Exception( "Unique violation., " + sqlexception.Message + " (" + command + ")", sqlexception );
 						pex.Number = ExceptionNumber.UniqueViolation;
 						// The constraints are taken from the class of the first column that has a
@@ -69,7 +69,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.MsSql
 						break;
 
 						// missing mandatory field value...
-					case 16:
+					case 515:
 						pex = new Quavito.Eva.Core.Persistence.Exception( sqlexception.Message + " (" + command + ")", sqlexception );
 						pex.Number = ExceptionNumber.MissingMandatoryField;
 						foreach ( Column c in currentRow.Columns() )
