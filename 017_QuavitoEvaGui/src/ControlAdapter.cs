@@ -233,7 +233,7 @@ namespace Quavito.Eva.Gui
 		{
 			// Set before posting, so the LostFocus that the synthetic click can cause is ignored
 			// until GotFocus clears the flag.
-			_focusing = true;
+			_focusing = !control.Focused;
 			// Focus is moved by a posted click rather than by Control.Focus, so the control
 			// handles it as a normal mouse press once the queue is pumped.
 			PostMessage(control.Handle, WM_LBUTTONDOWN, 0, 0);
@@ -601,8 +601,11 @@ namespace Quavito.Eva.Gui
 				}
 				_infoBox = new ControlErrorBox(this);
 				_infoBox.Text = text.ToString();
-				Control.BackColor = StyleController.ErrorBackColor;
-				Control.ForeColor = StyleController.ErrorForeColor;
+				if (!IgnoreStyleController)
+				{
+					Control.BackColor = StyleController.ErrorBackColor;
+					Control.ForeColor = StyleController.ErrorForeColor;
+				}
 			}
 			else if (HasWarnings)
 			{
@@ -620,8 +623,11 @@ namespace Quavito.Eva.Gui
 				}
 				_infoBox = new ControlWarningBox(this);
 				_infoBox.Text = text.ToString();
-				Control.BackColor = StyleController.WarningBackColor;
-				Control.ForeColor = StyleController.WarningForeColor;
+				if (!IgnoreStyleController)
+				{
+					Control.BackColor = StyleController.WarningBackColor;
+					Control.ForeColor = StyleController.WarningForeColor;
+				}
 			}
 			else if (HasInfos)
 			{
@@ -642,7 +648,7 @@ namespace Quavito.Eva.Gui
 			}
 			// Infos leave colours at default, so this reset covers both the info case and no
 			// messages.
-			if ((!HasErrors) && (!HasWarnings))
+			if (!IgnoreStyleController && (!HasErrors) && (!HasWarnings))
 			{
 				// full reset
 				Control.BackColor = StyleController.DefaultBackColor;
