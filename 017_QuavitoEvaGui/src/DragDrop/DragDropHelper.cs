@@ -321,7 +321,8 @@ namespace Quavito.Eva.Gui.DragDrop
 				ContextMenu menu = GetContextMenu(data);
 				_menuData = data;
 				// GetContextMenu returns null when the matrix offers no effect.
-				menu.Show(_adapter.Control, data.ClickPosition);
+				if (menu != null)
+					menu.Show(_adapter.Control, data.ClickPosition);
 				return;
 			}
 			// Otherwise the effect already set by CanDrop during DragOver decides the action.
@@ -535,7 +536,7 @@ namespace Quavito.Eva.Gui.DragDrop
 		{
 			DragDropEffects possibleEffect = DragDropEffects.None;
 			// only allow remove same relationships in the same view (DragDropHelper)
-			if (this.Adapter != data.SourceDragDropHelper.Adapter)
+			if (this.Adapter == data.SourceDragDropHelper.Adapter)
 			{
 				if ((wantedEffect == DragDropEffects.Move) || (wantedEffect == (DragDropEffects.Scroll | DragDropEffects.Move | DragDropEffects.Copy)))
 					possibleEffect = DragDropEffects.Move;
