@@ -98,6 +98,10 @@ namespace Quavito.Eva.Gui
 			// Resolved only on activation, so MetaField and MetaClass are null while deactivated;
 			// the name alone is kept in between.
 			_metaField = InternalGetMetaField();
+			if (_metaField == null)
+			{
+				return;
+			}
 			switch (RefreshType)
 			{
                 case Quavito.Eva.Gui.RefreshType.FieldChange:
@@ -123,6 +127,11 @@ namespace Quavito.Eva.Gui
 		/// <override />
 		protected override void OnDeactivate()
 		{
+			if (_metaField == null)
+			{
+				base.OnDeactivate();
+				return;
+			}
 			// Must mirror the subscriptions made in OnActivate exactly; it runs before _metaField
 			// is cleared because the handlers are removed through MetaField.
 			switch (RefreshType)
