@@ -388,9 +388,9 @@ namespace Quavito.Eva.Gui.Utilities {
 				// Usually a SQLException occurs if the server restarts.
 				BindingAdapter adapter = e.Adapter as BindingAdapter;
 
-				// Only the first detected disconnect starts the retry cycle; later ones while
-				// _application is set just mark the exception handled.
-				if( _application == null ) {
+				// Only a disconnect detected while no retry cycle is running starts one; later ones
+				// during a running cycle just mark the exception handled.
+				if( _application == null || _uiTimer == null || !_uiTimer.Enabled ) {
 
 					_application = adapter.Application;
 
