@@ -221,7 +221,7 @@ namespace Quavito.Eva.Gui
 		{
 			base.OnDataChanged();
 			// new data instance?
-			if (IsMandatoryMessageField(MetaField, DataInstance))
+			if (IsMandatoryMessageField(MetaField))
 			{
 				// reset?
 				if (Messages.Contains(MandatoryMessage) && !IsEmpty)
