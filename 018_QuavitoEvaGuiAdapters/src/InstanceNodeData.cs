@@ -265,6 +265,10 @@ namespace Quavito.Eva.Gui.Adapters
 
 					IReadSet instances = (IReadSet)_structureField.GetValue(Instance);
 					Set nodes = new Set();
+					if(forceRecreation)
+					{
+						TreeNode.Nodes.Clear();
+					}
 					// On forced recreation the existing set stays empty, so every current instance
 					// counts as added.
 					if(!forceRecreation)
