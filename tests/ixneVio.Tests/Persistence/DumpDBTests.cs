@@ -50,5 +50,28 @@ namespace ixneVio.Tests.Persistence
 				Assert.Equal(1L, Scalar(conn, "SELECT count(*) FROM Node WHERE Name IS NULL AND Level = 1"));
 			}
 		}
+
+		[Fact]
+		public void DumpOfAnAutoincrementTableLoadsBack()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "dump" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string file = Path.Combine(dir, "db.db3");
+			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file + ";New=True;Compress=True;Version=3"))
+			{
+				conn.Open();
+				IDbCommand cmd = conn.CreateCommand();
+				cmd.CommandText = "CREATE TABLE Log (Id INTEGER PRIMARY KEY AUTOINCREMENT, Text VARCHAR(50));"
+					+ "INSERT INTO Log (Text) VALUES ('a');INSERT INTO Log (Text) VALUES ('b')";
+				cmd.ExecuteNonQuery();
+
+				new DumpDB(DumpDB.DatabaseType.SQLite, null, file, null, null).WriteDump(dir);
+				cmd.CommandText = "DELETE FROM Log";
+				cmd.ExecuteNonQuery();
+				new DumpDB(DumpDB.DatabaseType.SQLite, null, file, null, null).WriteDumpToSQLiteDB(dir);
+
+				Assert.Equal("a,b", Scalar(conn, "SELECT group_concat(Text) FROM Log"));
+			}
+		}
 	}
 }
