@@ -269,6 +269,41 @@ namespace ixneVio.Tests.Engine
 				Assert.Equal(ProcessingState.SuccessfullyDone, pe.ProcessInstance.State);
 		}
 
+		static void Zip(string file, bool stored, params string[] names)
+		{
+			using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(file)))
+			{
+				byte[] edi = System.Text.Encoding.ASCII.GetBytes(EdifactTests.Edi);
+				foreach (string name in names)
+				{
+					ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(name);
+					if (stored)
+						entry.CompressionMethod = ICSharpCode.SharpZipLib.Zip.CompressionMethod.Stored;
+					zip.PutNextEntry(entry);
+					zip.Write(edi, 0, edi.Length);
+				}
+			}
+		}
+
+		[Fact]
+		public void ZipsWithAStoredEntryOrWithTwoEntriesAreReceived()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N"));
+			Node node;
+			Application app = Setup(dir, out node);
+			Zip(Path.Combine(dir, "in", "stored.edi"), true, "order.edi");
+			Zip(Path.Combine(dir, "in", "two.edi"), false, "a.edi", "b.edi");
+			long packed = new FileInfo(Path.Combine(dir, "in", "two.edi")).Length;
+			Run(app, node);
+
+			// The stored entry is unpacked under its own name; the archive of two entries is
+			// kept as it came.
+			Assert.Equal(new string[0], Directory.GetFiles(Path.Combine(dir, "in")));
+			using (app.ReadTransaction())
+				Assert.Equal(new string[] { "order.edi " + EdifactTests.Edi.Length, "two.edi " + packed },
+					app.CreateQuery(typeof(Attachment)).Execute().Cast<Attachment>().Select(a => a.Filename + " " + a.Size).OrderBy(a => a));
+		}
+
 		[Fact]
 		public void DocumentsOfTwoInterchangesFromTwoSendersLeaveInTwoEnvelopes()
 		{
