@@ -16,6 +16,21 @@ namespace ixneVio.Tests.Engine
 		[MapListType(typeof(LINE))] public ArrayList LINE;
 	}
 
+	public class Order : IMapObjectRoot, IMapObjectItem
+	{
+		public string Id;
+		[MapIgnore(Ignore = false, Scope = MapIgnoreScope.OnRead)] public HEAD NOTE;
+		[MapTrigger] public HEAD HEAD;
+		[MapListType(typeof(LINE))] public ArrayList LINE;
+	}
+
+	public class KV_LINE : MapObjectItem { [MapTrigger, MapExternalName("0100")] public string Article; [MapExternalName("0101")] public string Quantity; }
+	public class KV_ORDER : IMapObjectRoot, IMapObjectItem
+	{
+		[MapExternalName("0002")] public string Sender;
+		[MapListType(typeof(KV_LINE))] public ArrayList LINE;
+	}
+
 	public class FlatFileTests
 	{
 		static string Write(IObjectWriter writer, MapObjectDocument doc)
@@ -54,6 +69,42 @@ namespace ixneVio.Tests.Engine
 			Invoice invoice = (Invoice)Read(new XmlObjectReader(), xml).Root.Instance;
 			Assert.Equal("20200131", invoice.HEAD.Date);
 			Assert.Equal(12, ((LINE)invoice.LINE[1]).Quantity);
+		}
+
+		[Fact]
+		public void EveryDocumentOfAFileKeepsItsFirstRecord()
+		{
+			SDFObjectReaderEx reader = new SDFObjectReaderEx();
+			reader.SeperatorType = SdfSeperator.Semicolon;
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("HEAD;INV1;20200131\nLINE;A1;5\nHEAD;INV2;20200201\nLINE;B2;12\n")), Encoding.ASCII);
+			Assert.Equal("INV1", ((Order)((MapObjectDocument)reader.ReadNextObject(typeof(Order))).Root.Instance).HEAD.Number);
+			Order second = (Order)((MapObjectDocument)reader.ReadNextObject(typeof(Order))).Root.Instance;
+			Assert.Equal("INV2", second.HEAD.Number);
+			Assert.Equal(12, ((LINE)second.LINE[0]).Quantity);
+		}
+
+		[Fact]
+		public void XmlWithoutWhitespaceIsReadWhole()
+		{
+			XmlObjectReader reader = new XmlObjectReader();
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("<?xml version=\"1.0\"?><Order Id=\"7\"><NOTE Number=\"X\" /><HEAD Number=\"INV1\" /><LINE Article=\"A1\" Quantity=\"5\" /></Order>")), Encoding.ASCII);
+			Order order = (Order)((MapObjectDocument)reader.ReadNextObject(typeof(Order))).Root.Instance;
+			Assert.Equal("7", order.Id);
+			Assert.Null(order.NOTE);
+			Assert.Equal("INV1", order.HEAD.Number);
+			Assert.Single(order.LINE);
+		}
+
+		[Fact]
+		public void KeyValueMessagesKeepTheirOwnFields()
+		{
+			ediBoxInhouseObjectReader reader = new ediBoxInhouseObjectReader();
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("0002S1\n0100A1\n01015\n0001\n0002S2\n0100B2\n")), Encoding.ASCII);
+			KV_ORDER first = (KV_ORDER)((MapObjectDocument)reader.ReadNextObject(typeof(KV_ORDER))).Root.Instance;
+			KV_ORDER second = (KV_ORDER)((MapObjectDocument)reader.ReadNextObject()).Root.Instance;
+			Assert.Equal("S1", first.Sender);
+			Assert.Equal("S2", second.Sender);
+			Assert.Equal("B2", ((KV_LINE)second.LINE[0]).Article);
 		}
 
 		static MapObjectDocument Invoice(int quantity)
