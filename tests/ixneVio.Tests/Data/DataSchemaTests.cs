@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Finisar.SQLite;
+using ixneVio.Api;
 using ixneVio.Data;
 using Quavito.Eva.Core;
 using Quavito.Eva.Core.Persistence;
@@ -176,6 +178,121 @@ namespace ixneVio.Tests.Data
 							Assert.True(value is byte[] ? Convert.ToBase64String((byte[])value) == "AQID" : Equals(written[f.Name], value), type.Name + "." + f.Name);
 					}
 				}
+		}
+
+		private static Node NewNode(Application app)
+		{
+			Node node = (Node)app.CreateInstance(typeof(Node));
+			node.Name = "N";
+			return node;
+		}
+
+		[Fact]
+		public void AnAcceptedArticleDetailStaysAcceptedWhenItIsCommitted()
+		{
+			string cs = NewDatabase();
+			Application app = Open(cs);
+			ArticleDetail detail;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Partner partner = NewNode(app).CreatePartner(PartnerType.TradingPartner);
+				partner.Name = "P";
+				Article article = partner.MainLocation.CreateArticle();
+				article.ArticleNumber = "1";
+				detail = article.CreateDetail();
+				tx.Commit();
+			}
+			Guid oid;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				detail.BackendAccepted = true;
+				detail.BackendAcceptedTime = DateTime.Now;
+				oid = detail.Oid;
+				tx.Commit();
+			}
+			Application other = Open(cs);
+			using (other.ReadTransaction())
+				Assert.True(((ArticleDetail)other.FindObject(typeof(ArticleDetail), oid)).BackendAccepted);
+		}
+
+		[Fact]
+		public void AddressViewsOpenOnAnAddressWithoutUri()
+		{
+			Application app = Open(NewDatabase());
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Partner partner = NewNode(app).CreatePartner(PartnerType.TradingPartner);
+				foreach (AddressType type in new AddressType[] { AddressType.EMail, AddressType.EdiInt, AddressType.EdifactUNB, AddressType.CustomInterchange,
+					AddressType.Harddisk, AddressType.Http, AddressType.Ftp, AddressType.AnsiX12ISA })
+				{
+					AddressBase address = partner.CreateAddress(type);
+					address.Uri = null;
+					Assert.True(address.AddressView != null, type.ToString());
+				}
+			}
+		}
+
+		[Fact]
+		public void ANewDocumentAfterADeletedOneTakesAnUnusedSequenceNumber()
+		{
+			string cs = NewDatabase();
+			Application app = Open(cs);
+			Interchange interchange;
+			Guid oid;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				MessageBox box = NewNode(app).CreateMessageBox();
+				box.Name = "In";
+				interchange = box.CreateMessage().CreateAttachment().CreateInterchange();
+				for (int i = 0; i < 3; i++)
+					interchange.CreateDocument();
+				oid = interchange.Oid;
+				tx.Commit();
+			}
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				app.DeleteInstance(interchange.Documents[0]);
+				tx.Commit();
+			}
+
+			Application other = Open(cs);
+			using (ITransaction tx = other.WriteTransaction())
+			{
+				Interchange loaded = (Interchange)other.FindObject(typeof(Interchange), oid);
+				List<int> used = new List<int>();
+				foreach (Document document in loaded.Documents)
+					used.Add(document.SequenceNumber);
+				Assert.Equal(2, used.Count);
+				Assert.DoesNotContain(loaded.CreateDocument().SequenceNumber, used);
+			}
+		}
+
+		[Fact]
+		public void DocumentsViewOfAMessageBoxListsTheNewestFirst()
+		{
+			string cs = NewDatabase();
+			Application app = Open(cs);
+			Guid oid;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				MessageBox box = NewNode(app).CreateMessageBox();
+				box.Name = "In";
+				for (int i = 0; i < 4; i++)
+					box.CreateMessage().CreateAttachment().CreateInterchange().CreateDocument();
+				oid = box.Oid;
+				tx.Commit();
+			}
+
+			Application other = Open(cs);
+			using (other.ReadTransaction())
+			{
+				MsgBoxView view = ((MessageBox)other.FindObject(typeof(MessageBox), oid)).MyView;
+				view.ViewType = MsgBoxViewType.Documents;
+				Quavito.Collections.IReadSet documents = view.ListObjects;
+				Assert.Equal(4, documents.Count);
+				for (int i = 1; i < 4; i++)
+					Assert.True(((Document)documents[i - 1]).EntryDate > ((Document)documents[i]).EntryDate);
+			}
 		}
 	}
 }
