@@ -230,6 +230,27 @@ namespace ixneVio.Tests.Client
 		}
 
 		[Fact]
+		public void SaveWritesTheTlsSettingsOfAnHttpReceiveChannel()
+		{
+			MessageBox box = (MessageBox)ClientServer.Find(typeof(MessageBox), "In");
+			HttpReceiveChannel http = Create(n => { CoreChannel c = n.CreateChannel(typeof(HttpReceiveChannel)); c.Name = "https in"; c.MessageBox = box; return (HttpReceiveChannel)c.Channel; });
+			ViewControl vc = ClientServer.Form.ShowObject(http);
+			ClientServer.Field<TabControl>(vc, "_tc").SelectedTab = ClientServer.Field<TabPage>(vc, "_tpTls");
+			CheckEdit useTls = ClientServer.Control<CheckEdit>(vc, "_chkUseTLS");
+			useTls.Focus();
+			// the check box ticked with the space key, the certificate typed in
+			ClientServer.TypeKeys(" ");
+			ClientServer.Type(ClientServer.Control<ButtonEdit>(vc, "_beCertificate"), "server.pfx");
+			ClientServer.Click(Host, "_biSave");
+
+			Assert.Equal("True server.pfx", ClientServer.Saved(typeof(CoreChannel), "https in", c =>
+			{
+				HttpReceiveChannel saved = (HttpReceiveChannel)((CoreChannel)c).Channel;
+				return saved.UseTLS + " " + saved.CertificateFile;
+			}));
+		}
+
+		[Fact]
 		public void NodeViewShowsItsJobDefinitions()
 		{
 			// A client of its own (logged on to the server the shared one started), as the user
