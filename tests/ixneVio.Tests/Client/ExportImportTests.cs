@@ -24,5 +24,24 @@ namespace ixneVio.Tests.Client
 				ClientServer.Execute(typeof(LoadPartnerCommand), node, "TradingPartners");
 			Assert.NotNull(ClientServer.Find(typeof(Partner), "Globex"));
 		}
+
+		[Fact]
+		public void LookupValuesOfACsvFileMakeOneEntryPerValue()
+		{
+			ixneVio.Data.Application app = ClientServer.Form.Context.App;
+			LookupTableValueProvider provider;
+			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
+			{
+				provider = ((Node)app.Node).CreateLookupTableValueProvider();
+				provider.Name = "units csv";
+				tx.Commit();
+			}
+			string file = Path.Combine(Path.GetTempPath(), "ixvalues" + Guid.NewGuid().ToString("N") + ".csv");
+			File.WriteAllText(file, "a;b;PCE;piece\na;b;KGM;kilogram\na;b;PCE;piece\n");
+			using (ClientServer.AnswerDialogs(file))
+				ClientServer.Execute(typeof(LoadLookupValues), provider);
+			using (app.ReadTransaction())
+				Assert.Equal(2, provider.Entries.Count);
+		}
 	}
 }
