@@ -192,6 +192,29 @@ namespace ixneVio.Tests.Gui
 		}
 
 		[Fact]
+		public void AnAdapterThatIgnoresTheStyleControllerKeepsItsColoursWithAMessage()
+		{
+			CustomerControl vc = Show();
+			vc.AgeAdapter.IgnoreStyleController = true;
+			vc.AgeEdit.BackColor = System.Drawing.Color.Khaki;
+			vc.AgeEdit.Text = "200";
+			vc.SaveButton.PerformClick();
+			Assert.Single(vc.AgeAdapter.Messages);
+			Assert.Equal(System.Drawing.Color.Khaki, vc.AgeEdit.BackColor);
+		}
+
+		[Fact]
+		public void MandatoryMessageGoesWhenAnEmptiedFieldIsFilledAgain()
+		{
+			CustomerControl vc = Show();
+			vc.NameAdapter.CommitType = CommitType.Auto;
+			vc.NameEdit.Text = "";
+			Assert.Single(vc.NameAdapter.Messages);
+			vc.NameEdit.Text = "Bob";
+			Assert.Empty(vc.NameAdapter.Messages);
+		}
+
+		[Fact]
 		public void TreeViewAdapterListsObjectsAndTheirRelations()
 		{
 			TreeView tree = new TreeView();
