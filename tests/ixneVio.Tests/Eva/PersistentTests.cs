@@ -128,6 +128,17 @@ namespace ixneVio.Tests.Eva
 		}
 
 		[Fact]
+		public void UnbracketedOrUnderAndOrNotKeepsItsGroupInSql()
+		{
+			Query q = _app.CreateQuery(typeof(Folder));
+			q.Criterion = (q.Field("Name") == "a" | q.Field("Name") == "b") & q.Field("Parent") == null;
+			CriterionBuilder builder = _app.Context.Session.Connection.Builder;
+			Assert.Equal("SELECT Oid, Name, Parent_oid FROM Folder  WHERE (Name = 'a' OR Name = 'b') AND Parent_oid is null ", builder.BuildSelect(q, null));
+			q.Criterion = !(q.Field("Name") == "a" & q.Field("Parent") == null);
+			Assert.Equal("SELECT Oid, Name, Parent_oid FROM Folder  WHERE  NOT (Name = 'a' AND Parent_oid is null )", builder.BuildSelect(q, null));
+		}
+
+		[Fact]
 		public void QueryResultsAndRelationsLoadLazily()
 		{
 			Guid root = Guid.NewGuid(), child = Guid.NewGuid(), tag = Guid.NewGuid();
