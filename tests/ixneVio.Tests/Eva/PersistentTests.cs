@@ -117,6 +117,20 @@ namespace ixneVio.Tests.Eva
 		}
 
 		[Fact]
+		public void LoggingInAgainFiresCommittedOnceAndKeepsTheApplicationInItsSpace()
+		{
+			string cs = _app.ApplicationSpace.DefaultConnectionString;
+			int committed = 0;
+			_app.Committed += delegate { committed++; };
+			_app.Login(cs, "test", Persistence.EvaSqliteTests.Adapter);
+			_app.WriteTransaction().Commit();
+			Assert.Equal(1, committed);
+			_app.Logout();
+			_app.Login(cs, "test", Persistence.EvaSqliteTests.Adapter);
+			Assert.Same(_app, _app.ApplicationSpace.GetApplication(typeof(DbApp)));
+		}
+
+		[Fact]
 		public void CriteriaBecomeSql()
 		{
 			Query q = _app.CreateQuery(typeof(Folder));
