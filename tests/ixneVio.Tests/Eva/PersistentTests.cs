@@ -62,6 +62,32 @@ namespace ixneVio.Tests.Eva
 		public IReadSet Folders { get { return (IReadSet)_data["Folders"]; } }
 	}
 
+	[ManagedClass(Application = typeof(DbApp)), PersistentClass("Shelf", typeof(Quavito.Goma.InstanceTable)), Table("Shelf", typeof(Shelf))]
+	public class Shelf
+	{
+		[DataField] IData _data;
+		private Shelf() {}
+
+		[ManagedField, PersistentField("Oid"), Column("Oid", Oid = true, Mandatory = true)]
+		public int Oid { get { return (int)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[ManagedField, PersistentField("Labels"), Relation("ShelfLabelsLabelShelves", typeof(Label), "Shelf_Label", Association = true, First = true), Relationship(typeof(Label), Relation = true)]
+		public IReadSet Labels { get { return (IReadSet)_data["Labels"]; } }
+	}
+
+	[ManagedClass(Application = typeof(DbApp)), PersistentClass("Label", typeof(Quavito.Goma.InstanceTable)), Table("Label", typeof(Label))]
+	public class Label
+	{
+		[DataField] IData _data;
+		private Label() {}
+
+		[ManagedField, PersistentField("Oid"), Column("Oid", Oid = true, Mandatory = true)]
+		public int Oid { get { return (int)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[ManagedField, PersistentField("Shelves"), Relation("ShelfLabelsLabelShelves", typeof(Shelf), "Shelf_Label", Association = true, Second = true), Relationship(typeof(Shelf), Relation = true)]
+		public IReadSet Shelves { get { return (IReadSet)_data["Shelves"]; } }
+	}
+
 	/// <summary>Persistent classes over the SQLite adapter: the meta model from the attributes, criteria as SQL, loading of query results and relations.</summary>
 	public class PersistentTests : IDisposable
 	{
@@ -188,6 +214,31 @@ namespace ixneVio.Tests.Eva
 				Assert.Equal(tag, ((Tag)r.Tags.Head).Oid);
 				Assert.Same(r, ((Tag)r.Tags.Head).Folders.Head);
 			}
+		}
+
+		[Fact]
+		public void LinksWhoseOidsRunTogetherAreAllStored()
+		{
+			Persistence.EvaSqliteTests.Scalar("Data Source=" + _file + ";New=True;Version=3",
+				"CREATE TABLE Shelf (Oid INTEGER NOT NULL PRIMARY KEY);CREATE TABLE Label (Oid INTEGER NOT NULL PRIMARY KEY);" +
+				"CREATE TABLE Shelf_Label (Shelf_oid INTEGER, Label_oid INTEGER);" +
+				"INSERT INTO Shelf VALUES (1);INSERT INTO Shelf VALUES (12);INSERT INTO Label VALUES (3);INSERT INTO Label VALUES (23);");
+			using (ITransaction tx = _app.WriteTransaction())
+			{
+				IMetaClass mc = _app[typeof(Shelf)];
+				mc.GetData(Find(typeof(Shelf), 1)).Relations["Labels"].Add(Find(typeof(Label), 23));
+				mc.GetData(Find(typeof(Shelf), 12)).Relations["Labels"].Add(Find(typeof(Label), 3));
+				tx.Commit();
+			}
+			Assert.Equal("1-23,12-3", Persistence.EvaSqliteTests.Scalar("Data Source=" + _file + ";Version=3",
+				"SELECT group_concat(Shelf_oid || '-' || Label_oid) FROM (SELECT * FROM Shelf_Label ORDER BY Shelf_oid)"));
+		}
+
+		object Find(Type type, int oid)
+		{
+			Query q = _app.CreateQuery(type);
+			q.Criterion = q.Field("Oid") == oid;
+			return q.Execute().SingleResult;
 		}
 	}
 }
