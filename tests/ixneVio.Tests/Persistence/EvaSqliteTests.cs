@@ -134,5 +134,16 @@ namespace ixneVio.Tests.Persistence
 			}
 			Assert.Equal("d40", Scalar(cs, "SELECT group_concat(Name || Amount) FROM Item WHERE Amount > 2"));
 		}
+
+		[Fact]
+		public void ASessionClosesAgainAndBeforeItConnects()
+		{
+			string cs = NewDatabase("CREATE TABLE Item (Oid GUID NOT NULL PRIMARY KEY, Name VARCHAR(50) NOT NULL, Amount INTEGER)");
+			Application app = new ApplicationSpace(cs, "Test", Adapter).GetApplication(typeof(Eva.DbApp));
+			Session session = app.Context.Session;
+			session.Close();
+			session.Dispose();
+			new Session().Close();
+		}
 	}
 }
