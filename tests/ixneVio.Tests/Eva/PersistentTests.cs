@@ -88,6 +88,22 @@ namespace ixneVio.Tests.Eva
 		public IReadSet Shelves { get { return (IReadSet)_data["Shelves"]; } }
 	}
 
+	[ManagedClass(Application = typeof(DbApp)), PersistentClass("Slot", typeof(Quavito.Goma.InstanceTable)), Table("Slot", typeof(Slot))]
+	public class Slot
+	{
+		[DataField] IData _data;
+		private Slot() {}
+
+		[ManagedField, PersistentField("Row"), Column("Row", Oid = true, Mandatory = true)]
+		public int Row { get { return (int)_data["Row"]; } set { _data["Row"] = value; } }
+
+		[ManagedField, PersistentField("Pos"), Column("Pos", Oid = true, Mandatory = true)]
+		public int Pos { get { return (int)_data["Pos"]; } set { _data["Pos"] = value; } }
+
+		[ManagedField, PersistentField("Name"), Column("Name")]
+		public string Name { get { return (string)_data["Name"]; } set { _data["Name"] = value; } }
+	}
+
 	/// <summary>Persistent classes over the SQLite adapter: the meta model from the attributes, criteria as SQL, loading of query results and relations.</summary>
 	public class PersistentTests : IDisposable
 	{
@@ -213,6 +229,20 @@ namespace ixneVio.Tests.Eva
 				Assert.Single(r.Children);
 				Assert.Equal(tag, ((Tag)r.Tags.Head).Oid);
 				Assert.Same(r, ((Tag)r.Tags.Head).Folders.Head);
+			}
+		}
+
+		[Fact]
+		public void NotLoadedFieldsReloadFromTheRecordOfTheWholeKey()
+		{
+			Persistence.EvaSqliteTests.Scalar("Data Source=" + _file + ";New=True;Version=3",
+				"CREATE TABLE Slot (Row INTEGER, Pos INTEGER, Name VARCHAR(5));INSERT INTO Slot VALUES (1, 5, 'x');INSERT INTO Slot VALUES (2, 5, 'y');");
+			using (_app.ReadTransaction())
+			{
+				Query q = _app.CreateQuery(typeof(Slot));
+				q.Criterion = q.Field("Row") == 2;
+				q.FetchFields.SetFields("Row", "Pos");
+				Assert.Equal("y", ((Slot)q.Execute().SingleResult).Name);
 			}
 		}
 
