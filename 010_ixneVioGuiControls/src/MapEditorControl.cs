@@ -1579,14 +1579,7 @@ namespace ixneVio.GuiControls
 			}
 
 			// Serialize and deserailize the mapping to prevent to work on the same instance
-			System.IO.MemoryStream ms = new System.IO.MemoryStream();
-			ixneVio.BaseLib.XmlSerializer serializer = new ixneVio.BaseLib.XmlSerializer();
-			serializer.Serialize( ms, Map );
-			ms.Seek( 0, System.IO.SeekOrigin.Begin );
-
-			// Finally set the mapping to be debugged
-			Mapping m = serializer.Deserialize( ms ) as Mapping;
-			_debugger.Map = m;
+			_debugger.Map = CloneObject( Map ) as Mapping;
 
 			// Show the mapdebugger and ensure toolbars available
 			_debuggerForm.Show(); 

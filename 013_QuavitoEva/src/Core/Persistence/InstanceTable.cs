@@ -187,20 +187,8 @@ namespace Quavito.Eva.Core.Persistence
 				// changes per call, so concurrent reloads would share one criterion.
 				if( _reloadQuery == null )
 				{
-					QueryElement reloadClause = null;
-					foreach( Column col in _columns )
-					{
-						if( col.PrimaryKey )
-						{
-							Criterion keyEquals = new Criterion( col );
-							keyEquals.CriterionType = CriterionType.Equal;
-							if( reloadClause == null )
-								reloadClause = keyEquals;
-							else
-								reloadClause &= keyEquals;
-						}
-					}
-					_reloadCriterion = reloadClause;
+					// A copy of the key clause, whose values are set by its other users.
+					_reloadCriterion = keyClause_.Clone();
 
 					_reloadQuery = new Query( metaClass_, QueryStateType.All );
 					_reloadQuery.Criterion = _reloadCriterion;
