@@ -92,7 +92,8 @@ namespace Quavito.Eva.Gui.Adapters {
 							IReadSet newValueSet = oldSet.Minus(instanceSet);
 							IReadSet oldValueSet = instanceSet.Minus(oldSet);
 							if (oldValueSet.Count > 0) {
-								foreach (System.Windows.Forms.TreeNode node in TreeNode.Nodes) {
+								for (int i = TreeNode.Nodes.Count - 1; i >= 0; i--) {
+									System.Windows.Forms.TreeNode node = TreeNode.Nodes[i];
 									INodeData nodeData = node.Tag as INodeData;
 									if (nodeData != null && oldValueSet.Contains(nodeData.Instance))
 										node.Remove();
