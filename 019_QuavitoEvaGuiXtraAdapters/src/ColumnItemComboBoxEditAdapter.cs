@@ -31,11 +31,11 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			get
 			{
 				ComboBoxEdit result = null;
-				if (_column.View != null)
+				if (_column.View != null && _column.View.FocusedColumn == _column)
 				{
-					// The cast throws if the active in-place editor is not a ComboBoxEdit; null
-					// when no editor is open.
-					result = (ComboBoxEdit) _column.View.ActiveEditor;
+					// Null if the column is not focused, the active in-place editor is not a
+					// ComboBoxEdit, or no editor is open.
+					result = _column.View.ActiveEditor as ComboBoxEdit;
 				}
 				return result;
 			}
