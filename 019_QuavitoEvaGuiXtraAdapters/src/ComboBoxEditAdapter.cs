@@ -104,7 +104,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 				// the field.
 				object newValue =  _values[_editor.SelectedIndex];
 
-				if (newValue != prevValue)
+				if (_editor.SelectedIndex >= 0 && newValue != prevValue)
 				{
 					// Retrieve matching meta class.
 					//

@@ -64,12 +64,12 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			{
 				object currentValue = this.MetaField.GetValue(this.DataInstance);
 				// The selected index looks up the value loaded for that row; an index with no
-				// entry, such as -1, yields null.
+				// entry, such as -1, yields null, which is written to an optional field only.
 				object newValue = _values[this.Editor.SelectedIndex];
 
 				// This compares references, so boxed values that are equal still count as a change
 				// and get written.
-				if (newValue != currentValue)
+				if (newValue != currentValue && (this.Editor.SelectedIndex >= 0 || this.MetaField.IsOptional))
 				{
 					this.MetaField.SetValue(this.DataInstance, newValue);
 					hasChanges = true;
