@@ -206,9 +206,11 @@ namespace Quavito.Eva.Gui.XtraAdapters.Controls
             {
                 if (instance != null)
                 {
-                    // The hierarchy value is cast to string; a null value would make the Split
-                    // below throw.
+                    // The hierarchy value is cast to string; a record with a null value has no
+                    // path and is not shown.
                     string label = (string)hField.GetValue(instance);
+                    if (label == null)
+                        continue;
 
                     // A label such as "A/B/C" with '/' as separator gives three levels; an empty
                     // segment, as in "A//C", becomes a node with empty text.
@@ -225,6 +227,8 @@ namespace Quavito.Eva.Gui.XtraAdapters.Controls
             if (value != null) 
             {
                 string label = (string)hField.GetValue(value);                
+                if (label == null)
+                    return;
 
                 string[] levelValues = label.Split(_hierarchySeparator);
 
