@@ -461,6 +461,7 @@ namespace Quavito.Eva.Gui.XtraAdapters.Forms
                     // when the context disallows deletion.
                     DeleteValue(o, true);
                 }
+                _newSet.Clear();
                 t.Commit();
             }
             CloseForm(false);
