@@ -294,7 +294,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					selectedRowHandles = new int[1];
 				}
 
-				if (selectedRowHandles != null)
+				if (selectedRowHandles != null && selectedRowHandles.Length > 0)
 				{
 					if (selectedRowHandles.Length > 5)
 					{
@@ -304,8 +304,8 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					}
 					else
 					{
-						// Example: 3 selected rows give a 256 x 48 bitmap. With no selected rows
-						// the height is zero, and Bitmap rejects a zero size with an exception.
+						// Example: 3 selected rows give a 256 x 48 bitmap. Empty selections never
+						// reach this point, so the height is never zero.
 						bitmap = new Bitmap(256, 16 * selectedRowHandles.Length);
 					}
 
@@ -322,9 +322,15 @@ namespace Quavito.Eva.Gui.XtraAdapters
 							foreach (int rowHandle in selectedRowHandles)
 							{
 								object row = gridView.GetRow(rowHandle);
+
+								// Group rows give no data object and are not drawn.
+								if (row == null)
+								{
+									continue;
+								}
+
 								// Each row is drawn as a 16-pixel icon at x = 0 and its ToString
-								// text at x = 18. The row type must be known to Application, and a
-								// null row would throw here.
+								// text at x = 18. The row type must be known to Application.
 								Icon icon = Application[row.GetType()].Resources.SingleIcon;
 
 								if (icon != null)
