@@ -211,9 +211,10 @@ namespace Quavito.Eva.Gui.XtraAdapters
         /// </summary>
         protected override bool OnCommit()
         {
-            // The result is true only when a pending selection other than null was consumed; an
-            // empty selection from cleared text returns false.
+            // The result is true when a pending selection was consumed and applied; an empty
+            // selection from cleared text clears the field.
             bool result = false;
+            bool selectionSet = false;
             object newValue = null;
 
             // check if selected value is validly set.
@@ -222,6 +223,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
                 // The pending selection is consumed exactly once; a second commit without a new
                 // selection does nothing.
                 newValue = _newSelection;
+                selectionSet = true;
                 _newSelectionSet = false;
                 _newSelection = null;
             }
@@ -272,6 +274,22 @@ namespace Quavito.Eva.Gui.XtraAdapters
               }
 
                 // mark that change was done.
+                result = true;
+            }
+            else if (selectionSet)
+            {
+                object oldValue = CurrentSelection;
+
+                if (oldValue != null)
+                {
+                    RaiseSelectionChanging(TargetClass,
+                        oldValue, TargetClass, null);
+
+                    MetaField.SetValue(DataInstance, null);
+
+                    RaiseSelectionChanged(TargetClass, null);
+                }
+
                 result = true;
             }
 
@@ -762,8 +780,8 @@ namespace Quavito.Eva.Gui.XtraAdapters
                         //clear value if text is empty
                         if (enteredText.Length == 0)
                         {
-                            // Clearing the text queues a null selection; OnCommit then ignores it,
-                            // so the field keeps its previous value.
+                            // Clearing the text queues a null selection; OnCommit then clears
+                            // the field.
                             _newSelectionSet = true;
                             _newSelection = null;
                         }
@@ -813,7 +831,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
                         // AutoLookupDelay cannot change while the adapter is active.
                         _lookupTimer = new Timer();
                         _lookupTimer.Tick += OnLookupTimerTick;
-                        _lookupTimer.Interval = AutoLookupDelay;
+                        _lookupTimer.Interval = Math.Max(1, AutoLookupDelay);
                     }
 
                     // stop and restart automatic lookup.

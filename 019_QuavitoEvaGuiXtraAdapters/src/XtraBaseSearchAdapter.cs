@@ -359,7 +359,7 @@ namespace Quavito.Eva.Gui.XtraAdapters {
           if(_editTimer == null) {
             _editTimer = new Timer();
             _editTimer.Tick += new EventHandler(OnEditTick);
-            _editTimer.Interval = this.AutoSearchDelay;
+            _editTimer.Interval = Math.Max(1, this.AutoSearchDelay);
           }
 
           _editTimer.Enabled = true;
