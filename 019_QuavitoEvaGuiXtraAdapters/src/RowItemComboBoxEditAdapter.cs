@@ -29,11 +29,11 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			{
 				ComboBoxEdit editor = null;
 				
-				// Returns null when the row has no grid; if the active editor is not a
-				// ComboBoxEdit the cast throws.
-				if (_row.Grid != null)
+				// Returns null when the row has no grid, is not the focused row, or the
+				// active editor is not a ComboBoxEdit.
+				if (_row.Grid != null && _row.Grid.FocusedRow == _row)
 				{
-					editor = ((ComboBoxEdit)_row.Grid.ActiveEditor);
+					editor = _row.Grid.ActiveEditor as ComboBoxEdit;
 				}
 				
 				return editor;
