@@ -33,8 +33,8 @@ namespace Quavito.Eva.Gui.XtraAdapters
 				object max = this.MetaField.ValueRange.UpperBound;
 				object min = this.MetaField.ValueRange.LowerBound;
 				
-				// A missing bound becomes 0; with no range at all both limits are 0.
-				decimal maxValue = (max == null) ? 0 : decimal.Parse(max.ToString());
+				// A missing lower bound becomes 0 and a missing upper bound has no limit; with no range at all both limits are 0.
+				decimal maxValue = (max == null) ? ((min == null) ? 0 : decimal.MaxValue) : decimal.Parse(max.ToString());
 				decimal minValue = (min == null) ? 0 : decimal.Parse(min.ToString());
 				
 				_editor.Properties.MaxValue = maxValue;
