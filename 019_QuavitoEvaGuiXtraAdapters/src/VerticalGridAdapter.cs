@@ -291,6 +291,8 @@ namespace Quavito.Eva.Gui.XtraAdapters
 				{
 					// GetRowByFieldName returns null when no top-level row has that field name.
 					DevExpress.XtraVerticalGrid.Rows.BaseRow detailRow = GetRowByFieldName(detailInfo.Name);
+					if (detailRow == null)
+						continue;
 					this._editor.Rows.Remove(detailRow);
 					row.ChildRows.Add(detailRow);
 					// Parent rows with details start collapsed.
