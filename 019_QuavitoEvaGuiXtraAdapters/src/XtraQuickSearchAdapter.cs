@@ -119,7 +119,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 
 				// Re-evaluating only on a type change keeps the user's IsIncluded choices while
 				// the same class stays in use.
-				if (_prevDynamicType != set.Query.MetaClass.Type)
+				if (set != null && _prevDynamicType != set.Query.MetaClass.Type)
 				{
 					_prevDynamicType = set.Query.MetaClass.Type;
 					EvaluateLookupFields(this.Application[_prevDynamicType]);
@@ -314,8 +314,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					{
 						// Exact dates span one whole day: "=date" matches date at or after
 						// midnight and before the next midnight.
-						criterion &= query.Field(metaField).IsGreaterOrEqual(date);
-						criterion &= query.Field(metaField).IsLess(date.AddDays(1));
+						criterion |= query.Bracket(query.Field(metaField).IsGreaterOrEqual(date) & query.Field(metaField).IsLess(date.AddDays(1)));
 					}
 				}
 			}
