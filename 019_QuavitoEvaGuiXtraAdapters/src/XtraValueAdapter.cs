@@ -202,9 +202,10 @@ namespace Quavito.Eva.Gui.XtraAdapters
 				TextEdit editor = Editor as TextEdit;
 				if (editor != null)
 				{
-					// Any mask string provider always sets a DateTime mask type, whatever the
-					// field type.
-					editor.Properties.MaskData.MaskType = MaskType.DateTime;
+					// The mask type follows the field type: date for DateTime fields, otherwise a
+					// regular expression, as GridHelper reads the same mask for grid columns.
+					editor.Properties.MaskData.MaskType = (MetaField.Type == typeof(DateTime) || MetaField.Type == typeof(DateTime?))
+						? MaskType.DateTime : MaskType.Regular;
 					editor.Properties.MaskData.EditMask = MaskStringProvider.GetMaskString(FormatType.Edit, instance);
 				}
 			}
