@@ -372,9 +372,9 @@ namespace Quavito.Collections {
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			// Identity check, so an equal but distinct instance whose key already exists only
-			// replaces the table value while being added to the list.
-			if (! this.Contains(value)) {
+			// Key check, so an equal but distinct instance whose key already exists is dropped
+			// and both stores keep the first instance.
+			if (! _hashTable.ContainsKey(value)) {
 				_hashTable[value] = value;
 				_arrayList.Add(value);
 			}
