@@ -123,7 +123,7 @@ namespace ixneVio.Data
 			FileTypeRecognizer ftr = obj as FileTypeRecognizer;
 			if ( ftr == null ) return 1;
 			
-			return Name.CompareTo(ftr.Name);
+			return string.Compare(Name, ftr.Name);
 		}
 
 		[ManagedField()]

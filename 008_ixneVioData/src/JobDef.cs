@@ -257,7 +257,7 @@ namespace ixneVio.Data
 			if (other == null)
 				return 1;
 			// Orders by Name; any JobDef sorts after a non-JobDef or null.
-			return Name.CompareTo(other.Name);
+			return string.Compare(Name, other.Name);
 		}
 		#endregion
 		#region Non Data Properties

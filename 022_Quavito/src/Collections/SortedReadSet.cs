@@ -35,13 +35,13 @@ namespace Quavito.Collections
         /// <exception cref="ArgumentNullException">If either parameter is <c>null</c>.</exception>
         public SortedReadSet( IEnumerable source, IComparer comparer ) : this( source )
         {
-            // The base constructor has already filled and tried to sort the elements while
-            // _comparer was still null. So elements from source stay in enumeration order and are
-            // not sorted by this comparer.
+            // The base constructor has already filled the elements while _comparer was still
+            // null, so they are sorted below once this comparer is set.
             if ( comparer == null )
                 throw new ArgumentNullException( "comparer" );
 
             _comparer = comparer;
+            _elements.Sort( _comparer );
         }
     
         /// <summary>
@@ -56,8 +56,7 @@ namespace Quavito.Collections
                 throw new ArgumentNullException( "source" );
 
             _elements = new ArrayList();
-            // _comparer is still null at this point, so Refresh copies without sorting and without
-            // removing duplicates.
+            // _comparer is still null at this point, so Refresh copies without sorting.
             Refresh( source );
         }
 
@@ -308,12 +307,12 @@ namespace Quavito.Collections
 				throw new ArgumentNullException("collection");
 
 	        ArrayList newset = (ArrayList)_elements.Clone();
-	        // Contains checks this set by identity, not newset. So an equal but distinct object is
-	        // added, and duplicates within the argument are all added.
+	        // newset is checked by equality, so equal objects and repeats within the argument
+	        // are added only once.
 	        foreach (object o in collection)
 	        {
                 // Add only objects that don't appear to be in this collection.
-                if (!Contains(o))
+                if (!newset.Contains(o))
                     newset.Add(o);
             }
 
@@ -349,14 +348,16 @@ namespace Quavito.Collections
 				throw new ArgumentNullException("collection");
 
             ArrayList newset = new ArrayList(Count);
-            // The result follows the argument's order and is not re-sorted. Duplicates in the
-            // argument are kept.
+            // The result is re-sorted when a comparer is present. Repeats in the argument are
+            // added only once.
             foreach( object o in collection )
             {
                 // Add objects that appear to be in this collection.
-                if ( Contains( o ) )
+                if ( Contains( o ) && !newset.Contains( o ) )
                     newset.Add( o );
             }
+            if (_comparer!=null)
+                newset.Sort(_comparer);
             return _comparer == null ? new SortedReadSet(newset) : new SortedReadSet(newset, _comparer);
         }
 
@@ -530,9 +531,9 @@ namespace Quavito.Collections
 			if (value == null)
 				throw new ArgumentNullException("value");
 
-            // The duplicate check is by identity, so an equal but distinct object is still
+            // The duplicate check is by equality, so an equal but distinct object is not
             // inserted.
-            if ( !Contains( value ))
+            if ( !_elements.Contains( value ))
             {
 	            if (_comparer != null)
 	            {
@@ -581,12 +582,13 @@ namespace Quavito.Collections
 			if (collection == null)
 				throw new ArgumentNullException("collection");
 
-            // Existing contents are replaced, not merged. Elements are copied without any
-            // duplicate check.
+            // Existing contents are replaced, not merged. Elements equal to one already copied
+            // are skipped.
             _elements.Clear();
 			foreach (object o in collection)
 			{
-				_elements.Add(o);
+				if (!_elements.Contains(o))
+					_elements.Add(o);
 			}
 		
 			if (_comparer!=null)
