@@ -19,7 +19,7 @@ namespace Quavito.Configuration
 		private System.Xml.XmlDocument xmlDoc;
 		private string path;
 		/// <summary>
-		/// This collection, keys and values are appended to on every scan and never cleared.
+		/// This collection, keys and values are rebuilt on every rescan.
 		/// </summary>
 		ConfigurationattributeCollection configurationAttributes= new ConfigurationattributeCollection();
 		System.Collections.ArrayList keys = new ArrayList();
@@ -57,6 +57,8 @@ namespace Quavito.Configuration
 		{
 			// Key and value attributes are collected into separate lists, so each setting can
 			// contribute one entry to each.
+			if (settingNode.Attributes == null)
+				return;
 			foreach (XmlAttribute attribute in settingNode.Attributes)
 			{
 
@@ -89,8 +91,10 @@ namespace Quavito.Configuration
 			// The whole document is written to disk on every call, and a save failure is thrown
 			// before the attribute lists are rescanned.
 			xmlDoc.Save(path);						
-			// The rescan adds every attribute again on top of the entries already present, so
-			// repeated calls produce duplicates in the lists.
+			// The lists are emptied before the rescan, so each attribute appears once.
+			keys.Clear();
+			values.Clear();
+			configurationAttributes.Clear();
 			IterateAttributes();
 		}
 
