@@ -173,7 +173,7 @@ namespace Quavito.Reflection
 			ArrayList matchList				= new ArrayList();
 			MethodReflector[] methodArray;
 					
-			foreach( MethodInfo info in this._class.GetMethods( this.BindingFlags ) )
+			foreach( MethodInfo info in this._class.GetMethods( this.LevelFlags ) )
 			{
 				if( ( info.Name == name ) && ( info.GetParameters().Length == parameters ) )
 				{
@@ -183,8 +183,8 @@ namespace Quavito.Reflection
 
 			if( this.SearchInBaseClasses )
 			{
-				// An overridden or inherited method can appear once for the type and again from a
-				// base reflector, because public base methods are already in GetMethods.
+				// An overridden method can appear once for the type and again from a base
+				// reflector. Inherited methods are left to the base reflector.
 				matchList.AddRange( this._baseReflector.GetMethods( name, parameters ) );
 			}
 
@@ -210,8 +210,8 @@ namespace Quavito.Reflection
 			// array and a null result.
 			if( reflectors != null )
 			{
-				// Duplicates produced by the base-class search also count here. An overload
-				// visible at two levels can therefore throw.
+				// A method overridden on this level is also found on its base level, so it throws
+				// here too.
 				if( reflectors.Length > 1 )
 			{
 				throw new ArgumentException( "More than one method found.", "name" );
@@ -284,9 +284,9 @@ namespace Quavito.Reflection
 		/// <returns>A PropertyReflector instance or null.</returns>
 		public PropertyReflector GetProperty( string name, Type returnType, Type[] parameterTypes )
 		{
-			// parameterTypes never reaches the lookup, so indexer overloads are not told apart and
-			// more than one match throws AmbiguousMatchException.
-			PropertyInfo property					= this._class.GetProperty( name, this.BindingFlags );
+			// parameterTypes selects among indexer overloads. More than one equally good match
+			// throws AmbiguousMatchException.
+			PropertyInfo property					= this._class.GetProperty( name, this.BindingFlags, null, null, ( parameterTypes == null ) ? new Type[ 0 ] : parameterTypes, null );
 			PropertyReflector reflector				= null;
 
 			if( property != null )
@@ -345,9 +345,7 @@ namespace Quavito.Reflection
 			ArrayList refs			= new ArrayList();
 			MethodReflector reflector;
 
-			// With FlattenHierarchy and base search both on, a public method can be returned
-			// twice, once per level.
-			foreach( MethodInfo info in this._class.GetMethods( this.BindingFlags ) )
+			foreach( MethodInfo info in this._class.GetMethods( this.LevelFlags ) )
 			{
 				reflector = new MethodReflector( info );
 
@@ -370,7 +368,7 @@ namespace Quavito.Reflection
 			ArrayList matchList		= new ArrayList();
 			MethodReflector reflector;
 
-			foreach( MethodInfo info in this._class.GetMethods( this.BindingFlags ) )
+			foreach( MethodInfo info in this._class.GetMethods( this.LevelFlags ) )
 			{
 				reflector = new MethodReflector( info );
 
@@ -409,14 +407,14 @@ namespace Quavito.Reflection
 			ArrayList list			= new ArrayList();
 			MethodReflector reflector;
 
-			foreach( MethodInfo info in this._class.GetMethods( this.BindingFlags ) )
+			foreach( MethodInfo info in this._class.GetMethods( this.LevelFlags ) )
 			{
 				reflector = new MethodReflector( info );
 
 				foreach( Type t in attributeTypes )
 				{
 					// The Contains check compares reflector references, so it only removes repeats
-					// within this loop. Base results added later can repeat entries.
+					// within this loop.
 					if( ( reflector.GetAttribute( t ) != null ) && ( !list.Contains( reflector ) ) )
 					{
 						list.Add( reflector );
@@ -507,7 +505,7 @@ namespace Quavito.Reflection
 			ArrayList refs			= new ArrayList();
 			PropertyReflector reflector;
 
-			foreach( PropertyInfo info in this._class.GetProperties( this.BindingFlags ) )
+			foreach( PropertyInfo info in this._class.GetProperties( this.LevelFlags ) )
 			{
 				reflector = new PropertyReflector( info );
 
@@ -530,7 +528,7 @@ namespace Quavito.Reflection
 			ArrayList matchList		= new ArrayList();
 			PropertyReflector reflector;
 
-			foreach( PropertyInfo info in this._class.GetProperties( this.BindingFlags ) )
+			foreach( PropertyInfo info in this._class.GetProperties( this.LevelFlags ) )
 			{
 				reflector = new PropertyReflector( info );
 
@@ -566,7 +564,7 @@ namespace Quavito.Reflection
 			ArrayList list			= new ArrayList();
 			PropertyReflector reflector;
 
-			foreach( PropertyInfo info in this._class.GetProperties( this.BindingFlags ) )
+			foreach( PropertyInfo info in this._class.GetProperties( this.LevelFlags ) )
 			{
 				reflector = new PropertyReflector( info );
 
@@ -591,7 +589,7 @@ namespace Quavito.Reflection
 			ArrayList refs			= new ArrayList();
 			EventReflector reflector;
 
-			foreach( EventInfo eventInfo in this._class.GetEvents( this.BindingFlags ) )
+			foreach( EventInfo eventInfo in this._class.GetEvents( this.LevelFlags ) )
 			{
 				reflector = new EventReflector( eventInfo );
 
@@ -615,7 +613,7 @@ namespace Quavito.Reflection
 			ArrayList matchList		= new ArrayList();
 			EventReflector reflector;
 
-			foreach( EventInfo eventInfo in this._class.GetEvents( this.BindingFlags ) )
+			foreach( EventInfo eventInfo in this._class.GetEvents( this.LevelFlags ) )
 			{
 				reflector = new EventReflector( eventInfo );
 
@@ -652,7 +650,7 @@ namespace Quavito.Reflection
 			ArrayList list			= new ArrayList();
 			EventReflector reflector;
 			
-			foreach( EventInfo eventInfo in this._class.GetEvents( this.BindingFlags ) )
+			foreach( EventInfo eventInfo in this._class.GetEvents( this.LevelFlags ) )
 			{
 				reflector = new EventReflector( eventInfo );
 
@@ -677,7 +675,7 @@ namespace Quavito.Reflection
 			ArrayList refs			= new ArrayList();
 			FieldReflector reflector;
 
-			foreach( FieldInfo info in this._class.GetFields( this.BindingFlags ) )
+			foreach( FieldInfo info in this._class.GetFields( this.LevelFlags ) )
 			{
 				reflector = new FieldReflector( info );
 
@@ -700,7 +698,7 @@ namespace Quavito.Reflection
 			ArrayList matchList		= new ArrayList();
 			FieldReflector reflector;
 
-			foreach( FieldInfo info in this._class.GetFields( this.BindingFlags ) )
+			foreach( FieldInfo info in this._class.GetFields( this.LevelFlags ) )
 			{
 				reflector = new FieldReflector( info );
 
@@ -736,7 +734,7 @@ namespace Quavito.Reflection
 			ArrayList list			= new ArrayList();
 			FieldReflector reflector;
 
-			foreach( FieldInfo info in this._class.GetFields( this.BindingFlags ) )
+			foreach( FieldInfo info in this._class.GetFields( this.LevelFlags ) )
 			{
 				reflector = new FieldReflector( info );
 
@@ -810,6 +808,17 @@ namespace Quavito.Reflection
 			get
 			{
 				return ( this._baseReflector != null );
+			}
+		}
+		/// <summary>
+		/// With base search on, only members declared on this level; inherited ones come from the
+		/// base reflectors, so each is listed once.
+		/// </summary>
+		private BindingFlags LevelFlags
+		{
+			get
+			{
+				return this.SearchInBaseClasses ? ( this.BindingFlags | BindingFlags.DeclaredOnly ) : this.BindingFlags;
 			}
 		}
 		public Type Class
