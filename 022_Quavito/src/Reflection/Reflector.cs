@@ -30,10 +30,10 @@ namespace Quavito.Reflection
 		/// <returns>An instance of a <see cref="Attribute"/> or <see langword="null"/> if not found.</returns>
 		public virtual object GetAttribute( Type attributeType )
 		{
-			// A type that carries the attribute more than once yields null here, not the first
-			// instance, because only an array of length one counts as found.
+			// A type that carries the attribute more than once yields the first instance, because
+			// any non-empty array counts as found.
 			Array array = GetAttributes( attributeType );
-			object attribute = ( array.Length == 1 ) ? array.GetValue( 0 ) : null;
+			object attribute = ( array.Length > 0 ) ? array.GetValue( 0 ) : null;
 
 			return attribute;
 		}
@@ -48,8 +48,7 @@ namespace Quavito.Reflection
 		{
 			bool hasAttribute = false;
 
-			// Relies on GetAttribute, so an attribute applied twice reports false even though it
-			// exists.
+			// Relies on GetAttribute, so an attribute applied twice reports true as it exists.
 			if( GetAttribute( attributeTyp ) != null )
 			{
 				hasAttribute = true;
