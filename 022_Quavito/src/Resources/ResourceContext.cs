@@ -58,7 +58,7 @@ namespace Quavito.Resources {
 		private Hashtable   _invalidIDs   = new Hashtable();
 		/// <summary>
 		/// Maps each Assembly to its ResourceManager, or to null once a lookup has failed, so an
-		/// assembly is probed only once.
+		/// assembly is probed only once per culture.
 		/// </summary>
 		private Hashtable   _manager      = new Hashtable();
 
@@ -173,9 +173,10 @@ namespace Quavito.Resources {
 			}
 			set {
 				// A new culture can resolve ids that failed before, so the negative cache is
-				// cleared. Managers cached in _manager are kept.
+				// cleared. Managers cached in _manager are dropped as well.
 				_culture = value;
 				_invalidIDs.Clear();
+				_manager.Clear();
 			}
 		}
 
@@ -302,9 +303,8 @@ namespace Quavito.Resources {
 				try {
 					Assembly satelliteAssembly = assembly.GetSatelliteAssembly( this.Culture );
 					if( satelliteAssembly != null ) {
-						// The manager is built from _type, not from the assembly argument, even
-						// when a satellite of that assembly was found.
-						manager = new System.Resources.ResourceManager( this._type );
+						// The manager is built on the assembly whose satellite was found.
+						manager = new System.Resources.ResourceManager( this._type.FullName, assembly );
 					}
 				}
 				catch( System.IO.FileNotFoundException ex ) {
@@ -317,18 +317,18 @@ namespace Quavito.Resources {
 				string baseName;
 				Stream resourceStream;
 				if( manager == null ) {
-					// The streams are probed in the given assembly, but the manager is created on
-					// _type.Assembly.
+					// The streams are probed in the given assembly, and the manager is created on
+					// that same assembly.
 					baseName = this._type.Namespace + "." + this._type.Assembly.GetName().Name + "." + Culture.Name;
 					resourceStream = assembly.GetManifestResourceStream( baseName + ".resources" );
 					if( resourceStream != null ) {
-						manager = new System.Resources.ResourceManager( baseName, this._type.Assembly );
+						manager = new System.Resources.ResourceManager( baseName, assembly );
 					}
 					else {
 						baseName = this._type.Namespace + "." + this._type.Assembly.GetName().Name + "." + Culture.TwoLetterISOLanguageName;
 						resourceStream = assembly.GetManifestResourceStream( baseName + ".resources" );
 						if( resourceStream != null ) {
-							manager = new System.Resources.ResourceManager( baseName, this._type.Assembly );
+							manager = new System.Resources.ResourceManager( baseName, assembly );
 						}
 					}
 				}
@@ -343,7 +343,7 @@ namespace Quavito.Resources {
 					}
 				}
 
-				// Null is cached as well, so a failed assembly is never probed again, even after
+				// Null is cached as well, so a failed assembly is not probed again until
 				// Culture changes.
 				this._manager[ assembly ] = manager;
 			}
