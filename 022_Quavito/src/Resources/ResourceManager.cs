@@ -39,21 +39,20 @@ namespace Quavito.Resources {
 		/// </summary>
 		Hashtable _assemblyResourceCache = new Hashtable();
 
-		/// <summary> 
-		/// only read the config entries once 
-		/// </summary>
-		bool _configResSetRead = false;  
-
-		/// <summary> 
-		/// only read the config entries once 
-		/// </summary>
-		ResourceSet _configResourceSet = null;   
-
 		/// <summary>
-		/// Last culture with a five-character name, such as "de-DE". Neutral and invariant cultures
-		/// leave it unchanged, so those requests reuse the previous specific culture or null.
+		/// Culture of the current request.
 		/// </summary>
 		CultureInfo cInfo = null;
+
+		/// <summary>
+		/// Maps a culture name to the ResourceSet read from the config for it, or to null.
+		/// </summary>
+		Hashtable _configResourceCache = new Hashtable();
+
+		/// <summary>
+		/// Serialises resource set lookups between threads.
+		/// </summary>
+		private readonly object _syncRoot = new object();
 
 		System.Resources.ResourceSet _resSet = null;  
 
@@ -88,14 +87,13 @@ namespace Quavito.Resources {
 		protected override System.Resources.ResourceSet InternalGetResourceSet( CultureInfo cultureInfo, bool createIfNotExists, bool tryParents ) {
 
 			// Avoid Reentrency!!!
+			lock(_syncRoot) {
 			if(!_internalGuard) {
 				_internalGuard = true;
 				try {
 					_resSet = null;
 
-					if(cultureInfo.Name.Length == 5) {
-						cInfo = cultureInfo;
-					}
+					cInfo = cultureInfo;
 
 					//system.resources
 					try {
@@ -116,6 +114,7 @@ namespace Quavito.Resources {
 				}
 			}
 			return _resSet;
+			}
 		}
 		#endregion
 		#region private methods
@@ -130,10 +129,10 @@ namespace Quavito.Resources {
 		/// <returns>Returns a ResourceSet if a valid configuration setting was located. Otherwise null.</returns>
 		private ResourceSet CreateResourceSetByConfig() {
 			
-			// The config lookup runs once per instance. Its result, even null, is reused for every
-			// later culture.
-			if ( this._configResSetRead ) {
-				this._resSet = this._configResourceSet;
+			// The config lookup runs once per culture. Its result, even null, is reused for later
+			// requests of that culture.
+			if ( this._configResourceCache.ContainsKey(cInfo.Name) ) {
+				this._resSet = (ResourceSet)this._configResourceCache[cInfo.Name];
 			}
 			else {
 				try {
@@ -196,10 +195,8 @@ namespace Quavito.Resources {
 				catch {
 					// A problem while reading the configuration file!
 				}
-				// The result is marked as read even when loading failed, so a broken config is not
-				// retried.
-				this._configResSetRead = true;					
-				this._configResourceSet = this._resSet;					
+				// The result is cached even when loading failed, so a broken config is not retried.
+				this._configResourceCache[cInfo.Name] = this._resSet;
 			}
 			return this._resSet;
 		}
