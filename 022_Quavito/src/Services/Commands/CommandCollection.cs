@@ -150,6 +150,13 @@ namespace Quavito.Services.Commands {
 			_commands.Clear();
 		}
 
+		/// <summary>
+		/// Removes the command from the Id lookup after it leaves the internal list.
+		/// </summary>
+		protected override void OnRemoveComplete(int index, object value) {
+			_commands.Remove(((ICommand)value).Id);
+		}
+
 		#endregion Protected Members
 
 		#region Private Members
