@@ -13,11 +13,12 @@ namespace Quavito.Services.Tracing
 			string delegateType;
 			string delegateHash;
 
-			// Static delegates have a null Target, which would throw here.
+			// Static delegates have a null Target, so the method's declaring type is used instead.
 			foreach(System.Delegate d in target.GetInvocationList()) 
 			{
-				delegateType = d.Target.GetType().Namespace + "." + d.Target.GetType().Name;
-				delegateHash = d.Target.GetHashCode().ToString();
+				Type calleeType = d.Target != null ? d.Target.GetType() : d.Method.DeclaringType;
+				delegateType = (calleeType != null) ? calleeType.Namespace + "." + calleeType.Name : string.Empty;
+				delegateHash = d.Target != null ? d.Target.GetHashCode().ToString() : string.Empty;
 				// The message is built but not written anywhere.
 				string traceMessage = string.Format(" {0}) callee of type '" + delegateType + "' with id '" + delegateHash 
 					+ "' calling '" + target.Method.Name + "' method", index);
