@@ -24,6 +24,9 @@ namespace ixneVio.Tests.Framework
 			System.Resources.ResourceManager manager = config.FindConfig(typeof(ResourceTests).Assembly).GetResourceManager(german);
 			Assert.IsType<ResourceManager>(manager);
 			Assert.Equal("Hallo {0}", manager.GetString("Hello", german));
+			// A neutral culture asked first still finds the set.
+			CultureInfo neutral = new CultureInfo("de");
+			Assert.Equal("Hallo {0}", config.FindConfig(typeof(ResourceTests).Assembly).GetResourceManager(neutral).GetString("Hello", neutral));
 			Assert.Null(config.FindConfig("Other.Assembly"));
 		}
 	}
