@@ -12,6 +12,18 @@ namespace ixneVio.Tests.Framework
 		public int Plain { get { return 0; } }
 	}
 
+	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class TagAttribute : Attribute {}
+	public class TaggedBase
+	{
+		[Tag, Tag] public void Run() {}
+		[Tag] public int Size { get { return 0; } }
+	}
+	public class Tagged : TaggedBase
+	{
+		public int this[int i] { get { return i; } }
+		public string this[string s] { get { return s; } }
+	}
+
 	public class ReflectionTests
 	{
 		[Fact]
@@ -24,6 +36,16 @@ namespace ixneVio.Tests.Framework
 
 			PropertyReflector[] props = new ClassReflector(typeof(Marked)).GetPropertiesByAttribute(typeof(ObsoleteAttribute));
 			Assert.Equal("Flagged", Assert.Single(props).GetName());
+		}
+
+		[Fact]
+		public void BaseSearchListsInheritedMembersOnceAndTellsIndexersApart()
+		{
+			ClassReflector reflector = new ClassReflector(typeof(Tagged), true);
+			Assert.True(reflector.GetMethod("Run", 0).HasAttriute(typeof(TagAttribute)));
+			Assert.Single(reflector.GetMethodsByAttribute(typeof(TagAttribute)));
+			Assert.Single(reflector.GetPropertiesByAttribute(typeof(TagAttribute)));
+			Assert.Equal(typeof(string), reflector.GetProperty("Item", new[] { typeof(string) }).Property.PropertyType);
 		}
 	}
 }
