@@ -28,6 +28,12 @@ namespace ixneVio.Tests.Framework
 		}
 
 		[Fact]
+		public void WriteCalleesTakesAStaticDelegate()
+		{
+			Utilities.WriteCallees(new System.Action(System.Console.WriteLine));
+		}
+
+		[Fact]
 		public void ConfigurationManagerReadsAppSettingsAndSections()
 		{
 			string file = Path.GetTempFileName();
@@ -37,6 +43,25 @@ namespace ixneVio.Tests.Framework
 				ConfigurationManager config = new ConfigurationManager(file);
 				Assert.Equal("v", config.AppSettings["k"]);
 				Assert.True(config.ConfigurationSections.Contains("other"));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void SettingSkipsCommentsAndRescansOnceAfterAnEdit()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<configuration><appSettings><!-- note --><add key='k' value='v'/></appSettings></configuration>");
+			try
+			{
+				ConfigurationManager config = new ConfigurationManager(file);
+				ConfigurationSetting setting = config.ConfigurationSections["appSettings"].ConfigurationSettings["add"];
+				setting.CreateAttribute("value", "w");
+				Assert.Equal(new object[] { "w" }, setting.Values.ToArray());
+				Assert.Equal(2, setting.ConfigurationAttributes.Count);
 			}
 			finally
 			{
