@@ -66,6 +66,8 @@ namespace ixneVio.Tests.Framework
 			Assert.False(invocation.Successful);
 			Assert.IsType<InvalidOperationException>(invocation.Exception);
 			Assert.Throws<ArgumentException>(() => failing.Undo(invocation));
+			commands.RemoveAt(0);
+			Assert.Null(commands["x"]);
 		}
 	}
 }
