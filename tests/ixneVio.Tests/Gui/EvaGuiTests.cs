@@ -312,5 +312,13 @@ namespace ixneVio.Tests.Gui
 			vc.SaveButton.PerformClick();
 			Assert.Equal(3L, Sql("SELECT count(*) FROM CustOrder"));
 		}
+
+		[Fact]
+		public void GridWithoutSelectedRowsGivesNoDragBitmap()
+		{
+			CustomerControl vc = Show();
+			((GridView)vc.OrdersGrid.DefaultView).FocusedRowHandle = GridControl.InvalidRowHandle;
+			Assert.Null(vc.OrdersAdapter.CreateDragBitmap());
+		}
 	}
 }
