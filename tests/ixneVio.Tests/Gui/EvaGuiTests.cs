@@ -215,6 +215,43 @@ namespace ixneVio.Tests.Gui
 		}
 
 		[Fact]
+		public void PopupEditorLooksUpWithoutDelayAndClearingItsTextClearsTheField()
+		{
+			using (ITransaction tx = _app.WriteTransaction())
+			{
+				((Customer)_app.CreateInstance(typeof(Customer))).Name = "Anna";
+				tx.Commit();
+			}
+			PopupContainerEdit edit = new PopupContainerEdit();
+			_form.Controls.Add(edit);
+			View view = new View();
+			((ISupportInitialize)view).BeginInit();
+			view.DataType = typeof(CustOrder);
+			TreeViewPopupContainerEditAdapter adapter = new TreeViewPopupContainerEditAdapter();
+			adapter.AutoLookupDelay = 0;
+			adapter.HierarchyField = "Name";
+			adapter.Component = edit;
+			adapter.Field = "Customer";
+			view.Adapters.Add(adapter);
+			((ISupportInitialize)view).EndInit();
+			CustOrder order;
+			using (_app.ReadTransaction())
+				view.DataInstance = order = (CustOrder)_ann.Orders.Head;
+
+			edit.Text = "An";
+			edit.Text = "";
+			adapter.CommitChange();
+			Assert.False(adapter.IsUncommitted);
+			using (_app.ReadTransaction())
+				Assert.Null(order.Customer);
+
+			edit.Text = "An";
+			edit.Text = "";
+			adapter.CommitChange();
+			Assert.False(adapter.IsUncommitted);
+		}
+
+		[Fact]
 		public void TreeViewAdapterListsObjectsAndTheirRelations()
 		{
 			TreeView tree = new TreeView();
