@@ -191,6 +191,27 @@ namespace ixneVio.Tests.Gui
 			Assert.Equal(error.Text, box.Text);
 		}
 
+		static void Type(Control edit, string text)
+		{
+			foreach (Control inner in edit.Controls)
+				if (inner is DevExpress.XtraEditors.Mask.MaskBox)
+					inner.Text = text;
+		}
+
+		[Fact]
+		public void TextTypedIntoAMaskedEditorIsCheckedAgainstTheMaskAsARegularExpression()
+		{
+			CustomerControl vc = new CustomerControl();
+			vc.NameAdapter.MaskString = "[A-Z][a-z]+";
+			_form.Controls.Add(vc);
+			_form.Show();
+			using (_app.ReadTransaction())
+				vc.InternalView.DataInstance = _ann;
+			Type(vc.NameEdit, "Bob");
+			vc.SaveButton.PerformClick();
+			Assert.Equal("Bob", Sql("SELECT Name FROM Customer"));
+		}
+
 		[Fact]
 		public void AnAdapterThatIgnoresTheStyleControllerKeepsItsColoursWithAMessage()
 		{
