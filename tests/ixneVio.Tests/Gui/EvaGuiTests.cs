@@ -213,6 +213,35 @@ namespace ixneVio.Tests.Gui
 		}
 
 		[Fact]
+		public void SpinEditorWithOnlyALowerBoundTakesValuesAboveIt()
+		{
+			IMetaField age = _app[typeof(Customer)].MetaFields["Age"];
+			ValueRange range = age.ValueRange;
+			age.ValueRange = new ValueRange();
+			age.ValueRange.LowerBound = 18;
+			try
+			{
+				SpinEdit edit = new SpinEdit();
+				View view = new View();
+				((ISupportInitialize)view).BeginInit();
+				view.DataType = typeof(Customer);
+				SpinEditAdapter adapter = new SpinEditAdapter();
+				adapter.Component = edit;
+				adapter.Field = "Age";
+				view.Adapters.Add(adapter);
+				((ISupportInitialize)view).EndInit();
+				using (_app.ReadTransaction())
+					view.DataInstance = _ann;
+				Type(edit, "40");
+				Assert.Equal(40m, Convert.ToDecimal(edit.EditValue));
+			}
+			finally
+			{
+				age.ValueRange = range;
+			}
+		}
+
+		[Fact]
 		public void AnAdapterThatIgnoresTheStyleControllerKeepsItsColoursWithAMessage()
 		{
 			CustomerControl vc = Show();
