@@ -265,6 +265,40 @@ namespace ixneVio.Tests.Gui
 		}
 
 		[Fact]
+		public void AComboTextThatIsNoValueLeavesTheMandatoryFieldAsItWas()
+		{
+			using (ITransaction tx = _app.WriteTransaction())
+			{
+				((Customer)_app.CreateInstance(typeof(Customer))).Name = "Bob";
+				tx.Commit();
+			}
+			ComboBoxEdit combo = new ComboBoxEdit();
+			Button save = new Button();
+			_form.Controls.Add(combo);
+			View view = new View();
+			((ISupportInitialize)view).BeginInit();
+			view.DataType = typeof(CustOrder);
+			ComboBoxEditAdapter adapter = new ComboBoxEditAdapter();
+			adapter.Component = combo;
+			adapter.Field = "Customer";
+			view.Adapters.Add(adapter);
+			((ISupportInitialize)view).EndInit();
+			ViewController controller = new ViewController();
+			controller.Adapters.Add(new ControlActionAdapter(save));
+			controller.ControlledViews.Add(view);
+			_form.Show();
+			CustOrder order;
+			using (_app.ReadTransaction())
+				view.DataInstance = order = (CustOrder)_ann.Orders[0];
+			combo.ShowPopup();
+			combo.CancelPopup();
+			combo.Text = "Nobody";
+			save.PerformClick();
+			using (_app.ReadTransaction())
+				Assert.Same(_ann, order.Customer);
+		}
+
+		[Fact]
 		public void PopupEditorLooksUpWithoutDelayAndClearingItsTextClearsTheField()
 		{
 			using (ITransaction tx = _app.WriteTransaction())
