@@ -191,6 +191,18 @@ namespace ixneVio.Tests.Gui
 			Assert.Equal(error.Text, box.Text);
 		}
 
+		static View BindView(Type dataType, FieldAdapter adapter, IComponent component, string field)
+		{
+			View view = new View();
+			((ISupportInitialize)view).BeginInit();
+			view.DataType = dataType;
+			adapter.Component = component;
+			adapter.Field = field;
+			view.Adapters.Add(adapter);
+			((ISupportInitialize)view).EndInit();
+			return view;
+		}
+
 		static void Type(Control edit, string text)
 		{
 			foreach (Control inner in edit.Controls)
@@ -222,14 +234,7 @@ namespace ixneVio.Tests.Gui
 			try
 			{
 				SpinEdit edit = new SpinEdit();
-				View view = new View();
-				((ISupportInitialize)view).BeginInit();
-				view.DataType = typeof(Customer);
-				SpinEditAdapter adapter = new SpinEditAdapter();
-				adapter.Component = edit;
-				adapter.Field = "Age";
-				view.Adapters.Add(adapter);
-				((ISupportInitialize)view).EndInit();
+				View view = BindView(typeof(Customer), new SpinEditAdapter(), edit, "Age");
 				using (_app.ReadTransaction())
 					view.DataInstance = _ann;
 				Type(edit, "40");
@@ -275,14 +280,7 @@ namespace ixneVio.Tests.Gui
 			ComboBoxEdit combo = new ComboBoxEdit();
 			Button save = new Button();
 			_form.Controls.Add(combo);
-			View view = new View();
-			((ISupportInitialize)view).BeginInit();
-			view.DataType = typeof(CustOrder);
-			ComboBoxEditAdapter adapter = new ComboBoxEditAdapter();
-			adapter.Component = combo;
-			adapter.Field = "Customer";
-			view.Adapters.Add(adapter);
-			((ISupportInitialize)view).EndInit();
+			View view = BindView(typeof(CustOrder), new ComboBoxEditAdapter(), combo, "Customer");
 			ViewController controller = new ViewController();
 			controller.Adapters.Add(new ControlActionAdapter(save));
 			controller.ControlledViews.Add(view);
@@ -308,16 +306,10 @@ namespace ixneVio.Tests.Gui
 			}
 			PopupContainerEdit edit = new PopupContainerEdit();
 			_form.Controls.Add(edit);
-			View view = new View();
-			((ISupportInitialize)view).BeginInit();
-			view.DataType = typeof(CustOrder);
 			TreeViewPopupContainerEditAdapter adapter = new TreeViewPopupContainerEditAdapter();
 			adapter.AutoLookupDelay = 0;
 			adapter.HierarchyField = "Name";
-			adapter.Component = edit;
-			adapter.Field = "Customer";
-			view.Adapters.Add(adapter);
-			((ISupportInitialize)view).EndInit();
+			View view = BindView(typeof(CustOrder), adapter, edit, "Customer");
 			CustOrder order;
 			using (_app.ReadTransaction())
 				view.DataInstance = order = (CustOrder)_ann.Orders.Head;
@@ -341,14 +333,8 @@ namespace ixneVio.Tests.Gui
 			TreeView tree = new TreeView();
 			_form.Controls.Add(tree);
 			_form.Show();
-			View view = new View();
-			((ISupportInitialize)view).BeginInit();
-			view.DataType = typeof(Customer);
 			TreeViewAdapter adapter = new TreeViewAdapter();
-			adapter.Component = tree;
-			adapter.Field = "Orders";
-			view.Adapters.Add(adapter);
-			((ISupportInitialize)view).EndInit();
+			View view = BindView(typeof(Customer), adapter, tree, "Orders");
 			using (_app.ReadTransaction())
 				view.DataInstance = _ann;
 
