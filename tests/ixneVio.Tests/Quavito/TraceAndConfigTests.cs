@@ -34,30 +34,15 @@ namespace ixneVio.Tests.Framework
 		}
 
 		[Fact]
-		public void ConfigurationManagerReadsAppSettingsAndSections()
+		public void ConfigurationManagerReadsAppSettingsAndSectionsSkipsCommentsAndRescansAnEditedSettingOnce()
 		{
 			string file = Path.GetTempFileName();
-			File.WriteAllText(file, "<configuration><appSettings><add key='k' value='v'/></appSettings><other/></configuration>");
+			File.WriteAllText(file, "<configuration><appSettings><!-- note --><add key='k' value='v'/></appSettings><other/></configuration>");
 			try
 			{
 				ConfigurationManager config = new ConfigurationManager(file);
 				Assert.Equal("v", config.AppSettings["k"]);
 				Assert.True(config.ConfigurationSections.Contains("other"));
-			}
-			finally
-			{
-				File.Delete(file);
-			}
-		}
-
-		[Fact]
-		public void SettingSkipsCommentsAndRescansOnceAfterAnEdit()
-		{
-			string file = Path.GetTempFileName();
-			File.WriteAllText(file, "<configuration><appSettings><!-- note --><add key='k' value='v'/></appSettings></configuration>");
-			try
-			{
-				ConfigurationManager config = new ConfigurationManager(file);
 				ConfigurationSetting setting = config.ConfigurationSections["appSettings"].ConfigurationSettings["add"];
 				setting.CreateAttribute("value", "w");
 				Assert.Equal(new object[] { "w" }, setting.Values.ToArray());
