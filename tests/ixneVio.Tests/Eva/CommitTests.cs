@@ -6,7 +6,7 @@ using EvaSqliteTests = ixneVio.Tests.Persistence.EvaSqliteTests;
 
 namespace ixneVio.Tests.Eva
 {
-	/// <summary>A commit validator that fails rolls the whole commit back with its exception (issue 18).</summary>
+	/// <summary>A commit validator that fails rolls the whole commit back with its exception.</summary>
 	public class CommitTests
 	{
 		[Fact]

@@ -9,7 +9,7 @@ using Query = Quavito.Eva.Core.Persistence.Query;
 
 namespace ixneVio.Tests.Server
 {
-	/// <summary>A commit runs the data model's OnCommit methods and commit validators (issue 18).</summary>
+	/// <summary>A commit runs the data model's OnCommit methods and commit validators.</summary>
 	public class CommitTests : IClassFixture<ServerFixture>
 	{
 		readonly ServerFixture _f;
