@@ -125,20 +125,20 @@ namespace Quavito.Gui.Menu
             }
 			
             // Create an ArrayList containing the contents of the collection.
-            ArrayList arr1 = new ArrayList (collection);
-            ArrayList arr2 = new ArrayList (arr1.Count);
+            ArrayList commands = new ArrayList (collection);
+            ArrayList menuItems = new ArrayList (commands.Count);
 
             // Sort the ArrayList.
-            arr1.Sort (this.CommandComparer);
+            commands.Sort (this.CommandComparer);
 			
             // Make sure we've got something to convert before we proceed.
-            if (arr1.Count > 0) {
+            if (commands.Count > 0) {
                 // Add the menu items, keeping track of the category and 
                 // inserting seperators between each one.
-                int currentCategory = ((ICommand)arr1[0]).Category;
+                int currentCategory = ((ICommand)commands[0]).Category;
                 // The list must be sorted first so that commands of one category sit next to each
                 // other. Otherwise a single category could produce several separators.
-                foreach (ICommand command in arr1) {
+                foreach (ICommand command in commands) {
                     // Do not include the command if it is unavailable.
 					
                     if (command.Available) {
@@ -151,30 +151,30 @@ namespace Quavito.Gui.Menu
                             // A separator goes in only when the category changes after at least
                             // one item has been added. This means the list never starts with a
                             // separator, even if the first available command differs in category
-                            // from arr1[0].
-                            seperator = (arr2.Count > 0);
+                            // from commands[0].
+                            seperator = (menuItems.Count > 0);
                             currentCategory = command.Category;
                         }
 						
                         // Create the actual menu item and hook it up to our method.
-                        MenuItem mit = this.CreateMenuItem (command, context);
+                        MenuItem item = this.CreateMenuItem (command, context);
 						
                         // Only add the seperator if we have to and it's visible.
-                        if (seperator && mit.Visible) {
+                        if (seperator && item.Visible) {
                             // A separator is added only in front of a visible item. If that item
                             // is hidden, the category change still counts, and the next item of
                             // the same category gets no separator.
-                            arr2.Add (new MenuItem ("-"));
+                            menuItems.Add (new MenuItem ("-"));
                         }
 						
                         // Add it to our main collection.
-                        arr2.Add (mit);
+                        menuItems.Add (item);
                     }
                 }
             }
 
             // An empty or fully unavailable collection gives an empty array, never null.
-            return (MenuItem[])arr2.ToArray (typeof (MenuItem));
+            return (MenuItem[])menuItems.ToArray (typeof (MenuItem));
         }
 
         /// <summary>
