@@ -42,7 +42,7 @@ namespace Quavito.Gui.Menu
             // 24-pixel icon strip. No shortcut is drawn for it.
             if (mi.Text == "-")  // if it is a seperator
             {
-                e.Graphics.DrawLine(new Pen(ExtendedMenu.GradientEndColor), e.Bounds.X + 24 + 3, e.Bounds.Y + 2, e.Bounds.Width, e.Bounds.Y + 2);
+                e.Graphics.DrawLine(new Pen(ExtendedMenu.GradientEndColor), e.Bounds.X + ExtendedMenu.PicAreaSize + 3, e.Bounds.Y + 2, e.Bounds.Width, e.Bounds.Y + 2);
                 return;
             }
 
@@ -98,7 +98,7 @@ namespace Quavito.Gui.Menu
         {
             // The icon strip is 24 pixels wide and starts one pixel left of the item. It is
             // painted only for unselected items, because selection fills the whole bounds.
-            Rectangle recta = new Rectangle((e.Bounds.X) - 1, e.Bounds.Y, 24, e.Bounds.Height);
+            Rectangle recta = new Rectangle((e.Bounds.X) - 1, e.Bounds.Y, ExtendedMenu.PicAreaSize, e.Bounds.Height);
             using (LinearGradientBrush brush = new LinearGradientBrush(recta, ExtendedMenu.GradientEndColor, ExtendedMenu.GradientStartColor, 180F))
             {
                 ColorBlend blend = new ColorBlend();
