@@ -160,10 +160,10 @@ namespace Quavito.Gui.Menu
 
         private static void OnDrawCheckBox(DrawItemEventArgs e, MenuItem mi)
         {
-            int offset = 19;
+            int boxSize = 19;
             e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             // A 19x19 box is centred vertically in the item, one pixel in from the left.
-            Rectangle rectangle = new Rectangle(e.Bounds.X + 1, e.Bounds.Y + (e.Bounds.Height - offset) / 2, offset, offset);
+            Rectangle rectangle = new Rectangle(e.Bounds.X + 1, e.Bounds.Y + (e.Bounds.Height - boxSize) / 2, boxSize, boxSize);
             Pen pen = new Pen(Color.Black, 1.7f);
             if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
