@@ -24,10 +24,10 @@ namespace Quavito.Gui
         {
             // Works on a copy, so the caller's bitmap is never changed. Copying with new Bitmap
             // gives a 32 bpp ARGB image.
-            Bitmap diestaBitmap = new Bitmap (original);      // make a copy of the original
-            for (int x = 0; x < diestaBitmap.Width; x ++) {
-                for (int y = 0 ; y < diestaBitmap.Height ; y ++) {
-                    Color pixel = diestaBitmap.GetPixel (x, y);
+            Bitmap grayBitmap = new Bitmap (original);      // make a copy of the original
+            for (int x = 0; x < grayBitmap.Width; x ++) {
+                for (int y = 0 ; y < grayBitmap.Height ; y ++) {
+                    Color pixel = grayBitmap.GetPixel (x, y);
                     Color newPixel = pixel;
                     // Fully transparent pixels are written back unchanged so the image keeps its
                     // shape. Any other pixel becomes opaque.
@@ -38,10 +38,10 @@ namespace Quavito.Gui
                         int gray = tot / 3;
                         newPixel = Color.FromArgb (gray, gray, gray);
                     }
-                    diestaBitmap.SetPixel (x, y, newPixel);
+                    grayBitmap.SetPixel (x, y, newPixel);
                 }
             }
-            return diestaBitmap;
+            return grayBitmap;
         }
     }
 }
