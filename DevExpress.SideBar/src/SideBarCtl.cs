@@ -108,10 +108,10 @@ namespace DevExpress.SideBar
 			if (!DesignMode)
 				return;
 
-			IComponentChangeService service1 = this.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
-			if (service1 != null)
+			IComponentChangeService service = this.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
+			if (service != null)
 			{
-				service1.OnComponentChanged(this, null, null, null);
+				service.OnComponentChanged(this, null, null, null);
 			}
 		}
 
