@@ -164,7 +164,7 @@ namespace ixneVio.ClassLib
 
 						foreach( Message	msg in matchingMessages )
 						{
-							//Fix MCP#23: Do not add Messages more than once
+							//Do not add Messages more than once
 							if(Job.InputMessages.Contains(msg))
 								continue;
 
