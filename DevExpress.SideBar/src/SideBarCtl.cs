@@ -640,14 +640,14 @@ namespace DevExpress.SideBar
 			if (drawInfo.ItemsRect.Height > 8)
 				if (needUpButton || needDownButton)
 				{
-					int sr = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+					int buttonHeight = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
 					int butCount = (needDownButton && needUpButton) ? 2 : 1;
 					// The buttons shrink when they would not fit. With an area 20 pixels high,
 					// both buttons and a scroll bar width of 17, 20/2 = 10 is less than 17+4, so
 					// each button becomes 10-4 = 6 pixels high.
-					if (drawInfo.ItemsRect.Height / butCount < sr + (butCount * (2)))
+					if (drawInfo.ItemsRect.Height / butCount < buttonHeight + (butCount * (2)))
 					{
-						sr = drawInfo.ItemsRect.Height / butCount - (butCount * 2);
+						buttonHeight = drawInfo.ItemsRect.Height / butCount - (butCount * 2);
 					}
 
 					if (needUpButton)
@@ -655,14 +655,14 @@ namespace DevExpress.SideBar
 						drawInfo.upButton.Y = drawInfo.ItemsRect.Y + 2;
 						drawInfo.upButton.X = drawInfo.ItemsRect.Right - System.Windows.Forms.SystemInformation.VerticalScrollBarWidth - 2;
 						drawInfo.upButton.Width = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
-						drawInfo.upButton.Height = sr;
+						drawInfo.upButton.Height = buttonHeight;
 					}
 					if (needDownButton)
 					{
-						drawInfo.downButton.Y = drawInfo.ItemsRect.Bottom - sr - 2;
+						drawInfo.downButton.Y = drawInfo.ItemsRect.Bottom - buttonHeight - 2;
 						drawInfo.downButton.X = drawInfo.ItemsRect.Right - System.Windows.Forms.SystemInformation.VerticalScrollBarWidth - 2;
 						drawInfo.downButton.Width = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
-						drawInfo.downButton.Height = sr;
+						drawInfo.downButton.Height = buttonHeight;
 					}
 				}
 		}
@@ -847,12 +847,12 @@ namespace DevExpress.SideBar
 				case SideBarHitTest.Link:
 				case SideBarHitTest.Links:
 					int curLink = info.VisibleLinkIndex;
-					int gLink = (changeGroup && dragLink.Group == ActiveGroup) ? dragLink.VisibleIndex : -2;
+					int dragLinkIndex = (changeGroup && dragLink.Group == ActiveGroup) ? dragLink.VisibleIndex : -2;
 					// No target is offered over the dragged link's own slot or the gap just after
 					// it, because a move there would not change the order. Holding Ctrl (KeyState
-					// bit 8) makes it a copy, which is always allowed. gLink is -2 when the link
+					// bit 8) makes it a copy, which is always allowed. dragLinkIndex is -2 when the link
 					// comes from another group, so neither test can match.
-					if (((curLink != gLink) && (curLink != (gLink + 1))) || ((gLink == -1) || ((e.KeyState & 8) != 0)))
+					if (((curLink != dragLinkIndex) && (curLink != (dragLinkIndex + 1))) || ((dragLinkIndex == -1) || ((e.KeyState & 8) != 0)))
 					{
 						if (!SetTargetLinkIndex(curLink))
 							curLink = -1;
@@ -1471,9 +1471,9 @@ namespace DevExpress.SideBar
 		/// <include file='SideBarCtl.cs.xml' path='doc/GetComponentName/*'/>
 		internal string GetComponentName(IComponent component)
 		{
-			ISite cs = component.Site;
-			if (cs != null)
-				return cs.Name;
+			ISite site = component.Site;
+			if (site != null)
+				return site.Name;
 			return "";
 		}
 
