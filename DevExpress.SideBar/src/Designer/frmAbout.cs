@@ -19,7 +19,7 @@ namespace DevExpress.SideBar.Designer
 		private System.ComponentModel.IContainer components;
 		private string text, copyright1, copyright2 = "ALL RIGHTS RESERVED";
 		private string demo = "(Demo version for evaluation purposes only)";
-		private Font font1, font2, font3, font4;
+		private Font titleFont, demoFont, copyrightFont, backdropFont;
 		private bool IsDemo;
 		private double dOpacity;
 
@@ -29,8 +29,8 @@ namespace DevExpress.SideBar.Designer
 		/// </summary>
 		public static void Show(string title, Type t, bool isDemo)
 		{
-			frmAbout frmAbout1 = new frmAbout(title + " " + GetVersion(t), isDemo);
-			frmAbout1.ShowDialog();
+			frmAbout form = new frmAbout(title + " " + GetVersion(t), isDemo);
+			form.ShowDialog();
 		}
 		public static void Show(string title, Type t)
 		{
@@ -87,9 +87,9 @@ namespace DevExpress.SideBar.Designer
 
 			// The client size follows the image. All the fixed positions below and in Paint assume
 			// the size of the embedded image.
-			Image img1 = (img == null) ? Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("DevExpress.SideBar.Designer.about.jpg")) : img;
-			this.ClientSize = img1.Size;
-			this.BackgroundImage = img1;
+			Image background = (img == null) ? Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("DevExpress.SideBar.Designer.about.jpg")) : img;
+			this.ClientSize = background.Size;
+			this.BackgroundImage = background;
 			llbDevExpress.Text = "www.devexpress.example";
 			llbDevExpress.Width = this.Width;
 			llbDevExpress.Location = new Point(0, 55);
@@ -99,18 +99,18 @@ namespace DevExpress.SideBar.Designer
 			btnOk.Location = new Point(110, 129);
 			btnOk.Size = new Size(84, 25);
 			btnOk.ForeColor = Color.FromArgb(26, 39, 99);
-			// If any font fails to load, the rest are skipped. font1 can then stay null, and Paint
+			// If any font fails to load, the rest are skipped. titleFont can then stay null, and Paint
 			// draws nothing.
 			try
 			{
 				llbDevExpress.Font = new Font("Microsoft Sans Serif", 10f);
 				btnOk.Font = new Font("Arial", 9, FontStyle.Bold);
-				font1 = new Font("Arial", fontSize, (fontSize >= 14) ? FontStyle.Bold : FontStyle.Regular);
-				font2 = new Font("Arial", 9);
-				font3 = new Font("Arial", 7, FontStyle.Bold);
+				titleFont = new Font("Arial", fontSize, (fontSize >= 14) ? FontStyle.Bold : FontStyle.Regular);
+				demoFont = new Font("Arial", 9);
+				copyrightFont = new Font("Arial", 7, FontStyle.Bold);
 				// The large backdrop title, at double size, appears only outside demo mode and
 				// only at 14 pt or more.
-				if (fontSize >= 14 && !IsDemo) font4 = new Font("Arial Black", fontSize * 2, FontStyle.Bold);
+				if (fontSize >= 14 && !IsDemo) backdropFont = new Font("Arial Black", fontSize * 2, FontStyle.Bold);
 			}
 			catch { }
 		}
@@ -197,7 +197,7 @@ namespace DevExpress.SideBar.Designer
 		}
 		private void frmAbout_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			if (font1 == null) return;
+			if (titleFont == null) return;
 			System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
 			sf.Alignment = System.Drawing.StringAlignment.Center;
 
@@ -205,31 +205,31 @@ namespace DevExpress.SideBar.Designer
 			SolidBrush brush1 = new SolidBrush(Color.FromArgb(167, 19, 2));
 			SolidBrush brush2 = new SolidBrush(Color.FromArgb(228, 239, 255));
 
-			e.Graphics.DrawString(copyright1, font3, brush0, new Rectangle(0, 95, this.Width, 105), sf);
-			e.Graphics.DrawString(copyright2, font3, brush0, new Rectangle(0, 105, this.Width, 115), sf);
+			e.Graphics.DrawString(copyright1, copyrightFont, brush0, new Rectangle(0, 95, this.Width, 105), sf);
+			e.Graphics.DrawString(copyright2, copyrightFont, brush0, new Rectangle(0, 105, this.Width, 115), sf);
 
 			if (IsDemo)
 			{
 				// Keeps the demo notice on a single line.
 				sf.FormatFlags |= StringFormatFlags.NoWrap;
-				e.Graphics.DrawString(demo, font2, brush1, new Rectangle(0, 30, this.Width, 45), sf);
+				e.Graphics.DrawString(demo, demoFont, brush1, new Rectangle(0, 30, this.Width, 45), sf);
 			}
-			if (font4 != null)
-				e.Graphics.DrawString(text, font4, brush2, new Rectangle(0, 0, this.Width, 55), sf);
-			if (font1.Size >= 14)
-				e.Graphics.DrawString(text, font1, new SolidBrush(Color.Gainsboro), new Rectangle(12, 12, this.Width - 18, 45), sf);
-			e.Graphics.DrawString(text, font1, brush1, new Rectangle(10, 10, this.Width - 20, 45), sf);
+			if (backdropFont != null)
+				e.Graphics.DrawString(text, backdropFont, brush2, new Rectangle(0, 0, this.Width, 55), sf);
+			if (titleFont.Size >= 14)
+				e.Graphics.DrawString(text, titleFont, new SolidBrush(Color.Gainsboro), new Rectangle(12, 12, this.Width - 18, 45), sf);
+			e.Graphics.DrawString(text, titleFont, brush1, new Rectangle(10, 10, this.Width - 20, 45), sf);
 		}
 
 		protected void llbDevExpress_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
 			llbDevExpress.LinkVisited = true;
 
-			System.Diagnostics.Process Process1 = new System.Diagnostics.Process();
-			Process1.StartInfo.FileName = "http://www.devexpress.example";
-			Process1.StartInfo.Verb = "Open";
-			Process1.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-			Process1.Start();
+			System.Diagnostics.Process process = new System.Diagnostics.Process();
+			process.StartInfo.FileName = "http://www.devexpress.example";
+			process.StartInfo.Verb = "Open";
+			process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+			process.Start();
 		}
 
 		protected void llbDevExpress_MouseLeave(object sender, System.EventArgs e)
