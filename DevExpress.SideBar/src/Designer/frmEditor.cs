@@ -16,19 +16,19 @@ namespace DevExpress.SideBar.Designer
 		private System.Windows.Forms.ImageList imageList2;
 		private System.ComponentModel.IContainer components;
 
-		private XRegister RR;
+		private XRegister register;
 
 		private SideBarCtl sideBar;
 		private SideBarCtl sideBarCtl1;
-		private SideBarFrame XF = null;
+		private SideBarFrame frame = null;
 
 		public frmEditor()
 		{
 			InitializeComponent();
 			// Computed from the designed size before the constructor reads the "Designer" key.
 			this.MinimumSize = new Size(this.Width - 20, this.Height - 20);
-			RR = new XRegister(this);
-			RR.GetValues(RR.GetRegKey("Designer", false));
+			register = new XRegister(this);
+			register.GetValues(register.GetRegKey("Designer", false));
 			// sideBar stays null until InitControl. Until then, the guard in
 			// sideBarCtl1_StuckLinkChanged stops the selection made in InitSideBar from loading a
 			// page.
@@ -38,7 +38,7 @@ namespace DevExpress.SideBar.Designer
 		}
 		private void frmEditor_Closed(object sender, System.EventArgs e)
 		{
-			RR.SetValues(RR.GetRegKey("Designer", true), this.Left, this.Top, this.Width, this.Height);
+			register.SetValues(register.GetRegKey("Designer", true), this.Left, this.Top, this.Width, this.Height);
 		}
 		public void ShowProduct()
 		{
@@ -48,8 +48,8 @@ namespace DevExpress.SideBar.Designer
 		{
 			if (s == null)
 			{
-				Assembly Assembly1 = this.GetType().Assembly;
-				s = Assembly1.ToString();
+				Assembly assembly = this.GetType().Assembly;
+				s = assembly.ToString();
 				s = s.Substring(0, s.IndexOf(", Culture"));
 			}
 			sbpHelp.Text = s;
@@ -222,23 +222,23 @@ namespace DevExpress.SideBar.Designer
 		private void InitFrame()
 		{
 			this.SuspendLayout();
-			string XFName = FrameClassNameByStuckItem(this.sideBarCtl1);
+			string frameClassName = FrameClassNameByStuckItem(this.sideBarCtl1);
 
 			// Disposing the old page also removes it from pnlFrame.
-			if (XF != null) XF.Dispose();
-			if (XFName != null)
+			if (frame != null) frame.Dispose();
+			if (frameClassName != null)
 			{
 				// The type is looked up by name first, then in the assembly that defines
 				// SideBarCtl.
-				Type XFtype = System.Type.GetType(XFName);
-				if (XFtype == null)
-					XFtype = Assembly.GetAssembly(typeof(SideBarCtl)).GetType(XFName);
-				XF = Activator.CreateInstance(XFtype) as SideBarFrame;
-				XF.Dock = DockStyle.Fill;
-				XF.InitFrame(new SideBarFrameInit(this.sideBar,
+				Type frameType = System.Type.GetType(frameClassName);
+				if (frameType == null)
+					frameType = Assembly.GetAssembly(typeof(SideBarCtl)).GetType(frameClassName);
+				frame = Activator.CreateInstance(frameType) as SideBarFrame;
+				frame.Dock = DockStyle.Fill;
+				frame.InitFrame(new SideBarFrameInit(this.sideBar,
 					this.sideBarCtl1.StuckLink.Item.Caption,
 					(System.Drawing.Bitmap)this.imageList2.Images[this.sideBarCtl1.StuckLink.Item.LargeImageIndex]));
-				pnlFrame.Controls.Add(XF);
+				pnlFrame.Controls.Add(frame);
 			}
 			this.ResumeLayout();
 
