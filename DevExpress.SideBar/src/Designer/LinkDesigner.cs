@@ -25,7 +25,7 @@ namespace DevExpress.SideBar.Designer {
 		private System.Windows.Forms.TreeNode clickedNode = null;
 		private Point clickedPoint = Point.Empty;
 		// drag items
-		private Point mDown;
+		private Point downPoint;
 
 		public LinkDesigner() : base(3) {
 			InitializeComponent();
@@ -374,13 +374,13 @@ namespace DevExpress.SideBar.Designer {
 			this.Cursor = Cursors.Default;
 		}
 		private void lvItems_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
-			mDown = new Point(e.X, e.Y);
+			downPoint = new Point(e.X, e.Y);
 		}
 		private void lvItems_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
 		}
 		private void lvItems_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
-			// mDown is where the button went down (lvItems_MouseDown).
-			if(Math.Abs(e.X - mDown.X) > SystemInformation.DragSize.Width || Math.Abs(e.Y - mDown.Y) > SystemInformation.DragSize.Height) {
+			// downPoint is where the button went down (lvItems_MouseDown).
+			if(Math.Abs(e.X - downPoint.X) > SystemInformation.DragSize.Width || Math.Abs(e.Y - downPoint.Y) > SystemInformation.DragSize.Height) {
 				int count = lvItems.SelectedItems.Count;
 				if(count < 0 || e.Button != MouseButtons.Left)
 					return;
