@@ -59,10 +59,10 @@ namespace Quavito.Eva.Patch
                         }
 
                         // A GUID's "D" form is 36 chars with hyphens; swapping them for 'X' keeps
-                        // the suffix free of characters that would need quoting in an identifier,
+                        // the name free of characters that would need quoting in an identifier,
                         // and fresh per table so two renames never collide.
-                        string guid2 = Guid.NewGuid().ToString().Replace("-", "X");
-                        ITable renamedTable = PatchService.RenameTable(table, guid2);
+                        string temporaryName = Guid.NewGuid().ToString().Replace("-", "X");
+                        ITable renamedTable = PatchService.RenameTable(table, temporaryName);
                         // Keyed by the pre-rename name, which the DDL is expected to recreate; the
                         // value is the table object under its new temporary name.
                         renamedTables[table.Name] = renamedTable;
