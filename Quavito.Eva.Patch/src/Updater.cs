@@ -15,7 +15,7 @@ namespace Quavito.Eva.Patch
 	public class Updater
 	{
 		private Persist.Session _session;
-		private IPatchService _ps = null;
+		private IPatchService _patchService = null;
 		private string _ddlFile = "";
 
 		public Updater(string adapter, string connectionString, string ddlFile)
@@ -258,16 +258,16 @@ namespace Quavito.Eva.Patch
 		{
 			get
 			{
-				if (_ps == null)
+				if (_patchService == null)
 				{
 					IConnectionEx connEx = _session.Connection as IConnectionEx;
 					if (connEx != null)
 					{
-						_ps = connEx.GetPatchService();
+						_patchService = connEx.GetPatchService();
 					}
 				}
 
-				return _ps;
+				return _patchService;
 			}
 		}
 	}
