@@ -199,21 +199,21 @@ namespace Quavito.Eva.Patch
 		}
 
 		/// <summary>
-		/// Returns the bracketed, comma-separated names found in both tables, e.g. table1 {A,B,C}
-		/// and table2 {C,A,D} gives "[C],[A]". When nothing matches the result is empty.
+		/// Returns the bracketed, comma-separated names found in both tables, e.g. oldTable {A,B,C}
+		/// and newTable {C,A,D} gives "[C],[A]". When nothing matches the result is empty.
 		/// </summary>
-		private string GetMatchingColumns(ITable table1, ITable table2)
+		private string GetMatchingColumns(ITable oldTable, ITable newTable)
 		{
 			StringBuilder sb = new StringBuilder();
 
 			Hashtable htColumns = new Hashtable();
-			foreach (IColumn column in table1.Columns)
+			foreach (IColumn column in oldTable.Columns)
 			{
 				htColumns[column.Name] = column;
 			}
 
 			bool first = true;
-			foreach (IColumn column in table2.Columns)
+			foreach (IColumn column in newTable.Columns)
 			{
 				if (htColumns.ContainsKey(column.Name))
 				{
