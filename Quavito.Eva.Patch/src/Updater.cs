@@ -245,9 +245,7 @@ namespace Quavito.Eva.Patch
 
 		private ITable[] GetUpdateTables()
 		{                   
-            ITable[] tables = PatchService.GetTables();
-
-            return tables;
+            return PatchService.GetTables();
 		}
 
 		/// <summary>
