@@ -129,7 +129,7 @@ namespace ixneVio.ClassLib.Jobs
 		{
 			// Task message codes of 2000 and above count as errors and mark the whole context as
 			// Error; lower codes are only recorded.
-			if((int)tm  >=2000)//Errors
+			if(tm  >=TaskMessage.ErrorStart)//Errors
 				_state = ActionState.Error;
 			_infos.Add(new DocumentTaskInfo(tm, info));
 		}
