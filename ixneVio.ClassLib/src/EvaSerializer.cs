@@ -431,7 +431,7 @@ namespace ixneVio.ClassLib
             }
             else
             {
-                o = System.Convert.ChangeType((object)xmlval, t, System.Globalization.CultureInfo.InstalledUICulture);
+                o = System.Convert.ChangeType(xmlval, t, System.Globalization.CultureInfo.InstalledUICulture);
             }
 
             return o;
@@ -442,7 +442,7 @@ namespace ixneVio.ClassLib
         {
             if (mf.Type == typeof(System.String))
             {
-                mf.SetValue(instance, (object)val);
+                mf.SetValue(instance, val);
             }
             else if (mf.Type == typeof(System.DateTime))
             {
@@ -450,19 +450,19 @@ namespace ixneVio.ClassLib
             }
             else if (mf.Type == typeof(System.Int32))
             {
-                mf.SetValue(instance, (object)System.Xml.XmlConvert.ToInt32(val));
+                mf.SetValue(instance, System.Xml.XmlConvert.ToInt32(val));
             }
             else if (mf.Type == typeof(System.Guid))
             {
-                mf.SetValue(instance, (object)System.Xml.XmlConvert.ToGuid(val));
+                mf.SetValue(instance, System.Xml.XmlConvert.ToGuid(val));
             }
             else if (mf.Type == typeof(System.Double))
             {
-                mf.SetValue(instance, (object)System.Xml.XmlConvert.ToDouble(val));
+                mf.SetValue(instance, System.Xml.XmlConvert.ToDouble(val));
             }
             else if (mf.Type == typeof(System.Decimal))
             {
-                mf.SetValue(instance, (object)System.Xml.XmlConvert.ToDecimal(val));
+                mf.SetValue(instance, System.Xml.XmlConvert.ToDecimal(val));
             }
             else if (mf.Type.IsEnum)
             {
