@@ -39,7 +39,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate.PatchService
 
 		private void RenameObject(string name, string newName)
 		{
-			((IConnection)_conn).Execute("EXEC sp_rename @objname='"+Quote(name)+"', @newname='"+Quote(newName)+"'", false); 
+			_conn.Execute("EXEC sp_rename @objname='"+Quote(name)+"', @newname='"+Quote(newName)+"'", false); 
 		}
 
 		/// <summary>
