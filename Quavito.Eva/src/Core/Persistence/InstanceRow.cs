@@ -578,7 +578,7 @@ namespace Quavito.Eva.Core.Persistence
 
             // Set RawData is only used in context with JSON deserialization.
             // The property can be set multiple times. If one property was set later with NULL,
-            // the last value was lost. See bug 139709.
+            // the last value was lost.
             if (_dataValues[field.Column.Index] != null && value != _dataValues[field.Column.Index])
                 this[field.Column] = null;
             _dirtyFlags[field.Column.Index] = true;
