@@ -154,14 +154,14 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 
 		private void StreamTo(IRemoteSQLHostVariableContainer hostvariables, IDbCommand sqlCommand)
 		{			
-			SqlCommand myAdap = sqlCommand as SqlCommand;
+			SqlCommand sqlClientCommand = sqlCommand as SqlCommand;
 			for(int i = 0; i < hostvariables.Count; i++)
 			{
 				string varName = "@Var_" + (i + 1);
 				object varValue = hostvariables.Value(i);
 				if (AdapterTraces.Adapter.TraceVerbose)
 					AdapterTraces.Adapter.WriteLine(varName + " = " + varValue.ToString());
-				myAdap.Parameters.Add(varName, varValue);
+				sqlClientCommand.Parameters.Add(varName, varValue);
 			}
 		}
 
