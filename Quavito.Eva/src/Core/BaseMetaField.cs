@@ -959,7 +959,7 @@ namespace Quavito.Eva.Core
 
 		#endregion
 
-		#region IMetaField IMessemger Members
+		#region IMetaField IResourceOwner Members
 
 		public string GetResourceString(string name)
 		{
