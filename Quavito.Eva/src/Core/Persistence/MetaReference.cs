@@ -14,7 +14,7 @@ namespace Quavito.Eva.Core.Persistence
     /// </summary>
     public class MetaReference : MetaRelationship.Member
     {
-        #region Foo Class Model
+        #region Fields
         private readonly ReferenceAttribute _referenceInfo;
         private readonly MetaRelationship _relationship;
         private readonly MetaField _field;
