@@ -476,8 +476,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 
 		internal string buildQuery(BaseQuery baseQuery,IDbCommand sqlCommand, CriterionBuilder criterionBuilder)
 		{			
-			string sql = this.Builder.BuildSelect(baseQuery, new HostVariableContainer(sqlCommand));
-			return sql;
+			return this.Builder.BuildSelect(baseQuery, new HostVariableContainer(sqlCommand));
 		}
    
       /// <summary>
