@@ -787,9 +787,8 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 
 		private bool IsDeleting(Data data)
 			{
-			bool flag=(true);
 			bool retval;
-			if(DataState.Deleting==data.State || DataState.DeletingCreated==data.State || flag==_deletedInstances.Contains (data))
+			if(DataState.Deleting==data.State || DataState.DeletingCreated==data.State || _deletedInstances.Contains (data))
 				{
 				retval=true;
 				}
@@ -803,8 +802,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb
 		private bool IsDeletingCreated(Data data)
 		{
 			bool retval;
-			bool flag=(true);
-			if(flag==(DataState.DeletingCreated==data.State || flag==_deletedCreatedInstances.Contains (data)))
+			if(DataState.DeletingCreated==data.State || _deletedCreatedInstances.Contains (data))
 			{
 				retval=(true);
 			}
