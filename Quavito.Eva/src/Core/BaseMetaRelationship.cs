@@ -185,8 +185,7 @@ namespace Quavito.Eva.Core
 		{
 			get
 			{
-				bool def = true;
-				return (_relationship.Container == def);
+				return (_relationship.Container == true);
 			}
 		}
 
@@ -202,8 +201,7 @@ namespace Quavito.Eva.Core
         {
             get
             {
-                bool def = true;
-                return (_relationship.Part == def);
+                return (_relationship.Part == true);
             }
         }
 
