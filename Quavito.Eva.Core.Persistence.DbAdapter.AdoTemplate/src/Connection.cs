@@ -560,7 +560,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 		  using (ScopeTrace trace = new ScopeTrace(AdapterTraces.Adapter.TraceVerbose, "Persistence.DbAdapter.Ado.ConnectionConvertToGOMAException(System.Exception)"))
 		  {
 			  Exception goma;
-			  string n = null;
+			  string message = null;
 
 			  if (ex is System.Threading.ThreadAbortException)
 			  {
@@ -570,10 +570,10 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 			  }
 			  else
 			  {
-				  // n is always null at this point, so the message always comes from ex.
-				  if ((n == null) || (n == ""))
-					  n = ex.Message;
-				  goma = new Exception("Error: " + n, ex);
+				  // message is always null at this point, so it always comes from ex.
+				  if ((message == null) || (message == ""))
+					  message = ex.Message;
+				  goma = new Exception("Error: " + message, ex);
 				  goma.Number = 1;
 					goma.ExceptionType = Quavito.Services.Exceptions.ExceptionType.Technical;
 				  trace.WriteLine("Exception: " + goma);
