@@ -35,9 +35,8 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 			// returns them.
 			sqlCommandString.Append(_connection.Builder.Build(this._whereClauses, new HostVariableContainer(_sqlCommand)));
 
-			string commandText = sqlCommandString.ToString();
 			_sqlCommand.Transaction = _connection.DbTransaction;
-			_sqlCommand.CommandText = commandText;
+			_sqlCommand.CommandText = sqlCommandString.ToString();
 		}
 
 		internal Deletor(Connection connection, ITable table, QueryElement whereClauses, bool cachedCommand)

@@ -165,8 +165,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 						parameter.Value = DBNull.Value;
 					else
 					{
-						object obj = converter.SystemToDbType(row[column], column.Type);
-						parameter.Value = obj;
+						parameter.Value = converter.SystemToDbType(row[column], column.Type);
 						if(AdapterTraces.DbAccess.TraceVerbose)
 							AdapterTraces.DbAccess.WriteLine(parameter.ParameterName +" = " + row[column].ToString());
 					}
