@@ -135,13 +135,13 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 				{
 					((IInserter)this).Execute(row);
 				} 
-				catch(System.Exception t)
+				catch(System.Exception ex)
 				{
 					if ( !ignoreDuplicateKey )
 						throw;
 					// Only errors whose inner message contains "duplicate key" are skipped; other
 					// errors are rethrown.
-					if ( t.InnerException.Message.IndexOf( "duplicate key" ) < 0)
+					if ( ex.InnerException.Message.IndexOf( "duplicate key" ) < 0)
 						throw;
 				}
 			}
