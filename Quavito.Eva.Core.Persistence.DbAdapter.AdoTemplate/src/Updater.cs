@@ -60,7 +60,6 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 
 				_sqlCommand.Parameters.Clear();
 				HostVariableContainer hostVariables = new HostVariableContainer (_sqlCommand);
-				IHostVariableContainer hVars = hostVariables;
 				bool first = true;
 				foreach (Column column in _table.Columns)
 				{
@@ -74,7 +73,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 						}
 						sb.Append(column.Name);
 						sb.Append("=");
-						sb.Append(CreateHostVariable(hVars, column, row));
+						sb.Append(CreateHostVariable(hostVariables, column, row));
 						first = false;
 					}
 				}
@@ -88,7 +87,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 				sb.Append(" ");
 
 				// --- where clause below ------
-				sb.Append(this._connection.Builder.Build (whereClauses, hVars));
+				sb.Append(this._connection.Builder.Build (whereClauses, hostVariables));
 
 				cmd = sb.ToString ();
 				
