@@ -204,10 +204,8 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
             }
 
             //  lookup
-            IDeletor deletor = cachePerTable.GetCreateDeletor(_dbConnection,
+            return cachePerTable.GetCreateDeletor(_dbConnection,
                 whereClauses);
-
-            return deletor;
         } //method GetCreateDeletor
        
 
@@ -227,10 +225,8 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
             }
 
             //  lookup
-            IInserter inserter = cachePerTable.GetCreateInserter(_dbConnection, 
+            return cachePerTable.GetCreateInserter(_dbConnection, 
                 insertColumns);
-
-            return inserter;
         } //method GetCreateInserter
 
     }

@@ -160,8 +160,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.AdoTemplate
 				}
                   
 				sb.Append(" ");
-				CriterionBuilder cb = this._connection.Builder;
-				sb.Append(cb.Build (whereClauses, hostVars));
+				sb.Append(this._connection.Builder.Build (whereClauses, hostVars));
 
 				cmd = sb.ToString ();
 				
