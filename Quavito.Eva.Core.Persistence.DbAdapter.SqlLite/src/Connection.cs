@@ -167,9 +167,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
 
         public override IQueryResult ExecuteFunctionQuery(FunctionQuery query)
         {
-            IQueryResult result = base.ExecuteFunctionQuery(query);
-
-            return result;
+            return base.ExecuteFunctionQuery(query);
         }
 
         /// <summary>
@@ -182,8 +180,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
 
         public override IQueryResult ExecuteQuery(BaseQuery query)
         {
-            IQueryResult result = base.ExecuteQuery(query);
-            return result;
+            return base.ExecuteQuery(query);
         }
 
         public override void Execute(string commandString, bool suppressException)
