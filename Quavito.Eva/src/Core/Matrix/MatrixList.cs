@@ -158,7 +158,7 @@ namespace Quavito.Eva.Core.Matrix
 			// list is empty, master stays null and this loop does not run.
 			foreach (IPropertyDescriptorInfo peer in descriptors) 
 			{
-				if ((object) master != (object) peer)
+				if (master != peer)
 				{
 					master.AttachDetailDescriptorInfo(peer);
 				}

@@ -366,7 +366,7 @@ namespace Quavito.Eva.Core.Persistence
             {
                 // Only the innermost level may be rolled back. Levels must be closed in reverse
                 // order of opening.
-                if (((object) _currentChangedData) != ((object) removeThis))
+                if (_currentChangedData != removeThis)
                     throw new Exception( ExceptionType.Error, 7,
                                          "Unexpected RemoveChangedData" );
 
@@ -453,7 +453,7 @@ namespace Quavito.Eva.Core.Persistence
             lock (this)
             {
                 // Same stack rule as Rollback: only the innermost level may be committed.
-                if (((object) _currentChangedData) != ((object) removeThis))
+                if (_currentChangedData != removeThis)
                     throw new Exception( ExceptionType.Error, 7,
                                          "Unexpected RemoveChangedData" );
 

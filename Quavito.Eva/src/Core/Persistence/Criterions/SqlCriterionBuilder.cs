@@ -214,7 +214,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 				}
 				else
 				{
-					GenerateCriterionOp((string)queryTable, criterion, out closeBraceAfterValue);
+					GenerateCriterionOp(queryTable, criterion, out closeBraceAfterValue);
 					GenerateCriterionValue(criterion);
 					if (closeBraceAfterValue)
 						Builder.Append(")");
