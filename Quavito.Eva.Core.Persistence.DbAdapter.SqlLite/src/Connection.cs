@@ -37,7 +37,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
                 if (ex.Message.ToLower().IndexOf("unique") > 0)
                 {
                     exception = new Exception("Unique violation. (" + command + ")", ex);
-                    exception.Number = 2;
+                    exception.Number = ExceptionNumber.UniqueViolation;
                     foreach (Column column in currentRow.Columns())
                     {
                         if (column.MetaField != null)
@@ -51,7 +51,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
                 else
                 {
                     exception = new Exception(ex.Message + " (" + command + ")", ex);
-                    exception.Number = 3;
+                    exception.Number = ExceptionNumber.DatabaseError;
                     // Non-key columns are matched first, so a message naming both an ordinary
                     // column and a key column is tied to the ordinary field. Key columns are tried
                     // only when nothing else matched.
