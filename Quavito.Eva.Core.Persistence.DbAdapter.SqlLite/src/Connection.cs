@@ -79,11 +79,11 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter.SqLite
                     }
                 }
 
-                InstanceRow tempInstanceRow = currentRow as InstanceRow;
+                InstanceRow instanceRow = currentRow as InstanceRow;
 
                 // Only instance rows carry a persistent object to attach to the error.
-                if (tempInstanceRow != null)
-                    exception.PersistentObject = tempInstanceRow.Instance;
+                if (instanceRow != null)
+                    exception.PersistentObject = instanceRow.Instance;
 
                 exception.DatabaseException = true;
                 exception.ExceptionType = Quavito.Services.Exceptions.ExceptionType.System;
