@@ -33,12 +33,12 @@ namespace Finisar.SQLite
 				DbConnectionStringBuilder finisar = new DbConnectionStringBuilder();
 				finisar.ConnectionString = value;
 				SqliteConnectionStringBuilder sqlite = new SqliteConnectionStringBuilder();
-				object key;
-				if (finisar.TryGetValue("Data Source", out key))
-					sqlite.DataSource = (string)key;
-				if (finisar.TryGetValue("Version", out key))
-					sqlite.Version = System.Convert.ToInt32(key);
-				sqlite.FailIfMissing = !(finisar.TryGetValue("New", out key) && System.Convert.ToBoolean(key));
+				object setting;
+				if (finisar.TryGetValue("Data Source", out setting))
+					sqlite.DataSource = (string)setting;
+				if (finisar.TryGetValue("Version", out setting))
+					sqlite.Version = System.Convert.ToInt32(setting);
+				sqlite.FailIfMissing = !(finisar.TryGetValue("New", out setting) && System.Convert.ToBoolean(setting));
 				_inner.ConnectionString = sqlite.ConnectionString;
 				_connectionString = value;
 			}
