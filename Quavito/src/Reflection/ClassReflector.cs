@@ -16,7 +16,7 @@ namespace Quavito.Reflection
 		/// FlattenHierarchy only adds public and protected static members of base types. Private
 		/// base members are reached only through the base-reflector chain.
 		/// </summary>
-		private BindingFlags _bindingFlags								= (BindingFlags)( BindingFlags.Instance |
+		private BindingFlags _bindingFlags								= ( BindingFlags.Instance |
 																					BindingFlags.Static |
 																					BindingFlags.Public |
 																					BindingFlags.NonPublic |
@@ -58,7 +58,7 @@ namespace Quavito.Reflection
 
 			foreach( object o in this._class.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );
