@@ -16,7 +16,7 @@ namespace Quavito.Eva.Core.Commands
 				throw new ArgumentNullException("metaClass"); }
 			_metaClass = metaClass;
 			Frequency = FrequencyType.Standard;
-			Category = 200;
+			Category = Categories.Delete;
 			// Availability is computed once, at construction, from the class-level CanDelete with
 			// no instance.
 			Available = metaClass.CanDelete();

@@ -21,7 +21,7 @@ namespace Quavito.Eva.Core.Commands
 			}
 			_metaField = metaField;
 			Frequency = FrequencyType.Standard;
-			Category = 100;
+			Category = Categories.Create;
 			Available = metaField.Relationship.CanCreate();
 		}
 		public override string Name

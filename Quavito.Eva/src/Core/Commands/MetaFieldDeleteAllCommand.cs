@@ -22,7 +22,7 @@ namespace Quavito.Eva.Core.Commands
 			}
 			_metaField = metaField;
 			Frequency = FrequencyType.Menu;
-			Category = 200;
+			Category = Categories.Delete;
 		}
 		public override string Name
 		{

@@ -21,7 +21,7 @@ namespace Quavito.Eva.Core.Commands
 			}
 			_metaField = metaField;
 			Frequency = FrequencyType.Menu;
-			Category = 350;
+			Category = Categories.Remove;
 			Available = metaField.Relation.CanRemove();
 		}
 		public override string Name

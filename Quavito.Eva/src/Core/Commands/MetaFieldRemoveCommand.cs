@@ -27,7 +27,7 @@ namespace Quavito.Eva.Core.Commands
 			_metaField = metaField;
 			_instance = instance;
 			Frequency = FrequencyType.Common;
-            Category = 350;
+            Category = Categories.Remove;
 			Available = metaField.Relation.CanRemove();
 		}
 		public override string Name

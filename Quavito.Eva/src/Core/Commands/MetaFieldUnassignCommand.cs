@@ -24,7 +24,7 @@ namespace Quavito.Eva.Core.Commands
 			_metaField = metaField;
 			_instance = instance;
 			Frequency = FrequencyType.Menu;
-            Category = 350;
+            Category = Categories.Remove;
 			// Only associations can be unassigned; other kinds of relationship leave the command
 			// unavailable.
 			Available = metaField.Relationship.IsAssociation;
