@@ -171,7 +171,6 @@ namespace Quavito.Reflection
 			}
 
 			ArrayList matchList				= new ArrayList();
-			MethodReflector[] methodArray;
 					
 			foreach( MethodInfo info in this._class.GetMethods( this.LevelFlags ) )
 			{
@@ -188,9 +187,7 @@ namespace Quavito.Reflection
 				matchList.AddRange( this._baseReflector.GetMethods( name, parameters ) );
 			}
 
-			methodArray			= (MethodReflector[])matchList.ToArray( typeof( MethodReflector ) );
-
-			return methodArray;
+			return (MethodReflector[])matchList.ToArray( typeof( MethodReflector ) );
 		}
 		/// <summary>
 		/// Gets <see cref="MethodReflector"/> of a method that matches the specified
