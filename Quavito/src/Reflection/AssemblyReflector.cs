@@ -72,7 +72,7 @@ namespace Quavito.Reflection
 			// The false argument skips attributes inherited from base declarations.
 			foreach( object o in this._assembly.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			// The array's element type is attributeType, so callers can cast the result to the

@@ -29,7 +29,7 @@ namespace Quavito.Reflection
 			// inheritance is off.
 			foreach( object o in _constructor.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );

@@ -27,7 +27,7 @@ namespace Quavito.Reflection
 			// Only attributes declared directly on this type are read, because inheritance is off.
 			foreach( object o in this._delegate.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );

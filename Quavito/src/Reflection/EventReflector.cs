@@ -27,7 +27,7 @@ namespace Quavito.Reflection
 			// returned.
 			foreach( object o in this._event.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );

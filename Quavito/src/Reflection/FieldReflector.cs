@@ -25,7 +25,7 @@ namespace Quavito.Reflection
 			// not seen.
 			foreach( object o in this._field.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );

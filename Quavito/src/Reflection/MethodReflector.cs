@@ -26,7 +26,7 @@ namespace Quavito.Reflection
 			// overridden base method.
 			foreach( object o in this._method.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );

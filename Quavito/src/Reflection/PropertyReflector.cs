@@ -24,7 +24,7 @@ namespace Quavito.Reflection
 			// Inheritance is off, so attributes on an overridden base property are not included.
 			foreach( object o in this._property.GetCustomAttributes( attributeType, false ) )
 			{
-				array.Add( (System.Attribute)o );
+				array.Add( o );
 			}
 
 			return (Attribute[])array.ToArray( attributeType );
