@@ -500,7 +500,7 @@ namespace Quavito.Eva.Gui.DragDrop
 			}
 			else
 			{
-				Quavito.Eva.Core.Application app = (data.SourceMetaField as IApplicationBoundObject).Application;
+				Quavito.Eva.Core.Application app = data.SourceMetaField.Application;
 				// All checks run inside a read transaction on the source field's application.
 				using (app.ReadTransaction())
 				{
@@ -736,7 +736,7 @@ namespace Quavito.Eva.Gui.DragDrop
 				{
 					// A relationship that is not a relation is treated as a single field and only
 					// asks whether the field may change.
-					yes = (relationship as IFieldBoundObject).MetaField.CanChange(instance);
+					yes = relationship.MetaField.CanChange(instance);
 				}
 			}
 			return yes;
@@ -781,7 +781,7 @@ namespace Quavito.Eva.Gui.DragDrop
 				}
 				else
 				{
-					yes = (relationship as IFieldBoundObject).MetaField.CanChange(instance);
+					yes = relationship.MetaField.CanChange(instance);
 				}
 			}
 			return yes;
@@ -793,7 +793,7 @@ namespace Quavito.Eva.Gui.DragDrop
 		public void DoAdd(object instance, IMetaRelationship relationship, IDragDropData data)
 		{
 			Adapter.RaiseDataChanging();
-			Quavito.Eva.Core.Application app = (relationship as IApplicationBoundObject).Application;
+			Quavito.Eva.Core.Application app = relationship.Application;
 			// All values are added in one write transaction, so they are committed together.
 			using (ITransaction transaction = app.WriteTransaction())
 			{
@@ -822,7 +822,7 @@ namespace Quavito.Eva.Gui.DragDrop
 		public void DoCreate(object instance, IMetaRelationship relationship, IDragDropData data)
 		{
 			Adapter.RaiseDataChanging();
-			Quavito.Eva.Core.Application app = (relationship as IApplicationBoundObject).Application;
+			Quavito.Eva.Core.Application app = relationship.Application;
 			using (ITransaction transaction = app.WriteTransaction())
 			{
 				if (relationship.IsRelation)
@@ -832,8 +832,8 @@ namespace Quavito.Eva.Gui.DragDrop
 					{
 						// Each copy is a new instance created under the target; the relationship's
 						// own field is passed to CopyInstance with false.
-						object n = (relation as IMetaRelationship).Create(instance);
-						(relation as IApplicationBoundObject).Application.CopyInstance(o, n, false, new IMetaField[] { (relation as IFieldBoundObject).MetaField });
+						object n = relation.Create(instance);
+						relation.Application.CopyInstance(o, n, false, new IMetaField[] { relation.MetaField });
 					}
 				}
 				else
@@ -841,8 +841,8 @@ namespace Quavito.Eva.Gui.DragDrop
 					IMetaReference reference = relationship as IMetaReference;
 					foreach (object o in data.Values)
 					{
-						object n = (reference as IMetaRelationship).Create(instance);
-						(reference as IApplicationBoundObject).Application.CopyInstance(o, n, false, new IMetaField[] { (reference as IFieldBoundObject).MetaField });
+						object n = reference.Create(instance);
+						reference.Application.CopyInstance(o, n, false, new IMetaField[] { reference.MetaField });
 					}
 				}
 				transaction.Commit();
@@ -856,7 +856,7 @@ namespace Quavito.Eva.Gui.DragDrop
 		public void DoRemove(object instance, IMetaRelationship relationship, IDragDropData data)
 		{
 			Adapter.RaiseDataChanging();
-			Quavito.Eva.Core.Application app = (relationship as IApplicationBoundObject).Application;
+			Quavito.Eva.Core.Application app = relationship.Application;
 			using (ITransaction transaction = app.WriteTransaction())
 			{
 				if (relationship.IsRelation)
