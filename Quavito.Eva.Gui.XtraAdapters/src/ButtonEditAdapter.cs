@@ -46,7 +46,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 		protected ButtonEditAdapter(Type formType)
 			: this()
 		{
-			if(formType==(Type)null)
+			if(formType==null)
 				throw new ArgumentNullException("formType");
 			// The type must have a constructor taking this adapter as its only argument, because
 			// OpenPopup creates it through Activator.CreateInstance with { this }.
@@ -564,7 +564,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			get { return _editor; }
 			set
 			{
-				if(value==(BaseEdit)null)
+				if(value==null)
 					throw new ArgumentNullException("value");
 				if(!(value is ButtonEdit))
 					throw new ArgumentException("Adapter can only be bound to "+(typeof(ButtonEdit)).Name+" and derived controls.");

@@ -359,12 +359,12 @@ namespace Quavito.Eva.Gui.XtraAdapters
 						}
 						finally
 						{
-							if (textBrush != null) ((IDisposable)textBrush).Dispose();
+							if (textBrush != null) textBrush.Dispose();
 						}
 					}
 					finally
 					{
-						if (g != null) ((IDisposable)g).Dispose();
+						if (g != null) g.Dispose();
 					}
 				}
 			}
@@ -699,7 +699,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 
 				if (relation != null && relation.CanRemove(DataInstance, instance))
 				{
-					IReadSet set = (IReadSet)((IValueProvider)MetaField).GetValue(DataInstance);
+					IReadSet set = (IReadSet)MetaField.GetValue(DataInstance);
 
 					// Removes only values that are actually in the field's current set, so
 					// swapping an unassigned row does nothing.

@@ -388,7 +388,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			get { return _item;	}
 			set
 			{
-				if(value==(RepositoryItem)null)
+				if(value==null)
 					throw new ArgumentNullException("value");
 				if(!(value is RepositoryItemButtonEdit))
 					throw new ArgumentException("Adapter can only be bound to "+(typeof(RepositoryItemButtonEdit)).Name+" and derived controls.");					

@@ -975,7 +975,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
                 // A IMetaRelationship exist for this component as
                 // the EditAdapter is a ValueSelectionAdapter.
                 IMetaRelationship relationship =
-                    (IMetaRelationship)MetaField.Reference;
+                    MetaField.Reference;
                 // Obtain the target class.
                 return relationship.TargetClass;
             }

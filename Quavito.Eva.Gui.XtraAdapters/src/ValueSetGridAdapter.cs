@@ -177,7 +177,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
       if (dataInstance != null)
       {
         // Copied so removing assigned values does not change the field's own value set.
-        Set unassigned = new Set((IReadSet)this.MetaField.GetValueSet(dataInstance)); // copy set to subtract original value set
+        Set unassigned = new Set(this.MetaField.GetValueSet(dataInstance)); // copy set to subtract original value set
         if (this.InverseSet)
         {
           object currentValue = this.MetaField.GetValue(dataInstance);

@@ -265,7 +265,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					clone.OrderByFields.RemoveAll();
 					clone.Top = 0;
 					
-					countOnly = (int)clone.Execute().CountOnly;
+					countOnly = clone.Execute().CountOnly;
 
 					// Shows "50 / 120" when the fetch limit cut the result, or just "50" when
 					// everything was fetched.

@@ -77,7 +77,7 @@ namespace Quavito.Eva.Gui.XtraAdapters.Utilities
 			object instance = GetRow(rowIndex);
 			if (this is ICellCache)
 			{
-				ICellCache cache = (ICellCache) this;
+				ICellCache cache = this;
 				if (cache.IsEnabled)
 				{
 					object[] values = cache.GetLineValues(instance);
@@ -90,7 +90,7 @@ namespace Quavito.Eva.Gui.XtraAdapters.Utilities
 					{
 						if (cache.CanCache(instance))
 						{
-							object[] line = (object[]) cache.CacheLine(instance);
+							object[] line = cache.CacheLine(instance);
 							value = line[columnIndex];
 						}
 						else
