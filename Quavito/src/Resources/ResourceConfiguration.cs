@@ -18,23 +18,23 @@ namespace Quavito.Resources
 		}
 
 		public IResourceConfigEntry FindConfig(string assemblyName) {
-			IResourceConfigEntry _config = null;
+			IResourceConfigEntry config = null;
 			// Results are cached by name, but only hits are cached; a miss rescans all entries
 			// next time.
 			if(_configByName.ContainsKey(assemblyName)) {
-				_config = _configByName[assemblyName] as IResourceConfigEntry;
+				config = _configByName[assemblyName] as IResourceConfigEntry;
 			}
 			else {
 				// Entries are tried in the order they were added, and the first match wins.
 				foreach(IResourceConfigEntry entry in _configs) {
 					if(entry.Match(assemblyName)) {
-						_config = entry;
-						_configByName[assemblyName] = _config;
+						config = entry;
+						_configByName[assemblyName] = config;
 						break;
 					}
 				}
 			}
-			return _config;
+			return config;
 		}
 
 		public IResourceConfigEntry FindConfig(Assembly assembly) {
