@@ -630,8 +630,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 							// ShowDialog throws.
 							_popupActive = true;
 							Point  pos = rv.GetValidPoint(_editor,form);
-							Point  pum = new Point(pos.X,pos.Y);
-							form.SetDesktopLocation(pum.X,pum.Y);
+							form.SetDesktopLocation(pos.X,pos.Y);
 
 							// ensure updated value
 							form.ShowDialog(_editor);

@@ -438,9 +438,8 @@ namespace Quavito.Eva.Gui.XtraAdapters
 					{
 						RegionValidator rv = new RegionValidator();
 						Point  pos  = rv.GetValidPoint(editor,form);
-						Point  pum  = new Point(pos.X,pos.Y);
 
-						form.SetDesktopLocation(pum.X,pum.Y);
+						form.SetDesktopLocation(pos.X,pos.Y);
 
 						// ensure updated value
 						form.ShowDialog(editor);

@@ -60,8 +60,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			object v = DataInstance;
 			if (v != null)
 			{
-				object gv = MetaField.GetValue(v);
-				Image image = gv as Image;
+				Image image = MetaField.GetValue(v) as Image;
 				_editor.Image = image;
 			}
 			else
