@@ -75,13 +75,13 @@ namespace Quavito.Eva.Gui.XtraAdapters
 		
 		protected override Control GetPopupControl()
 		{
-			ArrayList m_Value = new ArrayList(_likeFields.Count + _dateFields.Count);
+			ArrayList fieldList = new ArrayList(_likeFields.Count + _dateFields.Count);
 
 			// ensure that date fields are returned in the array first.
-			m_Value.AddRange(_dateFields);
-			m_Value.AddRange(_likeFields);
+			fieldList.AddRange(_dateFields);
+			fieldList.AddRange(_likeFields);
 	
-			LookupField[] fields = (LookupField[])m_Value.ToArray(typeof(LookupField));
+			LookupField[] fields = (LookupField[])fieldList.ToArray(typeof(LookupField));
 			return new QuickSearchPopupControl(fields);
 		}
 		
