@@ -167,13 +167,13 @@ namespace Quavito.Eva.Gui.Adapters {
 
 							// Try to overlay the plural class with its single class image
 							if (metaField.Relation.TargetClass.Resources.SingleIcon != null) {
-								Icon icon2 = new Icon(metaField.Relation.TargetClass.Resources.SingleIcon, (int)(imageList_.ImageSize.Width * 0.75), (int)(imageList_.ImageSize.Height * 0.75));
-								Icon icon3 = CreateOverlayIcon(_folderIcon, icon2);
-								Image image2 = icon3.ToBitmap();;
+								Icon singleIcon = new Icon(metaField.Relation.TargetClass.Resources.SingleIcon, (int)(imageList_.ImageSize.Width * 0.75), (int)(imageList_.ImageSize.Height * 0.75));
+								Icon overlayIcon = CreateOverlayIcon(_folderIcon, singleIcon);
+								Image overlayImage = overlayIcon.ToBitmap();;
 
-								if (image2 != null) {
+								if (overlayImage != null) {
 									imageId = imageList_.Images.Count;
-									imageList_.Images.Add(image2);
+									imageList_.Images.Add(overlayImage);
 								}
 							}
 						}
