@@ -76,7 +76,7 @@ namespace Quavito.Configuration
 
 				for( int i = 0; i < InnerList.Count; i++ )
 				{
-					if( (string)this[ i ].Name == sectionName )
+					if( this[ i ].Name == sectionName )
 					{
 						section = this[ i ];
 

@@ -85,7 +85,7 @@ namespace Quavito.Configuration
 
 				for( int i = 0; i < InnerList.Count; i++ )
 				{
-					if( (string)this[ i ].Name == attributeName )
+					if( this[ i ].Name == attributeName )
 					{
 						attribute = this[ i ];
 
