@@ -401,17 +401,17 @@ namespace Quavito.Eva.Gui.DragDrop
 			DragDropEffects possibleEffect = DragDropEffects.None;
 
 			// Find out if effect is determined by key pressed.
-			DragDropEffects dKey = GetEffectsByKeyState(data.DragEventArgs.KeyState);
+			DragDropEffects keyEffect = GetEffectsByKeyState(data.DragEventArgs.KeyState);
 
 			// If no menu, use matrix.
 			if (!MenuRequest(data.DragEventArgs.KeyState))
 			{
 
-				possibleEffect = GetEffectsByFields(data, dKey);
+				possibleEffect = GetEffectsByFields(data, keyEffect);
 			}
 			else
 			{
-				possibleEffect = dKey;
+				possibleEffect = keyEffect;
 			}
 
 			data.DragEventArgs.Effect = possibleEffect;
