@@ -267,7 +267,6 @@ namespace Quavito.Eva.Gui
         /// <returns>True if the field is a mandatory message field.</returns>
         public static bool IsMandatoryMessageField(IMetaField metaField, object dataInstance)
 		{
-			bool trueResult = true;
 			if (metaField == null)
 			{
 				throw new ArgumentNullException("metaField");
@@ -281,7 +280,7 @@ namespace Quavito.Eva.Gui
 			{
 				using (metaField.Application.ReadTransaction())
 				{
-					result = (IsNull(metaField, dataInstance) == trueResult);
+					result = IsNull(metaField, dataInstance);
 				}
 			}
 			return result;
