@@ -156,12 +156,11 @@ namespace Quavito.Eva.Gui
 			base.OnRefreshProperties();
 			if (IsAssigned)
 			{
-				// The local is named isEnabled but holds ReadOnly: true disables the control and
-				// picks the disabled colours.
-				bool isEnabled = ReadOnly;
+				// A read-only adapter disables the control and picks the disabled colours.
+				bool isReadOnly = ReadOnly;
 				Color foreColor = StyleController.DefaultForeColor;
 				Color backColor = StyleController.DefaultBackColor;
-				if (isEnabled)
+				if (isReadOnly)
 				{
 					Disable();
 					foreColor = StyleController.DisabledForeColor;
