@@ -204,7 +204,7 @@ namespace Quavito.Eva.Core.Persistence
                     case TXType.Read:
                     case TXType.UpgradeRead:
                         if (access == TXType.Write)
-                            throw new Exception( ExceptionType.Warn, 2, "Running transaction is readonly." );
+                            throw new Exception( ExceptionType.Warn, 2, Exception.Warn_2_TransactionIsReadOnly );
 
                         break;
 

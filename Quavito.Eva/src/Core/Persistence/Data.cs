@@ -576,7 +576,7 @@ namespace Quavito.Eva.Core.Persistence
             new Exception(Quavito.Services.Exceptions.ExceptionType.RuntimeError, error);
           // Error number 2 together with the attached constraint lets callers recognise a
           // mandatory violation without parsing the message.
-          exception.Number = 2;
+          exception.Number = ExceptionNumber.MissingMandatoryField;
           exception.PersistentObject = Instance;
           exception.Field = metaField;
           ConstraintAttribute attribute =
