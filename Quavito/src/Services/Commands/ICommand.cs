@@ -1,167 +1,169 @@
-namespace Quavito.Services.Commands
-{
-	using System.Drawing;
+using System.Drawing;
+using System.ComponentModel;
+
+namespace Quavito.Services.Commands {
+	/// <summary>
+	/// Handles command notifications.
+	/// </summary>
+	public delegate void CommandEventHandler( object sender, CommandEventArgs e );
+	/// <summary>
+	/// Handles the notification after a command has been executed.
+	/// </summary>
+	public delegate void CommandExecutedEventHandler( object sender, CommandExecutedEventArgs e );
+	/// <summary>
+	/// Handles the notification before a command gets executed.
+	/// </summary>
+	public delegate void CommandExecutingEventHandler( object sender, CommandExecutingEventArgs e );
 
 	/// <summary>
-	/// Encapsulate an action(or set of actions) with compatible semantics in an uniform, instrospectable model.
-	/// Generally, commands are released along with a view, and normally have a user interface representation.
-	/// Encapsulation allows separation of concerns in views. User interface related decisions like command enabled/disabled
-	/// should be involved while introspection is usually preferred way of decision making in layout area.
+	/// Gives user a hint about how often this command will be used.
 	/// </summary>
-	/// <seealso cref="CommandContext"/>
-	public interface ICommand
-	{
+	public enum FrequencyType {
 		/// <summary>
-		/// A flag indicating if the command is available for UI.
-		/// This flag is invalidating whole command, not only layout specific representations.
+		/// Command won't be used often.
 		/// </summary>
-		bool Available
-		{
+		Seldom,
+			/// <summary>
+			/// Normal usage. Command will be used evenly.
+			/// </summary>
+			Normal,
+	 /// <summary>
+	 /// Command will be used frequently.
+	 /// </summary>
+		Often,
+		/// <summary>
+		/// Kinds the Eva meta commands give: standard, menu only, common.
+		/// </summary>
+		Standard, Menu, Common,
+		/// <summary>
+		/// Kinds the GUI view and tree commands give.
+		/// </summary>
+		Repeat, Temporary, PerData, Dynamic
+	}
+ 
+	/// <summary>
+	/// ICommand represents a concrete command which can be executed by a commandbinding.
+	/// </summary>
+	public interface ICommand {
+		/// <summary>
+		/// Gets or sets the visibility of a command. If Available is set to true the command is visile to the user.
+		/// </summary>
+		bool Available {
 			get;
 			set;
 		}
-	
 		/// <summary>
-		/// A field indicating whether or not the command can execute.
-		/// This field is not related to context, eg. when check menu item for document you need one command instance.
-		/// But if you disable the action by providing for example <code>false</code>
-		/// for Enabled property, it will uncheck in both cases.
+		/// Gets or sets the enable state of a command. If Enabled is set to true the command is selectable and executable by the user.
 		/// </summary>
-		bool Enabled
-		{
+		bool Enabled {
+			get; 
+			set;
+		}
+		/// <summary>
+		/// The category defines a group, in which the command belongs, e.g. 0 => all, 1 => editors, 2 => viewers.
+		/// </summary>
+		int Category {
+			// The meaning of each category number is a convention between the commands and their
+			// consumers.
+			get; 
+			set;
+		}
+		/// <summary>
+		/// Gets or sets the frequency with which the command is meant to be used by the user. 
+		/// </summary>
+		FrequencyType Frequency {
+			get; 
+			set;
+		}
+		/// <summary>
+		/// Gets the associated image.
+		/// </summary>
+		System.Drawing.Image Image {
+			get;
+		}
+		/// <summary>
+		/// Gets the identifier of a command. 
+		/// </summary>
+		string Id {
+			get;
+		}
+		/// <summary>
+		/// Gets the name of the command.
+		/// </summary>
+		string Name {
+			get;
+		}
+		/// <summary>
+		/// Gets or sets the menu entries linked to this command. 
+		/// </summary>
+		string[] Bindings {
+			// Changing this is expected to raise BindingsChanged.
 			get;
 			set;
 		}
-
 		/// <summary>
-		/// Command category contains application specific command grouping.
-		/// Category of command is defined in the application and characterize command. 
-		/// Category of command should not be random.
-		/// You should use only already defined categories, and use this property with
-		/// as great attention, as it can cause unpredictable consequences.
-		/// Warning: Using unnamed categories is not a good idea. 
-		/// Any change of category values within the application will have 
-		/// unpredictable consequences.
-		/// Category is not a parameter that guaranty language independence of commands
-		/// .Interpretation of command, even having same category should be hard coded into 
-		/// application as it is a subject to proven refactoring.
-		/// Category is not a view dependent value.
+		/// Gets or sets the ICommandContextProvider.
 		/// </summary>
-		/// <seealso cref="Categories"/>
-		int Category
-		{
-			get;
-			set;
-		}
-
-		/// <summary>
-		/// Command frequency contains some additional information about how often the command can be performed.
-		/// </summary>
-		/// <seealso cref="FrequencyType"/>
-		FrequencyType Frequency
-		{
-			get;
-			set;
-		}
-
-		/// <summary>
-		/// Optional image of command.
-		/// Command's image.
-		/// </summary>
-		Image Image
-		{
-			get;
-		}
-
-		/// <summary>
-		/// A string used to represent command(eg.menu or toolbar)
-		/// In that case name indicates command in user interface location.
-		/// </summary>
-		string Name
-		{
-			get;
-		}       
-
-		/// <summary>
-		/// Contains internal identifier string, preferred use of the class and parent class name, IdExtentsion.
-		/// eg. Quavito.Library.Command.IdExtentsion.
-		/// Id of command. THIS VALUE IS NOT ALLOWED TO BE CHANGED during runtime execution.
-		/// Including value that changes during runtime  command for example DynamicOpenCommad, 
-		/// it should be inherit from CommandBase and while generating identifier it should add to identifier
-		/// path of opened file, so for example docfile_sample.doc and docfile_sample.doc commands are not the
-		/// same. Absolutely the layout, viewName or language should not produce command id's. Implement multiple
-		/// bindings instead. Id must be the same for one command regardless of layout that is used.
-		/// </summary>      
-		string Id
-		{
-			get;
-		}
-
-		/// <summary>
-		/// Describes bindings to UI or non UI commands needed to handle this command.
-		/// </summary>
-		string[] Bindings
-		{
-			get;
-			set;
-		}
-
-		/// <summary>
-		/// The command context provider.
-		/// </summary>
-		ICommandContextProvider ContextProvider
-		{
+		/// <remarks>
+		/// Observe why this property is defined here.
+		/// Actually it is not needed to store the provider within
+		/// the command but it is the best technique for finding
+		/// a an approiate context provider as you can use the 
+		/// CollectionBase method to search for the right provider. 
+		/// </remarks>
+		ICommandContextProvider ContextProvider {
+			// Stored on the command so a collection can be searched for the provider that belongs
+			// to a command.
 			get;
 			set;
 		}
 
 		/// <summary>
-		/// Method indicates if the command can actually be executed with current context getter.
-		/// It is inconvient to use this command in cases when you are providing
-		/// same command instance to many commands of the same category in context that must not be updated,
-		/// and must be unavailable all the time at once, or when group of the commands has multiple selection.
-		/// In the last case all the selected commands can execute at the same time.
+		/// Checks if a command can be executed.
+		/// </summary>
+		/// <param name="context">Context on which the command will be executed.</param>
+		bool CanExecute( ICommandContext context );
+		/// <summary>
+		/// Executes the command on the through context defined object.
+		/// </summary>
+		/// <param name="context">Context on which the command will be executed.</param>
+		/// <returns>Returns a CommandInvocation</returns>
+		ICommandInvocation Execute( ICommandContext context );
+		/// <summary>
+		/// Checks if a command can be executed.
 		/// </summary>
 		bool CanExecute();
-	
 		/// <summary>
-		/// Command is executed with current context getter.
-		/// In the majority of use cases, this is the method that you
-		/// need to use to launch the command action.
-		/// </summary>      
+		/// Executes the command on the command's context.
+		/// </summary>
+		/// <returns>returns a CommandInvocation</returns>
 		ICommandInvocation Execute();
-		
 		/// <summary>
-		/// Method
-		/// Indicate if the command can execute in the given context and should return <code>true</code>.
-		/// Otherwise should return <code>false</code>.
+		/// Rolls back a command execution.
 		/// </summary>
-		/// <param name="context"></param>
-		/// <returns></returns>
-		bool CanExecute(ICommandContext context);       
+		/// <param name="invocation">Invocation information returned by previous executed command.</param>
+		void Undo( ICommandInvocation invocation );
+		/// <summary>
+		/// Retries a command execution.
+		/// </summary>
+		/// <param name="invocation">Invocation information returned by previous executed command.</param>
+		void Redo( ICommandInvocation invocation );
 
 		/// <summary>
-		/// Method
-		/// Execute the command and return a command invocation object. 
-		/// <em>Implementation note: every error during execution have to be catched and omited inside the method,
-		/// then stored internally in CommandInvocation.</em>
+		/// Event fired wheneven command is about to get executed. 
 		/// </summary>
-		/// <param name="context"></param>
-		/// <returns></returns>
-		ICommandInvocation Execute(ICommandContext context);    
-
+		event CommandExecutingEventHandler Executing;
 		/// <summary>
-		/// Method
-		/// If an invocation can undone, the command will and can undo those changes. Otherwise exceptions should be thrown.
+		/// Event fired wheneven command execution has been completed..
 		/// </summary>
-		/// <param name="invocation"></param>
-		void Undo(ICommandInvocation invocation);
-
+		event CommandExecutedEventHandler Executed;
 		/// <summary>
-		/// Method
-		/// If an invocation can be redone, the command will perform the action once again. Otherwise exceptions should be thrown.
+		/// Event fired wheneven the commands bindings have been changed.
 		/// </summary>
-		/// <param name="invocation"></param>
-		void Redo(ICommandInvocation invocation);
+		event CommandEventHandler BindingsChanged;
+		/// <summary>
+		/// Visuals will be Enabled, Images and Text.
+		/// </summary>
+		event CommandEventHandler VisualsChanged;
 	}
 }

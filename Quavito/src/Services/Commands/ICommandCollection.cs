@@ -1,52 +1,36 @@
-#region Using Directives
-
-using System;
-using System.Collections;
-
-#endregion
-
 namespace Quavito.Services.Commands {
 	/// <summary>
-	/// Represents a typed collection of commands, mapped by id.
+	/// ICommandCollection supports the composition of command containering objects.
 	/// </summary>
-	public interface ICommandCollection : IEnumerable {
-
+	public interface ICommandCollection : System.Collections.ICollection {
 		/// <summary>
-		/// Gets the number of command elements actually contained in the command collection.
+		/// Gets the command that's name is given through commandID.
 		/// </summary>
-		int Count { get; }
+		ICommand this[ string id ] { 
+			// Looked up by Id. The setter replaces or adds the command under that id.
+			set;
+			get;
+		}
 
 		/// <summary>
-		/// Adds a command to the command collection.
+		/// Adds a command.
 		/// </summary>
-		/// <param name="command">The command to add to the command collection.</param>
-		/// <exception cref="ArgumentNullException">If command parameter is null.</exception>
-		void Add(ICommand command);
-
+		void Add( ICommand command );
 		/// <summary>
-		/// Adds a range of command objects to the command collection.
+		/// Adds a ICommandCollection.
 		/// </summary>
-		/// <param name="commands">The set of commands to add to the command collection.</param>
-		/// <exception cref="ArgumentNullException">If commands parameter is null.</exception>
-		void AddRange(ICommandCollection commands);
-
+		void AddRange( ICommandCollection commands );
 		/// <summary>
-		/// Clears the contents of the command collection.
+		/// Removes a command.
+		/// </summary>
+		void Remove( ICommand command );
+		/// <summary>
+		/// Removes a command identified by commandId.
+		/// </summary>
+		void Remove( string commandId );
+		/// <summary>
+		/// Removes all commands.
 		/// </summary>
 		void Clear();
-
-		/// <summary>
-		/// Removes the first occurrence of a specific command from the command collection.
-		/// </summary>
-		/// <param name="command">The command to remove from the command collection.</param>
-		/// <exception cref="ArgumentNullException">If command parameter is null.</exception>
-		void Remove(ICommand command);
-
-		/// <summary>
-		/// Removes the first occurrence of a specific command from the command collection.
-		/// </summary>
-		/// <param name="commandId">The command ID of the command to remove from the command collection.</param>
-		/// <exception cref="ArgumentNullException">If commandId parameter is null.</exception>
-		void Remove(string commandId);
 	}
 }
