@@ -68,7 +68,7 @@ namespace ixneVio.ClassLib
 			int i = 0;
 
 			/*** Use Transaction ***/
-			using ( Quavito.Eva.Core.ITransaction t = ( (Quavito.Eva.Core.Application) _app).WriteTransaction())
+			using ( Quavito.Eva.Core.ITransaction t = _app.WriteTransaction())
 			{
 				try
 				{

@@ -231,7 +231,7 @@ namespace ixneVio.ClassLib.Jobs
                 return null;
             }
             System.Collections.Specialized.StringCollection strCol = new System.Collections.Specialized.StringCollection();
-            Quavito.Eva.Core.Application app = wb.Job.LocalApp as Quavito.Eva.Core.Application;
+            Quavito.Eva.Core.Application app = wb.Job.LocalApp;
             using (app.ReadTransaction())
             {
 

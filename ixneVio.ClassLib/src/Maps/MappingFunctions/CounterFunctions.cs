@@ -74,7 +74,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 		{
 			long counterValue = -1;
 		
-			using(Quavito.Eva.Core.ITransaction trx = ((Quavito.Eva.Core.Application)_context.App).WriteTransaction())
+			using(Quavito.Eva.Core.ITransaction trx = _context.App.WriteTransaction())
 			{	
 				ixneVio.Data.CounterDef cDef = _context.App.Node.FindCounterDef ( counterName );
 				if(cDef == null)

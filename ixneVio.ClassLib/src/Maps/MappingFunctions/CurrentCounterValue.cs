@@ -71,7 +71,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			long counterValue = -1;
 		
 			// A read transaction is enough, since the current value is only read.
-			using(Quavito.Eva.Core.ITransaction trx = ((Quavito.Eva.Core.Application)_context.App).ReadTransaction())
+			using(Quavito.Eva.Core.ITransaction trx = _context.App.ReadTransaction())
 			{	
 				ixneVio.Data.CounterDef cDef = _context.App.Node.FindCounterDef ( counterName );
 				if(cDef == null)

@@ -104,7 +104,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 
 			// The query is limited to the current node, the partner type and the exact GLN, and
 			// the first match wins.
-			Quavito.Goma.Query q = ((Quavito.Eva.Core.Application)mp.App).CreateQuery(typeof(ixneVio.Data.Location));
+			Quavito.Goma.Query q = mp.App.CreateQuery(typeof(ixneVio.Data.Location));
 			q.Criterion = q.Field("Node") == mp.App.Node;
 			q.Criterion &= q.Field("PartnerType") == SearchType;
 			q.Criterion &= q.Field("GLN") == gln;

@@ -270,7 +270,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			}
 			else 
 			{
-				Quavito.Eva.Core.Persistence.Query q = ((Quavito.Eva.Core.Application)_context.App).CreateQuery(typeof(ixneVio.Data.LookupTable));
+				Quavito.Eva.Core.Persistence.Query q = _context.App.CreateQuery(typeof(ixneVio.Data.LookupTable));
 				q.Criterion = q.Field("Name") == lookup_table;
 				Quavito.Collections.IReadSet set = q.Execute();
 				if (set.Count > 0)

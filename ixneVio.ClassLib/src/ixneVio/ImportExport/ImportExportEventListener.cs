@@ -100,7 +100,7 @@ namespace ixneVio.ImportExport
 			try
 			{
 				//für jedes Objekt der eben erzeugten Dump-Liste eine Export-Liste bilden
-				using (ITransaction tr = ((Quavito.Eva.Core.Application) _app).ReadTransaction())
+				using (ITransaction tr = _app.ReadTransaction())
 				{
 					EventListenerDump eld;
 					ixneVio.Data.CoreEventListener cel;
@@ -198,7 +198,7 @@ namespace ixneVio.ImportExport
 			}
 			try
 			{
-				using (ITransaction tr = ((Quavito.Eva.Core.Application) _app).WriteTransaction())
+				using (ITransaction tr = _app.WriteTransaction())
 				{
 					System.Type ty;
 					ixneVio.Data.CoreEventListener cel;

@@ -18,7 +18,7 @@ namespace ixneVio.ImportExport
 		/// </summary>
 		public static bool CheckIfObjectExists(IReadSet irs, string field, object val, ixneVio.Data.Application app, ref object o, ref ImportArgs importEventArgs, ref ImportExportRepository.Mode importMode, ref ixneVio.ImportExport.DelImport OnObjectExists, object oClass)
 		{
-			object found = app.FindObject((System.Collections.IEnumerable)irs, field, val);
+			object found = app.FindObject(irs, field, val);
 			if(found != null)
 			{
 				o = found;

@@ -86,7 +86,7 @@ namespace ixneVio.ImportExport
 			try
 			{
 				//für jedes Objekt der eben erzeugten Dump-Liste eine Export-Liste bilden
-				using (ITransaction tr = ((Quavito.Eva.Core.Application) _app).ReadTransaction())
+				using (ITransaction tr = _app.ReadTransaction())
 				{
 					LookupTableTypeDump lttd;
 					ixneVio.Data.LookupTableType lt;
@@ -178,7 +178,7 @@ namespace ixneVio.ImportExport
 			{
 				// The wait cursor is reset in finally, so it is restored on failure as well.
 				Cursor.Current = Cursors.WaitCursor;
-				using (ITransaction tr = ((Quavito.Eva.Core.Application) _app).WriteTransaction())
+				using (ITransaction tr = _app.WriteTransaction())
 				{
 					ixneVio.Data.LookupTableType ltType;
 					ixneVio.Data.LookupTableValueProvider ltValueProvider;

@@ -67,7 +67,7 @@ namespace ixneVio.ImportExport
 			try
 			{
 				//für jedes Objekt der eben erzeugten Dump-Liste eine Export-Liste bilden
-				using (ITransaction tr = ((Quavito.Eva.Core.Application) _app).ReadTransaction())
+				using (ITransaction tr = _app.ReadTransaction())
 				{
 					MessageBoxDump mbd;
 					ixneVio.Data.MessageBox mb;
@@ -105,7 +105,7 @@ namespace ixneVio.ImportExport
 
 			try
 			{
-				using (ITransaction tr = ((Quavito.Eva.Core.Application) _app).WriteTransaction())
+				using (ITransaction tr = _app.WriteTransaction())
 				{
 					ixneVio.Data.MessageBox mb;
 					foreach(MessageBoxDump mbd in emb.MessageBoxListe)

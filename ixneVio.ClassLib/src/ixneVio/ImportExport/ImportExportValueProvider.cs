@@ -81,7 +81,7 @@ namespace ixneVio.ImportExport
 
             try
             {
-                using (Quavito.Eva.Core.ITransaction tx = ((Quavito.Eva.Core.Application)_app).ReadTransaction())
+                using (Quavito.Eva.Core.ITransaction tx = _app.ReadTransaction())
                 {
                     ValueProviderDump vpd;
                     foreach (object o in _alVPs)
@@ -137,7 +137,7 @@ namespace ixneVio.ImportExport
                 Cursor.Current = Cursors.WaitCursor;
                 // All providers are written in one transaction; an exception before Commit leaves
                 // none of them stored.
-                using (Quavito.Eva.Core.ITransaction tx = ((Quavito.Eva.Core.Application)_app).WriteTransaction())
+                using (Quavito.Eva.Core.ITransaction tx = _app.WriteTransaction())
                 {
                     foreach (ValueProviderDump vpd in evp.ValueProviderListe)
                     {

@@ -58,7 +58,7 @@ namespace ixneVio.ImportExport
 
             try
             {
-                using (Quavito.Eva.Core.ITransaction tx = ((Quavito.Eva.Core.Application)_app).ReadTransaction())
+                using (Quavito.Eva.Core.ITransaction tx = _app.ReadTransaction())
                 {
                     VarDefDump vdd;
                     foreach (object o in _alVDs)
@@ -100,7 +100,7 @@ namespace ixneVio.ImportExport
             }
             try
             {
-                using (Quavito.Eva.Core.ITransaction tx = ((Quavito.Eva.Core.Application)_app).WriteTransaction())
+                using (Quavito.Eva.Core.ITransaction tx = _app.WriteTransaction())
                 {
                     foreach (VarDefDump vdd in evd.VarDefListe)
                     {
@@ -177,7 +177,7 @@ namespace ixneVio.ImportExport
 
         private LookupTableValueProvider GetSystemValueProviderFromDB(string vpName)
         {
-            Quavito.Eva.Core.Persistence.Query q = ((Quavito.Eva.Core.Application)_app).CreateQuery(typeof(LookupTableValueProvider));
+            Quavito.Eva.Core.Persistence.Query q = _app.CreateQuery(typeof(LookupTableValueProvider));
             // Restricted to providers of the application's node; when several match, the first
             // result is used.
             q.Criterion = q.Field("Node") == _app.Node & q.Field("Name") == vpName;
