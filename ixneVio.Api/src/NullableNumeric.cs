@@ -27,7 +27,7 @@ namespace ixneVio.Api
 
         public NullableNumeric(int i)
         {
-            _value = (decimal)i;
+            _value = i;
             _isNonNull = true;
         }
 

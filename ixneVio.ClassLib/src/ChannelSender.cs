@@ -398,7 +398,7 @@ namespace ixneVio.ClassLib
 		Stream GetZippedAttachmentStream(Attachment attch, ZipType zipType, out string fileName)
 		{
 			fileName = attch.Filename;
-			switch ((ZipType) zipType)
+			switch (zipType)
 			{
 				case ZipType.None:
 					return attch.OpenReadStream();

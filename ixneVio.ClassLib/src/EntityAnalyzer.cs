@@ -230,7 +230,7 @@ namespace ixneVio.ClassLib
 							Encoding enc = ftr.GetEncoding();
 							// Re-decodes only when the recognizer's encoding is a different
 							// instance from the default one.
-							if ((enc != null)&&((object)enc != (object)defaultEncoding))
+							if ((enc != null)&&(enc != defaultEncoding))
 							{
 								text = enc.GetString(buffer,0,read);
 							}
@@ -500,7 +500,7 @@ namespace ixneVio.ClassLib
 					}
 					break;
 				case PartnerConnectionHandling.Extended:
-					if ((msg.Partner != null)&&((object)msg.Partner != (object)partner))
+					if ((msg.Partner != null)&&(msg.Partner != partner))
 					{
 						AddressType comAddressType = msg.ComAddressType;
 						string comAddress = null;

@@ -170,16 +170,16 @@ namespace ixneVio.ClassLib
             var smsg = new SimpleChannelMessage();
             smsg.Subject = "Notification for: " + m.Subject;
             smsg.Recipient = new SimpleChannelAddress();
-            smsg.Recipient.Uri = ((Message) m).ComNotificationReceiver;
+            smsg.Recipient.Uri = m.ComNotificationReceiver;
             smsg.IsNotificationMessage = true;
-            smsg.MessageId = ((Message) m).ComRef;
+            smsg.MessageId = m.ComRef;
             smsg.NotificationRecipient = smsg.Recipient;
-            smsg.Sha1HashBase64 = ((Message) m).ComSha1HashBase64;
-            smsg.Md5HashBase64 = ((Message) m).ComMd5HashBase64;
+            smsg.Sha1HashBase64 = m.ComSha1HashBase64;
+            smsg.Md5HashBase64 = m.ComMd5HashBase64;
             smsg.Sender = new SimpleChannelAddress();
             // The original message's receiver becomes the notification's sender, since the
             // notification travels back to the party that asked for it.
-            smsg.Sender.Uri = ((Message) m).ComReceiver;
+            smsg.Sender.Uri = m.ComReceiver;
             smsg.SystemUniqueId = Guid.NewGuid().ToString("N");
             return smsg;
         }

@@ -82,7 +82,7 @@ namespace ixneVio.ClassLib
         protected override void AssertStream()
         {
             if (Stream == null)
-                Stream = new FileStream(_fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, (int) 0xffff);
+                Stream = new FileStream(_fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 0xffff);
             base.AssertStream();
         }
     }

@@ -149,10 +149,10 @@ namespace ixneVio.ClassLib.Analyzers
         sin.NodeTag = mdoc.Root.Name;
 
       sin.Sender = new SimpleInterchangeAddress();
-      sin.Sender.Uri = (string)mdoc.GetFrameValueString("InterchangeSender");
+      sin.Sender.Uri = mdoc.GetFrameValueString("InterchangeSender");
       sin.Recipient = new SimpleInterchangeAddress();
-      sin.Recipient.Uri = (string)mdoc.GetFrameValueString("InterchangeRecipient");
-      sin.Reference = (string)mdoc.GetFrameValueString("InterchangeReference");
+      sin.Recipient.Uri = mdoc.GetFrameValueString("InterchangeRecipient");
+      sin.Reference = mdoc.GetFrameValueString("InterchangeReference");
 
       // is it equal the current interchange?
       if(_currentInterchange != null &&
@@ -172,15 +172,15 @@ namespace ixneVio.ClassLib.Analyzers
       SimpleDocument currentDoc = new SimpleDocument();		
 
       MapObjectDocument mdoc = _reader.Document as MapObjectDocument;
-      currentDoc.DocNumber = (string)mdoc.GetFrameValueString("DocumentNumber");
+      currentDoc.DocNumber = mdoc.GetFrameValueString("DocumentNumber");
       object dt = mdoc.GetFrameValue("DocumentDate");
       if(dt != null && dt is DateTime)
         currentDoc.DocDate = (DateTime)dt;
       currentDoc.NodeTag = mdoc.Root.Name;
       currentDoc.DocType = mdoc.RootMeta.Name;
-      currentDoc.DocSubType = (string)mdoc.GetFrameValueString("DocumentSubType");
+      currentDoc.DocSubType = mdoc.GetFrameValueString("DocumentSubType");
       currentDoc.TypeName = mdoc.RootMeta.MapObjectType.FullName; //Typename on Document level
-      currentDoc.Reference = (string)mdoc.GetFrameValueString("DocumentReference");
+      currentDoc.Reference = mdoc.GetFrameValueString("DocumentReference");
       currentDoc.Offset = (int)docStartOffset;
 
       // Check interchange

@@ -100,7 +100,7 @@ namespace ixneVio.ClassLib.Containerizers
             {
                 // Address URIs are split on '*', e.g. "ZZ*SENDERID" gives qualifier "ZZ" and id
                 // "SENDERID". Extra parts are ignored.
-                string[] senderUri = ((IAddress) iInterchange.Sender).Uri.Split('*');
+                string[] senderUri = iInterchange.Sender.Uri.Split('*');
                 if (senderUri != null)
                 {
                     if (senderUri.Length > 0) ia.ISA05_I05 = senderUri[0].Trim();
@@ -110,7 +110,7 @@ namespace ixneVio.ClassLib.Containerizers
 
             if (iInterchange.Recipient != null && ia.ISA07_I05 == null && ia.ISA08_I07 == null)
             {
-                string[] recipUri = ((IAddress) iInterchange.Recipient).Uri.Split('*');
+                string[] recipUri = iInterchange.Recipient.Uri.Split('*');
                 if (recipUri != null)
                 {
                     if (recipUri.Length > 0) ia.ISA07_I05 = recipUri[0].Trim();

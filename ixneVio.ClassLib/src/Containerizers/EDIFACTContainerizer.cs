@@ -121,7 +121,7 @@ namespace ixneVio.ClassLib.Containerizers
             if (iInterchange.Sender != null && ub.DG_S002 == null)
             {
                 ub.DG_S002 = new DG_S002();
-                string[] senderUri = ((IAddress) iInterchange.Sender).Uri.Split(':');
+                string[] senderUri = iInterchange.Sender.Uri.Split(':');
                 if (senderUri != null)
                 {
                     if (senderUri.Length > 0) ub.DG_S002.DE_0004 = senderUri[0].Trim();
@@ -133,7 +133,7 @@ namespace ixneVio.ClassLib.Containerizers
             if (iInterchange.Recipient != null && ub.DG_S003 == null)
             {
                 ub.DG_S003 = new DG_S003();
-                string[] recipUri = ((IAddress) iInterchange.Recipient).Uri.Split(':');
+                string[] recipUri = iInterchange.Recipient.Uri.Split(':');
                 if (recipUri != null)
                 {
                     if (recipUri.Length > 0) ub.DG_S003.DE_0010 = recipUri[0].Trim();
@@ -147,7 +147,7 @@ namespace ixneVio.ClassLib.Containerizers
                 ub.DG_S004 = new DG_S004();
                 string dtm = "yyMMdd";
                 // Syntax versions above 3 use a four-digit year in the date.
-                if ((decimal) ub.DG_S001.DE_0002 > (decimal) 3)
+                if ((decimal) ub.DG_S001.DE_0002 > 3)
                     dtm = "yyyyMMdd";
                 ub.DG_S004.DE_0017 = DateTime.Now.ToString(dtm);
                 ub.DG_S004.DE_0019 = DateTime.Now.ToString("HHmm");
@@ -192,7 +192,7 @@ namespace ixneVio.ClassLib.Containerizers
             string unaText = "UNA:+.? '";
             // Versions above 3 use '*' instead of a space as the fifth UNA character, and the
             // writer definition is switched to match.
-            if (_unbSegment != null && _unbSegment.DG_S001 != null && (decimal) _unbSegment.DG_S001.DE_0002 > (decimal) 3)
+            if (_unbSegment != null && _unbSegment.DG_S001 != null && (decimal) _unbSegment.DG_S001.DE_0002 > 3)
             {
                 unaText = "UNA:+.?*'";
                 _unaDefinition = new ixneVio.BaseLib.UNA(":+.?*'");

@@ -117,14 +117,14 @@ namespace ixneVio.ClassLib.Containerizers
             w.WriteAttributeString("Id", iInterchange.Reference);
             if (iInterchange.Sender != null)
             {
-                w.WriteAttributeString("Sender", ((IAddress) iInterchange.Sender).Uri);
-                w.WriteAttributeString("SenderAddressType", ((IAddress) iInterchange.Sender).Type.ToString());
+                w.WriteAttributeString("Sender", iInterchange.Sender.Uri);
+                w.WriteAttributeString("SenderAddressType", iInterchange.Sender.Type.ToString());
             }
 
             if (iInterchange.Recipient != null)
             {
-                w.WriteAttributeString("Recipient", ((IAddress) iInterchange.Recipient).Uri);
-                w.WriteAttributeString("RecipientAddressType", ((IAddress) iInterchange.Recipient).Type.ToString());
+                w.WriteAttributeString("Recipient", iInterchange.Recipient.Uri);
+                w.WriteAttributeString("RecipientAddressType", iInterchange.Recipient.Type.ToString());
             }
 
             // Interchange Offset is always "0".

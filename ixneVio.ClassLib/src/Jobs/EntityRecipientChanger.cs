@@ -85,7 +85,7 @@ namespace ixneVio.ClassLib.Jobs
 					
 			// The query runs a second time to fetch the first hit. With several matches, the first
 			// one returned wins.
-			if ( ((q.Execute() as ICollection).Count > 0) )
+			if ( (q.Execute().Count > 0) )
 				return q.Execute()[0] as Partner;
 
 			return null;

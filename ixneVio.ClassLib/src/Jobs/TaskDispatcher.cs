@@ -69,7 +69,7 @@ namespace ixneVio.ClassLib.Jobs
 			get { return  PluginManager.GetTypeByName(_backendTypeName); }
 			// Stores the full type name, so the plugin type must stay resolvable by that name when
 			// the job is loaded again.
-			set { _backendTypeName = ((Type)value).FullName; }
+			set { _backendTypeName = value.FullName; }
 		}
 
 		/// <summary>

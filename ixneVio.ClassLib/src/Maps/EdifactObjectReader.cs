@@ -110,7 +110,7 @@ namespace ixneVio.ClassLib.Maps
 		{
 			// UNZ ends reading without being loaded; UNT is loaded first and then ends the
 			// message.
-			if (!((EdiReader)_Reader).Read()) return false;
+			if (!_Reader.Read()) return false;
 			switch (_Reader.CurrentSegment.Name)
 			{
 				case "UNZ": 

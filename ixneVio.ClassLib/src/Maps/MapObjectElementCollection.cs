@@ -20,7 +20,7 @@ namespace ixneVio.ClassLib.Maps
 		/// Returns -1 for a root definition, which Add treats as append.
 		/// </summary>
 		private int FindAddInsertionPoint(MapObjectElement moe) {
-			MetaItem mi = moe.MetaItem as MetaItem;
+			MetaItem mi = moe.MetaItem;
 
 			// If there is no parent meta item, then we are the root of all
 			// things.
@@ -38,7 +38,7 @@ namespace ixneVio.ClassLib.Maps
 			// We can do this because objects are sorted primarily by meta-table
 			// and secondarily by key.
 			for (int idx = this.InnerList.Count - 1; idx >= 0; idx--) {
-				MetaItem fndMi = this[idx].MetaItem as MetaItem;
+				MetaItem fndMi = this[idx].MetaItem;
 
 				// Compares only when the definition changes, so each run of equal definitions is
 				// checked once.

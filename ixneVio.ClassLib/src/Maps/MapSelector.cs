@@ -53,7 +53,7 @@ namespace ixneVio.ClassLib.Maps
 				XPathExpression xexpr = xn.Compile(this._Query);
 				// The context must be an XmlNamespaceManager-based XsltContext, otherwise the cast
 				// throws; the context supplies the custom functions and variables.
-				xexpr.SetContext((XmlNamespaceManager)ctx);
+				xexpr.SetContext(ctx);
 				if ( Query.IndexOf('$') != -1) // check for variable in query 
 				{	
 					// don't save compiled query

@@ -216,7 +216,7 @@ namespace ixneVio.ClassLib.Maps
 				return null; // they all need a name of one or another sort
 			if (name.IndexOf('.') != -1)
 			{
-				IXsltContextFunction ixarg = MapFunctionExtender.GetFunctionReference(name) as IXsltContextFunction;
+				IXsltContextFunction ixarg = MapFunctionExtender.GetFunctionReference(name);
 				
 				if (ixarg == null)
 				{
