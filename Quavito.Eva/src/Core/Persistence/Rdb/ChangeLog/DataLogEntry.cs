@@ -197,7 +197,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 		{
 			// This is the weight returned when the delete cannot happen yet. The caller tries
 			// again once its level reaches this value.
-			int _maxLevel = 0;
+			int maxLevel = 0;
 			switch ( _data.State )
 			{
 				// The object was never saved, so nothing goes to the database and it counts as
@@ -206,7 +206,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 					_data.State = DataState.Deleted;
 					_state = ChangeLogEntryState.Evaluated;
 					//prevent the evaluator l;oop, from staying forever
-					_maxLevel = 0;
+					maxLevel = 0;
 					break;
 				case DataState.Deleting:
 					// tests if all objects that references this one, are already deleted
@@ -234,10 +234,10 @@ namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 									// Weights: plain 1, unique adds 4, and a mandatory key with a
 									// non-null final value adds 5. For example, one unique
 									// mandatory reference weighs 10.
-									_maxLevel++;
+									maxLevel++;
 									if ( entry.Field.Unique )
 									{
-										_maxLevel += 4; // =5
+										maxLevel += 4; // =5
 									}
 									if ( entry.Field.Mandatory )
 									{
@@ -249,17 +249,17 @@ namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 										}
 										else
 										{
-											_maxLevel += 5;				// so foreign keys are max 10
+											maxLevel += 5;				// so foreign keys are max 10
 										}
 									}
 								}
 							}
 						}
 					}
-					if ( level >= _maxLevel )
+					if ( level >= maxLevel )
 					{
 						// replace the old old value by a null or a new one.
-						if ( 0 < _maxLevel && _referenceFrom != null )
+						if ( 0 < maxLevel && _referenceFrom != null )
 						{
 							foreach ( DataLogReference entry in _referenceFrom.Values )
 							{
@@ -313,7 +313,7 @@ namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 					break;
 			}
 
-			return _maxLevel;
+			return maxLevel;
 		}
 
 		// Update handling
