@@ -25,19 +25,19 @@ namespace ixneVio.ClassLib.Channels
     public bool ReadHeader(Stream s)
     {
       _rawHeader = new StringCollection();
-      string buffy;
+      string headerLine;
       while(true)
       {
-        buffy = FileTools.ReadLine(s,16384);
-        if(buffy == null)
+        headerLine = FileTools.ReadLine(s,16384);
+        if(headerLine == null)
         {
           throw new Exception("Unexpected end of stream while receiving http header");
         }
-        if(buffy == "\n")
+        if(headerLine == "\n")
         {
           break;
         }
-        _rawHeader.Add(buffy.Substring(0,buffy.Length-1));
+        _rawHeader.Add(headerLine.Substring(0,headerLine.Length-1));
       }
       if(_rawHeader.Count == 0)
       {
