@@ -1162,8 +1162,8 @@ namespace Quavito.Eva.Core.Persistence
 						// The table class named by CacheType must have a public constructor that
 						// takes a MetaClass. If it does not, GetConstructor returns null and the
 						// invoke fails, and that failure is wrapped in the exception below.
-						ConstructorInfo cci1 = _classInfo.CacheType.GetConstructor( constructorParameterArgument);
-						table_ = (InstanceTable) cci1.Invoke( constructorArgument);
+						ConstructorInfo tableConstructor = _classInfo.CacheType.GetConstructor( constructorParameterArgument);
+						table_ = (InstanceTable) tableConstructor.Invoke( constructorArgument);
 					}
 					catch (System.Exception exc)
 					{	
