@@ -275,12 +275,12 @@ namespace ixneVio.ClassLib.Maps
 				Type atype = att.GetType();
 				if (atype == typeof(MapIgnoreAttribute) )
 				{
-					MapIgnoreAttribute attans = att as MapIgnoreAttribute;
-					Ignore = attans.Ignore;
+					MapIgnoreAttribute ignoreAttribute = att as MapIgnoreAttribute;
+					Ignore = ignoreAttribute.Ignore;
 					// Scope is a flag set, so an ignore attribute can apply to reading, writing or
 					// both.
-					IgnoreOnRead = (attans.Scope &  MapIgnoreScope.OnRead)  != 0;
-					IgnoreOnWrite = (attans.Scope & MapIgnoreScope.OnWrite) != 0;
+					IgnoreOnRead = (ignoreAttribute.Scope &  MapIgnoreScope.OnRead)  != 0;
+					IgnoreOnWrite = (ignoreAttribute.Scope & MapIgnoreScope.OnWrite) != 0;
 				}
 				else if (atype == typeof(MapIgnoreBaseAttribute) )
 					IgnoreBase = (att as MapIgnoreBaseAttribute).IgnoreBase;
@@ -343,9 +343,9 @@ namespace ixneVio.ClassLib.Maps
 				}
 				else if (atype == typeof(MapExternalNameAttribute))
 				{
-					MapExternalNameAttribute den = att as MapExternalNameAttribute;
+					MapExternalNameAttribute externalNameAttribute = att as MapExternalNameAttribute;
 
-					_externalName = den.ExternalName;
+					_externalName = externalNameAttribute.ExternalName;
 				}
 			}
 		}
