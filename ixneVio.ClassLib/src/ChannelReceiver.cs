@@ -536,14 +536,14 @@ namespace ixneVio.ClassLib
 				& q .Field("AddressType") == at
 				& q .Field("Uri") == uri;
 
-			IReadSet bsl = q.Execute();
-			if (bsl .Count == 0)
+			IReadSet addresses = q.Execute();
+			if (addresses .Count == 0)
 				return null;
 
 			Partner pRetVal = null;
 			// Partners of the wrong type are skipped. A default address wins at once, and
 			// otherwise the first match in result order is returned.
-			foreach (AddressBase ab in bsl)
+			foreach (AddressBase ab in addresses)
 			{
 				if (ab .Partner .Type == pt)
 				{
