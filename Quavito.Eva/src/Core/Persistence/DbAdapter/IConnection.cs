@@ -17,7 +17,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter
 	 * 
 	 * In special cases we allow nested transactions by convention. This allows us to visible the changes done in 
 	 * a service of the application to all other users while we are in a parent transaction, which isn't committed 
-	 * currently. The KALamIEntry has to mark deleted objetcs as unloaded and inserted objects as loaded. In the 
+	 * currently. The DataLogEntry has to mark deleted objetcs as unloaded and inserted objects as loaded. In the 
 	 * most cases we use POST_TRANSACTION_READ (parent TX active), which commits and use the READ-Flag. We decide, 
 	 * to throw an exception if the "list nesting" exceed the one level. So we count the nested commit levels in 
 	 * the objectspace to support "Commit()" and we don't have to provide a "CommitNested" there.
