@@ -467,10 +467,7 @@ namespace DBDumpLib
 				{
 					this.CreateSQLConnection(this.GetConnectionString(this.DatabaseTyp,mDatabase,mHost,mUsername,mPassword),this.DatabaseTyp);
 				}
-				SQLiteCommand comm = new SQLiteCommand();
-				comm.Connection = sqlliteConnection;
-				comm.CommandText = "Select * from " + QuoteTableName(tablename) ;
-				SQLAdapter = new SQLiteDataAdapter(comm.CommandText, sqlliteConnection);
+				SQLAdapter = new SQLiteDataAdapter("Select * from " + QuoteTableName(tablename), sqlliteConnection);
 
                 set = new DataSet(tablename);
 				SQLAdapter.Fill(set);
@@ -514,10 +511,7 @@ namespace DBDumpLib
 					this.CreateSQLConnection(ConnectionString,this.mDbtype);
 				}
 
-				SQLiteCommand comm = new SQLiteCommand();
-				comm.Connection = sqlliteConnection;
-				comm.CommandText = "Select name from sqlite_master where type = 'table' and substr(name,1,7) <> 'sqlite_'";
-				SQLAdapter = new SQLiteDataAdapter(comm.CommandText, sqlliteConnection);
+				SQLAdapter = new SQLiteDataAdapter("Select name from sqlite_master where type = 'table' and substr(name,1,7) <> 'sqlite_'", sqlliteConnection);
 
 
 				SQLAdapter.Fill(set);
