@@ -50,7 +50,7 @@ namespace ixneVio.Data
 		[ManagedField(ProxyField = true)]
 		public ChannelDirection Direction
 		{
-			get { return (ChannelDirection)ChannelDirection.Receive; }
+			get { return ChannelDirection.Receive; }
 		}
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace ixneVio.Data
 		[ManagedField(Default = default(AddressType), ProxyField = true)]
 		public AddressType AddressType
 		{
-			get {return (AddressType)AddressType.EdiInt; }
+			get {return AddressType.EdiInt; }
 		}
 
 		/// <summary>

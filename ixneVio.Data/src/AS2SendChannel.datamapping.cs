@@ -45,7 +45,7 @@ namespace ixneVio.Data
 		[VisibilityContext("Detailed", 1)]
 		public ChannelDirection Direction
 		{
-			get { return (ChannelDirection)ChannelDirection.Send; }
+			get { return ChannelDirection.Send; }
 		}
 
 		/// <summary>
@@ -328,7 +328,7 @@ namespace ixneVio.Data
 		[ManagedField(Default = default(AddressType), ProxyField = true)]
 		public AddressType AddressType
 		{
-			get {return (AddressType)AddressType.EdiInt; }
+			get {return AddressType.EdiInt; }
 		}
 
 		/// <summary>

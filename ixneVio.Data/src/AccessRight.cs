@@ -101,7 +101,7 @@ namespace ixneVio.Data
         /// </summary>
         public Application Application
         {
-            get {  return (Application)((Quavito.Eva.Core.IApplicationBoundObject)(_data)).Application; }
+            get {  return (Application)_data.Application; }
         }
 
         public AccessRight()
@@ -486,7 +486,7 @@ namespace ixneVio.Data
         [ManagedMethod(MethodType.Delete)]
         public void Delete()
         {
-            ((Quavito.Eva.Core.Persistence.IData)_data).Delete();
+            _data.Delete();
         }
 
         

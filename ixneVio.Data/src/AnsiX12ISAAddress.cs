@@ -27,7 +27,7 @@ namespace ixneVio.Data
 
         public Application Application
         {
-            get { return (Application)((IApplicationBoundObject)_data).Application; }
+            get { return (Application)_data.Application; }
         }
 
         /// <summary>

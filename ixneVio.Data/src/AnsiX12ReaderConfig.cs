@@ -33,7 +33,7 @@ namespace ixneVio.Data
     /// The owning application comes from the data object, which has to implement
     /// IApplicationBoundObject or the cast throws.
     /// </summary>
-    public Application Application {get    {return (Application)((IApplicationBoundObject)_data).Application;}}
+    public Application Application {get    {return (Application)_data.Application;}}
 
     /// <summary>
     /// private System.Guid Oid { get; set; }

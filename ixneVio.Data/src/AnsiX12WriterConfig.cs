@@ -43,7 +43,7 @@ namespace ixneVio.Data
     /// <summary>
     /// Fails with a cast error if the data object is not bound to an application.
     /// </summary>
-    public Application Application { get { return (Application)((IApplicationBoundObject)_data).Application; } }
+    public Application Application { get { return (Application)_data.Application; } }
 
     /// <summary>
     /// public CoreObjectWriter CoreObjectWriter { get; set; }

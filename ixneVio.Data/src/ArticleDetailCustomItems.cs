@@ -48,10 +48,10 @@ namespace ixneVio.Data
 		private System.Guid Oid
 		{
 			get {
-				return ((Guid)((IData)_data)["Oid"]);
+				return ((Guid)_data["Oid"]);
 			}
 			set {
-				((IData)_data)["Oid"] = value;
+				_data["Oid"] = value;
 			}
 		}
 		
@@ -74,10 +74,10 @@ namespace ixneVio.Data
 		public ArticleDetail ArticleDetail
 		{
 			get {
-				return ((ArticleDetail)((IData)_data)["ArticleDetail"]);
+				return ((ArticleDetail)_data["ArticleDetail"]);
 			}
 			set {
-				((IData)_data)["ArticleDetail"] = value;
+				_data["ArticleDetail"] = value;
 			}
 		}
 		
@@ -89,10 +89,10 @@ namespace ixneVio.Data
 		public string ItemKey
 		{
 			get {
-				return ((string)((IData)_data)["ItemKey"]);
+				return ((string)_data["ItemKey"]);
 			}
 			set {
-				((IData)_data)["ItemKey"] = value;
+				_data["ItemKey"] = value;
 			}
 		}
 		
@@ -104,10 +104,10 @@ namespace ixneVio.Data
 		public string ItemValue
 		{
 			get {
-				return ((string)((IData)_data)["ItemValue"]);
+				return ((string)_data["ItemValue"]);
 			}
 			set {
-				((IData)_data)["ItemValue"] = value;
+				_data["ItemValue"] = value;
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace ixneVio.Data
 		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
-			((IData)_data).Delete();
+			_data.Delete();
 		}		
 	}
 }

@@ -48,10 +48,10 @@ namespace ixneVio.Data
 		public System.Guid Oid
 		{
 			get {
-				return ((Guid)((IData)_data)["Oid"]);
+				return ((Guid)_data["Oid"]);
 			}
 			set {
-				((IData)_data)["Oid"] = value;
+				_data["Oid"] = value;
 			}
 		}
 		
@@ -59,7 +59,7 @@ namespace ixneVio.Data
 		public ixneVio.Data.Application Application
 		{
 			get {
-				return ((ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application));
+				return ((ixneVio.Data.Application)(_data.Application));
 			}
 		}
 		
@@ -78,10 +78,10 @@ namespace ixneVio.Data
 		public ArticleDetail ArticleDetail
 		{
 			get {
-				return ((ArticleDetail)((IData)_data)["ArticleDetail"]);
+				return ((ArticleDetail)_data["ArticleDetail"]);
 			}
 			set {
-				((IData)_data)["ArticleDetail"] = value;
+				_data["ArticleDetail"] = value;
 			}
 		}
 
@@ -118,10 +118,10 @@ namespace ixneVio.Data
 		public Preislinien Preislinien
 		{
 			get {
-				return ((Preislinien)((IData)_data)["Preislinien"]);
+				return ((Preislinien)_data["Preislinien"]);
 			}
 			set {
-				((IData)_data)["Preislinien"] = value;
+				_data["Preislinien"] = value;
 			}
 		}
 		
@@ -135,12 +135,12 @@ namespace ixneVio.Data
 		public decimal EffectivePurchasePrice
 		{
 			get {
-				return ((decimal)((IData)_data)["EffectivePurchasePrice"]);
+				return ((decimal)_data["EffectivePurchasePrice"]);
 			}
 			// The value is not checked here; anything beyond the column's ten-digit, three-decimal
 			// range is left to the database.
 			set {
-				((IData)_data)["EffectivePurchasePrice"] = value;
+				_data["EffectivePurchasePrice"] = value;
 			}
 		}
 		
@@ -151,10 +151,10 @@ namespace ixneVio.Data
 		public decimal ListPurchasePrice
 		{
 			get {
-				return ((decimal)((IData)_data)["ListPurchasePrice"]);
+				return ((decimal)_data["ListPurchasePrice"]);
 			}
 			set {
-				((IData)_data)["ListPurchasePrice"] = value;
+				_data["ListPurchasePrice"] = value;
 			}
 		}
 		
@@ -168,10 +168,10 @@ namespace ixneVio.Data
 		public string ListPriceCurrency
 		{
 			get {
-				return ((string)((IData)_data)["ListPriceCurrency"]);
+				return ((string)_data["ListPriceCurrency"]);
 			}
 			set {
-				((IData)_data)["ListPriceCurrency"] = value;
+				_data["ListPriceCurrency"] = value;
 			}
 		}
 		
@@ -182,10 +182,10 @@ namespace ixneVio.Data
 		public string PurchasePriceCurrency
 		{
 			get {
-				return ((string)((IData)_data)["PurchasePriceCurrency"]);
+				return ((string)_data["PurchasePriceCurrency"]);
 			}
 			set {
-				((IData)_data)["PurchasePriceCurrency"] = value;
+				_data["PurchasePriceCurrency"] = value;
 			}
 		}
 		
@@ -196,10 +196,10 @@ namespace ixneVio.Data
 		public decimal SuggestedRetailPrice
 		{
 			get {
-				return ((decimal)((IData)_data)["SuggestedRetailPrice"]);
+				return ((decimal)_data["SuggestedRetailPrice"]);
 			}
 			set {
-				((IData)_data)["SuggestedRetailPrice"] = value;
+				_data["SuggestedRetailPrice"] = value;
 			}
 		}
 		
@@ -213,10 +213,10 @@ namespace ixneVio.Data
 		public System.DateTime ModificationTime
 		{
 			get {
-				return ((DateTime)((IData)_data)["ModificationTime"]);
+				return ((DateTime)_data["ModificationTime"]);
 			}
 			set {
-				((IData)_data)["ModificationTime"] = value;
+				_data["ModificationTime"] = value;
 			}
 		}
 		
@@ -230,10 +230,10 @@ namespace ixneVio.Data
 		public System.DateTime CreateTime
 		{
 			get {
-				return ((DateTime)((IData)_data)["CreateTime"]);
+				return ((DateTime)_data["CreateTime"]);
 			}
 			set {
-				((IData)_data)["CreateTime"] = value;
+				_data["CreateTime"] = value;
 			}
 		}
 
@@ -251,7 +251,7 @@ namespace ixneVio.Data
 		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
-			((IData)_data).Delete();
+			_data.Delete();
 		}		
 		
 		[Column("RetailPriceCurrency", DimensionOne = 3)]
@@ -261,10 +261,10 @@ namespace ixneVio.Data
 		public string RetailPriceCurrency
 		{
 			get {
-				return ((string)((IData)_data)["RetailPriceCurrency"]);
+				return ((string)_data["RetailPriceCurrency"]);
 			}
 			set {
-				((IData)_data)["RetailPriceCurrency"] = value;
+				_data["RetailPriceCurrency"] = value;
 			}
 		}
 	}

@@ -42,17 +42,17 @@ namespace ixneVio.Data
 		private System.Guid Oid
 		{
 			get {
-				return ((Guid)((IData)_data)["Oid"]);
+				return ((Guid)_data["Oid"]);
 			}
 			set {
-				((IData)_data)["Oid"] = value;
+				_data["Oid"] = value;
 			}
 		}
 		
 		public Application Application
 		{
 			get {
-				return ((ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application));
+				return ((ixneVio.Data.Application)(_data.Application));
 			}
 		}
 		
@@ -71,10 +71,10 @@ namespace ixneVio.Data
 		public ArticleDetail ArticleDetail
 		{
 			get {
-				return ((ArticleDetail)((IData)_data)["ArticleDetail"]);
+				return ((ArticleDetail)_data["ArticleDetail"]);
 			}
 			set {
-				((IData)_data)["ArticleDetail"] = value;
+				_data["ArticleDetail"] = value;
 			}
 		}
 		
@@ -89,10 +89,10 @@ namespace ixneVio.Data
 		public string EAN
 		{
 			get {
-				return ((string)((IData)_data)["EAN"]);
+				return ((string)_data["EAN"]);
 			}
 			set {
-				((IData)_data)["EAN"] = value;
+				_data["EAN"] = value;
 			}
 		}
 		
@@ -106,17 +106,17 @@ namespace ixneVio.Data
 		public System.DateTime LastChangeDate
 		{
 			get {
-				return ((DateTime)((IData)_data)["LastChangeDate"]);
+				return ((DateTime)_data["LastChangeDate"]);
 			}
 			set {
-				((IData)_data)["LastChangeDate"] = value;
+				_data["LastChangeDate"] = value;
 			}
 		}
 
 		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
-			((IData)_data).Delete();
+			_data.Delete();
 		}		
 	}
 }

@@ -44,17 +44,17 @@ namespace ixneVio.Data
 		public System.Guid Oid
 		{
 			get {
-				return ((Guid)((IData)_data)["Oid"]);
+				return ((Guid)_data["Oid"]);
 			}
 			set {
-				((IData)_data)["Oid"] = value;
+				_data["Oid"] = value;
 			}
 		}
 		
 		public Application Application
 		{
 			get {
-				return ((ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application));
+				return ((ixneVio.Data.Application)(_data.Application));
 			}
 		}
 
@@ -74,10 +74,10 @@ namespace ixneVio.Data
 		public Location Location
 		{
 			get {
-				return ((Location)((IData)_data)["Location"]);
+				return ((Location)_data["Location"]);
 			}
 			set {
-				((IData)_data)["Location"] = value;
+				_data["Location"] = value;
 			}
 		}
 
@@ -102,10 +102,10 @@ namespace ixneVio.Data
 		public Article Article
 		{
 			get {
-				return ((Article)((IData)_data)["Article"]);
+				return ((Article)_data["Article"]);
 			}
 			set {
-				((IData)_data)["Article"] = value;
+				_data["Article"] = value;
 			}
 		}
 		
@@ -125,10 +125,10 @@ namespace ixneVio.Data
 		public Node Node
 		{
 			get {
-				return ((Node)((IData)_data)["Node"]);
+				return ((Node)_data["Node"]);
 			}
 			set {
-				((IData)_data)["Node"] = value;
+				_data["Node"] = value;
 			}
 		}
 		
@@ -143,10 +143,10 @@ namespace ixneVio.Data
 		public System.DateTime EntryDate
 		{
 			get {
-				return ((DateTime)((IData)_data)["EntryDate"]);
+				return ((DateTime)_data["EntryDate"]);
 			}
 			set {
-				((IData)_data)["EntryDate"] = value;
+				_data["EntryDate"] = value;
 			}
 		}
 		
@@ -156,7 +156,7 @@ namespace ixneVio.Data
 		[ManagedMethod(MethodType.Custom)]
 		public void Deactivate()
 		{
-			((IData)_data)["Deactivated"] = true;
+			_data["Deactivated"] = true;
 		}
 		
 		[Column("LastChangeDate")]
@@ -166,10 +166,10 @@ namespace ixneVio.Data
 		public System.DateTime LastChangeDate
 		{
 			get {
-				return ((DateTime)((IData)_data)["LastChangeDate"]);
+				return ((DateTime)_data["LastChangeDate"]);
 			}
 			set {
-				((IData)_data)["LastChangeDate"] = value;
+				_data["LastChangeDate"] = value;
 			}
 		}
 		
@@ -184,17 +184,17 @@ namespace ixneVio.Data
 		public System.DateTime LastSendDate
 		{
 			get {
-				return ((DateTime)((IData)_data)["LastSendDate"]);
+				return ((DateTime)_data["LastSendDate"]);
 			}
 			set {
-				((IData)_data)["LastSendDate"] = value;
+				_data["LastSendDate"] = value;
 			}
 		}
 
 		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
-			((IData)_data).Delete();
+			_data.Delete();
 		}		
 		
 		[Column("Deactivated")]
@@ -204,10 +204,10 @@ namespace ixneVio.Data
 		public bool Deactivated
 		{
 			get {
-				return ((bool)((IData)_data)["Deactivated"]);
+				return ((bool)_data["Deactivated"]);
 			}
 			set {
-				((IData)_data)["Deactivated"] = value;
+				_data["Deactivated"] = value;
 			}
 		}
 	}

@@ -44,17 +44,17 @@ namespace ixneVio.Data
 		private System.Guid Oid
 		{
 			get {
-				return ((Guid)((IData)_data)["Oid"]);
+				return ((Guid)_data["Oid"]);
 			}
 			set {
-				((IData)_data)["Oid"] = value;
+				_data["Oid"] = value;
 			}
 		}
 		
 		public Application Application
 		{
 			get {
-				return ((ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application));
+				return ((ixneVio.Data.Application)(_data.Application));
 			}
 		}
 		
@@ -71,10 +71,10 @@ namespace ixneVio.Data
 		public string FieldName
 		{
 			get {
-				return ((string)((IData)_data)["FieldName"]);
+				return ((string)_data["FieldName"]);
 			}
 			set {
-				((IData)_data)["FieldName"] = value;
+				_data["FieldName"] = value;
 			}
 		}
 		
@@ -91,17 +91,17 @@ namespace ixneVio.Data
 		public string Value
 		{
 			get {
-				return ((string)((IData)_data)["Value"]);
+				return ((string)_data["Value"]);
 			}
 			set {
-				((IData)_data)["Value"] = value;
+				_data["Value"] = value;
 			}
 		}
 
 		[ManagedMethod(MethodType.Delete)]
 		public void Delete()
 		{
-			((IData)_data).Delete();
+			_data.Delete();
 		}
 
 		public IReadSet GetFieldNames()
@@ -170,7 +170,7 @@ namespace ixneVio.Data
 		public Node Node
 		{
 			get {
-				return ((Node)((IData)_data)["Node"]);
+				return ((Node)_data["Node"]);
 			}
 		}
 		
@@ -181,7 +181,7 @@ namespace ixneVio.Data
 		[ManagedMethod(MethodType.Initialize)]
 		private void Initialize()
 		{
-			((IData)_data)["Node"] = this.Location.Node;
+			_data["Node"] = this.Location.Node;
 		}
 		
 		[Column("Location_oid", Mandatory = true)]
@@ -198,10 +198,10 @@ namespace ixneVio.Data
 		public Location Location
 		{
 			get {
-				return ((Location)((IData)_data)["Location"]);
+				return ((Location)_data["Location"]);
 			}
 			set {
-				((IData)_data)["Location"] = value;
+				_data["Location"] = value;
 			}
 		}
 	}

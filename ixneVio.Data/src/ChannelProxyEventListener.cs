@@ -67,7 +67,7 @@ namespace ixneVio.Data
 			{
 				// The cast is redundant for the property type. The reference is stored directly in
 				// the data container, and Name is read through it.
-				_data["CoreEventListener"] = (CoreEventListener)value;
+				_data["CoreEventListener"] = value;
 			}
 		}
 		/// <summary>Name</summary>
@@ -97,7 +97,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["ChannelTypeName"] = (string)value;
+				_data["ChannelTypeName"] = value;
 			}
 		}
 		///<summary>
@@ -115,7 +115,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["ListenUri"] = (string)value;
+				_data["ListenUri"] = value;
 			}
 		}
 		///<summary>
@@ -140,7 +140,7 @@ namespace ixneVio.Data
 				// When false, the channel address is built from its parameters where the channel
 				// type supports that. ListenUri then matters only when this is true or the channel
 				// cannot build one.
-				_data["UseListenUri"] = (bool)value;
+				_data["UseListenUri"] = value;
 			}
 		}
 		#endregion

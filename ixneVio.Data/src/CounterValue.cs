@@ -107,7 +107,7 @@ public class CounterValue
 			case CounterOverflowHandling.ReInitialize:
 				// Restart resets to FirstValue and returns it, so after a restart FirstValue
 				// itself is issued once.
-				result = (Int64)this.CounterDef.FirstValue;
+				result = this.CounterDef.FirstValue;
 				break;
 			case CounterOverflowHandling.FailError:
 				// Throws before CurrentValue is changed, so the stored value stays at its last

@@ -53,7 +53,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (Application) ((Quavito.Eva.Core.IApplicationBoundObject)_data).Application;
+				return (Application)_data.Application;
 			}
 		}
 
@@ -267,7 +267,7 @@ namespace ixneVio.Data
 		[ManagedMethod(Quavito.Eva.MethodType.Delete)]
 		public void Delete()
 		{
-			((Quavito.Eva.Core.Persistence.IData)_data).Delete();
+			_data.Delete();
 		}
 
 

@@ -20,7 +20,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (Application)((Quavito.Eva.Core.IApplicationBoundObject)_data).Application;
+				return (Application)_data.Application;
 			}
 		}
 

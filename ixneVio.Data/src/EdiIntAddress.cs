@@ -33,7 +33,7 @@ namespace ixneVio.Data
 			public Application Application
 			{
 				get {
-					return (Application) ((Quavito.Eva.Core.IApplicationBoundObject)_data).Application;
+					return (Application)_data.Application;
 				}
 			}
 

@@ -93,7 +93,7 @@ namespace ixneVio.Data
 		public Application Application
 		{
 			get {
-				return (Application) ((Quavito.Eva.Core.IApplicationBoundObject)_data).Application;
+				return (Application)_data.Application;
 			}
 		}
 		

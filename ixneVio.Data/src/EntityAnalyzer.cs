@@ -168,7 +168,7 @@ namespace ixneVio.Data
 		[ ManagedMethod( MethodType.Delete ) ]
 		public void Delete()
 		{
-			((Quavito.Eva.Core.Persistence.IData)_data).Delete();
+			_data.Delete();
 		}
 
 		public ixneVio.Api.IObjectReader GetObjectReaderInstance()

@@ -152,7 +152,7 @@ namespace ixneVio.Data
 		[ ManagedMethod( MethodType.Delete ) ]
 		public void Delete()
 		{
-			((Quavito.Eva.Core.Persistence.IData)_data).Delete();
+			_data.Delete();
 		}
 
 		[ PersistentField( "CoreObjectWriter" ) ]

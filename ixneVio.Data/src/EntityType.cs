@@ -74,7 +74,7 @@ namespace ixneVio.Data
       {
          // Depends on the injected data object also implementing IApplicationBoundObject;
          // otherwise the cast throws.
-         get { return (Application)((IApplicationBoundObject)_data).Application; }
+         get { return (Application)_data.Application; }
       }
       /// <summary>
       /// Das Repository, zu dem dieser Typ gehört.

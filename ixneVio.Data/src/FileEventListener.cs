@@ -56,7 +56,7 @@ namespace ixneVio.Data
       ///</summary>
       public Application Application
       {
-         get { return (Application)((IApplicationBoundObject)_data).Application; }
+         get { return (Application)_data.Application; }
       }
       /// <summary>
       /// Verweis auf die CoreEventListener Tabelle

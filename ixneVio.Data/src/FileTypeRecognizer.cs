@@ -50,7 +50,7 @@ namespace ixneVio.Data
 		}
 
 		[ManagedField(Mandatory = true)]
-		[VisibilityContext("Default", (int)1)]
+		[VisibilityContext("Default", 1)]
 		[PersistentField("Name")]
 		[Column("Name", Mandatory = true)]
 		public string Name
@@ -60,7 +60,7 @@ namespace ixneVio.Data
 		}
 
 		[ManagedField(Mandatory = true, Default = true)]
-		[VisibilityContext("Default", (int)2)]
+		[VisibilityContext("Default", 2)]
 		[Column("Active", Mandatory = true)]
 		[PersistentField("Active")]
 		public bool Active
@@ -71,7 +71,7 @@ namespace ixneVio.Data
 
 		[ManagedField()]
 		[Column("RecognizerTypeName")]
-		[VisibilityContext("Default", (int)4)]
+		[VisibilityContext("Default", 4)]
 		[PersistentField("RecognizerTypeName")]
 		[ValueSet("GetRecognizerTypeNames", ImplicitValidation=false)]
 		public string RecognizerTypeName
@@ -105,7 +105,7 @@ namespace ixneVio.Data
 		}
 
 		[ManagedField(Mandatory = true, Default = ixneVio.Api.MessageDirection.Both )]
-		[VisibilityContext("Default", (int)3)]
+		[VisibilityContext("Default", 3)]
 		[Column("Direction", Mandatory = true)]
 		[PersistentField("Direction")]
 		public ixneVio.Api.MessageDirection Direction
@@ -155,7 +155,7 @@ namespace ixneVio.Data
 
 		[ManagedField()]
 		[Column("FileMask")]
-		[VisibilityContext("Default", (int)5)]
+		[VisibilityContext("Default", 5)]
 		[PersistentField("FileMask")]
 		public string FileMask
 		{
@@ -165,7 +165,7 @@ namespace ixneVio.Data
 
 		[ManagedField()]
 		[Column("MatchString", DimensionOne = 100)]
-		[VisibilityContext("Default", (int)6)]
+		[VisibilityContext("Default", 6)]
 		[PersistentField("MatchString")]
 		public string MatchString
 		{
@@ -175,7 +175,7 @@ namespace ixneVio.Data
 
 		[ManagedField(Default = "ascii")]
 		[Column("CharacterEncoding")]
-		[VisibilityContext("Default", (int)7)]
+		[VisibilityContext("Default", 7)]
 		[PersistentField("CharacterEncoding")]
 		[ValueSet("GetValidEncodings", ImplicitValidation = false)]
 		public string CharacterEncoding

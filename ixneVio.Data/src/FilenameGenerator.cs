@@ -55,7 +55,7 @@ namespace ixneVio.Data
       ///</summary>
       public Application Application
       {
-         get { return (Application)((IApplicationBoundObject)_data).Application; }
+         get { return (Application)_data.Application; }
       }
 
 

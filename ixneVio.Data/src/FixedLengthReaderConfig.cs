@@ -48,7 +48,7 @@ namespace ixneVio.Data
 		/// Name is shown through CoreObjectReader rather than stored in this table.
 		/// </summary>
 		[ManagedField(ReferenceField = "CoreObjectReader", ViewedField = "Name")]
-		[VisibilityContext("Default", (int)1)]
+		[VisibilityContext("Default", 1)]
 		public string Name
 		{
 			get { return (string)_data["Name"]; }
@@ -61,7 +61,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[ManagedField(Default = -1)]
 		[Column("RecordTagLength")]
-		[VisibilityContext("Default", (int)40)]
+		[VisibilityContext("Default", 40)]
 		[PersistentField("RecordTagLength")]
 		public int RecordTagLength
 		{
@@ -71,7 +71,7 @@ namespace ixneVio.Data
 
 		[ManagedField()]
 		[Column("RecordTagPosition")]
-		[VisibilityContext("Default", (int)30)]
+		[VisibilityContext("Default", 30)]
 		[PersistentField("RecordTagPosition")]
 		public int RecordTagPosition
 		{
@@ -81,7 +81,7 @@ namespace ixneVio.Data
 		
 		[ManagedField(Default = false)]
 		[Column("SearchPartial")]
-		[VisibilityContext("Default", (int)50)]
+		[VisibilityContext("Default", 50)]
 		[PersistentField("SearchPartial")]
 		public bool SearchPartial
 		{

@@ -48,7 +48,7 @@ namespace ixneVio.Data
 		/// Not persisted here; the value comes from CoreObjectWriter.Name.
 		/// </summary>
 		[ManagedField(ReferenceField = "CoreObjectWriter", ViewedField = "Name")]
-		[VisibilityContext("Default", (int)1)]
+		[VisibilityContext("Default", 1)]
 		public string Name
 		{
 			get { return (string)_data["Name"]; }

@@ -60,7 +60,7 @@ namespace ixneVio.Data
 		}
 
 		[ManagedField(Mandatory = true)]
-		[VisibilityContext("Default", (int)50)]
+		[VisibilityContext("Default", 50)]
 		[Column("InputPath", Mandatory = true, DimensionOne = 256)]
 		[PersistentField("InputPath")]
 		public string InputPath
@@ -71,7 +71,7 @@ namespace ixneVio.Data
 
 		[ManagedField()]
 		[Column("InputFileMask")]
-		[VisibilityContext("Default", (int)60)]
+		[VisibilityContext("Default", 60)]
 		[PersistentField("InputFileMask")]
 		public string InputFileMask
 		{
@@ -90,7 +90,7 @@ namespace ixneVio.Data
 
 		[ManagedField(Mandatory = true)]
 		[Column("Host", Mandatory = true)]
-		[VisibilityContext("Default", (int)10)]
+		[VisibilityContext("Default", 10)]
 		[PersistentField("Host")]
 		public string Host
 		{
@@ -103,7 +103,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[ManagedField(Mandatory = true, Default = 21)]
 		[Column("Port", Mandatory = true)]
-		[VisibilityContext("Default", (int)20)]
+		[VisibilityContext("Default", 20)]
 		[PersistentField("Port")]
 		public int Port
 		{
@@ -113,7 +113,7 @@ namespace ixneVio.Data
 
 		[ManagedField()]
 		[Column("Username")]
-		[VisibilityContext("Default", (int)30)]
+		[VisibilityContext("Default", 30)]
 		[PersistentField("Username")]
 		public string Username
 		{
@@ -126,7 +126,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[ManagedField()]
 		[Column("Password")]
-		[VisibilityContext("Default", (int)40)]
+		[VisibilityContext("Default", 40)]
 		[PersistentField("Password")]
 		public string Password
 		{
@@ -140,7 +140,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[ManagedField()]
 		[Column("DeleteAcceptedFiles")]
-		[VisibilityContext("Default", (int)70)]
+		[VisibilityContext("Default", 70)]
 		[PersistentField("DeleteAcceptedFiles")]
 		public bool DeleteAcceptedFiles
 		{

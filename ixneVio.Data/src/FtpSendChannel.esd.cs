@@ -22,7 +22,7 @@ namespace ixneVio.Data
 		{
 			// The cast succeeds only when the object behind _data also implements
 			// IApplicationBoundObject; otherwise it throws InvalidCastException.
-			get { return (global::ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application); }
+			get { return (global::ixneVio.Data.Application)(_data.Application); }
 		}
 		
 		/// <summary>
@@ -94,7 +94,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.Send);
+				return ixneVio.Api.ChannelDirection.Send;
 			}
 		}
 		
@@ -142,7 +142,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.AddressType)(ixneVio.Api.AddressType.Ftp);
+				return ixneVio.Api.AddressType.Ftp;
 			}
 		}
 		

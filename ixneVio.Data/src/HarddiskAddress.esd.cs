@@ -19,7 +19,7 @@ namespace ixneVio.Data
 		
 		public new global::ixneVio.Data.Application Application
 		{
-			get { return (global::ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application); }
+			get { return (global::ixneVio.Data.Application)(_data.Application); }
 		}
 		
 		public class Fields

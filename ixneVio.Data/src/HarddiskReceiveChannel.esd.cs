@@ -21,7 +21,7 @@ namespace ixneVio.Data
 		
 		public new global::ixneVio.Data.Application Application
 		{
-			get { return (global::ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application); }
+			get { return (global::ixneVio.Data.Application)(_data.Application); }
 		}
 		
 		/// <summary>
@@ -69,7 +69,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.Receive);
+				return ixneVio.Api.ChannelDirection.Receive;
 			}
 		}
 		
@@ -222,7 +222,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.AddressType)(ixneVio.Api.AddressType.Harddisk);
+				return ixneVio.Api.AddressType.Harddisk;
 			}
 		}
 	}

@@ -21,7 +21,7 @@ namespace ixneVio.Data
 		
 		public new global::ixneVio.Data.Application Application
 		{
-			get { return (global::ixneVio.Data.Application)(((IApplicationBoundObject)_data).Application); }
+			get { return (global::ixneVio.Data.Application)(_data.Application); }
 		}
 		
 		/// <summary>
@@ -67,7 +67,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.ChannelDirection)(ixneVio.Api.ChannelDirection.Send);
+				return ixneVio.Api.ChannelDirection.Send;
 			}
 		}
 		
@@ -171,7 +171,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (global::ixneVio.Api.AddressType)(ixneVio.Api.AddressType.Harddisk);
+				return ixneVio.Api.AddressType.Harddisk;
 			}
 		}
 	}

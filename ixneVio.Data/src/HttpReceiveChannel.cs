@@ -55,7 +55,7 @@ namespace ixneVio.Data {
             get {
                 // The owning application comes from the record itself; this channel has no field
                 // of its own for it.
-                return (Application)((Quavito.Eva.Core.IApplicationBoundObject)this._data).Application;
+                return (Application)this._data.Application;
             }
         }
         
@@ -179,7 +179,7 @@ namespace ixneVio.Data {
         ///</summary>
         [ManagedMethodAttribute(MethodType.Delete)]
         public void Delete() {
-            ((Quavito.Eva.Core.Persistence.IData)this._data).Delete();
+            this._data.Delete();
         }
         
         /// <summary>

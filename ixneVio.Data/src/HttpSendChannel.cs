@@ -52,7 +52,7 @@ namespace ixneVio.Data {
         public Application Application {
             get {
                 // The owning application comes from the record, not from a field of this class.
-                return (Application)((Quavito.Eva.Core.IApplicationBoundObject)this._data).Application;
+                return (Application)this._data.Application;
             }
         }
         

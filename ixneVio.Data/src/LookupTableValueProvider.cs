@@ -369,7 +369,7 @@ namespace ixneVio.Data
                 {
                     if ( retrievedEntries[entry] == null )
                     {
-                        Application.DeleteInstance(entry as object);
+                        Application.DeleteInstance(entry);
                     }
                 }
             }

@@ -535,7 +535,7 @@ namespace ixneVio.Data
 
 			if ( rs.Count > 0 )
 			{
-				return ((rs[0] as Location) as Location).Partner;
+				return (rs[0] as Location).Partner;
 			}
 			else
 			{
@@ -646,7 +646,7 @@ namespace ixneVio.Data
 			
 			IMetaClass mc = Application[t];
 			
-			Guid oid = (Guid)((object[])mc.GetObjectId(o))[0];
+			Guid oid = (Guid)mc.GetObjectId(o)[0];
 
 			Query refQ = Application.CreateQuery(typeof(ObjectReference));
 			refQ.Criterion = (refQ.Field("TypeName")==t.FullName) & (refQ.Field("RefOid")==oid);

@@ -77,7 +77,7 @@ namespace ixneVio.Data
                     TypeName = mc.FullName;
                     // GetObjectId returns an object array; only its first element is taken as the
                     // id, so the referenced class must be keyed by a single Guid.
-                    RefOid = (Guid)((object[])mc.GetObjectId(value))[0];
+                    RefOid = (Guid)mc.GetObjectId(value)[0];
                 } else {
                     TypeName = null;
                 }
@@ -85,7 +85,7 @@ namespace ixneVio.Data
         }
         [ManagedField(ProxyField = true)]
         [VisibilityContext("Default", eContextLevel.NoIcon)]
-        public string DisplayName { get { string returnValue = string.Empty; if (Reference != null) { Type type = Reference.GetType(); IMetaClass mc = Application[type]; if (mc != null) { try { returnValue = returnValue + mc.Resources.SingleName; returnValue = returnValue + " " + mc.Formatter.Format(FormatType.String, Reference as object); } catch (Exception ex) { return "{ Formatting Exception for " + type.Name + " } [" + ex.Message + "]"; } } else { return "{ Unknown Type + " + type.Name + " }"; } } else { return "{ Empty Reference }"; } return returnValue; } }
+        public string DisplayName { get { string returnValue = string.Empty; if (Reference != null) { Type type = Reference.GetType(); IMetaClass mc = Application[type]; if (mc != null) { try { returnValue = returnValue + mc.Resources.SingleName; returnValue = returnValue + " " + mc.Formatter.Format(FormatType.String, Reference); } catch (Exception ex) { return "{ Formatting Exception for " + type.Name + " } [" + ex.Message + "]"; } } else { return "{ Unknown Type + " + type.Name + " }"; } } else { return "{ Empty Reference }"; } return returnValue; } }
         [ManagedMethod(MethodType.Delete)]
         public void Delete()
         { _data.Delete(); }

@@ -43,7 +43,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["Oid"] = (System.Guid)value;
+				_data["Oid"] = value;
 			}
 		}
 		#endregion
@@ -96,7 +96,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["CoreChannel"] = (Data.CoreChannel)value;
+				_data["CoreChannel"] = value;
 			}
         }
         /// <summary>

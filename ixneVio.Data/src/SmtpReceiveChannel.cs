@@ -70,7 +70,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["Oid"] = (System.Guid)value;
+				_data["Oid"] = value;
 			}
 		}
 		#endregion
@@ -109,7 +109,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["CoreChannel"] = (Data.CoreChannel)value;
+				_data["CoreChannel"] = value;
 			}
         }
         /// <summary>
@@ -170,7 +170,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["RecipientValidation"] = (SmtpReceiverRecipientValidation)value;
+				_data["RecipientValidation"] = value;
 			}
 		}
         /// <summary>
@@ -212,7 +212,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["Authentification"] = (AuthentificationType)value;
+				_data["Authentification"] = value;
 			}
 		}
         /// <summary>
@@ -231,7 +231,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["ProxyBehaviour"] = (ProxyHandling)value;
+				_data["ProxyBehaviour"] = value;
 			}
 		}
         /// <summary>
@@ -251,7 +251,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["SslHandling"] = (ixneVio.Api.TlsHandling)value;
+				_data["SslHandling"] = value;
 			}
 		}
         /// <summary>

@@ -41,7 +41,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["Oid"] = (System.Guid)value;
+				_data["Oid"] = value;
 			}
 		}
 		#endregion
@@ -95,7 +95,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["CoreChannel"] = (Data.CoreChannel)value;
+				_data["CoreChannel"] = value;
 			}
         }
         /// <summary>
@@ -209,7 +209,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["Authentification"] = (ixneVio.Api.AuthentificationType)value;
+				_data["Authentification"] = value;
 			}
 		}
         /// <summary>
@@ -269,7 +269,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["RequestNotification"] = (SmtpNotificationType)value;
+				_data["RequestNotification"] = value;
 			}
 		}
         /// <summary>
@@ -288,7 +288,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["NotificationHash"] = (NotificationHashType)value;
+				_data["NotificationHash"] = value;
 			}
 		}
         /// <summary>
@@ -341,7 +341,7 @@ namespace ixneVio.Data
 			}
 			set
 			{
-				_data["SslHandling"] = (ixneVio.Api.TlsHandling)value;
+				_data["SslHandling"] = value;
 			}
 		}
         /// <summary>

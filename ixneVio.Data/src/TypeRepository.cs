@@ -71,7 +71,7 @@ namespace ixneVio.Data
       /// </summary>
       public ixneVio.Data.Application Application
       {
-         get { return (ixneVio.Data.Application)((IApplicationBoundObject)_data).Application; } 
+         get { return (ixneVio.Data.Application)_data.Application; } 
       }
       
       /// <summary>
@@ -118,7 +118,7 @@ namespace ixneVio.Data
       {
          // CreatePart binds the new recognizer to this repository as its owner before it is added
          // to the relation below.
-         FileTypeRecognizer recognizer = (FileTypeRecognizer)((IApplicationBoundObject)_data).Application.CreatePart(typeof(ixneVio.Data.FileTypeRecognizer), this);
+         FileTypeRecognizer recognizer = (FileTypeRecognizer)_data.Application.CreatePart(typeof(ixneVio.Data.FileTypeRecognizer), this);
          // The default name uses the count before the add, so with two recognizers present the new
          // one is named "Recognizer 2". After a delete the numbers can repeat, so the names are
          // not unique.
@@ -153,7 +153,7 @@ namespace ixneVio.Data
       public ixneVio.Data.EntityType CreateEntityType()
       {
          // Entity types get no default name here, unlike recognizers and analyzers.
-         EntityType entityType = (EntityType)((IApplicationBoundObject)_data).Application.CreatePart(typeof(ixneVio.Data.EntityType),this);
+         EntityType entityType = (EntityType)_data.Application.CreatePart(typeof(ixneVio.Data.EntityType),this);
          _data.Relations["EntityTypes"].Add(entityType);
          return entityType;
       }
@@ -165,7 +165,7 @@ namespace ixneVio.Data
       [ManagedMethodAttribute(MethodType.Create, Property = "Analyzers")]
       public ixneVio.Data.EntityAnalyzer CreateEntityAnalyzer()
       {
-         EntityAnalyzer analyzer = (EntityAnalyzer)((IApplicationBoundObject)_data).Application.CreatePart(typeof(ixneVio.Data.EntityAnalyzer), this);
+         EntityAnalyzer analyzer = (EntityAnalyzer)_data.Application.CreatePart(typeof(ixneVio.Data.EntityAnalyzer), this);
          // Same counting rule as for recognizers: the count is read before the add, so the first
          // analyzer is "Analyzer 0".
          analyzer.Name = "Analyzer " + Analyzers.Count;
@@ -212,7 +212,7 @@ namespace ixneVio.Data
       [ManagedMethodAttribute(MethodType.Create, Property = "Containerizers")]
       public ixneVio.Data.EntityContainerizer CreateContainerizer()
       {
-         EntityContainerizer containerizer = (EntityContainerizer)((IApplicationBoundObject)_data).Application.CreatePart(typeof(ixneVio.Data.EntityContainerizer), this);
+         EntityContainerizer containerizer = (EntityContainerizer)_data.Application.CreatePart(typeof(ixneVio.Data.EntityContainerizer), this);
          _data.Relations["Containerizers"].Add(containerizer);
          return containerizer;
       }
@@ -260,7 +260,7 @@ namespace ixneVio.Data
       {
          // The concrete reader type goes to CreatePart as an extra argument; this container only
          // adds the created part to the ObjectReader relation.
-         CoreObjectReader reader = (CoreObjectReader)((IApplicationBoundObject)_data).Application.CreatePart(typeof(ixneVio.Data.CoreObjectReader), this, readerType);
+         CoreObjectReader reader = (CoreObjectReader)_data.Application.CreatePart(typeof(ixneVio.Data.CoreObjectReader), this, readerType);
          _data.Relations["ObjectReader"].Add(reader);
          return reader;
       } 
@@ -290,7 +290,7 @@ namespace ixneVio.Data
       { 
          // Same as CreateObjectReader: the writer type passed in chooses the implementation, and
          // the part is then linked through the ObjectWriter relation.
-         CoreObjectWriter writer = (CoreObjectWriter)((IApplicationBoundObject)_data).Application.CreatePart(typeof(ixneVio.Data.CoreObjectWriter), this, writerType);
+         CoreObjectWriter writer = (CoreObjectWriter)_data.Application.CreatePart(typeof(ixneVio.Data.CoreObjectWriter), this, writerType);
         
          _data.Relations["ObjectWriter"].Add(writer);
          return writer;

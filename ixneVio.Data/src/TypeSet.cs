@@ -52,7 +52,7 @@ namespace ixneVio.Data
       #region Properties 
       public ixneVio.Data.Application Application
       {
-         get { return (ixneVio.Data.Application)((IApplicationBoundObject)_data).Application; } 
+         get { return (ixneVio.Data.Application)_data.Application; } 
       }
       
       /// <summary>

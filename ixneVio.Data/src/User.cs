@@ -56,7 +56,7 @@ namespace ixneVio.Data
       
       public ixneVio.Data.Application Application
       {
-         get { return (ixneVio.Data.Application)((IApplicationBoundObject)_data).Application; } 
+         get { return (ixneVio.Data.Application)_data.Application; } 
       }
       
       [ColumnAttribute("Name", Mandatory = true)] 
@@ -153,7 +153,7 @@ namespace ixneVio.Data
       [ManagedMethodAttribute(MethodType.Create, Property = "AccessRights")]
 		public ixneVio.Data.AccessRight CreateAccessRight()
 		{
-			AccessRight accessRight = (AccessRight) ((IApplicationBoundObject) _data).Application.CreatePart(typeof(ixneVio.Data.AccessRight), this);
+			AccessRight accessRight = (AccessRight)_data.Application.CreatePart(typeof(ixneVio.Data.AccessRight), this);
 			// The right takes over the user's node before it is linked; if Node is unset, it
 			// copies null.
 			accessRight.Node = Node;

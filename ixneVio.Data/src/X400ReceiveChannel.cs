@@ -47,7 +47,7 @@ namespace ixneVio.Data
 			{
 				// The application comes from the data record, which must also implement
 				// IApplicationBoundObject or this cast throws.
-				return (Application)((IApplicationBoundObject)_data).Application;
+				return (Application)_data.Application;
 			}
 		}
 
@@ -340,7 +340,7 @@ namespace ixneVio.Data
 		{
 			get
 			{
-				return (Application)((IApplicationBoundObject)_data).Application;
+				return (Application)_data.Application;
 			}
 		}
 

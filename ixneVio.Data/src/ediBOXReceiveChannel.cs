@@ -68,7 +68,7 @@ namespace ixneVio.Data
 			get {
 				// The cast throws if the backing data object does not also implement
 				// IApplicationBoundObject.
-				return (Application) ((Quavito.Eva.Core.IApplicationBoundObject)_data).Application;
+				return (Application)_data.Application;
 			}
 		}
 		
