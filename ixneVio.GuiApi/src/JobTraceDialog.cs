@@ -29,7 +29,7 @@ namespace ixneVio.GuiApi
 			// We use the context to get the logcontext from the session to show the log. This is cleaner than passing the LogContext to
 			// the constructor since we dont know if we have to unsubcribe from the event later which we have to do in any case...
 			_remoteEventHandler = RemoteEventBase.Create(new LogMessageHandler(this.LogContext_OnLogMessage));
-			((ISession)_context.Session).LogContext.OnLogMessage += _remoteEventHandler.ForwardTarget as LogMessageHandler;
+			_context.Session.LogContext.OnLogMessage += _remoteEventHandler.ForwardTarget as LogMessageHandler;
 
 		}
 
@@ -136,7 +136,7 @@ namespace ixneVio.GuiApi
 			// close.
 			try 
 			{
-				((ISession)_context.Session).LogContext.OnLogMessage -= _remoteEventHandler.ForwardTarget as LogMessageHandler;			
+				_context.Session.LogContext.OnLogMessage -= _remoteEventHandler.ForwardTarget as LogMessageHandler;			
 				_remoteEventHandler.Dispose();
 			} 
 			catch 

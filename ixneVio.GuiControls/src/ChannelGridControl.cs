@@ -202,7 +202,7 @@ namespace ixneVio.GuiControls
 			e.Commands.Clear();
 			// The commands get the CoreChannel meta class, not the node's. The adapter must
 			// implement IApplicationBoundObject or the cast throws.
-			IMetaClass mci = ((IApplicationBoundObject)e.Adapter).Application[typeof(CoreChannel)];
+			IMetaClass mci = e.Adapter.Application[typeof(CoreChannel)];
 			// Add commands to the context sensitive menu
 			e.Commands.Add(new CreateChannelCommands(mci));
 			e.Commands.Add(new DumpChannelCommand(mci));

@@ -274,7 +274,7 @@ namespace ixneVio.GuiControls {
 					box_out_run.Tag = wfdd[0];
 				}
 			} else {
-				WorkflowBox wb = (WorkflowBox)wfb;
+				WorkflowBox wb = wfb;
 				ixneVio.ClassLib.WorkflowDockingDescriptor[] i_wfdds = wb.InDockingDefs;
 				ixneVio.ClassLib.WorkflowDockingDescriptor[] o_wfdds = wb.OutDockingDefs;
 				// At least one row is reserved, so a component with no events or methods still

@@ -725,7 +725,7 @@ namespace ixneVio.GuiControls
 							base.Context.App.AutoBeginChangeSet();
 							// Each row is written and committed in its own transaction. If a later
 							// row fails, rows already committed keep the new value.
-							ITransaction transaction = (ITransaction)this.Context.App.WriteTransaction();
+							ITransaction transaction = this.Context.App.WriteTransaction();
 							try {
 								row.ValueEntry = val;
 								transaction.Commit();

@@ -1616,7 +1616,7 @@ namespace ixneVio.GuiControls
 			// execute the query
 			long lTime = DateTime.Now.Ticks;
 
-			Quavito.Eva.Core.ITransaction ta = ((Quavito.Eva.Core.Application)this.Context.App).WriteTransaction();
+			Quavito.Eva.Core.ITransaction ta = this.Context.App.WriteTransaction();
 			using(ta)
 			{
 
@@ -1868,7 +1868,7 @@ namespace ixneVio.GuiControls
 			long lTimeStart = DateTime.Now.Ticks;
 			try
 			{
-				Quavito.Eva.Core.ITransaction ta = ((Quavito.Eva.Core.Application)this.Context.App).WriteTransaction();
+				Quavito.Eva.Core.ITransaction ta = this.Context.App.WriteTransaction();
 				using(ta)
 				{
 					Map.Execute();
@@ -2014,7 +2014,7 @@ namespace ixneVio.GuiControls
 		private IObjectReader GetConfiguredReader( System.IO.Stream s)
 		{
 			IObjectReader ior = null;
-			Quavito.Eva.Core.ITransaction ta = ((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction();
+			Quavito.Eva.Core.ITransaction ta = this.Context.App.ReadTransaction();
 			using(ta)
 			{
 				Node node = this.Context.App.Node;
@@ -2032,7 +2032,7 @@ namespace ixneVio.GuiControls
 		private IObjectWriter GetConfiguredWriter( System.IO.Stream s)
 		{
 			IObjectWriter ior = null;
-			Quavito.Eva.Core.ITransaction ta = ((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction();
+			Quavito.Eva.Core.ITransaction ta = this.Context.App.ReadTransaction();
 			using(ta)
 			{
 				Node node = this.Context.App.Node;
@@ -2196,7 +2196,7 @@ namespace ixneVio.GuiControls
 					}
 					if( bor is ISystemVariableConsumer )
 					{
-						using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction()){
+						using(this.Context.App.ReadTransaction()){
 							_lc.Trace("BackendObjectReceiver is ISystemVariableConsumer; setting Variables");
 							(bor as ISystemVariableConsumer).Variables = this.Context.App.Node.GetSystemVariables();}
 					}
@@ -2253,7 +2253,7 @@ namespace ixneVio.GuiControls
 					IMapObjectRoot imor = mop.ProvideObject( selection );
 					_lc.Info("Object provided is {0}", imor.GetType().Name );
 
-					using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction())
+					using(this.Context.App.ReadTransaction())
 					{
 						// The provided object is loaded against the source meta of the current
 						// mapping.
@@ -2379,7 +2379,7 @@ namespace ixneVio.GuiControls
 					}
 					if( bos is ISystemVariableConsumer )
 					{
-						using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction()){
+						using(this.Context.App.ReadTransaction()){
 							_lc.Trace("BackendObjectSender is ISystemVariableConsumer; setting Variables");
 							(bos as ISystemVariableConsumer).Variables = this.Context.App.Node.GetSystemVariables();}
 					}
@@ -2509,7 +2509,7 @@ namespace ixneVio.GuiControls
 		private void _biOpenAnalyzer_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 			ixneVio.Data.EntityAnalyzer ea = null;
-			Quavito.Eva.Core.ITransaction ta = ((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction();
+			Quavito.Eva.Core.ITransaction ta = this.Context.App.ReadTransaction();
 			using(ta)
 			{
 				Node node = this.Context.App.Node;
@@ -2530,7 +2530,7 @@ namespace ixneVio.GuiControls
 			FileStream fsY = new FileStream( ofdObject.FileName, FileMode.Open, FileAccess.Read, FileShare.Read, 32 * 1024 );
 
 			IEntityAnalyzer iea = null;
-			using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction())
+			using(this.Context.App.ReadTransaction())
 			{
 				iea = ixneVio.ClassLib.Utils.GetInitializedAnalyzer(ea, fsY);
 			}
@@ -2581,7 +2581,7 @@ namespace ixneVio.GuiControls
 				fsY.Seek( iedocTemp.Offset, System.IO.SeekOrigin.Begin);
 
 				// read document
-				using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction())
+				using(this.Context.App.ReadTransaction())
 				{
 					// A new reader is created per document because it is bound to the stream
 					// position at creation.
@@ -2793,7 +2793,7 @@ namespace ixneVio.GuiControls
 					}
 					if( bos is ISystemVariableConsumer )
 					{
-						using(((Quavito.Eva.Core.Application)this.Context.App).ReadTransaction()){
+						using(this.Context.App.ReadTransaction()){
 							_lc.Trace("BackendObjectSender is ISystemVariableConsumer; setting Variables");
 							(bos as ISystemVariableConsumer).Variables = this.Context.App.Node.GetSystemVariables();}
 					}

@@ -1600,7 +1600,7 @@ namespace ixneVio.GuiControls
 					// transaction then leaves the template unchanged, and the message box reports
 					// it.
 					if(p == null) throw new Exception("Could not get Partner Object in PartnerViewControl._btnDeleteTemplate_Click");
-					p.Template = (Partner)null;
+					p.Template = null;
 					// The commit is reached only after the assignment, so the change is written as
 					// a single step.
 					transaction.Commit();

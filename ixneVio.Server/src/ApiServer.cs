@@ -165,7 +165,7 @@ namespace ixneVio.Server {
 			using(ITransaction trans = App.WriteTransaction())
 			{
 				Quavito.Goma.Query q = App.CreateQuery(typeof(Node));
-				q.Criterion = q.Field("Name")==(object)"System";
+				q.Criterion = q.Field("Name")=="System";
 				Quavito.Eva.Core.Persistence.IQuerySet qRes = q.Execute();
 				Node n = null;
 				if(qRes.Count < 1)
@@ -176,7 +176,7 @@ namespace ixneVio.Server {
 				else n = qRes[0] as Node;
 
 				q = App.CreateQuery(typeof(User));
-				q.Criterion=q.Field("Name")==(object)"Admin";
+				q.Criterion=q.Field("Name")=="Admin";
 				qRes = q.Execute();
 				User u = null;
 				if(qRes.Count < 1)
@@ -226,7 +226,7 @@ namespace ixneVio.Server {
 		        using (ITransaction trans = App.WriteTransaction())
 		        {
 		            Quavito.Goma.Query q = App.CreateQuery(typeof (User));
-		            q.Criterion = q.Field("Name") == (object) uname;
+		            q.Criterion = q.Field("Name") == uname;
 		            Quavito.Eva.Core.Persistence.IQuerySet qRes = q.Execute();
 
 		            if (qRes.Count == 0)

@@ -331,7 +331,7 @@ namespace ixneVio.Server
 		   try
 		   {
 		      _dataCache.Clear() ;
-			  ((IDisposable)_dataCache).Dispose();
+			  _dataCache.Dispose();
 			  _dataCache = null;
 		   } catch (System.InvalidOperationException e)
 		   {

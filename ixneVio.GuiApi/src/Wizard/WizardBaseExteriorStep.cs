@@ -10,7 +10,7 @@ namespace ixneVio.GuiApi.Wizard
 	{
 		public WizardBase Wizard 
 		{
-			set { base.Wizard = (TSWizards.BaseWizard) value; }
+			set { base.Wizard = value; }
 			get { return base.Wizard as WizardBase; }
 		}
 	}

@@ -51,7 +51,7 @@ namespace ixneVio.GuiApi.Wizard
 			set 
 			{
 				// The value must be a BaseWizard for the cast to succeed.
-				base.Wizard = (TSWizards.BaseWizard) value;
+				base.Wizard = value;
 			}
 			get 
 			{

@@ -62,7 +62,7 @@ namespace ixneVio.GuiControls.Commands
 		
 						// The node is passed as object, which selects the object-typed constructor
 						// overload.
-						ImportExportEventListener iee = new ImportExportEventListener((object)n);
+						ImportExportEventListener iee = new ImportExportEventListener(n);
 
 						if (iee == null)
 						{

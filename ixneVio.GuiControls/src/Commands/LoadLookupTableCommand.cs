@@ -60,7 +60,7 @@ namespace ixneVio.GuiControls.Commands
 							throw new Exception("Could not reference the current LookupTableType. ");
 						}
 						
-						ImportExportLookupTable ielt = new ImportExportLookupTable((object)ltt);
+						ImportExportLookupTable ielt = new ImportExportLookupTable(ltt);
 
 						if (ielt == null)
 						{

@@ -54,7 +54,7 @@ namespace ixneVio.GuiControls.Commands
             // file name.
             InitPartnerType partnerTypeForm = new InitPartnerType(context, this.Application);
 
-            string fileName = (string) partnerTypeForm.GetPartnerTypeNameString();
+            string fileName = partnerTypeForm.GetPartnerTypeNameString();
             if (fileName == null)
                 fileName = "PartnerDump.xml";
 
