@@ -112,7 +112,7 @@ namespace ixneVio.Tests.Client
 			using (app.ReadTransaction())
 			{
 				Quavito.Goma.Query q = app.CreateQuery(t);
-				q.Criterion = q.Field("Name") == (object)name;
+				q.Criterion = q.Field("Name") == name;
 				return q.Execute()[0];
 			}
 		}
@@ -235,7 +235,7 @@ namespace ixneVio.Tests.Client
 			using (app.ReadTransaction())
 			{
 				Quavito.Goma.Query q = app.CreateQuery(t);
-				q.Criterion = q.Field("Name") == (object)name;
+				q.Criterion = q.Field("Name") == name;
 				Quavito.Eva.Core.Persistence.IQuerySet r = q.Execute();
 				return r.Count == 0 ? null : what == null ? r[0] : what(r[0]);
 			}

@@ -32,7 +32,7 @@ namespace ixneVio.Tests.Client
 			LookupTableValueProvider provider;
 			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
 			{
-				provider = ((Node)app.Node).CreateLookupTableValueProvider();
+				provider = app.Node.CreateLookupTableValueProvider();
 				provider.Name = "units csv";
 				tx.Commit();
 			}

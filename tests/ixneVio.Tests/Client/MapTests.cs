@@ -25,7 +25,7 @@ namespace ixneVio.Tests.Client
 			MapDef md;
 			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
 			{
-				md = ((Node)app.Node).CreateMapping();
+				md = app.Node.CreateMapping();
 				md.Mapping = m;
 				md.SaveMapping();
 				tx.Commit();

@@ -16,7 +16,7 @@ namespace ixneVio.Tests.Client
 			ixneVio.Data.Application app = ClientServer.Form.Context.App;
 			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
 			{
-				report = ((Node)app.Node).CreateReports();
+				report = app.Node.CreateReports();
 				report.Name = name;
 				report.SourceType = typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS).FullName;
 				tx.Commit();

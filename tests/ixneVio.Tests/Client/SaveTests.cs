@@ -43,7 +43,7 @@ namespace ixneVio.Tests.Client
 			Application app = ClientServer.Form.Context.App;
 			using (ITransaction tx = app.WriteTransaction())
 			{
-				T created = create((Node)app.Node);
+				T created = create(app.Node);
 				tx.Commit();
 				return created;
 			}
@@ -154,7 +154,7 @@ namespace ixneVio.Tests.Client
 			Create(n => { MessageBox b = n.CreateMessageBox(); b.Name = "Spare"; return b; });
 			Node node;
 			using (ClientServer.Form.Context.App.ReadTransaction())
-				node = (Node)ClientServer.Form.Context.App.Node;
+				node = ClientServer.Form.Context.App.Node;
 			GridControl grid = ClientServer.Field<GridControl>(ClientServer.Form.ShowCollection(node, "MessageBoxes"), "_grdMessageBoxes");
 			// The first click lands on a cell the grid has not focused; Enter posts the name, and
 			// the click after it edits again.
@@ -268,7 +268,7 @@ namespace ixneVio.Tests.Client
 				form.Show();
 				Node node;
 				using (context.App.ReadTransaction())
-					node = (Node)context.App.Node;
+					node = context.App.Node;
 				ViewControl vc = form.ShowObject(node);
 				ClientServer.Field<TabControl>(vc, "_tcNode").SelectedTab = ClientServer.Field<TabPage>(vc, "_tpJobDefs");
 				form.Refresh();

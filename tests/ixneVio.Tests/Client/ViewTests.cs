@@ -30,7 +30,7 @@ namespace ixneVio.Tests.Client
 			Location location;
 			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
 			{
-				Partner partner = ((Node)app.Node).CreateTradingPartner();
+				Partner partner = app.Node.CreateTradingPartner();
 				partner.Name = "Articles Inc";
 				location = partner.CreateLocation();
 				location.Name = "Store";
