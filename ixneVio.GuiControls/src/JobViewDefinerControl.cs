@@ -274,18 +274,17 @@ namespace ixneVio.GuiControls {
 					box_out_run.Tag = wfdd[0];
 				}
 			} else {
-				WorkflowBox wb = wfb;
-				ixneVio.ClassLib.WorkflowDockingDescriptor[] i_wfdds = wb.InDockingDefs;
-				ixneVio.ClassLib.WorkflowDockingDescriptor[] o_wfdds = wb.OutDockingDefs;
+				ixneVio.ClassLib.WorkflowDockingDescriptor[] i_wfdds = wfb.InDockingDefs;
+				ixneVio.ClassLib.WorkflowDockingDescriptor[] o_wfdds = wfb.OutDockingDefs;
 				// At least one row is reserved, so a component with no events or methods still
 				// gets a body. For example, 2 inputs and 3 outputs give 3 rows, and a new box is
 				// 2*24 + 2*5 = 58 wide and 6 + 3*5 + 1 = 22 high.
 				int row_count = Math.Max(1, Math.Max(i_wfdds.Length, o_wfdds.Length));
 
-				if (wb.BoundingRect.Width == 0F) {
-					wb.BoundingRect = new RectangleF(wb.BoundingRect.Location, new SizeF(2F * boxDescLen + 2F * boxRowHeight, boxCaptionHeight + row_count * (boxRowHeight) + 1F));
+				if (wfb.BoundingRect.Width == 0F) {
+					wfb.BoundingRect = new RectangleF(wfb.BoundingRect.Location, new SizeF(2F * boxDescLen + 2F * boxRowHeight, boxCaptionHeight + row_count * (boxRowHeight) + 1F));
 				}
-				b.BoundingRect = wb.BoundingRect;
+				b.BoundingRect = wfb.BoundingRect;
 				AutoFit(b.BoundingRect);
 				SetBoxBrush(b, Color.LightBlue);
 
