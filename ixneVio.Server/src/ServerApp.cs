@@ -131,20 +131,20 @@ namespace ixneVio.Server
 			{
 				TempFilePath = "./temp" ;
 			}
-			string port = System.Configuration.ConfigurationSettings.AppSettings ["ixneVio.RemotingPort"];
-			if (port != null) 
+			string setting = System.Configuration.ConfigurationSettings.AppSettings ["ixneVio.RemotingPort"];
+			if (setting != null) 
 			{
 				try 
 				{
-					RemotingPort = Int32.Parse(port);
+					RemotingPort = Int32.Parse(setting);
 				} catch {
 					// do nothing, port is retained
 				}
 			}
-			port = System.Configuration.ConfigurationSettings.AppSettings ["ixneVio.RemotingUri"];
-			if (port != null && port.Length > 0)
+			setting = System.Configuration.ConfigurationSettings.AppSettings ["ixneVio.RemotingUri"];
+			if (setting != null && setting.Length > 0)
 			{
-				RemotingUri = port ;
+				RemotingUri = setting ;
 			}
 		}
     }
