@@ -502,7 +502,7 @@ namespace ixneVio.GuiControls
         }
 
         
-        #region irgendwas
+        #region partner and lookup value commands
 
         /// <summary>
         /// System, trading and template partners share one LoadPartnerCommand type. Each is added
@@ -585,7 +585,7 @@ namespace ixneVio.GuiControls
             lookupTableClass.DefinedCommands.Add(new ixneVio.GuiControls.Commands.LoadLookupTableValues(lookupTableClass)); 
         }
 
-        #endregion irgendwas
+        #endregion partner and lookup value commands
 
         /// <summary>
         /// Adds a second load command to Node's TradingPartners field, after the one added in
