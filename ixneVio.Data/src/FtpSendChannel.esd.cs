@@ -150,7 +150,7 @@ namespace ixneVio.Data
 		/// The default is the enum's underlying value 1, written as a cast rather than a named
 		/// member.
 		/// </summary>
-		[ManagedField(Default = (ixneVio.Api.HarddiskFileNameHandling)1)]
+		[ManagedField(Default = ixneVio.Api.HarddiskFileNameHandling.UseOriginalFileName)]
 		[PersistentField("FileNameHandling")]
 		[Column("FileNameHandling")]
 		[VisibilityContext("Default", 60)]
@@ -167,7 +167,7 @@ namespace ixneVio.Data
 			}
 		}
 		
-		[ManagedField(Default = (ixneVio.Api.HarddiskFileExistsHandling)1)]
+		[ManagedField(Default = ixneVio.Api.HarddiskFileExistsHandling.RenameSequentialPart)]
 		[PersistentField("FileExistsHandling")]
 		[Column("FileExistsHandling")]
 		[VisibilityContext("Default", 70)]

@@ -127,7 +127,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[Column("FileNameHandling")]
 		[PersistentField("FileNameHandling")]
-		[ManagedField(Default = (ixneVio.Api.HarddiskFileNameHandling)1)]
+		[ManagedField(Default = ixneVio.Api.HarddiskFileNameHandling.UseOriginalFileName)]
 		[VisibilityContext("Default", 2)]
 		public ixneVio.Api.HarddiskFileNameHandling FileNameHandling
 		{
@@ -148,7 +148,7 @@ namespace ixneVio.Data
 		/// </summary>
 		[Column("FileExistsHandling")]
 		[PersistentField("FileExistsHandling")]
-		[ManagedField(Default = (ixneVio.Api.HarddiskFileExistsHandling)1)]
+		[ManagedField(Default = ixneVio.Api.HarddiskFileExistsHandling.RenameSequentialPart)]
 		[VisibilityContext("Default", 3)]
 		public ixneVio.Api.HarddiskFileExistsHandling FileExistsHandling
 		{
