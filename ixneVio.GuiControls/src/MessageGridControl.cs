@@ -873,16 +873,16 @@ namespace ixneVio.GuiControls {
       // consolidated 2500 gives MsgWarning, and level 0 with consolidated 2500 gives
       // MsgErrorConsolidated. Values below 1500 keep the default style.
       if (e.CellStyle.StyleName != "SelectedRow") {
-        if ((int)_lastLevelTaskMessage >= 2000) {
+        if (_lastLevelTaskMessage >= TaskMessage.ErrorStart) {
           e.CellStyle = _gcMsgItems.Styles["MsgError"];
           return;
-        } else if ((int)_lastLevelTaskMessage >= 1500) {
+        } else if (_lastLevelTaskMessage >= TaskMessage.WarningStart) {
           e.CellStyle = _gcMsgItems.Styles["MsgWarning"];
           return;
-        } else if ((int)_lastTaskMessage >= 2000) {
+        } else if (_lastTaskMessage >= TaskMessage.ErrorStart) {
           e.CellStyle = _gcMsgItems.Styles["MsgErrorConsolidated"];
           return;
-        } else if ((int)_lastTaskMessage >= 1500) {
+        } else if (_lastTaskMessage >= TaskMessage.WarningStart) {
           e.CellStyle = _gcMsgItems.Styles["MsgWarningConsolidated"];
           return;
         }
