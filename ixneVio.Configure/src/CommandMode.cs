@@ -112,12 +112,12 @@ namespace ixneVio.Configure
                 {
                     xmlDoc.Load(file);
                 }
-                XmlNode xn = xmlDoc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionString']");
-                xn = CreateNode(xn, "ixneVio.ConnectionString", xmlDoc);
-                xn.Attributes["value"].Value = connectionString;
-                XmlNode xn1 = xmlDoc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionAdapter']");
-                xn1 = CreateNode(xn1, "ixneVio.ConnectionAdapter", xmlDoc);
-                xn1.Attributes["value"].Value = adapter;
+                XmlNode connectionStringNode = xmlDoc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionString']");
+                connectionStringNode = CreateNode(connectionStringNode, "ixneVio.ConnectionString", xmlDoc);
+                connectionStringNode.Attributes["value"].Value = connectionString;
+                XmlNode adapterNode = xmlDoc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionAdapter']");
+                adapterNode = CreateNode(adapterNode, "ixneVio.ConnectionAdapter", xmlDoc);
+                adapterNode.Attributes["value"].Value = adapter;
                 xmlDoc.Save(file);
             }
             return null;
