@@ -118,16 +118,16 @@ namespace ixneVio.Configure.ConfiguratorWizard
 					}
 
                     //ConnectionString
-                    XmlNode node = doc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionString']");
+                    XmlNode connectionStringNode = doc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionString']");
                     // After CreateNode the node always exists and carries a "value" attribute, so
                     // the indexer below cannot return null for newly created entries.
-                    node = CreateNode(node, "ixneVio.ConnectionString", doc);
-                    node.Attributes["value"].Value = _ixneVioDBConnect;
+                    connectionStringNode = CreateNode(connectionStringNode, "ixneVio.ConnectionString", doc);
+                    connectionStringNode.Attributes["value"].Value = _ixneVioDBConnect;
 
                     //ConnectionAdapter
-                    XmlNode node2 = doc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionAdapter']");
-                    node2 = CreateNode(node2, "ixneVio.ConnectionAdapter", doc);
-                    node2.Attributes["value"].Value = _dbAdapter;
+                    XmlNode adapterNode = doc.SelectSingleNode("/configuration/appSettings/add[@key = 'ixneVio.ConnectionAdapter']");
+                    adapterNode = CreateNode(adapterNode, "ixneVio.ConnectionAdapter", doc);
+                    adapterNode.Attributes["value"].Value = _dbAdapter;
 
 					// Each file is saved separately; an exception stops the loop, leaving earlier
 					// files written and later ones untouched.
