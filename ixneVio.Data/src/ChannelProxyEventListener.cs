@@ -194,9 +194,9 @@ namespace ixneVio.Data
 			// Choices come from the loaded plugins whose types implement IChannel. The set holds
 			// full type names, which is the form stored in ChannelTypeName and resolved again by
 			// ChannelType.
-			System.Type[] ic2 = PluginManager.GetTypesByInterface("IChannel");
+			System.Type[] channelTypes = PluginManager.GetTypesByInterface("IChannel");
 			Quavito.Collections.Set result = new Quavito.Collections.Set();
-			foreach (System.Type type in ic2)
+			foreach (System.Type type in channelTypes)
 			{
 				// The set collects the names, so a type name is listed once even when it appears
 				// more than once among the returned types.
