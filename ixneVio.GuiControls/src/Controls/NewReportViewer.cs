@@ -601,15 +601,15 @@ namespace ixneVio.GuiControls.Controls
         strings.Add(s);
       }
 
-      object[] strins = SelectorForm.SelectMulti(strings);
-      if ((strins == null) || (strins.Length == 0))
+      object[] selection = SelectorForm.SelectMulti(strings);
+      if ((selection == null) || (selection.Length == 0))
       {
         fs.Close();
         return;
       }
-      MapObjectDocumentSet rmoja = new MapObjectDocumentSet();
+      MapObjectDocumentSet documents = new MapObjectDocumentSet();
       IObjectReader reader = null;
-      foreach (string s in strins)
+      foreach (string s in selection)
       {
         DateTime sT = DateTime.Now;
         long t1 = sT.Ticks;
@@ -625,7 +625,7 @@ namespace ixneVio.GuiControls.Controls
         {
           reader = ixneVio.ClassLib.Utils.GetConfiguredReader(ea.CoreObjectReader, fs);
         }
-        MapObjectDocument moja = reader.ReadNextObject(this.oj.MapObjectType) as MapObjectDocument;
+        MapObjectDocument document = reader.ReadNextObject(this.oj.MapObjectType) as MapObjectDocument;
 
         DateTime eT = DateTime.Now;
         long t2 = eT.Ticks;
@@ -633,13 +633,13 @@ namespace ixneVio.GuiControls.Controls
         // ticks give 2.5 seconds.
         double seconds = (t2 - t1) / 10000000.0;
 
-        rmoja.Add(moja);
+        documents.Add(document);
       }
 
       try
       {
         // Only the first selected document backs the binding list built here.
-        MapTypeBindingList mtb = new MapTypeBindingList(rmoja[0].Root.MetaItem, rmoja[0].Root.Instance);
+        MapTypeBindingList mtb = new MapTypeBindingList(documents[0].Root.MetaItem, documents[0].Root.Instance);
 
 
         foreach (ixneVio.ClassLib.Maps.MetaItem i in oj.Root.Items)
@@ -667,7 +667,7 @@ namespace ixneVio.GuiControls.Controls
 
       FileStream fs = new FileStream(this.ofdObject.FileName, FileMode.Open, FileAccess.Read, FileShare.Read, 32768);
 
-      MapObjectDocument _moj = null;
+      MapObjectDocument document = null;
       IObjectReader reader = null;
       // The case numbers follow the order of the entries in ofdObject.Filter, starting at 1.
       // Reordering the filter string changes which reader each choice creates. Entries 2 and 7
@@ -719,9 +719,9 @@ namespace ixneVio.GuiControls.Controls
       try
       {
         // Only the first object in the file is read and shown.
-        _moj = reader.ReadNextObject(this.oj.Root.DataType) as MapObjectDocument;
+        document = reader.ReadNextObject(this.oj.Root.DataType) as MapObjectDocument;
 
-        MapTypeBindingList mtb = new MapTypeBindingList(_moj.Root.MetaItem, _moj.Root.Instance);
+        MapTypeBindingList mtb = new MapTypeBindingList(document.Root.MetaItem, document.Root.Instance);
 
 
 
@@ -730,7 +730,7 @@ namespace ixneVio.GuiControls.Controls
         this.stiReport1.DataSources.Clear();
         this.stiReport1.DataStore.ClearReportDatabase();
         this.stiReport1.DataStore.Clear();
-        this.stiReport1.RegData(_moj.Root.MetaItem.Name, mtb);
+        this.stiReport1.RegData(document.Root.MetaItem.Name, mtb);
         this.stiReport1.Render();
         this.stiReport1.Dictionary.Synchronize();
 
