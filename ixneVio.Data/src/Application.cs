@@ -595,7 +595,7 @@ namespace ixneVio.Data
         /// <returns></returns>
         public object[] FindObjects(System.Collections.IEnumerable list, string fieldName, object val)
         {
-            System.Collections.ArrayList tempret = new System.Collections.ArrayList();
+            System.Collections.ArrayList matches = new System.Collections.ArrayList();
             System.Collections.IEnumerator e = list == null ? null : list.GetEnumerator();
 
             // Unlike an empty match, which returns an empty array, a null or empty list returns
@@ -634,11 +634,11 @@ namespace ixneVio.Data
                 // A null field value never matches, so a null val finds nothing.
                 if (obj != null && obj.Equals(val))
                 {
-                    tempret.Add(e.Current);
+                    matches.Add(e.Current);
                 }
             } while (e.MoveNext());
 
-            return tempret.ToArray();
+            return matches.ToArray();
         }
 
 
