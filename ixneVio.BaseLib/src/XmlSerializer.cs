@@ -82,8 +82,7 @@ namespace ixneVio.BaseLib
 		
 		public object Deserialize(Stream s){
 			ClassDeSequencer d = DeserializeToSequencer(s);
-			object o = d.LoadObject();
-			return o;
+			return d.LoadObject();
 		}
 		public ClassDeSequencer DeserializeToSequencer(Stream s){
 			XmlDocument doc = new XmlDocument();

@@ -79,9 +79,7 @@ namespace ixneVio.ClassLib
 			// must be set before objects arrive.
 			LookupValueItemServices lkis = new LookupValueItemServices(App, Log);
 			// A backend object that is not a LookupValueDocument is passed on as null.
-			bool retVal = lkis.BookLookupValueItemDocument(backendObject as LookupValueDocument);
-			
-			return retVal;
+			return lkis.BookLookupValueItemDocument(backendObject as LookupValueDocument);
 		}
 		
 		/// <summary>

@@ -330,8 +330,7 @@ namespace ixneVio.ClassLib.Maps
 		public object GetValue(MetaItem mi)
 		{
 			if(_Instance==null)return null;
-			object ret = mi.GetInstanceValue(_Instance);
-			return ret;
+			return mi.GetInstanceValue(_Instance);
 		}
 
 		public string GetStringValue( MetaItem mi)

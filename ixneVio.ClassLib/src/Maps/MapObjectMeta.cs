@@ -204,8 +204,7 @@ namespace ixneVio.ClassLib.Maps
 
 		public object GetSample()
 		{
-			object ret = Root.GetSample();
-			return ret;
+			return Root.GetSample();
 		}
 	}
 }

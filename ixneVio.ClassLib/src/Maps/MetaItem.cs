@@ -483,8 +483,7 @@ namespace ixneVio.ClassLib.Maps
 		{
 			try
 			{
-				object result = TypeConversion.Convert(val, target_type, formatString, InvariantCulture);
-				return result;
+				return TypeConversion.Convert(val, target_type, formatString, InvariantCulture);
 			}
 			catch(Exception ex)
 			{
@@ -498,8 +497,7 @@ namespace ixneVio.ClassLib.Maps
 		{
 			try
 			{
-				object result = TypeConversion.Convert(val, target_type, formatString);
-				return result;
+				return TypeConversion.Convert(val, target_type, formatString);
 			}
 			catch(Exception ex)
 			{

@@ -45,8 +45,7 @@ namespace ixneVio.ClassLib.Maps
 		/// <returns></returns>
 		public XmlNode CreateRootNode(string nodeName)
 		{
-			XmlNode xn = _xd.CreateElement(nodeName);
-			return xn;
+			return _xd.CreateElement(nodeName);
 		}
 		
 		/// <summary>

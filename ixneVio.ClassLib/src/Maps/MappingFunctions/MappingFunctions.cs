@@ -411,8 +411,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			// each other.
 			DateTime dat1 = MappingContext.GetDateTimeOf(args[0]);
 			DateTime dat2 = MappingContext.GetDateTimeOf(args[1]);
-			int r = DateTime.Compare(dat1, dat2);
-			return r;
+			return DateTime.Compare(dat1, dat2);
 		}
 	}
 
