@@ -27,7 +27,7 @@ namespace Quavito.Eva.Gui.Adapters.Commands {
 			this.AutoChangeSet	= adapter.View.AutoChangeSet;
 
 			this.Frequency		= FrequencyType.PerData;
-			this.Category		= 100;
+			this.Category		= Categories.Create;
 
 			this.Available		= metaField.Relationship.CanCreate();
 		}

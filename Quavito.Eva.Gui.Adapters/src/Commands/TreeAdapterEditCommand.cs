@@ -46,7 +46,7 @@ namespace Quavito.Eva.Gui.Adapters.Commands
 			AutoChangeSet = adapter.View.AutoChangeSet;
 			Frequency = FrequencyType.Dynamic;
 
-			Category = 150;
+			Category = Categories.Edit;
 		}
 
 		#region CoreCommand Members

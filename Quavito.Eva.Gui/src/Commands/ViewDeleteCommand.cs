@@ -33,7 +33,7 @@ namespace Quavito.Eva.Gui.Commands
 			// The command follows the change-set behaviour of the view it deletes.
 			AutoChangeSet = view.AutoChangeSet;
 			Frequency = FrequencyType.Temporary;
-			Category = 200;
+			Category = Categories.Delete;
 		}
 
 		/// <summary>Displayable name of the command.</summary>
