@@ -25,7 +25,7 @@ namespace Quavito.Goma.Attributes
         public int CacheTimeInMin
         {
             // Integer division drops seconds, for example 90 seconds reads back as 1 minute.
-            get { return (int) (_cacheTimeInSeconds/60); }
+            get { return (_cacheTimeInSeconds/60); }
             // The value is stored in seconds, so 5 minutes becomes 300 seconds; large values can
             // overflow int.
             set { _cacheTimeInSeconds = value*60; }
