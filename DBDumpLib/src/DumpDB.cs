@@ -442,7 +442,7 @@ namespace DBDumpLib
 		public void WriteTableContent(string tablename, string targetpath)
 		{
 			SqlDataAdapter SqlAdapter;
-			SQLiteDataAdapter SQLAdapter;
+			SQLiteDataAdapter SQLiteAdapter;
 		    DataSet set=null;
 			if (this.DatabaseTyp == DatabaseType.MSSQL)
 			{
@@ -467,10 +467,10 @@ namespace DBDumpLib
 				{
 					this.CreateSQLConnection(this.GetConnectionString(this.DatabaseTyp,mDatabase,mHost,mUsername,mPassword),this.DatabaseTyp);
 				}
-				SQLAdapter = new SQLiteDataAdapter("Select * from " + QuoteTableName(tablename), sqlliteConnection);
+				SQLiteAdapter = new SQLiteDataAdapter("Select * from " + QuoteTableName(tablename), sqlliteConnection);
 
                 set = new DataSet(tablename);
-				SQLAdapter.Fill(set);
+				SQLiteAdapter.Fill(set);
 			}
 			// Writing the schema lets ReadXml with XmlReadMode.Auto restore the column types when
 			// the dump is loaded again.
@@ -482,7 +482,7 @@ namespace DBDumpLib
 		public ArrayList GetTables(string ConnectionString, string TableSelectStatement)
 		{
 			SqlDataAdapter SqlAdapter;
-			SQLiteDataAdapter SQLAdapter;
+			SQLiteDataAdapter SQLiteAdapter;
 			
 			ArrayList tables = new ArrayList();
 			DataSet set = new DataSet();
@@ -511,10 +511,10 @@ namespace DBDumpLib
 					this.CreateSQLConnection(ConnectionString,this.mDbtype);
 				}
 
-				SQLAdapter = new SQLiteDataAdapter("Select name from sqlite_master where type = 'table' and substr(name,1,7) <> 'sqlite_'", sqlliteConnection);
+				SQLiteAdapter = new SQLiteDataAdapter("Select name from sqlite_master where type = 'table' and substr(name,1,7) <> 'sqlite_'", sqlliteConnection);
 
 
-				SQLAdapter.Fill(set);
+				SQLiteAdapter.Fill(set);
 			}
 			foreach (DataRow row in set.Tables[0].Rows)
 			{
