@@ -240,10 +240,10 @@ namespace ixneVio.BaseLib
 		{
 			AppDomain ad = AppDomain.CurrentDomain;
 
-			Assembly[] asberlys = ad.GetAssemblies();
+			Assembly[] assemblies = ad.GetAssemblies();
 			ArrayList coll = new ArrayList();
 
-			foreach (Assembly a in asberlys)
+			foreach (Assembly a in assemblies)
 			{
 				try 
 				{
@@ -315,9 +315,9 @@ namespace ixneVio.BaseLib
             // go through each assembly and try and find the type with the given name
             AppDomain ad = AppDomain.CurrentDomain;
             // The scan follows the domain's load order, and the first match is returned.
-            Assembly[] asberlys = ad.GetAssemblies();
+            Assembly[] assemblies = ad.GetAssemblies();
 
-            foreach(Assembly a in asberlys)
+            foreach(Assembly a in assemblies)
             {
                 try {
                     Type[] typesInAssembly = a.GetTypes();
@@ -339,10 +339,10 @@ namespace ixneVio.BaseLib
 		{
 			AppDomain ad = AppDomain.CurrentDomain;
 
-			Assembly[] asberlys = ad.GetAssemblies();
+			Assembly[] assemblies = ad.GetAssemblies();
 			ArrayList coll = new ArrayList();
 
-			foreach(Assembly a in asberlys)
+			foreach(Assembly a in assemblies)
 			{
 				try
                 {
@@ -380,10 +380,10 @@ namespace ixneVio.BaseLib
 		{
 			AppDomain ad = AppDomain.CurrentDomain;
 
-			Assembly[] asberlys = ad.GetAssemblies();
+			Assembly[] assemblies = ad.GetAssemblies();
 			ArrayList coll = new ArrayList();
 
-			foreach(Assembly a in asberlys)
+			foreach(Assembly a in assemblies)
 			{
 				try 
                 {
