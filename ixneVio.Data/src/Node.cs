@@ -608,12 +608,12 @@ namespace ixneVio.Data
 
 		public IReadSet GetSystemPartnerCandidates()
 		{
-			Query tplQuery = Application.CreateQuery(typeof(Partner));
+			Query systemPartnerQuery = Application.CreateQuery(typeof(Partner));
 
-			tplQuery.Criterion = (tplQuery.Field("Node")==this)
-				& (tplQuery.Field("Type")==PartnerType.SystemPartner);
+			systemPartnerQuery.Criterion = (systemPartnerQuery.Field("Node")==this)
+				& (systemPartnerQuery.Field("Type")==PartnerType.SystemPartner);
 
-			return tplQuery.Execute();
+			return systemPartnerQuery.Execute();
 
 			
 		}
@@ -948,11 +948,11 @@ namespace ixneVio.Data
 
 			foundReports.InsertRange(Reports);
     
-			Query mapq = Application.CreateQuery(typeof(Reports));
+			Query reportQuery = Application.CreateQuery(typeof(Reports));
 
-			mapq.Criterion = ( mapq.Field("Node").IsIn(GetNodeHierarchy(false)) );
+			reportQuery.Criterion = ( reportQuery.Field("Node").IsIn(GetNodeHierarchy(false)) );
 
-			foundReports.InsertRange(mapq.Execute());
+			foundReports.InsertRange(reportQuery.Execute());
 
 			return foundReports;
 		}
@@ -963,12 +963,12 @@ namespace ixneVio.Data
 
 			foundChannel.InsertRange(Channels);
     
-			Query mapq = Application.CreateQuery(typeof(CoreChannel));
+			Query channelQuery = Application.CreateQuery(typeof(CoreChannel));
 
-			mapq.Criterion = ( mapq.Field("Node").IsIn(GetNodeHierarchy(false)) )
-				& ( mapq.Field("Public")==true );
+			channelQuery.Criterion = ( channelQuery.Field("Node").IsIn(GetNodeHierarchy(false)) )
+				& ( channelQuery.Field("Public")==true );
 
-			foundChannel.InsertRange(mapq.Execute());
+			foundChannel.InsertRange(channelQuery.Execute());
 
 			return foundChannel;
 		}
