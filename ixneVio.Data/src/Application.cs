@@ -647,23 +647,23 @@ namespace ixneVio.Data
             //was liegt an connectionstring und adapter im app.config?
             string adapter = System.Configuration.ConfigurationSettings.AppSettings["ixneVio.ConnectionAdapter"];
             string connectionString = System.Configuration.ConfigurationSettings.AppSettings["ixneVio.ConnectionString"];
-            string assemblyname = null;
+            string connectionTypeName = null;
             // Only these two adapter names are mapped to a connection type name; anything else,
             // including a missing setting, throws.
             switch (adapter)
             {
                 case "Quavito.Eva.Core.Persistence.DbAdapter.MsSql":
-                    assemblyname = "System.Data.SqlClient.SqlConnection";
+                    connectionTypeName = "System.Data.SqlClient.SqlConnection";
                     break;
                 case "Quavito.Eva.Core.Persistence.DbAdapter.SqlLite":
-                    assemblyname = "Finisar.SQLite.SQLiteConnection"; //nicht angetested
+                    connectionTypeName = "Finisar.SQLite.SQLiteConnection"; //nicht angetested
                     break;
                 default:
                     throw new Exception("AdapterType '" + adapter + "' not supported");
             }
             // The connection string is passed to the connection's constructor; the result is null
             // when the created object is not an IDbConnection.
-            return PluginManager.CreateInstance(assemblyname, new object[] { connectionString }) as System.Data.IDbConnection;
+            return PluginManager.CreateInstance(connectionTypeName, new object[] { connectionString }) as System.Data.IDbConnection;
         }
     }
 }
