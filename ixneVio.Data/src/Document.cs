@@ -531,10 +531,10 @@ namespace ixneVio.Data
 			get
 			{
 				// Returns an empty string instead of null when no system partner is resolved.
-				var glntp = String.Empty;
+				var gln = String.Empty;
 				if(SystemPartner!=null)
-					glntp += SystemPartner.GLN;
-				return glntp;
+					gln += SystemPartner.GLN;
+				return gln;
 			}
 		}
 
