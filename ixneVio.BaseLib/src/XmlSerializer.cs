@@ -104,8 +104,7 @@ namespace ixneVio.BaseLib
 			XmlElement classRoot = (_document.SelectSingleNode("/" + Tags.Root + "/" + Tags.Classes) as XmlElement);
 			ArrayList objects = ReadClasses(modelHash, classRoot);
 
-			ClassDeSequencer d = new ClassDeSequencer(modelHash.Values, objects);
-			return d;
+			return new ClassDeSequencer(modelHash.Values, objects);
 		}
 		
 		private Hashtable ReadTypeReferences(XmlElement typeRoot){

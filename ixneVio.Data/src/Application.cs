@@ -515,8 +515,7 @@ namespace ixneVio.Data
             // into the returned set.
             src.Sort(ic);
 
-            IReadSet ret = ic.RemoveDuplicates(src);
-            return ret;
+            return ic.RemoveDuplicates(src);
         }
 
         [ManagedField(ProxyField = true)]
@@ -534,8 +533,7 @@ namespace ixneVio.Data
         [ManagedMethod(MethodType.Create, Property = "SchemaVersions")]
         public AssemblySchemaVersion CreateAssemblySchemaVersion()
         {
-            AssemblySchemaVersion av = (AssemblySchemaVersion)_data.Application.CreateInstance(typeof(AssemblySchemaVersion));
-            return av;
+            return (AssemblySchemaVersion)_data.Application.CreateInstance(typeof(AssemblySchemaVersion));
         }
 
         public void Upgrade(ixneVio.Api.IProgress watcher)

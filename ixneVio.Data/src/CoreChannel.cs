@@ -342,8 +342,7 @@ namespace ixneVio.Data
 			Query q = this.Application.CreateQuery(typeof(ixneVio.Data.Partner));
 			// Partners are limited to this channel's own node, with & combining both conditions.
 			q.Criterion = q.Field("Node") == this.Node & q.Field("Type") == tp;
-			IReadSet set = q.Execute();
-			return set;
+			return q.Execute();
 		}
 
 

@@ -170,8 +170,7 @@ namespace ixneVio.Data {
                 }
             }
             // The later occurrences are subtracted from the source set to build the result.
-            IReadSet result = src.Minus(removed);
-            return result;
+            return src.Minus(removed);
         }
     }
 }

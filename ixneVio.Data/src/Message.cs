@@ -329,8 +329,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   }
 
   Api.IAttachment ixneVio.Api.IMessage.CreateAttachment() {
-    Attachment res = CreateAttachment();
-    return res;
+    return CreateAttachment();
   }
 
   [ManagedField]
@@ -576,8 +575,7 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
     q1.Criterion = q1.Field("RefOid").IsIn(x);
     Quavito.Eva.Core.Persistence.Query q2 = Application.CreateQuery(typeof(Task));
     q2.Criterion = q2.Field("SourceObjects").IsIn(q1);
-    Quavito.Collections.IReadSet res = q2.Execute();
-    return res;
+    return q2.Execute();
   }
 
   [ManagedField]

@@ -141,8 +141,7 @@ namespace ixneVio.Data
 		/// </summary>
 		public DateTime CalcNext(DateTime from_dt, DateTime max_dt)
 		{
-			DateTime next_dt = CalcNextDateTime(from_dt, max_dt);
-			return next_dt;
+			return CalcNextDateTime(from_dt, max_dt);
 		}
 
 		/// <summary>

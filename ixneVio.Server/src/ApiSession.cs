@@ -104,8 +104,7 @@ namespace ixneVio.Server
 
 		public IeBSession CloneSession()
 		{
-			ApiSession session = _Server.Logon(this.RtSession.User.Name, this.RtSession.User.Password) as ApiSession;
-			return session;
+			return _Server.Logon(this.RtSession.User.Name, this.RtSession.User.Password) as ApiSession;
 		}
 
 		public ApplicationSpace AppSpace { get { return _appSpace; } }

@@ -155,8 +155,7 @@ namespace ixneVio.Server
 		}
 		private string GetOriginalFileName (string fn)
 		{
-			string s = Path.GetDirectoryName (fn) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension (fn) + ".Original." + Path.GetExtension (fn) ;
-			return s ;
+			return Path.GetDirectoryName (fn) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension (fn) + ".Original." + Path.GetExtension (fn) ;
 		}
 		private void InternalDelete (string fn)
 		{
@@ -173,14 +172,12 @@ namespace ixneVio.Server
 		private Stream InternalOpenReadStream(string fn)
 		{
 			CheckCreatePath(fn, false) ;
-			Stream s = new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.Read, _fileBufferSize);
-			return s;
+			return new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.Read, _fileBufferSize);
 		}
 		private Stream InternalOpenCreationStream(string fn)
 		{
 			CheckCreatePath (fn, false) ;
-			Stream s = new FileStream(fn, FileMode.Create, FileAccess.Write, FileShare.None, _fileBufferSize);
-			return s;
+			return new FileStream(fn, FileMode.Create, FileAccess.Write, FileShare.None, _fileBufferSize);
 		}
 		private Stream InternalOpenStream(string fn)
 		{
