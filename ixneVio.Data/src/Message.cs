@@ -250,17 +250,17 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   public string SizeText { get { 
     // Integer division truncates at each step, so 1023 bytes shows "1023 b", 1536 bytes shows "1
     // kb" and 3,000,000 bytes shows "2 mb"; sizes of 1024 mb or more are still shown in mb.
-    int _i = Size/1024;
-    if (_i < 1) {
+    int scaledSize = Size/1024;
+    if (scaledSize < 1) {
         return Size.ToString() + " b";
     }
     else {
-      if (_i < 1024) {
-        return _i.ToString() + " kb";
+      if (scaledSize < 1024) {
+        return scaledSize.ToString() + " kb";
       }
       else {
-        _i = _i/1024;
-        return _i.ToString() + " mb";
+        scaledSize = scaledSize/1024;
+        return scaledSize.ToString() + " mb";
       }
     }
    } 
