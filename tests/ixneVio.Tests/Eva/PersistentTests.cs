@@ -149,12 +149,12 @@ namespace ixneVio.Tests.Eva
 
 			MetaClass internalClass = _app.Context.Classes[typeof(Folder)];
 			Assert.Equal("Folder", internalClass.Table.Name);
-			MetaRelationship tags = internalClass.Relationships["FolderTagsTagFolders"], children2 = internalClass.Relationships["FolderChildrenFolderParent"];
+			MetaRelationship tags = internalClass.Relationships["FolderTagsTagFolders"], childrenRelationship = internalClass.Relationships["FolderChildrenFolderParent"];
 			Assert.Same(internalClass, tags.FirstClass);
 			Assert.Same(_app.Context.Classes[typeof(Tag)], tags.SecondClass);
 			Assert.Equal("Folder_Tag", tags.Table.Name);
-			Assert.Same(internalClass, children2.FirstClass);
-			Assert.Null(children2.Table);
+			Assert.Same(internalClass, childrenRelationship.FirstClass);
+			Assert.Null(childrenRelationship.Table);
 			Assert.Equal("abcde", internalClass.Fields["Name"].Validate("abcdefgh"));
 		}
 
