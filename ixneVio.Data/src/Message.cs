@@ -558,21 +558,21 @@ public class Message : MarshalByRefObject, Api.IMessage, IListObjectDummy, Api.I
   /// at least the message's own Oid, so the IsIn criterion is never empty.
   /// </summary>
   public Quavito.Collections.IReadSet GetAllMessageTasks() {
-    ArrayList x = new ArrayList();
-    x.Add(Oid);
+    ArrayList oids = new ArrayList();
+    oids.Add(Oid);
     foreach (Attachment a in Attachments) {
-      x.Add(a.Oid);
+      oids.Add(a.Oid);
       foreach (Interchange i in a.Interchanges) {
-        x.Add(i.Oid);
+        oids.Add(i.Oid);
         foreach (Document d in i.Documents) {
-          x.Add(d.Oid);
+          oids.Add(d.Oid);
         }
       }
     }
     // The query is nested: q1 selects references whose RefOid is in the list, and q2 selects tasks
     // whose SourceObjects are in q1. The query runs when AllMessageTasks is read, every time.
     Quavito.Eva.Core.Persistence.Query q1 = Application.CreateQuery(typeof(ObjectReference));
-    q1.Criterion = q1.Field("RefOid").IsIn(x);
+    q1.Criterion = q1.Field("RefOid").IsIn(oids);
     Quavito.Eva.Core.Persistence.Query q2 = Application.CreateQuery(typeof(Task));
     q2.Criterion = q2.Field("SourceObjects").IsIn(q1);
     return q2.Execute();
