@@ -191,9 +191,9 @@ namespace ixneVio.ClassLib.Analyzers
 			_reader.ObjectMeta = documentMeta;
 			_reader.Document = null;
 			// Cleared so ReadDocumentElement starts on the element that triggered this document.
-			XmlObjectReaderEx xxx = _reader as XmlObjectReaderEx;
-			if (xxx != null)
-				xxx.ResetCurrentElement();
+			XmlObjectReaderEx xmlReader = _reader as XmlObjectReaderEx;
+			if (xmlReader != null)
+				xmlReader.ResetCurrentElement();
 			if (!_reader.ReadDocumentElement() || !_reader.AppendCurrentElement())
 				throw new Exception("Cannot interpret document start: " + _reader.CurrentReadElement.RawContent);
 			_currentDocument = new SimpleDocument();
