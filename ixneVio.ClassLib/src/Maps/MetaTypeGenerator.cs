@@ -112,18 +112,18 @@ namespace ixneVio.ClassLib.Maps
 			}
 			else
 			{
-				Type	mini	= typeof(MapObjectRoot);
+				Type	baseType	= typeof(MapObjectRoot);
 				if (mom.Root.SubTypeBaseName!=null && mom.Root.SubTypeBaseName.Length>0)
 				{	Type	bt	= ResolveTypeName(mom.Root.SubTypeBaseName, mom.NameSpace);
 					if (bt==null)
 						bt	= PluginManager.GetTypeByName (mom.Root.SubTypeBaseName);
 					if (bt!=null)
-						mini= bt;
+						baseType= bt;
 				}
 
 				tb	= _BuildModule.DefineType (MkTypeName(mom.NameSpace, mom.Name),
 											   TypeAttributes.Public,
-											   mini);
+											   baseType);
 			}
 			// Fields are defined before CreateType, because a TypeBuilder cannot take new fields
 			// once it has been created.
@@ -184,17 +184,17 @@ namespace ixneVio.ClassLib.Maps
 			if (ctype != null)
 				return ctype;
 
-			Type	mini	= typeof(MapObjectItem);
+			Type	baseType	= typeof(MapObjectItem);
 			if (mi.SubTypeBaseName!=null && mi.SubTypeBaseName.Length>0)
 			{	Type	bt	= ResolveTypeName(mi.SubTypeBaseName, mi.MOMeta.NameSpace);
 				if (bt==null)
 					bt	= PluginManager.GetTypeByName (mi.SubTypeBaseName);
 				if (bt!=null)
-					mini= bt;
+					baseType= bt;
 			}
 			TypeBuilder	tb	= _BuildModule.DefineType (MkTypeName(mi.MOMeta.NameSpace, mi.SubTypeName),
 														   TypeAttributes.Public,
-														   mini);
+														   baseType);
 			// Nested items recurse through GenerateTypeAndField, so inner sub-types are created
 			// before this outer type.
 			foreach (MetaItem subI in mi.SubItems)
