@@ -235,19 +235,19 @@ namespace ixneVio.ClassLib.Jobs
         void AssignDocumentValues(Document d, IMapObjectDocument idoc)
         {
             MapObjectDocument mdoc = idoc as MapObjectDocument;
-            string edipartner = mdoc.GetFrameValueString("DocumentNumber");
-            if (edipartner != null && edipartner != string.Empty)
-                d.DocNumber = edipartner;
-            edipartner = mdoc.GetFrameValueString("DocumentDate");
-            if (edipartner != null && edipartner != string.Empty)
-                d.DocDate = edipartner;
+            string frameValue = mdoc.GetFrameValueString("DocumentNumber");
+            if (frameValue != null && frameValue != string.Empty)
+                d.DocNumber = frameValue;
+            frameValue = mdoc.GetFrameValueString("DocumentDate");
+            if (frameValue != null && frameValue != string.Empty)
+                d.DocDate = frameValue;
             d.DocType = mdoc.RootMeta.Name;
-            edipartner = mdoc.GetFrameValueString("DocumentSubType");
-            if (edipartner != null && edipartner != string.Empty)
-                d.DocSubType = edipartner;
-            edipartner = mdoc.GetFrameValueString("DocumentReference");
-            if (edipartner != null && edipartner != string.Empty)
-                d.CommunicationId = edipartner;
+            frameValue = mdoc.GetFrameValueString("DocumentSubType");
+            if (frameValue != null && frameValue != string.Empty)
+                d.DocSubType = frameValue;
+            frameValue = mdoc.GetFrameValueString("DocumentReference");
+            if (frameValue != null && frameValue != string.Empty)
+                d.CommunicationId = frameValue;
         }
         #endregion
 
