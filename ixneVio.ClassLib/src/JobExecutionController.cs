@@ -122,7 +122,7 @@ namespace ixneVio.ClassLib
         {
 
             // Counts seconds waited, since each failed attempt sleeps 1000 ms.
-            int ctoutMs = 0;
+            int secondsWaited = 0;
             //start of loop
             bool lockIsSet = false;
             while (!lockIsSet)
@@ -141,10 +141,10 @@ namespace ixneVio.ClassLib
                     case BehaviourType.WaitTimeout:
                         //wait
                         Thread.Sleep(1000);
-                        ctoutMs++;
+                        secondsWaited++;
                         // The check is "greater than", so with the default 300 about 301 retries
                         // are made after the first attempt before giving up.
-                        if (ctoutMs > _timeoutInSeconds)
+                        if (secondsWaited > _timeoutInSeconds)
                         {
                             Log.Warning("Timeout trying to lock key {0}", LockSemaphoreKey);
                             return false;
