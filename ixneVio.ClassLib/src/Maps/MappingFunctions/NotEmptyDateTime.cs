@@ -58,9 +58,9 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 
             // The date must convert; only the comparison decides emptiness, and the original
             // string is returned unchanged.
-            DateTime tmp = (DateTime)TypeConversion.Convert(checkString, typeof(DateTime));
+            DateTime dateTime = (DateTime)TypeConversion.Convert(checkString, typeof(DateTime));
 
-            if (tmp == comparisonDateTime)
+            if (dateTime == comparisonDateTime)
             {
                 return string.Empty;
             }

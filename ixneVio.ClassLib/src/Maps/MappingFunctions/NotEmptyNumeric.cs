@@ -54,9 +54,9 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
             }
 
             // The original string, not the parsed number, is returned when it differs.
-            double tmp = (double)TypeConversion.Convert(checkString, typeof(double));
+            double number = (double)TypeConversion.Convert(checkString, typeof(double));
 
-            if (tmp == comparisonValue)
+            if (number == comparisonValue)
             {
                 return string.Empty;
             }
