@@ -159,10 +159,10 @@ namespace ixneVio.ClassLib.Slots
                         // Expects a form like "egate:(d=DOM;u=USR):...": the second colon part has
                         // its parentheses stripped, the first pair gives the domain and the second
                         // the user, giving "USR@DOM". Input without that form throws.
-                        string[] aa1 = src.Split(new char[] {':'});
-                        string dd1 = aa1[1].Substring(1, aa1[1].Length-2);
+                        string[] colonParts = src.Split(new char[] {':'});
+                        string domainAndUser = colonParts[1].Substring(1, colonParts[1].Length-2);
 
-                        s = dd1.Split(new char[]{';'})[1].Split(new char[]{'='})[1] +"@"+ dd1.Split(new char[]{';'})[0].Split(new char[]{'='})[1];
+                        s = domainAndUser.Split(new char[]{';'})[1].Split(new char[]{'='})[1] +"@"+ domainAndUser.Split(new char[]{';'})[0].Split(new char[]{'='})[1];
                         break;
             }
             return s;
