@@ -185,8 +185,7 @@ namespace ixneVio.ClassLib.Jobs
 				cs.AddStream(_curStream);
 			
 			CoreObjectReader readerType = d.Interchange.Attachment.EntityAnalyzer.CoreObjectReader;
-			IObjectReader reader = Utils.GetConfiguredReader(readerType, cs);
-			return reader;
+			return Utils.GetConfiguredReader(readerType, cs);
 		}
         
 		[NonSerialized]

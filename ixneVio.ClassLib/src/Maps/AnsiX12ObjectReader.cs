@@ -104,8 +104,7 @@ namespace ixneVio.ClassLib.Maps
 		/// <returns></returns>
 		public MapObjectDocument ReadObject( Stream s )
 		{
-			MapObjectDocument od = ReadObject(new AnsiX12SegmentReader(s));
-			return od;
+			return ReadObject(new AnsiX12SegmentReader(s));
 		}
 
 		/// <summary>

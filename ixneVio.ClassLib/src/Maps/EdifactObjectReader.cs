@@ -95,8 +95,7 @@ namespace ixneVio.ClassLib.Maps
 		
 		public MapObjectDocument ReadObject(Stream s)
 		{
-			MapObjectDocument res = ReadObject(new EdiSegmentReader(s));
-			return res;
+			return ReadObject(new EdiSegmentReader(s));
 		}
 		public MapObjectDocument ReadObject(EdiSegmentReader esr)
 		{

@@ -209,8 +209,7 @@ namespace ixneVio.ClassLib.Maps
 
 		public MapObjectDocument ReadObject(Stream s)
 		{
-			MapObjectDocument res = ReadObject(new StreamReader(s));
-			return res;
+			return ReadObject(new StreamReader(s));
 		}
 
 		public MapObjectDocument ReadObject(StreamReader sr)

@@ -727,8 +727,7 @@ namespace ixneVio.ClassLib.Maps
 
 		public static MapTargetExpression GetTargetExpression(MetaItem parent_target, string pth)
 		{
-			MapTargetExpression mte = new MapTargetExpression(parent_target, pth);
-			return mte;
+			return new MapTargetExpression(parent_target, pth);
 		}
 
 	}

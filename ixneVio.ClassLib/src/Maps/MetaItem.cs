@@ -714,14 +714,12 @@ namespace ixneVio.ClassLib.Maps
 			}
 			// For a list, the default creates the list member's own DataType; list_save creates
 			// one element of SubType instead.
-			IMapObjectItem o =  Activator.CreateInstance(DataType) as IMapObjectItem;
-			return o;
+			return Activator.CreateInstance(DataType) as IMapObjectItem;
 		}
 
 		public IMapObjectItem CreateSubInstance()
 		{
-			IMapObjectItem o =  Activator.CreateInstance(SubType) as IMapObjectItem;
-			return o;
+			return Activator.CreateInstance(SubType) as IMapObjectItem;
 		}
 
 				/// <summary>

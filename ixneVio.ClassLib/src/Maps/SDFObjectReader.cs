@@ -235,8 +235,7 @@ namespace ixneVio.ClassLib.Maps
 
 		public MapObjectDocument ReadObject(Stream s)
 		{
-			MapObjectDocument d = ReadObject(new StreamReader(s));
-			return d;
+			return ReadObject(new StreamReader(s));
 		}
 
 		public MapObjectDocument ReadObject(StreamReader sr)

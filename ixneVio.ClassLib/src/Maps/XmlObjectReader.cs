@@ -136,8 +136,7 @@ namespace ixneVio.ClassLib.Maps
 
 		public MapObjectDocument ReadObject(Stream s)
 		{
-			MapObjectDocument d = ReadObject(new XmlTextReader(s) { XmlResolver = null });
-			return d;
+			return ReadObject(new XmlTextReader(s) { XmlResolver = null });
 		}
 
 		public MapObjectDocument ReadObject(XmlReader xmr)

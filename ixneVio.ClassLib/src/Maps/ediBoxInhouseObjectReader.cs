@@ -110,8 +110,7 @@ namespace ixneVio.ClassLib.Maps
 
     public MapObjectDocument ReadObject( Stream s )
     {
-      MapObjectDocument od = ReadObject(new StreamReaderEx(s));
-      return od;
+      return ReadObject(new StreamReaderEx(s));
     }
     public MapObjectDocument ReadObject(StreamReaderEx sr)
     {

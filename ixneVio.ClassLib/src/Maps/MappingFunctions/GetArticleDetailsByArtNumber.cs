@@ -68,8 +68,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				{
 					return null;
 				}
-				XPathNodeIterator  iter = doc.Select("*");
-				return iter;
+				return doc.Select("*");
 			}
         }
 		

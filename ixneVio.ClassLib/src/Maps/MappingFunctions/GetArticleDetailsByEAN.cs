@@ -71,8 +71,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				}
 				// Selecting "*" exposes the root's children so the template can walk the found
 				// details.
-				XPathNodeIterator  iter = doc.Select("*");
-				return iter;
+				return doc.Select("*");
 			}
         }
 		

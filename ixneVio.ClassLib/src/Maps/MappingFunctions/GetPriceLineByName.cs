@@ -62,8 +62,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				{
 					return null;
 				}
-				XPathNodeIterator  iter = doc.Select("*");
-				return iter;
+				return doc.Select("*");
 			}
         }
 		

@@ -67,8 +67,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 				{
 					return null;
 				}
-				XPathNodeIterator  iter = doc.Select("*");
-				return iter;
+				return doc.Select("*");
 			}
         }
 		

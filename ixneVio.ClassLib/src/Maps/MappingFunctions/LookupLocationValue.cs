@@ -220,8 +220,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
                 _lookupTables[lt] = h;
             }
 
-            LookupTableEntry found = h[key] as LookupTableEntry;
-            return found;
+            return h[key] as LookupTableEntry;
         }
 
         //--------Find------

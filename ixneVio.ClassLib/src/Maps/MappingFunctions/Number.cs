@@ -44,8 +44,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			{
 				return null;
 			}
-			NullableNumeric number=(NullableNumeric)System.Convert.ToDouble(value);
-			return number;
+			return (NullableNumeric)System.Convert.ToDouble(value);
 		}
 		#endregion
 

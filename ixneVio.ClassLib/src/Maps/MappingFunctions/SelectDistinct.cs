@@ -55,8 +55,7 @@ namespace ixneVio.ClassLib.Maps.MappingFunctions
 			{
                 xpe.AddSort("@" + attribute, XmlSortOrder.Ascending, XmlCaseOrder.LowerFirst, "", XmlDataType.Number);
 			}
-			XPathNodeIterator xpni=docContext.Select(xpe);
-			return xpni;
+			return docContext.Select(xpe);
 		}
 		#endregion
 	}
