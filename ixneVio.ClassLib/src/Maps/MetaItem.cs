@@ -180,10 +180,9 @@ namespace ixneVio.ClassLib.Maps
 		/// </summary>
 		protected void ChangeParent(MetaItem newParent, bool remove_from_old_parent, bool add_to_new_parent)
 		{
-			MetaItem temp = _Parent;
 			// Reassigning the same parent skips the remove and add steps, so an item is never
 			// listed twice under one parent.
-			bool parentChanging = !(temp == newParent);
+			bool parentChanging = !(_Parent == newParent);
 
 			if (_Parent != null)
 			{
