@@ -17,7 +17,7 @@ namespace DevExpress.SideBar.Designer
 		private System.Windows.Forms.Timer timer1;
 		private System.Windows.Forms.LinkLabel llbDevExpress;
 		private System.ComponentModel.IContainer components;
-		private string text, copyright1, copyright2 = "ALL RIGHTS RESERVED";
+		private string text, copyright, rightsReserved = "ALL RIGHTS RESERVED";
 		private string demo = "(Demo version for evaluation purposes only)";
 		private Font titleFont, demoFont, copyrightFont, backdropFont;
 		private bool IsDemo;
@@ -83,7 +83,7 @@ namespace DevExpress.SideBar.Designer
 			this.dOpacity = dOpacity;
 
 			if (year < 2002) year = 2002;
-			copyright1 = "Copyright © 2000-" + year.ToString() + " Example Software Inc.";
+			copyright = "Copyright © 2000-" + year.ToString() + " Example Software Inc.";
 
 			// The client size follows the image. All the fixed positions below and in Paint assume
 			// the size of the embedded image.
@@ -201,24 +201,24 @@ namespace DevExpress.SideBar.Designer
 			System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
 			sf.Alignment = System.Drawing.StringAlignment.Center;
 
-			SolidBrush brush0 = new SolidBrush(Color.FromArgb(223, 234, 255));
-			SolidBrush brush1 = new SolidBrush(Color.FromArgb(167, 19, 2));
-			SolidBrush brush2 = new SolidBrush(Color.FromArgb(228, 239, 255));
+			SolidBrush copyrightBrush = new SolidBrush(Color.FromArgb(223, 234, 255));
+			SolidBrush titleBrush = new SolidBrush(Color.FromArgb(167, 19, 2));
+			SolidBrush backdropBrush = new SolidBrush(Color.FromArgb(228, 239, 255));
 
-			e.Graphics.DrawString(copyright1, copyrightFont, brush0, new Rectangle(0, 95, this.Width, 105), sf);
-			e.Graphics.DrawString(copyright2, copyrightFont, brush0, new Rectangle(0, 105, this.Width, 115), sf);
+			e.Graphics.DrawString(copyright, copyrightFont, copyrightBrush, new Rectangle(0, 95, this.Width, 105), sf);
+			e.Graphics.DrawString(rightsReserved, copyrightFont, copyrightBrush, new Rectangle(0, 105, this.Width, 115), sf);
 
 			if (IsDemo)
 			{
 				// Keeps the demo notice on a single line.
 				sf.FormatFlags |= StringFormatFlags.NoWrap;
-				e.Graphics.DrawString(demo, demoFont, brush1, new Rectangle(0, 30, this.Width, 45), sf);
+				e.Graphics.DrawString(demo, demoFont, titleBrush, new Rectangle(0, 30, this.Width, 45), sf);
 			}
 			if (backdropFont != null)
-				e.Graphics.DrawString(text, backdropFont, brush2, new Rectangle(0, 0, this.Width, 55), sf);
+				e.Graphics.DrawString(text, backdropFont, backdropBrush, new Rectangle(0, 0, this.Width, 55), sf);
 			if (titleFont.Size >= 14)
 				e.Graphics.DrawString(text, titleFont, new SolidBrush(Color.Gainsboro), new Rectangle(12, 12, this.Width - 18, 45), sf);
-			e.Graphics.DrawString(text, titleFont, brush1, new Rectangle(10, 10, this.Width - 20, 45), sf);
+			e.Graphics.DrawString(text, titleFont, titleBrush, new Rectangle(10, 10, this.Width - 20, 45), sf);
 		}
 
 		protected void llbDevExpress_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
