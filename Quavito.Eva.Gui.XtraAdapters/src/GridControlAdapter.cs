@@ -1029,9 +1029,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 		protected string GetCaptionFormat()
 		{
 			// Example: prefix "No. ", column 1 and suffix "" give the format "No. {1}".
-			string format = CardCaptionPrefix + "{" + CardCaptionColumn.ToString() + "}" + CardCaptionSuffix;
-
-			return format;
+			return CardCaptionPrefix + "{" + CardCaptionColumn.ToString() + "}" + CardCaptionSuffix;
 		}
 
 

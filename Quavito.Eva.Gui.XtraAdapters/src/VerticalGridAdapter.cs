@@ -174,8 +174,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 				_editor.FocusedRecord = 0;
 			}
 
-			bool result = (_editor.Rows.Count > 0);
-			return result;
+			return (_editor.Rows.Count > 0);
 		}
 
 		protected override void BeginUpdateGridLayout()

@@ -33,9 +33,7 @@ namespace Quavito.Reflection
 			// A type that carries the attribute more than once yields the first instance, because
 			// any non-empty array counts as found.
 			Array array = GetAttributes( attributeType );
-			object attribute = ( array.Length > 0 ) ? array.GetValue( 0 ) : null;
-
-			return attribute;
+			return ( array.Length > 0 ) ? array.GetValue( 0 ) : null;
 		}
 		/// <summary>
 		/// Determines whether a specified attribute exists.
