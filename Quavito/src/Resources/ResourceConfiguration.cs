@@ -39,9 +39,9 @@ namespace Quavito.Resources
 
 		public IResourceConfigEntry FindConfig(Assembly assembly) {
 			string name = assembly.FullName;
-			int part = name.IndexOf(',');
+			int commaIndex = name.IndexOf(',');
 			// Uses only the simple name, so all versions of an assembly share one entry.
-			if(part > 0) name = name.Substring(0, part);
+			if(commaIndex > 0) name = name.Substring(0, commaIndex);
 			return FindConfig(name);
 		}
 
