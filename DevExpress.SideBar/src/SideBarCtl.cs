@@ -597,15 +597,15 @@ namespace DevExpress.SideBar
 			drawInfo.itemInfo.Clear();
 			if (group == null) return;
 
-			Rectangle r, r2;
-			r = r2 = drawInfo.itemsRect;
+			Rectangle r, itemRect;
+			r = itemRect = drawInfo.itemsRect;
 			
 			// If the area cannot hold even one interval, no item layouts are produced and no
 			// scroll buttons are computed.
 			if (r.Height - group.ItemInterval < 1)
 				return;
 
-			r2.Height = group.ItemHeight;
+			itemRect.Height = group.ItemHeight;
 
 			bool needDownButton = false;
 
@@ -613,14 +613,14 @@ namespace DevExpress.SideBar
 
 			for (i = group.TopLinkIndex; i < group.Links.Count; i++)
 			{
-				r2.Y += group.ItemInterval;
+				itemRect.Y += group.ItemInterval;
 				// After the loop this holds only the last item's result: true when the last link
 				// runs past the bottom of the area.
-				needDownButton = r2.Bottom > r.Bottom;
-				DrawInfo.ItemInfo itemInfo = new DrawInfo.ItemInfo(r2);
+				needDownButton = itemRect.Bottom > r.Bottom;
+				DrawInfo.ItemInfo itemInfo = new DrawInfo.ItemInfo(itemRect);
 				CalcDrawItemInfo(screen, group, group.Links[i], ref itemInfo);
 				drawInfo.itemInfo.Add(itemInfo);
-				r2.Y += group.ItemHeight;
+				itemRect.Y += group.ItemHeight;
 			}
 
 			bool needUpButton = group.TopLinkIndex > 0;
