@@ -74,7 +74,7 @@ namespace Quavito.Eva.Patch
                     // generate a list of new table - old table pairs
                     tables = GetUpdateTables();     // the updated tables, new copy
 
-                    ArrayList pairs = new ArrayList();
+                    ArrayList tablesToCopy = new ArrayList();
                     foreach (ITable updatedTable in tables)
                     {
                         // Only tables present both before and after the DDL get their data copied;
@@ -82,12 +82,12 @@ namespace Quavito.Eva.Patch
                         // dropped below.
                         if (renamedTables.ContainsKey(updatedTable.Name))
                         {
-                            pairs.Add(updatedTable);
+                            tablesToCopy.Add(updatedTable);
                         }
                     }
 
                     // use the renamedTables list to form the INSERT INTO statements
-                    foreach (ITable updatedTable in pairs)
+                    foreach (ITable updatedTable in tablesToCopy)
                     {
                         if (progressIndicator != null)
                         {
