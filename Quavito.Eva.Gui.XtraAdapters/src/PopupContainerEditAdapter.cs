@@ -554,7 +554,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
                 // With an empty sourceTypes array the field is accepted as a target.
                 Type fieldType;
 
-                // check wether bound field is a rendividation..
+                // check wether bound field is a relationship..
                 if (MetaField.IsRelationship)
                     // if so, use target type.
                     fieldType = MetaField.Relationship.TargetType;
