@@ -90,8 +90,8 @@ namespace Quavito.Eva.Gui.XtraAdapters
 		/// </summary>
 		protected virtual object ParseEditValue(FormatType formatType, string value)
 		{
-			ParserContext formatterContext = new ParserContext(DataInstance, formatType);
-			return Parser.Parse(formatterContext, value);
+			ParserContext parserContext = new ParserContext(DataInstance, formatType);
+			return Parser.Parse(parserContext, value);
 		}
 		#endregion
 

@@ -50,8 +50,8 @@ namespace Quavito.Eva.Gui.XtraAdapters.Utilities
 				{
 					if (value != null && metaField.Parser != null)
 					{
-						ParserContext formatterContext = new ParserContext(row, FormatType.External);
-						value = metaField.Parser.Parse(formatterContext, value.ToString());
+						ParserContext parserContext = new ParserContext(row, FormatType.External);
+						value = metaField.Parser.Parse(parserContext, value.ToString());
 					}
 					metaField.SetValue(row, value);
 					transaction.Commit();
