@@ -64,12 +64,12 @@ namespace Quavito.Eva.Gui.XtraAdapters.Search
     /// </summary>
     int IComparable.CompareTo(object obj)
     {
-      LookupField node = obj as LookupField;
-      if (node == null)
+      LookupField other = obj as LookupField;
+      if (other == null)
       {
         throw new InvalidOperationException("LookupField instances can only be compared with LookupField instances.");
       } 
-      return Name.CompareTo(node.Name);
+      return Name.CompareTo(other.Name);
     }
     #endregion
   }
