@@ -203,7 +203,7 @@ namespace Quavito.Eva.Core.Persistence
 		/// <returns>The newly created object</returns>
 		internal object CreateObject()
 		{
-			object datao = null;
+			object instance = null;
 
 			// The transaction check wraps the whole creation. Any failure below closes it with the
 			// exception before the exception is rethrown.
@@ -263,7 +263,7 @@ namespace Quavito.Eva.Core.Persistence
 							}
 						}
 
-						datao = data.Instance;
+						instance = data.Instance;
 					}
 					catch
 					{
@@ -296,7 +296,7 @@ namespace Quavito.Eva.Core.Persistence
 				}
 			}
 
-			return datao;
+			return instance;
 		}
 
 		private IGenerator _generator;
