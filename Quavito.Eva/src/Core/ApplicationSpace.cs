@@ -459,12 +459,12 @@ namespace Quavito.Eva.Core
 				try
 				{
 					_committingContexts.Insert(application.Context);
-					foreach(Application temp in _applications)
+					foreach(Application other in _applications)
 					{
 						// Only the other applications that share the committing context are
 						// notified, and the sender is skipped.
-						if(temp != application && temp.Context == application.Context)
-							temp.RaiseChangeSetCommitted();
+						if(other != application && other.Context == application.Context)
+							other.RaiseChangeSetCommitted();
 					}
 				}
 				finally

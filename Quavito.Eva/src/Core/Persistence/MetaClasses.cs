@@ -40,8 +40,8 @@ namespace Quavito.Eva.Core.Persistence
 			{
 				// On a miss the type must carry PersistentClassAttribute, otherwise it throws. The
 				// new MetaClass is returned but not stored here.
-				MetaClass temp = this.classes_[ type.FullName ] as MetaClass;
-				if( temp == null )
+				MetaClass metaClass = this.classes_[ type.FullName ] as MetaClass;
+				if( metaClass == null )
 				{
 					ClassReflector reflector = new ClassReflector( type );
 					object attribute = reflector.GetAttribute( typeof( PersistentClassAttribute ) );
@@ -49,9 +49,9 @@ namespace Quavito.Eva.Core.Persistence
 					{
 						throw new ArgumentException( "Type '" + type.Name + "' is not persistent.", "type" );
 					}
-					temp = new MetaClass( type, _context );
+					metaClass = new MetaClass( type, _context );
 				}
-				return temp;
+				return metaClass;
 			}
 		}
 	}
