@@ -190,29 +190,29 @@ namespace Quavito.Eva.Core.Persistence {
         /// fetched only when they are selected.
         /// </summary>
         internal void EvalSelectedFields() {
-            ArrayList tmpArrayList = new ArrayList();
+            ArrayList columnList = new ArrayList();
 
             foreach (Column column in Columns()) {
                 if (!MetaClass.Fields.Contains(column.MetaField)) {
-                    tmpArrayList.Add(column);
+                    columnList.Add(column);
                     continue;
                 }
                 if (_selectedFields.IsSelected(column.MetaField.Name)) {
-                    tmpArrayList.Add(column);
+                    columnList.Add(column);
                 }
             }
             // The delete-flag columns are fetched unless only active rows are wanted, so each row
             // returned by the other search types carries its flags.
             if (_searchType != QueryStateType.Active) {
                 foreach (MetaField metaField in MetaClass.LogicalDeleteFields) {
-                    tmpArrayList.Add(metaField.Column);
+                    columnList.Add(metaField.Column);
                 }
             }
 
-            Column[] _cols = new Column[tmpArrayList.Count];
-            tmpArrayList.CopyTo(_cols, 0);
+            Column[] columns = new Column[columnList.Count];
+            columnList.CopyTo(columns, 0);
 
-            SelectColumns(_cols);
+            SelectColumns(columns);
         }
 
         /// <summary>
