@@ -1160,7 +1160,7 @@ namespace Quavito.Eva.Core.Persistence
 
                 case DataState.Changed:
                     {
-                        using (IUpdater isupdater = Context.Session.Connection.CreateUpdater(Table))
+                        using (IUpdater updater = Context.Session.Connection.CreateUpdater(Table))
                         {
                             if (Context.AccessAdapterRegistered)
                             {
@@ -1195,7 +1195,7 @@ namespace Quavito.Eva.Core.Persistence
                             // (e.g. time stamp) to data 
                             ((Criterions.Criterion)this.Table.KeyClause).SetValues(this);
 
-                            isupdater.Execute(this, Table.KeyClause);
+                            updater.Execute(this, Table.KeyClause);
                         }   // End using
                         _state = DataState.Loaded;
                         break;
