@@ -58,10 +58,10 @@ namespace Quavito.Eva.Core.Persistence.Common
 					FileStream fs2 = new FileStream (fileName,  FileMode.Create);
 					// Characters outside ASCII are written as replacement characters, so such text
 					// does not survive a round trip.
-					StreamWriter bw2 = new StreamWriter(fs2, Encoding.ASCII);
+					StreamWriter sw = new StreamWriter(fs2, Encoding.ASCII);
 					string text = (string)lobPropertyGet_.GetGetMethod().Invoke(obj_, null);
-					bw2.Write(text);
-					bw2.Close();
+					sw.Write(text);
+					sw.Close();
 					fs2.Close();
 					break;
 				default :
@@ -76,21 +76,21 @@ namespace Quavito.Eva.Core.Persistence.Common
 			{
 				case FileType.Binary :
 					FileStream fs = new FileStream (fileName,  FileMode.Open, FileAccess.Read);
-					BinaryReader bw = new BinaryReader(fs);
+					BinaryReader br = new BinaryReader(fs);
 					// The whole file is read into memory at once; the cast limits it to files
 					// below 2 GB.
-					byte[] data = bw.ReadBytes((int)fs.Length);
+					byte[] data = br.ReadBytes((int)fs.Length);
 					args[0] = data;
 					lobPropertySet_.GetSetMethod().Invoke(obj_, args );
-					bw.Close();
+					br.Close();
 					fs.Close();
 					break;
 				case FileType.Ascii :
-					StreamReader bw2 = new StreamReader(fileName, Encoding.ASCII);
-					string txt =bw2.ReadToEnd();
+					StreamReader sr = new StreamReader(fileName, Encoding.ASCII);
+					string txt =sr.ReadToEnd();
 					args[0] = txt;
 					lobPropertySet_.GetSetMethod().Invoke(obj_,args);
-					bw2.Close();
+					sr.Close();
 					break;
 				default :
 					break;
