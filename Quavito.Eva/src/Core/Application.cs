@@ -830,8 +830,7 @@ namespace Quavito.Eva.Core
       if (mclass == null)
         throw new ArgumentException("Type '" + type.FullName + "' is not a managed type.", "type");
 
-      IFieldNavigator instance = mclass.CreateNavigator(metaField);
-      return instance;
+      return mclass.CreateNavigator(metaField);
     }
 
     /// <summary>
@@ -851,8 +850,7 @@ namespace Quavito.Eva.Core
       if (mclass == null)
         throw new ArgumentException("Type '" + type.FullName + "' is not a managed type.", "type");
 
-      IFieldNavigator instance = mclass.CreateNavigator(fieldName);
-      return instance;
+      return mclass.CreateNavigator(fieldName);
     }
 
     /// <summary>

@@ -54,8 +54,7 @@ namespace Quavito.Eva.Core
 		{
 			get
 			{
-				IMetaClass metaClass = this.Application[_relationship.TargetType];
-				return metaClass;
+				return this.Application[_relationship.TargetType];
 			}
 		}
 
@@ -383,8 +382,7 @@ namespace Quavito.Eva.Core
 		/// <returns></returns>
 		protected IMethod GetMethod(Type parameterType, MethodType methodType)
 		{
-			IMethod method = this.GetMethod(new Type[]{parameterType}, methodType);
-			return method;
+			return this.GetMethod(new Type[]{parameterType}, methodType);
 		}
 
 		/// <summary>
@@ -424,8 +422,7 @@ namespace Quavito.Eva.Core
 		/// <returns></returns>
 		protected IMethod GetMethod(object parameter, MethodType methodType)
 		{
-			IMethod method = this.GetMethod(new object[]{parameter}, methodType);
-			return method;
+			return this.GetMethod(new object[]{parameter}, methodType);
 		}
 
 		/// <summary>

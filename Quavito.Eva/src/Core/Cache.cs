@@ -272,8 +272,7 @@ namespace Quavito.Eva.Core
 		{
 			// Adding an instance that is already cached raises its reference count, so it takes
 			// one Remove for each Add to evict it.
-			CacheItem cacheItem = ReferenceCacheItem(instance, true);
-			return cacheItem;
+			return ReferenceCacheItem(instance, true);
 		}
 
 		/// <summary>
@@ -492,8 +491,7 @@ namespace Quavito.Eva.Core
 		/// <returns>Current reference count</returns>
 		public int DecReference()
 		{
-			int count = (_referenceCount -= 1);
-			return count;
+			return _referenceCount -= 1;
 		}
 
 		#region IDisposable Members

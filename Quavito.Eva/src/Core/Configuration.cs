@@ -17,8 +17,7 @@ namespace Quavito.Eva.Core
         public static Configuration GetConfiguration()
         {
             // Returns null when the section is not present in the configuration.
-            Configuration configuration = (Configuration) ConfigurationSettings.GetConfig("quavito/evaCore");
-            return configuration;
+            return (Configuration) ConfigurationSettings.GetConfig("quavito/evaCore");
         }
 
         object IConfigurationSectionHandler.Create(object parent, object configContext, XmlNode section)

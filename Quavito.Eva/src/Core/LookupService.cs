@@ -171,8 +171,7 @@ namespace Quavito.Eva.Core
 			criterion=criterion.Replace("\\*","[\\S\\s]*");
 			criterion=criterion.Replace("\\?","[\\S\\s]");
 			criterion="^"+criterion;
-			Regex regex=new Regex(criterion,CaseSensitive?RegexOptions.None:RegexOptions.IgnoreCase);
-			return regex;
+			return new Regex(criterion,CaseSensitive?RegexOptions.None:RegexOptions.IgnoreCase);
 		}
 		#endregion
 

@@ -50,8 +50,7 @@ namespace Quavito.Eva.Core
     {
       get
       {
-        object value = _baseEnumerator.Current;
-        return value;
+        return _baseEnumerator.Current;
       }
     }
 

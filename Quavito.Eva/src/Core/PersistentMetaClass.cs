@@ -138,8 +138,7 @@ namespace Quavito.Eva.Core {
 		/// <summary>Creates an instance of the class.</summary>
 		/// <returns>A new instance.</returns>
 		protected override object InternalCreateInstance() {
-			object newInstance = _internalClass.CreateObject();
-			return newInstance;
+			return _internalClass.CreateObject();
 		}
 
 		/// <summary>Calls the initialization method of the class.</summary>
@@ -233,8 +232,7 @@ namespace Quavito.Eva.Core {
 		public override Persistence.FunctionQuery CreateFunctionQuery() {
 
 			// create a internal instance
-			Persistence.FunctionQuery internalInstance = _internalClass.CreateFunctionQuery();
-			return internalInstance;
+			return _internalClass.CreateFunctionQuery();
 		}
 
 		/// <summary>Creates a new query instance.</summary>

@@ -132,8 +132,7 @@ namespace Quavito.Eva.Core
 		/// </summary>
 		public int IndexOf(object instance)
 		{
-			int index = 0;
-			return index;
+			return 0;
 		}
 
 		public Array ToArray(Type elementType)

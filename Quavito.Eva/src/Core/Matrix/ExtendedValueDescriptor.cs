@@ -113,8 +113,7 @@ namespace Quavito.Eva.Core.Matrix
 
 		public override bool CanResetValue(object component)
 		{
-			bool can = true;
-			return can;	// the value is nulled
+			return true;	// the value is nulled
 		}
 
 		public override System.Type PropertyType

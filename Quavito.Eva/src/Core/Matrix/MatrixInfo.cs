@@ -82,8 +82,7 @@ namespace Quavito.Eva.Core.Matrix
 		{
 			if (extensionType == null)
 				throw new ArgumentNullException("extensionType");
-			Type valueType = (Type)_typeMappings[extensionType];
-			return valueType;
+			return (Type)_typeMappings[extensionType];
 		}
 
 

@@ -72,8 +72,7 @@ namespace Quavito.Eva.Core.Navigation
 			// Whatever the indexer returns for an unknown name is passed on unchecked; a null sub
 			// field makes the FieldNavigator constructor throw.
 			IMetaField subField = parentClass.MetaFields[fieldName];
-			FieldNavigator subNavigator = new FieldNavigator(subField, this);
-			return subNavigator;
+			return new FieldNavigator(subField, this);
 		}
 		public object GetValue(object root)
 		{

@@ -505,8 +505,7 @@ namespace Quavito.Eva.Core.Persistence {
 					TraceInfo(traceBuilder);
 					GomaTrace.WriteLine(Context, traceBuilder.ToString(), GomaTrace.AdapterAccessTag);					
 				}
-				IQueryResult queryResult =  Context.Session.Connection.ExecuteQuery(this);				 
-				return queryResult;
+				return Context.Session.Connection.ExecuteQuery(this);
 			}
 			
 		}

@@ -121,8 +121,7 @@ namespace Quavito.Eva.Core.Persistence
 		/// </summary>
 		protected internal virtual IRow CreateRow()
 		{
-			InstanceRow row = new InstanceRow( this );
-			return row;
+			return new InstanceRow( this );
 		}
 		
 		protected internal virtual void NotifyRemoved( InstanceRow removedRow,

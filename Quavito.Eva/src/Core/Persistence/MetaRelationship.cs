@@ -43,8 +43,7 @@ namespace Quavito.Eva.Core.Persistence
         /// </summary>
         internal MetaRelationship CloneForCompositeRelation(System.Type type, EmbeddedMetaField field, MetaClass composedMetaClass)
         {
-            MetaRelationship meta = new MetaRelationship(this.Context, type, this.referenceInfo_);
-            return meta;
+            return new MetaRelationship(this.Context, type, this.referenceInfo_);
         }
 
         public Member OtherMember(Member thisMember)

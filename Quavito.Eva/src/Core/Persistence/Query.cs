@@ -286,8 +286,7 @@ namespace Quavito.Eva.Core.Persistence {
             if (metaField == null) {
                 throw new ArgumentNullException("metaField");
             }
-            Criterion retValue = new Criterion(metaField, true);
-            return retValue;
+            return new Criterion(metaField, true);
         }
 
         internal void SetSearchType(QueryStateType searchType) {
@@ -364,8 +363,7 @@ namespace Quavito.Eva.Core.Persistence {
             if (metaField == null) {
                 throw new ArgumentNullException("metaField");
             }
-            Criterion retValue = new Criterion(metaField);
-            return retValue;
+            return new Criterion(metaField);
         }
 
         /// <summary>

@@ -668,8 +668,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
       if (this.Column == null)
         throw new System.InvalidOperationException("Column not set.");
 
-      QueryElement term = new IsLikeCriterion(this.Column).IsNotLike(expression);
-      return term;
+      return new IsLikeCriterion(this.Column).IsNotLike(expression);
     }
 
     /// <summary>

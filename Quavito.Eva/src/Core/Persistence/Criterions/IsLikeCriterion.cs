@@ -47,8 +47,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 
 			_criterionValue = (string)valueList[startIndex];
 
-			int index = startIndex + 1;
-			return index;
+			return startIndex + 1;
 		}
 
 

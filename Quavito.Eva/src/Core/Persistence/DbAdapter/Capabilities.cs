@@ -127,8 +127,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter
         {
             get
             {
-                string value = capabilities_[capability] as string;
-                return value;
+                return capabilities_[capability] as string;
             }
         }
 
