@@ -154,8 +154,7 @@ namespace Quavito.Eva.Core.Persistence {
                     // Creates through the default constructor. CreateInstance gives null if the
                     // type is not found, and "as" gives null if it does not implement IConnection;
                     // both end in the error below.
-                    object tmp = assembly.CreateInstance(connectionType.FullName);
-                    result = tmp as IConnection;
+                    result = assembly.CreateInstance(connectionType.FullName) as IConnection;
                 }
                 catch (Exception e) {
                     result = null;
