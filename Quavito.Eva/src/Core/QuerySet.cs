@@ -60,7 +60,7 @@ namespace Quavito.Eva.Core
 		{
 			get
 			{
-				return (_querySet as IReadSet).Tail;
+				return _querySet.Tail;
 			}
 		}
 
@@ -74,57 +74,57 @@ namespace Quavito.Eva.Core
 
 		public IReadSet Minus(IReadSet collection)
 		{
-			return (_querySet as IReadSet).Minus(collection);
+			return _querySet.Minus(collection);
 		}
 
 		IReadSet IReadSet.Minus(IEnumerable collection)
 		{
-			return (_querySet as IReadSet).Minus(collection);
+			return _querySet.Minus(collection);
 		}
 
 		public IReadSet Clone()
 		{
-			return (_querySet as ISet).Clone();
+			return _querySet.Clone();
 		}
 
 		public IReadSet Sort()
 		{
-			return (_querySet as ISet).Sort();
+			return _querySet.Sort();
 		}
 
 		IReadSet IReadSet.Sort(IComparer comparer)
 		{
-			return (_querySet as ISet).Sort(comparer);
+			return _querySet.Sort(comparer);
 		}
 
 		public IReadSet Union(IReadSet collection)
 		{
-			return (_querySet as IReadSet).Union(collection);
+			return _querySet.Union(collection);
 		}
 
 		IReadSet IReadSet.Union(IEnumerable collection)
 		{
-			return (_querySet as IReadSet).Union(collection);
+			return _querySet.Union(collection);
 		}
 
 		public IReadSet Intersection(IReadSet collection)
 		{
-			return (_querySet as IReadSet).Intersection(collection);
+			return _querySet.Intersection(collection);
 		}
 
 		IReadSet IReadSet.Intersection(IEnumerable collection)
 		{
-			return (_querySet as IReadSet).Intersection(collection);
+			return _querySet.Intersection(collection);
 		}
 
 		public bool Contains(object instance)
 		{
-			return (_querySet as IReadSet).Contains(instance);
+			return _querySet.Contains(instance);
 		}
 
 		bool IReadSet.Contains(object instance, ContainsType operation)
 		{
-			return (_querySet as IReadSet).Contains(instance, operation);
+			return _querySet.Contains(instance, operation);
 		}
 
 		/// <summary>
@@ -137,48 +137,48 @@ namespace Quavito.Eva.Core
 
 		public Array ToArray(Type elementType)
 		{
-			return (_querySet as IReadSet).ToArray(elementType);
+			return _querySet.ToArray(elementType);
 		}
 
 		public object Head
 		{
 			get
 			{
-				return (_querySet as IReadSet).Head;
+				return _querySet.Head;
 			}
 		}
 
 		object ICloneable.Clone()
 		{
-			return (_querySet as ISet).Clone();
+			return _querySet.Clone();
 		}
 
 		public bool IsSynchronized
 		{
-			get { return (_querySet as ICollection).IsSynchronized; }
+			get { return _querySet.IsSynchronized; }
 		}
 
 		public int Count
 		{
 			get
 			{
-				return (_querySet as ICollection).Count;
+				return _querySet.Count;
 			}
 		}
 
 		public void CopyTo(Array array, int index)
 		{
-			(_querySet as ICollection).CopyTo(array, index);
+			_querySet.CopyTo(array, index);
 		}
 
 		public object SyncRoot
 		{
-			get { return (_querySet as ICollection).SyncRoot; }
+			get { return _querySet.SyncRoot; }
 		}
 
 		public IEnumerator GetEnumerator()
 		{
-			return (_querySet as IEnumerable).GetEnumerator();
+			return _querySet.GetEnumerator();
 		}
 		#endregion
 
@@ -215,17 +215,17 @@ namespace Quavito.Eva.Core
 
 		ISet ISet.Clone()
 		{
-			return (_querySet as ISet).Clone();
+			return _querySet.Clone();
 		}
 
 		ISet ISet.Sort()
 		{
-			return (_querySet as ISet).Sort();
+			return _querySet.Sort();
 		}
 
 		ISet ISet.Sort(IComparer comparer)
 		{
-			return (_querySet as ISet).Sort(comparer);
+			return _querySet.Sort(comparer);
 		}
 
 		public void Insert(object value)
