@@ -315,7 +315,7 @@ namespace Quavito.Eva.Core
 			IndexSet indexSet = new IndexSet(this);
 			foreach (string fieldName in fieldNames)
 			{
-				indexSet.AddKeyProvider((IValueProvider) this.MetaFields[fieldName]);
+				indexSet.AddKeyProvider(this.MetaFields[fieldName]);
 			}
 			return indexSet;
 		}

@@ -312,7 +312,7 @@ namespace Quavito.Eva.Core
                 throw new ArgumentNullException("property");
             }
 
-            IMetaField field = (IMetaField) ElementFields[property.Name];
+            IMetaField field = ElementFields[property.Name];
             ClassComparer comparer = ElementClass.CreateComparer();
             comparer.Sort(field,
                 (direction == ListSortDirection.Ascending) ? SortType.Ascending : SortType.Descending);

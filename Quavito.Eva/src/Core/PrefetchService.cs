@@ -49,7 +49,7 @@ namespace Quavito.Eva.Core
 			// prefetch.
 			IQuerySet querySet = values as IQuerySet;
 			if (querySet != null)
-				PrepareQuery((BaseQuery)querySet.Query);
+				PrepareQuery(querySet.Query);
 
 			// The same instance is returned, so callers can chain the call on the set they passed
 			// in.
@@ -101,7 +101,7 @@ namespace Quavito.Eva.Core
 
 			// The meta-class is looked up by the query's CLR type through the bound application,
 			// so the application's registered meta-class drives the field list.
-			IMetaClass metaClass = this.Application[((BaseQuery)query).MetaClass.Type];
+			IMetaClass metaClass = this.Application[query.MetaClass.Type];
 
 			// call it over each field in the visibility context
 			System.Collections.ArrayList tempFields =
@@ -152,7 +152,7 @@ namespace Quavito.Eva.Core
 
 			// Unlike the visibility overload, this overload never changes FetchFields; it only
 			// adds prefetches for relationship and view fields.
-			IMetaClass metaClass = this.Application[((BaseQuery)query).MetaClass.Type];
+			IMetaClass metaClass = this.Application[query.MetaClass.Type];
 
 			// call it over each field of the meta-class
 			foreach (IMetaField field in metaClass.MetaFields)

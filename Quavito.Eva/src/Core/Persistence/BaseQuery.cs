@@ -41,7 +41,7 @@ namespace Quavito.Eva.Core.Persistence {
 				CriterionBuilder criterionBuilder = Context.Session.Connection.Builder;
 				// The criterion is built with no host variable container, so its values go into
 				// the string itself and queries with different values give different keys.
-				builder.Append(criterionBuilder.Build(_criterion, (IHostVariableContainer)null));
+				builder.Append(criterionBuilder.Build(_criterion, null));
 			}
 			return builder.ToString();
 			}
@@ -58,7 +58,7 @@ namespace Quavito.Eva.Core.Persistence {
 			builder.Append(criterionBuilder.BuildSelect(this, null));
 			// The hash code is appended only when the trace switch is verbose. This lets trace
 			// lines be matched to one query instance.
-			if (((TraceSwitch)GomaTrace.TraceHashCode).TraceVerbose) { 
+			if (GomaTrace.TraceHashCode.TraceVerbose) { 
 				builder.Append("; Query-HashCode: ");
 				builder.Append(GetHashCode().ToString());
 			}
@@ -499,7 +499,7 @@ namespace Quavito.Eva.Core.Persistence {
 					AdapterAccessEventArgs args = new AdapterAccessEventArgs(AdapterAccessType.Read, "Query: " + queryString.ToString());
 					Context.RaiseAccessAdapter(this,args);
 				}
-				if (((TraceSwitch)GomaTrace.AdapterAccessReadSwitch).TraceVerbose) { 
+				if (GomaTrace.AdapterAccessReadSwitch.TraceVerbose) { 
 					StringBuilder traceBuilder  = new StringBuilder();
 					traceBuilder.Append("Execute query: ");
 					TraceInfo(traceBuilder);

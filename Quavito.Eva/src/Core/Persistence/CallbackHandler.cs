@@ -70,7 +70,7 @@ namespace Quavito.Eva.Core.Persistence {
 		}
 		foreach (MethodInfo method in list) {
 		    try {
-			if (((TraceSwitch)GomaTrace.CallbackCall).TraceVerbose){
+			if (GomaTrace.CallbackCall.TraceVerbose){
 			    string trace = "Callback method '"+data.Instance.GetType().FullName + "." + method.Name + "' on instance with oid: " + (data as Data).OidValue.ToString();
 			    GomaTrace.WriteLine(trace);
 			}

@@ -50,7 +50,7 @@ namespace Quavito.Eva.Core.Persistence
         /// <param name="message"></param>
         /// <param name="exception"></param>
         public Exception(string message, Exception exception)
-            : base(message, (System.Exception)exception)
+            : base(message, exception)
         {
             // Empty
         }

@@ -621,7 +621,7 @@ namespace Quavito.Eva.Core.Persistence
                 _state != DataState.Deleting &&
                 _state != DataState.DeletingCreated)
             {
-                throw new InvalidOperationException("Unexpected Data.DataState '" + ((Enum)_state).ToString() +
+                throw new InvalidOperationException("Unexpected Data.DataState '" + _state.ToString() +
                     "' in InstanceRow of type '" + MetaClass.Name + "'.");
             }
         }

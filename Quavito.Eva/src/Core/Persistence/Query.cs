@@ -459,7 +459,7 @@ namespace Quavito.Eva.Core.Persistence {
                     }
                 }
             } else {
-                ICompareInMemory iCompare = Criterion as ICompareInMemory;
+                ICompareInMemory iCompare = Criterion;
 
                 if (iCompare == null) {
                     throw new Exception(ExceptionType.PersistenceError, 1, "Search in memory is activated but criterion '" + Criterion.ToString() + "' does not support interface Criterions.ICompareInMemory.");
@@ -504,7 +504,7 @@ namespace Quavito.Eva.Core.Persistence {
         internal void SearchLocalCreatedChangedDeleted(ArrayList array, bool findCreated, bool findChanged, bool findDeleted) {
             ICompareInMemory iCompare = null;
             if (Criterion != null) {
-                iCompare = Criterion as ICompareInMemory;
+                iCompare = Criterion;
 
                 if (iCompare == null) {
                     throw new Exception(ExceptionType.PersistenceError, 1, "Search in memory is activated but criterion '" + Criterion.ToString() + "' does not support interface Criterions.ICompareInMemory.");

@@ -219,7 +219,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
         /// </summary>
         private bool CompareDataCompareReference(IData data)
         {
-            ICompareInMemory criterion = _subQuery.Criterion as ICompareInMemory;
+            ICompareInMemory criterion = _subQuery.Criterion;
 
             bool foundValue = false;
 
@@ -251,7 +251,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
         /// </summary>
         private bool CompareDataCompareRelation(IData data)
         {
-            ICompareInMemory criterion = _subQuery.Criterion as ICompareInMemory;
+            ICompareInMemory criterion = _subQuery.Criterion;
             bool foundValue = false;
 
             ISet relationOid;
@@ -319,7 +319,7 @@ namespace Quavito.Eva.Core.Persistence.Criterions
         private bool CompareDataCompareMappingRelation(IData data)
         {
             InstanceRow myDataSource = data as InstanceRow;
-            ICompareInMemory criterion = _subQuery.Criterion as ICompareInMemory;
+            ICompareInMemory criterion = _subQuery.Criterion;
             MappingTable myMappingTable = _metaRelationship.MappingTable;
             int fromIndex, toIndex;
             if (QueryOnFirstColumnMapping())

@@ -95,7 +95,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter
         {
             get
             {
-                return this[ChangeAdapterAssemblyTag] as string;
+                return this[ChangeAdapterAssemblyTag];
             }
         }
 
@@ -104,7 +104,7 @@ namespace Quavito.Eva.Core.Persistence.DbAdapter
         {
             get
             {
-                return this[ChangeAdapterClassTag] as string;
+                return this[ChangeAdapterClassTag];
             }
         }
 
