@@ -34,18 +34,18 @@ namespace Quavito.Eva.Core.Persistence.Rdb.ChangeLog
 			builder.Append( _state.ToString() );
 			if ( _referenceTo != null && 0 < _referenceTo.Count )
 			{
-				foreach ( DataLogReference complexLogEntry in _referenceTo.Values )
+				foreach ( DataLogReference reference in _referenceTo.Values )
 				{
 					builder.Append( "\n- References to:" );
-					complexLogEntry.TraceTo( builder );
+					reference.TraceTo( builder );
 				}
 			}
 			if ( _referenceFrom != null && 0 < _referenceFrom.Count )
 			{
-				foreach ( DataLogReference complexLogEntry in _referenceFrom.Values )
+				foreach ( DataLogReference reference in _referenceFrom.Values )
 				{
 					builder.Append( "\n- References from:" );
-					complexLogEntry.TraceTo( builder );
+					reference.TraceTo( builder );
 				}
 			}
 		}
