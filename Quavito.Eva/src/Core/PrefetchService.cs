@@ -104,7 +104,7 @@ namespace Quavito.Eva.Core
 			IMetaClass metaClass = this.Application[query.MetaClass.Type];
 
 			// call it over each field in the visibility context
-			System.Collections.ArrayList tempFields =
+			System.Collections.ArrayList fieldNames =
 				new System.Collections.ArrayList(metaClass.MetaFields.Count);
 
 			// One non-view proxy field anywhere in the context is enough to keep the query's own
@@ -120,7 +120,7 @@ namespace Quavito.Eva.Core
 					
 				// collect the persistent fields to be fetched
 				if (field.IsPersistent)
-					tempFields.Add(field.Name);
+					fieldNames.Add(field.Name);
 
 				//only prepare the relationship and view fields
 				//the other, persistent fields we already figure out
@@ -135,7 +135,7 @@ namespace Quavito.Eva.Core
 			// also prefetched. An empty context sets an empty field list.
 			if (!hasProxyFields)
 			{
-				string [] fields = (string[]) tempFields.ToArray(typeof(string));
+				string [] fields = (string[]) fieldNames.ToArray(typeof(string));
 				query.FetchFields.SetFields(fields);
 			}
 		}
@@ -256,24 +256,24 @@ namespace Quavito.Eva.Core
 			// Name and a transient Label, that gives Id and Name.
 			IMetaField viewedField = viewField.ViewedField;
 			IMetaClass metaClass = viewedField.MetaClass;
-			System.Collections.ArrayList tempFields =
+			System.Collections.ArrayList fieldNames =
 				new System.Collections.ArrayList(metaClass.MetaFields.Count);
 
 			// if the viewed field is persistent, then only it is fetched.
 			if (viewedField.IsPersistent)
-				tempFields.Add(viewedField.Name);
+				fieldNames.Add(viewedField.Name);
 			else 
 			{
 				// then we need to go through all the viewed fields
 				// and add persistent fields
 				foreach (IMetaField field in metaClass.MetaFields)
 					if (field.IsPersistent)
-						tempFields.Add(field.Name);
+						fieldNames.Add(field.Name);
 			}
 
 			// The result may be empty when the viewed class has no persistent fields. AddFields
 			// then receives an empty array.
-			return (string[]) tempFields.ToArray(typeof(string));
+			return (string[]) fieldNames.ToArray(typeof(string));
 		}
 
 		/// <summary>
