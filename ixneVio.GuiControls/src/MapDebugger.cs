@@ -2031,7 +2031,7 @@ namespace ixneVio.GuiControls
 
 		private IObjectWriter GetConfiguredWriter( System.IO.Stream s)
 		{
-			IObjectWriter ior = null;
+			IObjectWriter iow = null;
 			Quavito.Eva.Core.ITransaction ta = this.Context.App.ReadTransaction();
 			using(ta)
 			{
@@ -2039,12 +2039,12 @@ namespace ixneVio.GuiControls
 				if(MapDef != null)
 					node = MapDef.Node;
 
-				CoreObjectWriter cor = (CoreObjectWriter)SelectorForm.Select(node.GetAccessableWriters(), "Name");
-				if(cor != null)
-					ior = Utils.GetConfiguredWriter( cor , s);
+				CoreObjectWriter cow = (CoreObjectWriter)SelectorForm.Select(node.GetAccessableWriters(), "Name");
+				if(cow != null)
+					iow = Utils.GetConfiguredWriter( cow , s);
 			}
 
-			return ior; 
+			return iow; 
 		}
 
 	
