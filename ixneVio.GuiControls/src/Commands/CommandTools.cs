@@ -365,12 +365,12 @@ namespace ixneVio.GuiControls.Commands
 			if (doc == null)
 				throw new Exception ("Could not create the MapObjectDocument-Object. ");
 
-			ExternalLookupTable extMb = doc.Root.Instance as ExternalLookupTable;
-			if (extMb == null)
+			ExternalLookupTable extLT = doc.Root.Instance as ExternalLookupTable;
+			if (extLT == null)
 				throw new Exception ("Could not create the ExternalLookupTable-Object. ");
 			try
 			{
-				ielt.ImportLookupTable (extMb);
+				ielt.ImportLookupTable (extLT);
 			}
 			catch
 			{
@@ -391,8 +391,8 @@ namespace ixneVio.GuiControls.Commands
 			MapObjectDocument doc = FileTools.ReadXmlDocument (path, typeof (ExternalLookupTable));
 			if (doc == null)
 				throw new Exception ("Could not create the MapObjectDocument-Object. ");
-			ExternalLookupTable extMb = doc.Root.Instance as ExternalLookupTable;
-			if (extMb == null)
+			ExternalLookupTable extLT = doc.Root.Instance as ExternalLookupTable;
+			if (extLT == null)
 				throw new Exception ("Could not create the ExternalLookupTable-Object. ");
 			try
 			{
@@ -400,11 +400,11 @@ namespace ixneVio.GuiControls.Commands
 				// the import overload without a type is used.
 				if (ltt != null)
 				{
-					ielt.ImportLT (extMb, ltt);
+					ielt.ImportLT (extLT, ltt);
 				}
 				else
 				{
-					ielt.ImportLT (extMb);
+					ielt.ImportLT (extLT);
 				}
 			}
 			catch
@@ -425,12 +425,12 @@ namespace ixneVio.GuiControls.Commands
 			MapObjectDocument doc = FileTools.ReadXmlDocument (path, typeof (ExternalValueProvider));
 			if (doc == null)
 				throw new Exception ("Could not create the MapObjectDocument-Object. ");
-			ExternalValueProvider extMb = doc.Root.Instance as ExternalValueProvider;
-			if (extMb == null)
+			ExternalValueProvider extVP = doc.Root.Instance as ExternalValueProvider;
+			if (extVP == null)
 				throw new Exception ("Could not create the ExternalValueProvider-Object. ");
 			try
 			{
-				ievp.ImportValueProvider (extMb);
+				ievp.ImportValueProvider (extVP);
 			}
 			catch
 			{
