@@ -483,9 +483,8 @@ namespace ixneVio.GuiControls.Commands
 				throw new Exception ("Could not create the ExternalRepository-Object. ");
 			try
 			{
-				RepositotySubObject active = ro;
 				// A value not listed here imports nothing and still returns true.
-				switch (active)
+				switch (ro)
 				{
 					case RepositotySubObject.none :
 						ier.ImportRepository (extT);
