@@ -155,8 +155,8 @@ namespace ixneVio.GuiControls.Controls {
           _egvArticles.DataSource = _articles;
         }
       }
-      catch (Exception bna) {
-        MessageBox.Show(bna.Message);
+      catch (Exception ex) {
+        MessageBox.Show(ex.Message);
 
       }
     }
