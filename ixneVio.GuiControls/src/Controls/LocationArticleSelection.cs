@@ -194,10 +194,10 @@ namespace ixneVio.GuiControls.Controls {
         if (art == null)
             return;
 
-        LocationArticleDetailSelection las = new LocationArticleDetailSelection();
-        las.PartnerLocation = PartnerLocation;
-        las.Article = art;
-        las.ShowDialog();
+        LocationArticleDetailSelection detailSelection = new LocationArticleDetailSelection();
+        detailSelection.PartnerLocation = PartnerLocation;
+        detailSelection.Article = art;
+        detailSelection.ShowDialog();
     }
   }
 }
