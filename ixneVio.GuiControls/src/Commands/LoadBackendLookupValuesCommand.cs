@@ -49,15 +49,15 @@ namespace ixneVio.GuiControls.Commands
 
       // A null file name means the operator cancelled the dialog, so nothing is changed and no
       // change set is opened.
-      string cvsFile = FileTools.GetReadFileName( "*.csv", "Select CSV-File" );
-      if ( cvsFile == null )
+      string csvFile = FileTools.GetReadFileName( "*.csv", "Select CSV-File" );
+      if ( csvFile == null )
       {
         return;
       }
 
       // The file is parsed before any transaction is opened, so a file that cannot be read fails
       // here without touching the configuration.
-      MapObjectDocument mod = GetMapObjectDocument( cvsFile );
+      MapObjectDocument mod = GetMapObjectDocument( csvFile );
       if ( mod == null )
       {
         throw new Exception( "Could not reference current MapObjectDocument. " );
@@ -122,11 +122,11 @@ namespace ixneVio.GuiControls.Commands
       }
     }
 
-    private MapObjectDocument GetMapObjectDocument( string cvsFile )
+    private MapObjectDocument GetMapObjectDocument( string csvFile )
     {
       SDFObjectReaderEx reader = new SDFObjectReaderEx();
       // The file is decoded with the system default code page, not as UTF-8.
-      reader.Initialize( File.OpenRead( cvsFile ), System.Text.Encoding.Default );
+      reader.Initialize( File.OpenRead( csvFile ), System.Text.Encoding.Default );
       reader.SeperatorType = SdfSeperator.Semicolon;
       // Record tag position 0 means the first column of each line names the record.
       reader.RecordTagPosition = 0;
