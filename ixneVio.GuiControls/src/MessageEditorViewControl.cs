@@ -1352,8 +1352,7 @@ namespace ixneVio.GuiControls
 					stream = this.Context.Session.GetReadStreamFor(attachment.Oid);
 					// Move to start position (from Transaction/Interchange
 					stream.Seek(doc.StartOffset, SeekOrigin.Begin);
-					CompoundStream currentStream = new CompoundStream(stream);
-					return currentStream;
+					return new CompoundStream(stream);
 				}
 			}
 			return null;

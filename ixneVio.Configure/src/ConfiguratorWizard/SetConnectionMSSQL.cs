@@ -444,9 +444,8 @@ namespace ixneVio.Configure.ConfiguratorWizard
 			}
 			catch
 			{
-				string mes = "Maybe you entered the wrong password or the Database doesn't exist. To create an new Database click YES, this will take a few seconds. " + 
+				return "Maybe you entered the wrong password or the Database doesn't exist. To create an new Database click YES, this will take a few seconds. " + 
 					"To retry authentification click NO, to cancel authentification click CANCEL.";
-				return mes;
 			}
 			finally
 			{

@@ -130,8 +130,7 @@ namespace ixneVio.GuiControls.Commands
       reader.SeperatorType = SdfSeperator.Semicolon;
       // Record tag position 0 means the first column of each line names the record.
       reader.RecordTagPosition = 0;
-      MapObjectDocument mod = reader.ReadNextObject( typeof( LookupValueDocument ) ) as MapObjectDocument;
-      return mod;
+      return reader.ReadNextObject( typeof( LookupValueDocument ) ) as MapObjectDocument;
     }
 
     #region ICommand implementation
