@@ -2566,19 +2566,19 @@ namespace ixneVio.GuiControls
 			MapObjectDocumentSet mods = new MapObjectDocumentSet();
 			IObjectReader ior = null;
 
-			foreach(string sTemp in sdocs)
+			foreach(string documentName in sdocs)
 			{
-				_lc.Info( "Start reading {0}", sTemp );
+				_lc.Info( "Start reading {0}", documentName );
 
 
 				long lTimeStart = DateTime.Now.Ticks;
 
 				// set position in stream to appropriate ediDocument
-				int i = alDocumentNames.IndexOf(sTemp);
-				IEntityDocument iedocTemp = alDocumentConverter[i] as IEntityDocument;
+				int i = alDocumentNames.IndexOf(documentName);
+				IEntityDocument entityDocument = alDocumentConverter[i] as IEntityDocument;
 				// Seek to the chosen document's offset before a fresh reader is configured, so
 				// each read starts at that document.
-				fsY.Seek( iedocTemp.Offset, System.IO.SeekOrigin.Begin);
+				fsY.Seek( entityDocument.Offset, System.IO.SeekOrigin.Begin);
 
 				// read document
 				using(this.Context.App.ReadTransaction())
