@@ -1216,9 +1216,9 @@ namespace ixneVio.GuiControls
 		/// Adds rule sets recursively and plain rules with their extra selectors. Each rule and its
 		/// node are linked through Tag so stepping can focus the rule being run.
 		/// </summary>
-		private void AppendMapChilds( DevExpress.XtraTreeList.Nodes.TreeListNode tn_parent, MappingRuleSet mrs_x )
+		private void AppendMapChilds( DevExpress.XtraTreeList.Nodes.TreeListNode tn_parent, MappingRuleSet ruleSet )
 		{
-			foreach( IRuleExec re in mrs_x.Rules )
+			foreach( IRuleExec re in ruleSet.Rules )
 			{
 				DevExpress.XtraTreeList.Nodes.TreeListNode tn;
 				if( re is MappingRuleSet )
@@ -1251,13 +1251,13 @@ namespace ixneVio.GuiControls
 					{
 						// Selector rows are added under the rule's parent, as siblings after the
 						// rule, not as its children.
-						DevExpress.XtraTreeList.Nodes.TreeListNode tn2 = tlMapping.AppendNode(
+						DevExpress.XtraTreeList.Nodes.TreeListNode tn_selector = tlMapping.AppendNode(
 							new Object[]{
 											null,
 											ms.Query,
 											null},  tn_parent);
-						tn2.ImageIndex = tn2.SelectImageIndex = 3;
-						tn2.Tag = ms;
+						tn_selector.ImageIndex = tn_selector.SelectImageIndex = 3;
+						tn_selector.Tag = ms;
 					}
 				}
 			}
