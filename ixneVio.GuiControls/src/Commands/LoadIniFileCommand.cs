@@ -207,13 +207,13 @@ namespace ixneVio.GuiControls.Commands
 			}
 
 			//  create EmailAddress
-			AddressBase adr2			= tp.CreateAddress(AddressType.EMail);
+			AddressBase mailAdr			= tp.CreateAddress(AddressType.EMail);
 			
-			adr2.Name					= Name.Trim();
-			adr2.IsDefault				= true;
+			mailAdr.Name					= Name.Trim();
+			mailAdr.IsDefault				= true;
 
-			(adr2.AddressView as EMailAddress).User						= TNr.Trim();
-			(adr2.AddressView as EMailAddress).Domain					= "mail.partnergateway.example";
+			(mailAdr.AddressView as EMailAddress).User						= TNr.Trim();
+			(mailAdr.AddressView as EMailAddress).Domain					= "mail.partnergateway.example";
 
 			// Template and channel are set only when they exist; otherwise the partner is created
 			// without them.
