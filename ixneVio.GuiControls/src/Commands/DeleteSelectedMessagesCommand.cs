@@ -124,12 +124,12 @@ namespace ixneVio.GuiControls.Commands
                     List<Data.Attachment> attachments = new List<Data.Attachment>();
                     foreach (object obj in context.Targets)
                     {
-                        Data.MessageBox obj_ = obj as Data.MessageBox;
+                        Data.MessageBox messageBox = obj as Data.MessageBox;
                         // One target that is not a message box aborts the whole transaction,
                         // including deletions already made.
-                        if (obj_ == null)
+                        if (messageBox == null)
                             throw new Exception("Coud notget reference to MessageBox.");
-                        foreach (Data.Message m in obj_.Messages)
+                        foreach (Data.Message m in messageBox.Messages)
                         {
                             // Attached files are collected here and deleted only after the
                             // commit, so a failure leaves the messages and their files intact.
