@@ -1290,9 +1290,9 @@ namespace ixneVio.GuiControls
 			tl.EndUpdate();
 		}
 
-		private void AppendItems( DevExpress.XtraTreeList.TreeList tl, DevExpress.XtraTreeList.Nodes.TreeListNode tn_parent, MetaItem mi_x)
+		private void AppendItems( DevExpress.XtraTreeList.TreeList tl, DevExpress.XtraTreeList.Nodes.TreeListNode tn_parent, MetaItem mi_parent)
 		{
-			foreach( MetaItem mi in mi_x.Items )
+			foreach( MetaItem mi in mi_parent.Items )
 			{
 				DevExpress.XtraTreeList.Nodes.TreeListNode tn = tl.AppendNode(
 					new Object[]{
