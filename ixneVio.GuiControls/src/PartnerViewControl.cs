@@ -1445,7 +1445,7 @@ namespace ixneVio.GuiControls
 		}
 		#endregion
 
-		#region _vwAdressen_Assigned(object sender, ViewEventArgs e) {
+		#region _vwAddresses_Assigned(object sender, ViewEventArgs e) {
 		/// <summary>
 		/// Runs whenever the address detail view gets a new instance, including when it is cleared.
 		/// It replaces the control in the address detail panel to match the selected address.
