@@ -595,7 +595,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
         }
 
         /// <summary>
-        /// Raises DataChanging event, to signal that dataository is about
+        /// Raises DataChanging event, to signal that datainstance is about
         /// to changed.
         /// </summary>
         void IDragDropAdapter.RaiseDataChanging()
