@@ -388,7 +388,8 @@ namespace ixneVio.ClassLib.Jobs
 				// Entity scope also requires the entity type of the container's first document.
 				if(ac.EntityContainerizer.Scope == ContainerizationScope.PerDocumentType && ac.FirstEntityType != et)
 					continue;
-				if(ac.EntityContainerizer.Scope == ContainerizationScope.PerInputFile && ac.SourceDocument.Interchange.Attachment != newDoc.Interchange.Attachment)
+				// Objects without a source document share a container only with each other.
+				if(ac.EntityContainerizer.Scope == ContainerizationScope.PerInputFile && (ac.SourceDocument == null || newDoc == null ? ac.SourceDocument != newDoc : ac.SourceDocument.Interchange.Attachment != newDoc.Interchange.Attachment))
 					continue;
 
 				string s = this.GetAdditionalContainerizationCriterias(idoc);

@@ -59,6 +59,22 @@ namespace ixneVio.Tests.Engine
 		}
 	}
 
+	/// <summary>
+	/// Hands each object on without its source document, as an object made without one arrives.
+	/// </summary>
+	[Serializable]
+	public class SourceDropper : WorkflowBox
+	{
+		[WorkflowEvent(WorkflowDockingDef.Multiple)]
+		public event EntityObjectHandler OnEntityObject;
+
+		[WorkflowMethod(typeof(EntityObjectHandler))]
+		public void HandleEntityObject(object sender, EntityObjectArgs args)
+		{
+			ExecutionHelper.Execute(this, OnEntityObject, new EntityObjectArgs(null, args.DocObject));
+		}
+	}
+
 	public class JobTests
 	{
 		static void Link(WorkflowBox from, WorkflowBox to, Type handler)
@@ -330,6 +346,29 @@ namespace ixneVio.Tests.Engine
 			string[] sent = Directory.GetFiles(Path.Combine(dir, "out"));
 			Assert.Equal(new string[] { "UNB+UNOC:3+4000000000001:14 UNH UNH UNZ+2", "UNB+UNOC:3+4012345000009:14 UNH UNH UNZ+2" },
 				sent.Select(f => string.Join(" ", Regex.Matches(File.ReadAllText(f), "UNB\\+UNOC:3\\+[^+]+|UNH|UNZ\\+2").Cast<Match>().Select(m => m.Value))).OrderBy(e => e));
+		}
+
+		[Fact]
+		public void ObjectsWithoutSourceDocumentShareAContainerPerInputFile()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N"));
+			Node node;
+			Application app = Setup(dir, out node, "order.edi", EdifactTests.Edi);
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				TypeRepository tr = (TypeRepository)Assert.Single(node.Repositories);
+				EntityContainerizer plain = tr.EntityTypes.Cast<EntityType>().First(t => t.Name == "Invoice").DefaultContainerizer;
+				plain.Scope = ContainerizationScope.PerInputFile;
+				tr.EntityTypes.Cast<EntityType>().First(t => t.Name == "ORDERS").DefaultContainerizer = plain;
+				tx.Commit();
+			}
+			EntityMessageCreator create = new EntityMessageCreator();
+			create.MsgBoxName = "Out";
+			Run(app, node, new SourceDropper(), create);
+
+			// Both documents of the file in one container.
+			string sent = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(dir, "out"))));
+			Assert.Equal(2, Regex.Matches(sent, "^UNH;", RegexOptions.Multiline).Count);
 		}
 	}
 }
