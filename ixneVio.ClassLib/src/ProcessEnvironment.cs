@@ -228,6 +228,7 @@ namespace ixneVio.ClassLib
             _app.Context.StopRefreshPersistentData = true;
             _taskHash = new Hashtable();
             _worstTaskMessage = TaskMessage.None;
+            _processInstance = null;
 
             _processingState = ProcessingState.Preparing;
             _jobThread = null;

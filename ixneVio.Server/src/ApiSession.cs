@@ -246,7 +246,9 @@ namespace ixneVio.Server
 
 		void _processEnvironment_OnEndRun(object sender, ProcessRunEventArgs args)
 		{
-			SetStatistics(args.Instance);
+			// A run whose job definition is gone ends without a process instance.
+			if (args.Instance != null)
+				SetStatistics(args.Instance);
 
 			bool ranFromQueue = false;
 

@@ -370,5 +370,20 @@ namespace ixneVio.Tests.Engine
 			string sent = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(dir, "out"))));
 			Assert.Equal(2, Regex.Matches(sent, "^UNH;", RegexOptions.Multiline).Count);
 		}
+
+		[Fact]
+		public void ARunOfAJobNoLongerStoredLeavesTheEarlierRunAsItWas()
+		{
+			Node node;
+			Application app = Setup(Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N")), out node);
+			ProcessEnvironment pe = Run(app, node);
+			ProcessInstance first = pe.ProcessInstance;
+			pe.RunJob(new JobSpec(Guid.NewGuid()));
+			while (pe.IsRunning)
+				Thread.Sleep(50);
+			using (app.ReadTransaction())
+				Assert.Equal(ProcessingState.SuccessfullyDone, first.State);
+			Assert.Null(pe.ProcessInstance);
+		}
 	}
 }
