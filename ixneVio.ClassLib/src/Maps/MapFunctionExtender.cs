@@ -118,9 +118,10 @@ namespace ixneVio.ClassLib.Maps
 			}
 			catch(Exception rex)
 			{
-				// Only errors with an inner exception, such as ones thrown from the invoked
-				// method, are raised again, as text; others are swallowed and null is returned.
+				// Errors with an inner exception, such as ones thrown from the invoked method, are
+				// raised again as text; others are raised as they are.
 				if(rex.InnerException!= null) throw new System.Exception(rex.InnerException.ToString());
+				throw;
 			}
 			return ret;
 		}

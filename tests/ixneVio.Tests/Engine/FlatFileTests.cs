@@ -31,6 +31,13 @@ namespace ixneVio.Tests.Engine
 		[MapListType(typeof(KV_LINE))] public ArrayList LINE;
 	}
 
+	public class Rates : IMapFunctionExtender
+	{
+		readonly decimal _rate;
+		public Rates(decimal rate) { _rate = rate; }
+		[MappingFunction] public string Net(string gross) { return (decimal.Parse(gross) / _rate).ToString(); }
+	}
+
 	public class FlatFileTests
 	{
 		static string Write(IObjectWriter writer, MapObjectDocument doc)
@@ -125,6 +132,18 @@ namespace ixneVio.Tests.Engine
 			Assert.Equal("20200131", invoice.HEAD.Date);
 			Assert.Equal(2, invoice.LINE.Count);
 			Assert.Equal(12, ((LINE)invoice.LINE[1]).Quantity);
+		}
+
+		[Fact]
+		public void AMappingFunctionThatCannotBeCalledFailsTheMapping()
+		{
+			Mapping m = new Mapping("Net");
+			m.SourceObjectType = typeof(Invoice);
+			m.TargetObjectType = typeof(Invoice);
+			EdifactTests.Fill(m.RuleSet, "/Invoice", "/Invoice", EdifactTests.Set("HEAD", "HEAD", EdifactTests.Rule("Number", "Rates.Net(@Date)")));
+			m.Context = new MappingContext(m);
+			m.InitializeExecute(Invoice(12));
+			Assert.False(m.Execute());
 		}
 
 		[Fact]
