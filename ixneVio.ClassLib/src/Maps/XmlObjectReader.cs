@@ -180,14 +180,14 @@ namespace ixneVio.ClassLib.Maps
 			}
 			try
 			{
-				// Parse errors are swallowed and treated as end of input, so malformed XML ends
-				// the document without raising an error.
+				// A parse error is raised to the caller, so malformed XML does not pass as the end
+				// of the document.
 				return _Reader.Read();
 			}
 			catch
 			{
+				throw;
 			}
-			return false;
 		}
 		public bool ReadStep()
 		{

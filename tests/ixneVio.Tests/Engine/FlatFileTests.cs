@@ -100,6 +100,10 @@ namespace ixneVio.Tests.Engine
 			Assert.Null(order.NOTE);
 			Assert.Equal("INV1", order.HEAD.Number);
 			Assert.Single(order.LINE);
+
+			// Malformed XML halfway through is an error, not the end of the document.
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("<Order Id=\"7\"><HEAD Number=\"INV1\" /><LINE Article=\"A1\" Quantity=\"5\" /><LINE Article=\"B2\" Quantity=5 /></Order>")), Encoding.ASCII);
+			Assert.Throws<System.Xml.XmlException>(() => reader.ReadNextObject(typeof(Order)));
 		}
 
 		[Fact]
