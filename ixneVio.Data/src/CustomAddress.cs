@@ -106,20 +106,20 @@ namespace ixneVio.Data
 
 		protected void ToAddress()
 		{
-			// Empty or null ids are skipped together with their colon: Id "a", Id2 "", Id3 "c"
-			// gives "a:c".
+			// An empty or null id keeps its colon while a later id is set, so each id keeps its
+			// place: Id "a", Id2 "", Id3 "c" gives "a::c". Trailing empty ids are left out.
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
 			if (Id != null && Id != string.Empty)
 				sb.Append(Id);
 
-			if (Id2 != null && Id2 != string.Empty)
+			if (Id2 + Id3 + Id4 != string.Empty)
 			{
 				sb.Append(':');
 				sb.Append(Id2);
 			}
 
-			if (Id3 != null && Id3 != string.Empty)
+			if (Id3 + Id4 != string.Empty)
 			{
 				sb.Append(':');
 				sb.Append(Id3);

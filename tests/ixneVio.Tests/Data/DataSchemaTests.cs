@@ -233,6 +233,23 @@ namespace ixneVio.Tests.Data
 		}
 
 		[Fact]
+		public void ACustomAddressKeepsALaterIdInItsPlaceAfterAnEmptyOne()
+		{
+			Application app = Open(NewDatabase());
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				AddressBase address = NewNode(app).CreatePartner(PartnerType.TradingPartner).CreateAddress(AddressType.CustomInterchange);
+				CustomAddress view = (CustomAddress)address.AddressView;
+				view.Id = "a";
+				view.Id3 = "c";
+				view.Parse(address.Uri);
+				Assert.Equal("a", view.Id);
+				Assert.Equal("", view.Id2);
+				Assert.Equal("c", view.Id3);
+			}
+		}
+
+		[Fact]
 		public void ANewDocumentAfterADeletedOneTakesAnUnusedSequenceNumber()
 		{
 			string cs = NewDatabase();
