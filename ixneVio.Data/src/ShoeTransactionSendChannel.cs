@@ -109,7 +109,7 @@ namespace ixneVio.Data
 			// attribute is never what this getter returns.
 			get
 			{
-                return ixneVio.Api.AddressType.EMail;
+                return ixneVio.Api.AddressType.SHOE;
 			}
 		}
 		
