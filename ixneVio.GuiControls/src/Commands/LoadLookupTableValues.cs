@@ -179,8 +179,8 @@ namespace ixneVio.GuiControls.Commands
 					// field 1.
 					if (lte.Description == string.Empty || lte.Description == null || lte.Description == "0")
 					{
-						// A row holding only a key reaches strA[1] and throws here.
-						if (strA[1] != string.Empty || strA[1] != null)
+						// A row holding only a key has no field 1 and leaves the description unset.
+						if (strA.Length > 1)
 						{ 
 							if (strA[1].Trim() != null && strA[1].Trim() != string.Empty)
 							{

@@ -43,5 +43,28 @@ namespace ixneVio.Tests.Client
 			using (app.ReadTransaction())
 				Assert.Equal(2, provider.Entries.Count);
 		}
+
+		[Fact]
+		public void LookupTableRowsOfACsvFileNeedOnlyTheKey()
+		{
+			ixneVio.Data.Application app = ClientServer.Form.Context.App;
+			LookupTable table;
+			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
+			{
+				LookupTableType type = app.Node.CreateLookupTableType();
+				type.Name = "units keys";
+				type.ValueProvider = app.Node.CreateLookupTableValueProvider();
+				type.ValueProvider.Name = "units keys";
+				table = type.CreateLookupTable();
+				table.Name = "units keys";
+				tx.Commit();
+			}
+			string file = Path.Combine(Path.GetTempPath(), "ixkeys" + Guid.NewGuid().ToString("N") + ".csv");
+			File.WriteAllText(file, "PCE\nKGM;kilogram\n");
+			using (ClientServer.AnswerDialogs(file))
+				ClientServer.Execute(typeof(LoadLookupTableValues), table);
+			using (app.ReadTransaction())
+				Assert.Equal(2, table.Entries.Count);
+		}
 	}
 }
