@@ -118,7 +118,8 @@ namespace ixneVio.GuiControls.Controls
             }
           }
           // With no SourceType the report keeps its loaded layout, but no business object is
-          // registered. The type is resolved by name through the plugin manager.
+          // registered and no type, source text or filename of an earlier report stays. The type
+          // is resolved by name through the plugin manager.
           if (value.SourceType != null)
           {
             _selectedType = ixneVio.BaseLib.PluginManager.GetTypeByName(value.SourceType);
@@ -156,6 +157,13 @@ namespace ixneVio.GuiControls.Controls
             // resolve the business-object types.
             this.RegisterAssemblies(_selectedType.Assembly.CodeBase);
             this.stiReport1.Dictionary.Synchronize();
+          }
+          else
+          {
+            _selectedType = null;
+            oj = null;
+            SourceTypeText = value.SourceType;
+            Filename = value.Output;
           }
           this.stiReport1.Dictionary.Synchronize();
           this.stiDesignerControl1.InvokeRefreshDictionary();
@@ -447,8 +455,9 @@ namespace ixneVio.GuiControls.Controls
         }
         _rp.ReportData = this.stiReport1.SaveToByteArray();
         // This stores Type.ToString(), which for a plain non-generic type equals the FullName used
-        // when the report is reloaded.
-        _rp.SourceType = _selectedType.ToString();
+        // when the report is reloaded. A report with no type selected keeps its SourceType.
+        if (_selectedType != null)
+          _rp.SourceType = _selectedType.ToString();
         _rp.Output = txtFilename.Text;
         tn.Commit();
       }

@@ -65,5 +65,29 @@ namespace ixneVio.Tests.Client
 			using (ClientServer.Form.Context.App.ReadTransaction())
 				Assert.Equal(ordrsp.FullName, report.SourceType);
 		}
+
+		[Fact]
+		public void ReportWithoutSourceTypeKeepsNoneOfTheReportShownBefore()
+		{
+			Reports orders, plain;
+			NewReportViewer viewer = Open("Orders out", out orders);
+			viewer.Filename = "orders.txt";
+			ixneVio.Data.Application app = ClientServer.Form.Context.App;
+			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
+			{
+				plain = app.Node.CreateReports();
+				plain.Name = "Plain";
+				tx.Commit();
+			}
+			using (app.ReadTransaction())
+				viewer.DataInstance = plain;
+			Assert.Equal("", viewer.SourceTypeText);
+			ClientServer.Field<ToolStripButton>(viewer, "toolStripButton3").PerformClick();
+			using (app.ReadTransaction())
+			{
+				Assert.Null(plain.SourceType);
+				Assert.Equal("", plain.Output);
+			}
+		}
 	}
 }
