@@ -243,10 +243,10 @@ namespace nsoftware.core
 			transport.h(value);
 		}
 
-		public int l(ipe67d fileName)
+		public long l(ipe67d fileName)
 		{
 			transport.j(fileName);
-			int result = this.transport.ac();
+			long result = this.transport.ac();
 			return result;
 		}
 

@@ -324,13 +324,13 @@ namespace nsoftware.core {
             }
             return result;
         }
-        public int ac() {
-            int result;
+        public long ac() {
+            long result;
             object syncRoot;
             System.Threading.Monitor.Enter(syncRoot = ((ipe67d9)this).t);
             try {
                 this.Execute(20);
-                result = int.Parse(base.f.a(4));
+                result = long.Parse(base.f.a(4));
             }
             catch (System.Exception) {
                 result = 0;

@@ -212,10 +212,10 @@ namespace nsoftware.core
 			this.mp.h(value);
 		}
 
-		public int c(ipe67d fileName)
+		public long c(ipe67d fileName)
 		{
 			this.mp.j(fileName);
-			int result = this.mp.ac();
+			long result = this.mp.ac();
 			return result;
 		}
 
