@@ -1298,7 +1298,7 @@ namespace nsoftware.core
 				count = ipe67b5.a(8, ipe67b5.a((this.nonceCount = this.nonceCount + 1), 4));
 				header.a(JString.a(JString.a(JString.a(JString.a(", qop=\""), this.digestQop), JString.a("\""))));
 				cnonce = ((this.digestCnonce.g("*"))) ? JString.a(this.digestCnonce.a(1)) : this.digestCnonce;
-				header.a(JString.a(JString.a(JString.a(""), ipe67b5.b(count))));
+				header.a(JString.a(JString.a(JString.a(", nc="), ipe67b5.b(count))));
 				header.a(JString.a(JString.a(JString.a(JString.a(", cnonce=\""), cnonce), JString.a("\""))));
 			}
 			header.a(JString.a(JString.a(JString.a(JString.a(", response=\""), this.ComputeDigestResponse()), JString.a("\""))));
