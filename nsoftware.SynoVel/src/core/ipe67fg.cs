@@ -1145,11 +1145,11 @@ namespace nsoftware.core {
         }
 
       if ((processingErrors & (integrityFailedFlag | authenticationFailedFlag)) != 0) {
-        if ((tolerableErrors & authenticationFailedFlag) == 0) {
+        if ((processingErrors & authenticationFailedFlag) != 0 && (tolerableErrors & authenticationFailedFlag) == 0) {
           throw new ipe67ap(731, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Unable to authenticate signature: "), message));
           }
 
-        if ((tolerableErrors & integrityFailedFlag) == 0) {
+        if ((processingErrors & integrityFailedFlag) != 0 && (tolerableErrors & integrityFailedFlag) == 0) {
           throw new ipe67ap(732, nsoftware.core.j2cs.ipe67d.a(nsoftware.core.j2cs.ipe67d.a("Unable to verify content integrity: "), message));
           }
 
