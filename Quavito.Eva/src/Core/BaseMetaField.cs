@@ -735,8 +735,8 @@ namespace Quavito.Eva.Core
 		}
 
 		/// <summary>
-		/// The check tests the field type, but the cast is applied to managedInstance; both must
-		/// implement ICommandProvider. A null instance gives an empty collection.
+		/// The defined commands plus those the instance provides for this field. A null instance
+		/// gives an empty collection.
 		/// </summary>
 		public ICommandCollection GetCommands(object managedInstance)
 		{
@@ -747,7 +747,7 @@ namespace Quavito.Eva.Core
 				{
 					commands.AddRange(_commands);
 				}
-				if (typeof(ICommandProvider).IsAssignableFrom(this.Type))
+				if (managedInstance is ICommandProvider)
 				{
 					ICommandCollection providedCommands = ((ICommandProvider) managedInstance).GetCommands(new CommandRequest(this));
 					if (providedCommands != null)

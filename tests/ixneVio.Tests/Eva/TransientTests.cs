@@ -43,6 +43,21 @@ namespace ixneVio.Tests.Eva
 		public bool CanDelete() { return Name != "keep"; }
 	}
 
+	public class Tool : ICommandProvider
+	{
+		public Quavito.Services.Commands.ICommandCollection GetCommands(CommandRequest request) { return null; }
+	}
+
+	[ManagedClass]
+	public class Bench
+	{
+		[DataField] private IData _data;
+		private Bench() {}
+
+		[ManagedField]
+		public Tool Tool { get { return (Tool)_data["Tool"]; } set { _data["Tool"] = value; } }
+	}
+
 	/// <summary>Transient classes: meta class from attributes, life cycle, validation, formatting, without a database.</summary>
 	public class TransientTests
 	{
@@ -103,6 +118,15 @@ namespace ixneVio.Tests.Eva
 			Assert.True(mc.IsDeleted(b));
 			Assert.False(mc.IsValid(b));
 			Assert.Same(b, deleted[0]);
+		}
+
+		[Fact]
+		public void FieldCommandsOfAnInstanceThatProvidesNoneAreTheDefinedOnes()
+		{
+			Application app = NewApp();
+			IMetaField tool = app[typeof(Bench)].MetaFields["Tool"];
+			tool.DefinedCommands.Add(new ixneVio.Tests.Framework.AppendCommand("append"));
+			Assert.Single(tool.GetCommands(app.CreateInstance(typeof(Bench))));
 		}
 	}
 }
