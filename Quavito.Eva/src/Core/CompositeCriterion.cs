@@ -15,9 +15,7 @@ namespace Quavito.Eva.Core {
 
 		/// <summary>Constructs a criterion bound to an application.</summary>
 		protected CompositeCriterion(Application application) : base(application) {
-			// The collection is never assigned, so Criterions stays null unless a derived class
-			// changes this.
-			_valueCriterions = null;
+			_valueCriterions = new ValueCriterionCollection(application);
 		}		
 	}
 }

@@ -128,5 +128,15 @@ namespace ixneVio.Tests.Eva
 			tool.DefinedCommands.Add(new ixneVio.Tests.Framework.AppendCommand("append"));
 			Assert.Single(tool.GetCommands(app.CreateInstance(typeof(Bench))));
 		}
+
+		[Fact]
+		public void CompositeCriterionJudgesByTheCriteriaAttachedToIt()
+		{
+			Application app = NewApp();
+			AndCriterion all = new AndCriterion(app);
+			Assert.True(all.Accept(1));
+			all.Criterions.Attach(new OrCriterion(app));
+			Assert.False(all.Accept(1));
+		}
 	}
 }
