@@ -156,6 +156,8 @@ namespace ixneVio.Tests.Eva
 			Assert.Same(internalClass, childrenRelationship.FirstClass);
 			Assert.Null(childrenRelationship.Table);
 			Assert.Equal("abcde", internalClass.Fields["Name"].Validate("abcdefgh"));
+			internalClass.Fields["Name"].ColumnInfo.DimensionOne = 0;
+			Assert.Equal("abcdefgh", internalClass.Fields["Name"].Validate("abcdefgh"));
 		}
 
 		[Fact]

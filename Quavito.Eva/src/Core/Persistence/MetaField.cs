@@ -139,9 +139,9 @@ namespace Quavito.Eva.Core.Persistence
             if (sval != null && this._columnInfo.DimensionOne < sval.Length)
             {
 
-                // Truncate wins even when the dimension is zero or less. With dimension 5,
-                // "abcdefg" becomes "abcde".
-                if (this._columnInfo.OversizeAction == OversizeActionType.Cut)
+                // A dimension of zero or less sets no limit. With dimension 5, "abcdefg" becomes
+                // "abcde".
+                if (this._columnInfo.OversizeAction == OversizeActionType.Cut && this._columnInfo.DimensionOne > 0)
                 {
                     val = sval.Substring(0, this._columnInfo.DimensionOne);
                 }
