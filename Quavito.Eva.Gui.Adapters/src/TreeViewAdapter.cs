@@ -100,6 +100,10 @@ namespace Quavito.Eva.Gui.Adapters
 		/// </summary>
 		protected override void OnRefresh()
 			{
+			// Read before the node data is disposed and the tree is cleared, so it can be compared
+			// with the selection after the rebuild.
+			object oldSelection = CurrentSelection;
+
 			// Node data is disposed before Clear, because Clear drops the nodes and their Tag
 			// objects could no longer be reached.
 			DisposeNodeData(_control.Nodes);
@@ -109,9 +113,6 @@ namespace Quavito.Eva.Gui.Adapters
 
 			try
 				{
-				// Read before the tree is refilled, so it can be compared with the selection after
-				// the rebuild.
-				object oldSelection = CurrentSelection;
 				object newSelection = null;
 				object instance = DataInstance;
 

@@ -346,6 +346,18 @@ namespace ixneVio.Tests.Gui
 			tree.SelectedNode = tree.Nodes[1];
 			using (_app.ReadTransaction())
 				Assert.Equal(tree.Nodes[1].Text, ((CustOrder)adapter.CurrentSelection).Text);
+
+			// A refresh that keeps the top node selected reports it once, as the tree selects it again.
+			object top = null;
+			int raised = 0;
+			using (_app.ReadTransaction())
+			{
+				tree.SelectedNode = tree.Nodes[0];
+				top = adapter.CurrentSelection;
+				adapter.SelectionChanged += delegate(object s, SelectionEventArgs e) { if (e.SelectedElement == top) raised++; };
+				adapter.Refresh();
+			}
+			Assert.Equal(1, raised);
 		}
 
 		/// <summary>
