@@ -52,6 +52,16 @@ namespace ixneVio.Tests.Framework
 		}
 
 		[Fact]
+		public void AnExecutingHandlerReadsTheContextAndHaltsTheCommand()
+		{
+			AppendCommand command = new AppendCommand("append");
+			ArrayList root = new ArrayList();
+			command.Executing += delegate(object s, CommandExecutingEventArgs e) { e.CanExecute = e.Context.Root != root; };
+			Assert.Null(command.Execute(new CommandContext(root, "a")));
+			Assert.Empty(root);
+		}
+
+		[Fact]
 		public void FailureIsRecordedAndSameIdReplaces()
 		{
 			CommandCollection commands = new CommandCollection();

@@ -255,7 +255,7 @@ namespace Quavito.Services.Commands
 		/// Execute the command and return a command invocation object.
 		/// </summary>
 		/// <param name="context">The command context to be executed in.</param>
-		/// <returns>The command invocation.</returns>
+		/// <returns>The command invocation, or null when an Executing handler halted the command.</returns>
 		/// <exception cref="ArgumentNullException">If context is <c>null</c>.</exception>
 		/// <seealso cref="ICommandContext"/>              
 		/// <seealso cref="ICommandInvocation"/>           
@@ -268,8 +268,10 @@ namespace Quavito.Services.Commands
 				throw new ArgumentNullException("context");
 
 			// Executing handlers run outside the try block, so an exception thrown by a handler
-			// escapes Execute and Executed is not raised.
-			RaiseExecuting(context);
+			// escapes Execute and Executed is not raised. A handler that clears CanExecute halts
+			// the command: it does not run, Executed is not raised and null is returned.
+			if (!RaiseExecuting(context))
+				return null;
 
 			ICommandInvocation invocation = null;
 
@@ -346,9 +348,10 @@ namespace Quavito.Services.Commands
 		/// Threadsafe fires the executing event.
 		/// </summary>  
 		/// <param name="context">The command executing context.</param>
+		/// <returns>False when a handler cleared CanExecute.</returns>
 		/// <seealso cref="ICommandContext"/>              
 		/// <seealso cref="Executing"/> 
-		protected void RaiseExecuting(ICommandContext context)
+		protected bool RaiseExecuting(ICommandContext context)
 		{
 			// A handler can be removed between the null test and the call. The delegate is not
 			// copied into a local first.
@@ -357,7 +360,9 @@ namespace Quavito.Services.Commands
 				CommandExecutingEventArgs e = new CommandExecutingEventArgs(this, context);
 
 				Executing(this, e);
+				return e.CanExecute;
 			}
+			return true;
 		}
 		
 		/// <summary>

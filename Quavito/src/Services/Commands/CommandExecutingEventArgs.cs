@@ -21,24 +21,24 @@ namespace Quavito.Services.Commands {
 		}
 
 
-		#region Package Members
+		#region Public Members
 
 		/// <summary>
 		/// Gets the context for the command event that is being invoked
 		/// </summary>
-		private ICommandContext Context {
+		public ICommandContext Context {
 			get { return _context; }
 		}
 		/// <summary>
 		/// Gets and sets a boolean value that indicates whether the command can execute.
 		/// A value of false causes the command to halt execution.
 		/// </summary>
-		private bool CanExecute {
+		public bool CanExecute {
 			get { return _canExecute; }
 			set { _canExecute = value; }
 		}
 
-		#endregion Package Members
+		#endregion Public Members
 
 
 		// Fields
