@@ -8,6 +8,15 @@ namespace ixneVio.Tests.Client
 {
 	public class ExportImportTests
 	{
+		/// <summary>Runs the load command on target, answering its file dialog with a file holding csv.</summary>
+		static void LoadCsv(Type command, object target, string csv)
+		{
+			string file = Path.Combine(Path.GetTempPath(), "ixcsv" + Guid.NewGuid().ToString("N") + ".csv");
+			File.WriteAllText(file, csv);
+			using (ClientServer.AnswerDialogs(file))
+				ClientServer.Execute(command, target);
+		}
+
 		[Fact]
 		public void PartnerIsExportedByItsCommandAndImportedAgain()
 		{
@@ -36,10 +45,7 @@ namespace ixneVio.Tests.Client
 				provider.Name = "units csv";
 				tx.Commit();
 			}
-			string file = Path.Combine(Path.GetTempPath(), "ixvalues" + Guid.NewGuid().ToString("N") + ".csv");
-			File.WriteAllText(file, "a;b;PCE;piece\na;b;KGM;kilogram\na;b;PCE;piece\n");
-			using (ClientServer.AnswerDialogs(file))
-				ClientServer.Execute(typeof(LoadLookupValues), provider);
+			LoadCsv(typeof(LoadLookupValues), provider, "a;b;PCE;piece\na;b;KGM;kilogram\na;b;PCE;piece\n");
 			using (app.ReadTransaction())
 				Assert.Equal(2, provider.Entries.Count);
 		}
@@ -59,10 +65,7 @@ namespace ixneVio.Tests.Client
 				table.Name = "units keys";
 				tx.Commit();
 			}
-			string file = Path.Combine(Path.GetTempPath(), "ixkeys" + Guid.NewGuid().ToString("N") + ".csv");
-			File.WriteAllText(file, "PCE\nKGM;kilogram\n");
-			using (ClientServer.AnswerDialogs(file))
-				ClientServer.Execute(typeof(LoadLookupTableValues), table);
+			LoadCsv(typeof(LoadLookupTableValues), table, "PCE\nKGM;kilogram\n");
 			using (app.ReadTransaction())
 				Assert.Equal(2, table.Entries.Count);
 		}
