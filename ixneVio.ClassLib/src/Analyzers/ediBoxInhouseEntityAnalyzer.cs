@@ -80,9 +80,16 @@ namespace ixneVio.ClassLib.Analyzers
             line = _reader.ReadLine();
             while (line != null)
             {
+                // A blank line, such as a trailing one, carries no field and is skipped.
+                if (line.Trim().Length == 0)
+                {
+                    line = _reader.ReadLine();
+                    continue;
+                }
+
                 #region Line field parsing
-                // Every line needs at least four characters: the first four are a numeric key and
-                // the rest is the value. Shorter lines or non-numeric keys throw.
+                // Every other line needs at least four characters: the first four are a numeric
+                // key and the rest is the value. Shorter lines or non-numeric keys throw.
                 key = line.Substring(0, 4).Trim();
                 value = line.Substring(4).Trim();
                 #endregion

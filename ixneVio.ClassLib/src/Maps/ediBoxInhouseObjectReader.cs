@@ -148,8 +148,15 @@ namespace ixneVio.ClassLib.Maps
 
       while (line != null)
       {
+        // A blank line, such as a trailing one, carries no field and is skipped.
+        if (line.Trim().Length == 0)
+        {
+          line = _Reader.ReadLine();
+          continue;
+        }
+
         // Each line has a 4-character key and then the value, e.g. "0001ABC" gives key "0001" and
-        // value "ABC". Lines shorter than 4 characters throw.
+        // value "ABC". Other lines shorter than 4 characters throw.
         strKey = line.Substring(0, 4).Trim();
         strValue = line.Substring(4).Trim();
         if(!ReadStep(strKey, strValue))

@@ -118,6 +118,22 @@ namespace ixneVio.Tests.Engine
 			Assert.Equal("B2", ((KV_LINE)second.LINE[0]).Article);
 		}
 
+		[Fact]
+		public void KeyValueFileWithATrailingBlankLineIsAnalysedAndRead()
+		{
+			string text = "0001ORDERS\n0002R1\n0004S1\n0006REF\n0030PO1\n030020200131\n\n";
+			ixneVio.ClassLib.Analyzers.ediBoxInhouseEntityAnalyzer analyzer = new ixneVio.ClassLib.Analyzers.ediBoxInhouseEntityAnalyzer();
+			analyzer.Initialize(new MemoryStream(Encoding.ASCII.GetBytes(text)));
+			Assert.True(analyzer.ReadNext());
+			Assert.True(analyzer.ReadNext());
+			Assert.Equal(EntityNodeType.Document, analyzer.Current.NodeType);
+			Assert.False(analyzer.ReadNext());
+
+			ediBoxInhouseObjectReader reader = new ediBoxInhouseObjectReader();
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("0002S1\n0100A1\n\n")), Encoding.ASCII);
+			Assert.Equal("A1", ((KV_LINE)((KV_ORDER)((MapObjectDocument)reader.ReadNextObject(typeof(KV_ORDER))).Root.Instance).LINE[0]).Article);
+		}
+
 		static MapObjectDocument Invoice(int quantity)
 		{
 			SDFObjectReaderEx reader = new SDFObjectReaderEx();
