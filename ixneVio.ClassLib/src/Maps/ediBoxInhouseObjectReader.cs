@@ -21,6 +21,7 @@ namespace ixneVio.ClassLib.Maps
     private Hashtable _htTriggers;
 
     private int _lineCounter;
+    private string _pushBackLine;
 
     public ediBoxInhouseObjectReader()
     {
@@ -97,6 +98,7 @@ namespace ixneVio.ClassLib.Maps
       _Reader = sr;
       _htTriggers = new Hashtable();
       _lineCounter = 0;
+      _pushBackLine = null;
     }
 
     public void EndSteppedRead()
@@ -141,7 +143,9 @@ namespace ixneVio.ClassLib.Maps
       string strKey = null;
       string strValue = null;
 
-      string line = _Reader.ReadLine();
+      // The 0001 line that ended the previous message starts this one.
+      string line = _pushBackLine != null ? _pushBackLine : _Reader.ReadLine();
+      _pushBackLine = null;
       // Triggers are indexed by external name; where names repeat, the first found in depth-first
       // order is kept.
       CollectTriggers(_DocMeta.Root);
@@ -160,7 +164,10 @@ namespace ixneVio.ClassLib.Maps
         strKey = line.Substring(0, 4).Trim();
         strValue = line.Substring(4).Trim();
         if(!ReadStep(strKey, strValue))
+        {
+          _pushBackLine = line;
           return false;
+        }
 
         line = _Reader.ReadLine();
       }
@@ -171,7 +178,7 @@ namespace ixneVio.ClassLib.Maps
     public bool ReadStep(string key, string val)
     {
       // Key 0001 starts a message. When lines have already been read it ends the current message,
-      // and that line is dropped and not added to the next document.
+      // and Read keeps that line for the next document.
       if(key=="0001" && _lineCounter>0 ) // Trigger "BOF" starts a new messe
       {
         _lineCounter = 0;

@@ -27,6 +27,7 @@ namespace ixneVio.Tests.Engine
 	public class KV_LINE : MapObjectItem { [MapTrigger, MapExternalName("0100")] public string Article; [MapExternalName("0101")] public string Quantity; }
 	public class KV_ORDER : IMapObjectRoot, IMapObjectItem
 	{
+		[MapExternalName("0001")] public string Type;
 		[MapExternalName("0002")] public string Sender;
 		[MapListType(typeof(KV_LINE))] public ArrayList LINE;
 	}
@@ -116,6 +117,13 @@ namespace ixneVio.Tests.Engine
 			Assert.Equal("S1", first.Sender);
 			Assert.Equal("S2", second.Sender);
 			Assert.Equal("B2", ((KV_LINE)second.LINE[0]).Article);
+
+			// The 0001 line that starts the next message is that message's own.
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("0001ORDERS\n0002S1\n0001INVOIC\n0002S2\n")), Encoding.ASCII);
+			Assert.Equal("ORDERS", ((KV_ORDER)((MapObjectDocument)reader.ReadNextObject(typeof(KV_ORDER))).Root.Instance).Type);
+			second = (KV_ORDER)((MapObjectDocument)reader.ReadNextObject()).Root.Instance;
+			Assert.Equal("INVOIC", second.Type);
+			Assert.Equal("S2", second.Sender);
 		}
 
 		[Fact]
