@@ -277,9 +277,9 @@ namespace ixneVio.ClassLib.Maps
 					MapIgnoreAttribute ignoreAttribute = att as MapIgnoreAttribute;
 					Ignore = ignoreAttribute.Ignore;
 					// Scope is a flag set, so an ignore attribute can apply to reading, writing or
-					// both.
-					IgnoreOnRead = (ignoreAttribute.Scope &  MapIgnoreScope.OnRead)  != 0;
-					IgnoreOnWrite = (ignoreAttribute.Scope & MapIgnoreScope.OnWrite) != 0;
+					// both. It adds to, and does not clear, what a missing setter or getter set.
+					IgnoreOnRead |= (ignoreAttribute.Scope &  MapIgnoreScope.OnRead)  != 0;
+					IgnoreOnWrite |= (ignoreAttribute.Scope & MapIgnoreScope.OnWrite) != 0;
 				}
 				else if (atype == typeof(MapIgnoreBaseAttribute) )
 					IgnoreBase = (att as MapIgnoreBaseAttribute).IgnoreBase;

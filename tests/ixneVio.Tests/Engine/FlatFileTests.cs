@@ -20,6 +20,7 @@ namespace ixneVio.Tests.Engine
 	{
 		public string Id;
 		[MapIgnore(Ignore = false, Scope = MapIgnoreScope.OnRead)] public HEAD NOTE;
+		[MapIgnore(Ignore = false, Scope = MapIgnoreScope.OnWrite)] public string Total { get { return Id; } }
 		[MapTrigger] public HEAD HEAD;
 		[MapListType(typeof(LINE))] public ArrayList LINE;
 	}
@@ -101,6 +102,10 @@ namespace ixneVio.Tests.Engine
 			Assert.Null(order.NOTE);
 			Assert.Equal("INV1", order.HEAD.Number);
 			Assert.Single(order.LINE);
+
+			// A property without a setter is not read, even if it is ignored only on writing.
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("<Order Id=\"8\" Total=\"9\"><HEAD Number=\"INV2\" /></Order>")), Encoding.ASCII);
+			Assert.Equal("8", ((Order)((MapObjectDocument)reader.ReadNextObject(typeof(Order))).Root.Instance).Total);
 
 			// Malformed XML halfway through is an error, not the end of the document.
 			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("<Order Id=\"7\"><HEAD Number=\"INV1\" /><LINE Article=\"A1\" Quantity=\"5\" /><LINE Article=\"B2\" Quantity=5 /></Order>")), Encoding.ASCII);
