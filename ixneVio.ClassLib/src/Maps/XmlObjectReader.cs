@@ -267,8 +267,11 @@ namespace ixneVio.ClassLib.Maps
 					{
 						throw new Exception("Cannot read Attribute " + _Reader.Name + ": no object");
 					}
-					// attributes cannot be lists, so use top item 
-					mi = _curObj.MetaItem.Items.Find(_Reader.Name);
+					// attributes cannot be lists, so use top item; as for elements, the external
+					// name is matched before the name
+					mi = _curObj.FindSubMetaItemByEffectiveName(_Reader.Name, false);
+					if (mi == null)
+						mi = _curObj.MetaItem.Items.Find(_Reader.Name);
 					if (mi == null || mi.IgnoreOnRead)
 					{
 						break;

@@ -372,9 +372,8 @@ namespace ixneVio.ClassLib.Maps
             string s = String.Empty;
             object value;
 
-            // This mode writes attributes under MetaItem.Name, but the text mode uses
-            // EffectiveExternalName. A renamed XSD name therefore appears in a different form
-            // here.
+            // Like the text mode, this mode writes attributes under EffectiveExternalName, so a
+            // renamed XSD name appears as in the schema.
             foreach (MetaItem subMI in e.MetaItem.SubItems)
             {
                 if (!subMI.HasSubItems && !subMI.IgnoreOnWrite)
@@ -383,7 +382,7 @@ namespace ixneVio.ClassLib.Maps
                     if (value != null)
                     {
                         s = BaseLib.StringTools.ToXmlString(value);
-                        Writer.WriteAttributeString(subMI.Name, s);
+                        Writer.WriteAttributeString(subMI.EffectiveExternalName, s);
                     }
                 }
             }

@@ -33,6 +33,8 @@ namespace ixneVio.Tests.Engine
 		[MapListType(typeof(KV_LINE))] public ArrayList LINE;
 	}
 
+	public class TAGGED : IMapObjectRoot, IMapObjectItem { [MapExternalName("order-no")] public string OrderNo; }
+
 	public class Rates : IMapFunctionExtender
 	{
 		readonly decimal _rate;
@@ -145,6 +147,18 @@ namespace ixneVio.Tests.Engine
 			ediBoxInhouseObjectReader reader = new ediBoxInhouseObjectReader();
 			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes("0002S1\n0100A1\n\n")), Encoding.ASCII);
 			Assert.Equal("A1", ((KV_LINE)((KV_ORDER)((MapObjectDocument)reader.ReadNextObject(typeof(KV_ORDER))).Root.Instance).LINE[0]).Article);
+		}
+
+		[Fact]
+		public void XmlAttributesTakeTheirExternalNames()
+		{
+			TAGGED tagged = new TAGGED();
+			tagged.OrderNo = "7";
+			string xml = Write(new XmlObjectWriter(), new MapObjectDocument(tagged));
+			Assert.Contains("<TAGGED order-no=\"7\"", xml);
+			XmlObjectReader reader = new XmlObjectReader();
+			reader.Initialize(new MemoryStream(Encoding.ASCII.GetBytes(xml)), Encoding.ASCII);
+			Assert.Equal("7", ((TAGGED)((MapObjectDocument)reader.ReadNextObject(typeof(TAGGED))).Root.Instance).OrderNo);
 		}
 
 		static MapObjectDocument Invoice(int quantity)
