@@ -210,8 +210,9 @@ namespace ixneVio.ClassLib
 
                 // First we check, if we use parentProperty configured field
                 // if not we search for the first relation, which could be used
+                // (Serialize writes no ParentProperty, so a dump may name none)
 
-                IMetaField mf = mc.MetaFields[parentProperty];
+                IMetaField mf = (parentProperty != String.Empty) ? mc.MetaFields[parentProperty] : null;
 
                 if ((mf != null) && mf.IsRelation && mf.Relation.CanAdd())
                 {
@@ -232,7 +233,8 @@ namespace ixneVio.ClassLib
                     }
                 }
 
-                if ((isRelation == false) && (isSelfreferential == false))
+                // The self-referential case needs the ParentProperty field to create through.
+                if ((isRelation == false) && ((isSelfreferential == false) || (mf == null)))
                     throw new Exception("no matching class for loading");
 
                 if (isRelation)
@@ -250,8 +252,8 @@ namespace ixneVio.ClassLib
                 }
                 else
                 {
-                    // Reached only in the self-referential case, where mf may be the unmatched
-                    // ParentProperty field or the last field tried.
+                    // Reached only in the self-referential case, where mf is the ParentProperty
+                    // field the dump names.
                     new_instance = mf.Reference.Create(cur);
                 }
 

@@ -188,6 +188,33 @@ namespace ixneVio.Tests.Data
 		}
 
 		[Fact]
+		public void ADumpOfAReportLoadedOntoAReportIsRefusedAsHavingNoParentField()
+		{
+			Application app = Open(NewDatabase());
+			Node node;
+			Reports report;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				node = NewNode(app);
+				report = node.CreateReports();
+				report.Name = "R";
+				tx.Commit();
+			}
+			string file = Path.GetTempFileName();
+			using (System.Xml.XmlWriter w = System.Xml.XmlWriter.Create(file))
+				new ixneVio.ClassLib.EvaSerializer(app).Serialize(w, report);
+
+			// The dump names no ParentProperty and a report holds no reports, so there is no field to load it through.
+			TargetInvocationException ex = Assert.Throws<TargetInvocationException>(() => typeof(ixneVio.ClassLib.EvaSerializer)
+				.GetMethod("LoadObject", BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(object), typeof(string) }, null)
+				.Invoke(new ixneVio.ClassLib.EvaSerializer(app), new object[] { report, file }));
+			Assert.Equal(typeof(System.Exception), ex.InnerException.GetType());
+			Assert.Equal("no matching class for loading", ex.InnerException.Message);
+			using (app.ReadTransaction())
+				Assert.Single(node.Reports);
+		}
+
+		[Fact]
 		public void AnAcceptedArticleDetailStaysAcceptedWhenItIsCommitted()
 		{
 			string cs = NewDatabase();
