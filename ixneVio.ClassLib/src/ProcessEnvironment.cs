@@ -228,6 +228,7 @@ namespace ixneVio.ClassLib
             _app.Context.StopRefreshPersistentData = true;
             _taskHash = new Hashtable();
             _worstTaskMessage = TaskMessage.None;
+            _processResult = ActionState.Error;
             _processInstance = null;
 
             _processingState = ProcessingState.Preparing;
@@ -350,9 +351,10 @@ namespace ixneVio.ClassLib
 
             if (_endRun != null)
             {
-                // BeginInvoke on a multicast delegate requires exactly one subscriber, or it
-                // throws. That exception is caught and logged by RunJobThreadEntry.
-                _endRun.BeginInvoke(this, new ProcessRunEventArgs(_logContext, _processInstance), null, null);
+                // BeginInvoke takes a delegate of one subscriber, so each subscriber is invoked
+                // on its own.
+                foreach (EndRunHandler handler in _endRun.GetInvocationList())
+                    handler.BeginInvoke(this, new ProcessRunEventArgs(_logContext, _processInstance), null, null);
             }
         }
 

@@ -75,6 +75,17 @@ namespace ixneVio.Tests.Engine
 		}
 	}
 
+	/// <summary>
+	/// An event whose connection the peer has already reset, so releasing it throws.
+	/// </summary>
+	public class ResetEvent : IListenerEvent, IDisposable
+	{
+		public void Dispose()
+		{
+			throw new IOException("Connection reset by peer");
+		}
+	}
+
 	public class JobTests
 	{
 		static void Link(WorkflowBox from, WorkflowBox to, Type handler)
@@ -378,12 +389,31 @@ namespace ixneVio.Tests.Engine
 			Application app = Setup(Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N")), out node);
 			ProcessEnvironment pe = Run(app, node);
 			ProcessInstance first = pe.ProcessInstance;
+			// a second subscriber is told of the end as well
+			ManualResetEvent ended = new ManualResetEvent(false);
+			pe.OnEndRun += delegate { ended.Set(); };
 			pe.RunJob(new JobSpec(Guid.NewGuid()));
 			while (pe.IsRunning)
 				Thread.Sleep(50);
+			Assert.True(ended.WaitOne(10000));
 			using (app.ReadTransaction())
 				Assert.Equal(ProcessingState.SuccessfullyDone, first.State);
 			Assert.Null(pe.ProcessInstance);
+		}
+
+		[Fact]
+		public void ARunThatThrowsAfterAnOkRunEndsWithErrors()
+		{
+			Node node;
+			Application app = Setup(Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N")), out node);
+			ProcessEnvironment pe = Run(app, node);
+			JobSpec js = new JobSpec(pe.RunningMainJob.Oid);
+			js.Event = new ResetEvent();
+			pe.RunJob(js);
+			while (pe.IsRunning)
+				Thread.Sleep(50);
+			using (app.ReadTransaction())
+				Assert.Equal(ProcessingState.DoneWithErrors, pe.ProcessInstance.State);
 		}
 	}
 }
