@@ -136,6 +136,7 @@ namespace ixneVio.ClassLib
 
             foreach (FileInfo fi in _nonCachedFileInfos)
             {
+                valid = false;
                 TimeSpan ts = DateTime.Now - fi.LastWriteTime;
 				
                 // A file must be untouched for at least 2 seconds and openable exclusively, which
@@ -149,9 +150,6 @@ namespace ixneVio.ClassLib
                         {
                             fs.Close();
                             valid = true;
-                            // One ready file is enough to validate; the event still carries all
-                            // uncached files, ready or not.
-                            break;
                         }
 
                     }
@@ -160,6 +158,10 @@ namespace ixneVio.ClassLib
                     }
 
                 }
+
+                // The event carries all uncached files, so every one of them must be ready.
+                if (!valid)
+                    break;
             }
 
             return valid;

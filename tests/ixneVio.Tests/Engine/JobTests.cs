@@ -415,5 +415,27 @@ namespace ixneVio.Tests.Engine
 			using (app.ReadTransaction())
 				Assert.Equal(ProcessingState.DoneWithErrors, pe.ProcessInstance.State);
 		}
+
+		[Fact]
+		public void AFileListenerWaitsForAFileStillBeingWritten()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ixjob" + Guid.NewGuid().ToString("N"));
+			Node node;
+			Application app = Setup(dir, out node, "done.edi", EdifactTests.Edi, "written.edi", "UNA:+.");
+			FileListener listener;
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				FileEventListener config = (FileEventListener)node.CreateEventListener(typeof(FileEventListener)).EventListener;
+				config.WatchMask = Path.Combine(dir, "in", "*.edi");
+				listener = new FileListener(config);
+				listener.StartListen();
+			}
+			foreach (string file in Directory.GetFiles(Path.Combine(dir, "in")))
+				File.SetLastWriteTime(file, DateTime.Now.AddMinutes(-1));
+			using (new FileStream(Path.Combine(dir, "in", "written.edi"), FileMode.Open, FileAccess.Write, FileShare.Read))
+				Assert.False(listener.HasEvent() && listener.ValidateEvent());
+			Assert.True(listener.HasEvent() && listener.ValidateEvent());
+			Assert.Equal(2, ((FileListenerEvent)listener.GetEvent()).FileInfos.Length);
+		}
 	}
 }
