@@ -277,9 +277,10 @@ namespace ixneVio.Data
                 if (value != null)
                 {
                     // Depth is one more than the parent's level at the moment of assignment, e.g.
-                    // a parent at level 2 gives 3. Children already under this line keep their
-                    // stored level, because nothing here walks SubPreislinien to update them.
-                    _data[Fields.Level] = value.Level + 1;
+                    // a parent at level 2 gives 3; a top-level parent whose own parent was never
+                    // set (-1) counts as 0. Children already under this line keep their stored
+                    // level, because nothing here walks SubPreislinien to update them.
+                    _data[Fields.Level] = Math.Max(value.Level, 0) + 1;
                 }
             }
         }

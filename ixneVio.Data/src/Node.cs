@@ -85,8 +85,9 @@ namespace ixneVio.Data
 			set
 			{
 				// Setting the parent also recomputes the stored Level: a root gets 0, a child gets
-				// its parent's Level plus 1. The parent's Level is read at assignment time, so a
-				// parent moved later does not update the Levels of its existing descendants.
+				// its parent's Level plus 1, a root whose parent was never set (-1) counting as 0.
+				// The parent's Level is read at assignment time, so a parent moved later does not
+				// update the Levels of its existing descendants.
 				_data["ParentNode"] = value;
 		
 				_data["Level"] = 0;
@@ -95,7 +96,7 @@ namespace ixneVio.Data
 		
 				{
 		
-					_data["Level"] = value.Level + 1;
+					_data["Level"] = Math.Max(value.Level, 0) + 1;
 		
 				}
 			}

@@ -215,6 +215,20 @@ namespace ixneVio.Tests.Data
 		}
 
 		[Fact]
+		public void ALineOrNodeUnderATopLevelOneIsOneLevelDeeper()
+		{
+			Application app = Open(NewDatabase());
+			using (ITransaction tx = app.WriteTransaction())
+			{
+				Node node = NewNode(app);
+				Preislinien line = node.CreatePreislinie();
+				line.ParentPreislinie = node.CreatePreislinie();
+				Assert.Equal(1, line.Level);
+				Assert.Equal(1, node.CreateSubNode().Level);
+			}
+		}
+
+		[Fact]
 		public void AnAcceptedArticleDetailStaysAcceptedWhenItIsCommitted()
 		{
 			string cs = NewDatabase();
