@@ -107,7 +107,8 @@ namespace ixneVio.Server
 		{
 			string fn = CalculateFileName (a);
 			string originalFn = GetOriginalFileName (fn) ;
-			if (File.Exists (fn))
+			// The first version is kept as the original; a later new version replaces the current one.
+			if (File.Exists (fn) && ! File.Exists (originalFn))
 			{
 				File.Move (fn, originalFn) ;
 			}

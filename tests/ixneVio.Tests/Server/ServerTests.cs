@@ -199,6 +199,32 @@ namespace ixneVio.Tests.Server
 		}
 
 		[Fact]
+		public void AnAttachmentTakesASecondNewVersionAndKeepsItsOriginal()
+		{
+			Application app = _f.Db();
+			MessageStore store = new MessageStore(null);
+			store.Initialize();
+			app.MessageStore = store;
+			using (ITransaction t = app.WriteTransaction())
+			{
+				Query q = app.CreateQuery(typeof(MessageBox));
+				q.Criterion = q.Field("Name") == "Inbox";
+				Attachment att = ((MessageBox)q.Execute()[0]).CreateMessage().CreateAttachment();
+				foreach (string version in new[] { "UNH+1'", "UNH+2'", "UNH+3'" })
+				{
+					Stream w = version == "UNH+1'" ? att.OpenCreationStream() : att.OpenNewVersionCreationStream();
+					w.Write(Encoding.ASCII.GetBytes(version), 0, 6);
+					att.DisposeCreationStream();
+				}
+				using (StreamReader r = new StreamReader(att.OpenReadStream()))
+					Assert.Equal("UNH+3'", r.ReadToEnd());
+				using (StreamReader r = new StreamReader(att.OpenOriginalReadStream()))
+					Assert.Equal("UNH+1'", r.ReadToEnd());
+			}
+			app.Logout();
+		}
+
+		[Fact]
 		public void CountersTasksAndThrownEventsGoThroughTheSession()
 		{
 			ISession s = _f.Api.Logon("Admin", "Password");
