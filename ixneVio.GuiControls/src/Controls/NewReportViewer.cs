@@ -175,8 +175,8 @@ namespace ixneVio.GuiControls.Controls
     }
 
     /// <summary>
-    /// Both parameters are ignored. Each call rebuilds the data from oj.Root alone, replacing
-    /// whatever the previous call registered.
+    /// Registers Source as the report's only data, under Sourcename, replacing whatever the
+    /// previous call registered.
     /// </summary>
     public void SetDataSources(String Sourcename, Object Source)
     {
@@ -184,8 +184,7 @@ namespace ixneVio.GuiControls.Controls
       this.stiReport1.DataStore.Clear();
       this.stiReport1.DataSources.Clear();
       this.stiReport1.Dictionary.Clear();
-      MapTypeBindingList mtb = new MapTypeBindingList(oj.Root);
-      this.stiReport1.RegData(oj.Root.Name, mtb);
+      this.stiReport1.RegData(Sourcename, Source);
       this.stiReport1.Dictionary.Synchronize();
     }
 
@@ -536,11 +535,7 @@ namespace ixneVio.GuiControls.Controls
 
           MapTypeBindingList mtb = new MapTypeBindingList(sourceDoc.RootMeta.Root, sourceDoc.Root.Instance);
 
-          foreach (ixneVio.ClassLib.Maps.MetaItem i in oj.Root.Items)
-          {
-
-            this.SetDataSources(i.Name, new MapTypeBindingList(i));
-          }
+          this.SetDataSources(oj.Root.Name, mtb);
 
           this.RegisterAssemblies(_selectedType.Assembly.CodeBase);
           this.stiReport1.Render();
@@ -651,11 +646,7 @@ namespace ixneVio.GuiControls.Controls
         MapTypeBindingList mtb = new MapTypeBindingList(documents[0].Root.MetaItem, documents[0].Root.Instance);
 
 
-        foreach (ixneVio.ClassLib.Maps.MetaItem i in oj.Root.Items)
-        {
-
-          this.SetDataSources(i.Name, new MapTypeBindingList(i));
-        }
+        this.SetDataSources(oj.Root.Name, mtb);
 
         this.RegisterAssemblies(_selectedType.Assembly.CodeBase);
         this.stiReport1.Render();

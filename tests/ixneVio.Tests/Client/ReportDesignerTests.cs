@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using ixneVio.Data;
 using ixneVio.GuiControls;
+using ixneVio.GuiControls.Common;
 using ixneVio.GuiControls.Controls;
 using Stimulsoft.Report;
 using Xunit;
@@ -88,6 +91,56 @@ namespace ixneVio.Tests.Client
 				Assert.Null(plain.SourceType);
 				Assert.Equal("", plain.Output);
 			}
+		}
+
+		[Fact]
+		public void DocumentPickedThroughTheAnalyzerIsTheDataTheReportRenders()
+		{
+			Reports report;
+			NewReportViewer viewer = Open("Orders read", out report);
+			ixneVio.Data.Application app = ClientServer.Form.Context.App;
+			using (Quavito.Eva.Core.ITransaction tx = app.WriteTransaction())
+			{
+				TypeRepository tr = (TypeRepository)app.CreatePart(typeof(TypeRepository), app.Node);
+				tr.Name = "Report repo";
+				FileTypeRecognizer recognizer = tr.CreateRecognizer();
+				recognizer.Name = "edi";
+				recognizer.RecognizerTypeName = typeof(ixneVio.ClassLib.Analyzers.EdifactTypeRecognizer).FullName;
+				EntityAnalyzer analyzer = tr.CreateEntityAnalyzer();
+				analyzer.Name = "edifact";
+				analyzer.AnalyzerTypeName = typeof(ixneVio.ClassLib.Analyzers.EdifactEntityAnalyzer).FullName;
+				analyzer.Recognizer = recognizer;
+				analyzer.CoreObjectReader = tr.CreateObjectReader(typeof(EdifactReaderConfig));
+				analyzer.CoreObjectReader.Name = "edifact";
+				tx.Commit();
+			}
+			string file = Path.Combine(Path.GetTempPath(), "ixorders" + Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(file, ixneVio.Tests.Engine.EdifactTests.Edi);
+			// the user picks the analyzer, the file and its first document
+			Timer user = new Timer();
+			user.Interval = 50;
+			user.Tick += delegate
+			{
+				foreach (Form f in System.Windows.Forms.Application.OpenForms)
+				{
+					if (!f.Modal || f.AcceptButton == null) continue;
+					ListBox items = f is SelectorForm ? ClientServer.Field<ListBox>(f, "_lbItems") : null;
+					for (int i = 0; items != null && i < items.Items.Count; i++)
+						if (items.GetItemText(items.Items[i]) == "edifact" || items.GetItemText(items.Items[i]) == "[1] ORDERS - PO123")
+							items.SetSelected(i, true);
+					foreach (Control c in f.Controls)
+						if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = file;
+					f.AcceptButton.PerformClick();
+					return;
+				}
+			};
+			user.Start();
+			ClientServer.Field<ToolStripButton>(viewer, "toolStripButton2").PerformClick();
+			user.Stop();
+			KeyValuePair<string, object> data = Assert.Single(ClientServer.Field<Stimulsoft.Report.Design.StiDesignerControl>(viewer, "stiDesignerControl1").Report.DataStore);
+			Assert.Equal("ORDERS", data.Key);
+			object order = Assert.Single(Assert.IsType<MapTypeBindingList>(data.Value));
+			Assert.Equal("PO123", ((ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS)order).BGM.DE_1004);
 		}
 	}
 }
