@@ -166,7 +166,7 @@ namespace ixneVio.ClassLib.Jobs
 				PropertyDescriptor p = listAccessors[listAccessors.Length-1];
 				if (p is MetaItemPropertyDescriptor)
 				{
-					return (p as MetaItemPropertyDescriptor).GetChildProperties(null,  null);
+					return (p as MetaItemPropertyDescriptor).GetChildProperties(null,  null) ?? pdc;
 				}
 			}
 			return pdc;

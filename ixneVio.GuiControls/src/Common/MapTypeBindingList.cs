@@ -181,8 +181,8 @@ namespace ixneVio.GuiControls.Common
 
         /// <summary>
         /// With no accessors the columns are the class's own items. With accessors the last one
-        /// picks the nested list, and its child properties become the columns; any other descriptor
-        /// type yields an empty collection.
+        /// picks the nested list, and its child properties become the columns; an item without
+        /// sub-items, or any other descriptor type, yields an empty collection.
         /// </summary>
         public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
         {
@@ -199,7 +199,7 @@ namespace ixneVio.GuiControls.Common
                 PropertyDescriptor prop = listAccessors[listAccessors.Length - 1];
                 if (prop is MetaItemPropertyDescriptor)
                 {
-                    return (prop as MetaItemPropertyDescriptor).GetChildProperties(null, null);
+                    return (prop as MetaItemPropertyDescriptor).GetChildProperties(null, null) ?? ret;
                 }
             }
             return ret;

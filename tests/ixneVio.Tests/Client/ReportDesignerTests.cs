@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using ixneVio.Data;
@@ -141,6 +142,17 @@ namespace ixneVio.Tests.Client
 			Assert.Equal("ORDERS", data.Key);
 			object order = Assert.Single(Assert.IsType<MapTypeBindingList>(data.Value));
 			Assert.Equal("PO123", ((ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS)order).BGM.DE_1004);
+		}
+		[Fact]
+		public void ColumnsOfAFieldWithoutSubItemsAreEmpty()
+		{
+			ixneVio.ClassLib.Maps.MapObjectMeta meta = new ixneVio.ClassLib.Maps.MapObjectMeta(typeof(ixneVio.MappingObjects.Edifact.D96A.Messages.ORDERS.ORDERS));
+			foreach (ITypedList list in new ITypedList[] { new MapTypeBindingList(meta.Root), new ixneVio.ClassLib.Jobs.MapTypeBindingList(meta.Root) })
+			{
+				PropertyDescriptor bgm = list.GetItemProperties(null)["BGM"];
+				PropertyDescriptor number = ListBindingHelper.GetListItemProperties(list, new PropertyDescriptor[] { bgm })["DE_1004"];
+				Assert.Empty(ListBindingHelper.GetListItemProperties(list, new PropertyDescriptor[] { bgm, number }));
+			}
 		}
 	}
 }
