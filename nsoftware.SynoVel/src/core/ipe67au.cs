@@ -899,6 +899,7 @@ namespace nsoftware.core {
 				if (ex is ipe67y) {
 					throw (ipe67y)ex;
 				}
+				throw new ipe67y(ex);
 			}
 		}
 		internal ipe67j FindInSituTest(string recipient, string originator) {
