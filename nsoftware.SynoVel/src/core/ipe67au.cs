@@ -244,7 +244,7 @@ namespace nsoftware.core {
 		public nsoftware.core.j2cs.ipe67d GetMIC() {
 			nsoftware.core.j2cs.ipe67d result = nsoftware.core.j2cs.ipe67d.a("");
 			if (md5Mic != null) {
-				result = nsoftware.core.j2cs.ipe67d.a(result, nsoftware.core.j2cs.ipe67d.a(new nsoftware.core.j2cs.ipe67d(md5Mic), nsoftware.core.j2cs.ipe67d.a("")));
+				result = nsoftware.core.j2cs.ipe67d.a(result, nsoftware.core.j2cs.ipe67d.a(new nsoftware.core.j2cs.ipe67d(md5Mic), nsoftware.core.j2cs.ipe67d.a(", md5\r\n")));
 			}
 			if (sha1Mic != null) {
 				result = nsoftware.core.j2cs.ipe67d.a(result, nsoftware.core.j2cs.ipe67d.a(new nsoftware.core.j2cs.ipe67d(sha1Mic), nsoftware.core.j2cs.ipe67d.a(", sha1\r\n")));

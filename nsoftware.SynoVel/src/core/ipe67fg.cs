@@ -320,7 +320,7 @@ namespace nsoftware.core {
         result = nsoftware.core.j2cs.ipe67d.a(new nsoftware.core.j2cs.ipe67d(ew), nsoftware.core.j2cs.ipe67d.a(", sha1\r\n"));
         }
  else       if (ex != null && ex.Length > 0) {
-        result = nsoftware.core.j2cs.ipe67d.a(new nsoftware.core.j2cs.ipe67d(ex), nsoftware.core.j2cs.ipe67d.a(""));
+        result = nsoftware.core.j2cs.ipe67d.a(new nsoftware.core.j2cs.ipe67d(ex), nsoftware.core.j2cs.ipe67d.a(", md5\r\n"));
         }
  else {
         result = nsoftware.core.j2cs.ipe67d.a("");
