@@ -1296,7 +1296,7 @@ namespace nsoftware.core {
       nsoftware.core.j2cs.ipe67d disposition = nsoftware.core.j2cs.ipe67d.a(ipe67au.b(smime.y(), nsoftware.core.j2cs.ipe67d.a("Content-Disposition")).e());
       int prefixIndex = 0;
       if ((prefixIndex = disposition.f(nsoftware.core.j2cs.ipe67d.a(fileNamePrefix))) != -1) {
-        if (smime.y().b(prefixIndex + fileNamePrefix.d() + 1) == '"') {
+        if (disposition.a(prefixIndex + fileNamePrefix.d()).StartsWith("\"")) {
           fileName = ExtractValue(disposition, 0, nsoftware.core.j2cs.ipe67d.a(fileNamePrefix, nsoftware.core.j2cs.ipe67d.a("\"")), nsoftware.core.j2cs.ipe67d.a("\""));
           }
  else {
