@@ -246,8 +246,8 @@ namespace Quavito.Eva.Gui.Utilities {
 		}
 
 		/// <summary>
-		/// Waits without any way to stop other than success, timeout or MaxTries; with neither
-		/// limit set this can block indefinitely.
+		/// Waits without any way to stop other than success, timeout, MaxTries or an error other
+		/// than a lost connection; with neither limit set this can block indefinitely.
 		/// </summary>
 		public bool Wait() {
 
@@ -426,8 +426,7 @@ namespace Quavito.Eva.Gui.Utilities {
 			}
 			catch( Exception ex ) {
 
-				// Exceptions other than a lost connection are swallowed and still reported as
-				// success, so retrying stops.
+				// Exceptions other than a lost connection are passed on to the caller.
 				if( CheckException( ex ) ) {
 
 					// Manual tries do not count towards MaxTries or grow the interval.
@@ -437,6 +436,9 @@ namespace Quavito.Eva.Gui.Utilities {
 					}
 
 					success = false;
+				}
+				else {
+					throw;
 				}
 			}
 

@@ -439,5 +439,15 @@ namespace ixneVio.Tests.Gui
 			((GridView)vc.OrdersGrid.DefaultView).FocusedRowHandle = GridControl.InvalidRowHandle;
 			Assert.Null(vc.OrdersAdapter.CreateDragBitmap());
 		}
+
+		[Fact]
+		public void ReconnectThatFailsOtherThanByALostConnectionIsNoSuccess()
+		{
+			_app.Logout();
+			Quavito.Eva.Gui.Utilities.Reconnector reconnector = new Quavito.Eva.Gui.Utilities.Reconnector(_app);
+			reconnector.IntervalStart = 1;
+			reconnector.MaxTries = 1;
+			Assert.Throws<InvalidOperationException>(() => reconnector.Wait());
+		}
 	}
 }
