@@ -720,8 +720,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 		/// <param name="e">EventArgs.</param>
 		private void OnDoubleClick(object sender, EventArgs e)
 		{
-			// Double-click swaps only when EnableSwapping is set, but the keys swap whenever
-			// SwapKey is set.
+			// Double-click swaps, like the swap key, only when EnableSwapping is set.
 			if (CanHandleMessages && IsActivated && EnableSwapping)
 			{
 				SwapSelection();
@@ -739,7 +738,7 @@ namespace Quavito.Eva.Gui.XtraAdapters
 			bool isSwapEvent = false;
 
 			// must be no edit mode, and edit mode must be enabled
-			if (CanHandleMessages && IsActivated)
+			if (CanHandleMessages && IsActivated && EnableSwapping)
 			{
 				// check if selection can be swapped
 				switch (_swapKey)

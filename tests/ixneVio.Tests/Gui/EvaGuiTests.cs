@@ -52,6 +52,12 @@ namespace ixneVio.Tests.Gui
 			_data.Relations["Orders"].Add(order);
 			return order;
 		}
+
+		[ManagedMethod(MethodType.Remove, Property = "Orders")]
+		public void RemoveOrder(CustOrder order)
+		{
+			_data.Application.DeleteInstance(order);
+		}
 	}
 
 	[PersistentClass("CustOrder", typeof(Quavito.Goma.InstanceTable)), Table("CustOrder", typeof(CustOrder))]
@@ -438,6 +444,25 @@ namespace ixneVio.Tests.Gui
 			CustomerControl vc = Show();
 			((GridView)vc.OrdersGrid.DefaultView).FocusedRowHandle = GridControl.InvalidRowHandle;
 			Assert.Null(vc.OrdersAdapter.CreateDragBitmap());
+		}
+
+		[Fact]
+		public void TheSwapKeyRemovesNothingWhileSwappingIsDisabled()
+		{
+			CustomerControl vc = Show();
+			vc.InternalView.Adapters.Remove(vc.OrdersAdapter);
+			vc.OrdersAdapter.SwapKey = SwapKey.Delete;
+			vc.InternalView.Adapters.Add(vc.OrdersAdapter);
+			((GridView)vc.OrdersGrid.DefaultView).FocusedRowHandle = 0;
+			MethodInfo keyDown = typeof(GridControl).GetMethod("OnCellsKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+			keyDown.Invoke(vc.OrdersGrid, new object[] { new KeyEventArgs(Keys.Delete) });
+			using (_app.ReadTransaction())
+				Assert.Equal(2, _ann.Orders.Count);
+
+			vc.OrdersAdapter.EnableSwapping = true;
+			keyDown.Invoke(vc.OrdersGrid, new object[] { new KeyEventArgs(Keys.Delete) });
+			using (_app.ReadTransaction())
+				Assert.Equal(1, _ann.Orders.Count);
 		}
 
 		[Fact]
