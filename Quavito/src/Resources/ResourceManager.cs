@@ -140,12 +140,11 @@ namespace Quavito.Resources {
 
 					XmlDocument doc          = new XmlDocument();
 					doc.XmlResolver          = null;
-					// appName is the main assembly's simple name. The config is "appName.config"
-					// relative to the current directory, and the resources file is expected as
-					// "appName.resources".
+					// appName is the main assembly's simple name. The config is the application's
+					// configuration file, and the resources file is expected as "appName.resources".
 					int pos                  = this.MainAssembly.FullName.IndexOf (",");
 					string appName           = this.MainAssembly.FullName.Substring(0, pos);
-					doc.Load(appName + ".config");
+					doc.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
 
 					// Now read in the needed information from the configurationFile
 					XmlNode resourcesNode    = doc.GetElementsByTagName("resources")[0];

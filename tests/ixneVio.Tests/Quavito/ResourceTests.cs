@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 using System.Xml;
 using Quavito.Resources;
 using Xunit;
@@ -28,6 +30,44 @@ namespace ixneVio.Tests.Framework
 			CultureInfo neutral = new CultureInfo("de");
 			Assert.Equal("Hallo {0}", config.FindConfig(typeof(ResourceTests).Assembly).GetResourceManager(neutral).GetString("Hello", neutral));
 			Assert.Null(config.FindConfig("Other.Assembly"));
+		}
+
+		/// <summary>
+		/// A base name with no compiled resources falls back to the resourcePath entry of the
+		/// application's configuration file, which lies elsewhere than the current directory.
+		/// </summary>
+		[Fact]
+		public void ManagerReadsResourcesNamedInApplicationConfig()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			using (System.Resources.ResourceWriter writer = new System.Resources.ResourceWriter(dir + "\\" + typeof(ResourceTests).Assembly.GetName().Name + ".resources"))
+				writer.AddResource("Hello", "Hallo {0}");
+			string configFile = Path.Combine(dir, "app.config");
+			File.WriteAllText(configFile, "<configuration><resources><resource resourcePath='" + dir + "' culture='de-DE'/></resources></configuration>");
+
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+			setup.ConfigurationFile = configFile;
+			AppDomain domain = AppDomain.CreateDomain("ResourceConfig", null, setup);
+			try
+			{
+				ConfigResourceReader reader = (ConfigResourceReader)domain.CreateInstanceAndUnwrap(typeof(ConfigResourceReader).Assembly.FullName, typeof(ConfigResourceReader).FullName);
+				Assert.Equal("Hallo {0}", reader.Read("de-DE"));
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+				Directory.Delete(dir, true);
+			}
+		}
+
+		public class ConfigResourceReader : MarshalByRefObject
+		{
+			public string Read(string culture)
+			{
+				return new ResourceManager("ixneVio.Tests.Missing", typeof(ResourceTests).Assembly).GetString("Hello", new CultureInfo(culture));
+			}
 		}
 	}
 }
