@@ -186,6 +186,17 @@ namespace ixneVio.Tests.Eva
 		}
 
 		[Fact]
+		public void LikeCriterionEqualsOnlyALikeOnTheSameColumnAndValue()
+		{
+			Query q = _app.CreateQuery(typeof(Slot));
+			System.Reflection.MethodInfo isValueEqual = typeof(QueryElement).GetMethod("IsValueEqual", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			QueryElement like = q.Field("Name").IsLike("x%");
+			Assert.True((bool)isValueEqual.Invoke(like, new object[] { q.Field("Name").IsLike("x%") }));
+			Assert.False((bool)isValueEqual.Invoke(like, new object[] { q.Field("Pos").IsLike("x%") }));
+			Assert.False((bool)isValueEqual.Invoke(like, new object[] { q.Field("Name") == "x%" }));
+		}
+
+		[Fact]
 		public void UnbracketedOrUnderAndOrNotKeepsItsGroupInSql()
 		{
 			Query q = _app.CreateQuery(typeof(Folder));

@@ -247,17 +247,17 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 
 		internal override bool IsValueEqual(QueryElement queryElement)
 		{
-			// Returns true whenever the other element is of a different type or column; only the
-			// same column with a different value gives false.
+			// Only a like criterion on the same column with the same value gives true.
 			if ((queryElement is IsLikeCriterion) && (_column == ((IsLikeCriterion)queryElement)._column))
 			{
 				if (_criterionValue != ((IsLikeCriterion)queryElement)._criterionValue)				
 				{
 					return false;
 				}
+				return true;
 			}
 
-			return true;
+			return false;
 		}
 
 		public override void AddMappingEntry(Data data)
