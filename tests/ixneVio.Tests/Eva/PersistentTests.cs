@@ -194,6 +194,9 @@ namespace ixneVio.Tests.Eva
 			Assert.True((bool)isValueEqual.Invoke(like, new object[] { q.Field("Name").IsLike("x%") }));
 			Assert.False((bool)isValueEqual.Invoke(like, new object[] { q.Field("Pos").IsLike("x%") }));
 			Assert.False((bool)isValueEqual.Invoke(like, new object[] { q.Field("Name") == "x%" }));
+			QueryElement older = new StringCriterion(_app.Context.Classes[typeof(Slot)].Fields["Name"]).IsLike("x%");
+			Assert.False((bool)isValueEqual.Invoke(older, new object[] { new StringCriterion(_app.Context.Classes[typeof(Slot)].Fields["Pos"]).IsLike("x%") }));
+			Assert.False((bool)isValueEqual.Invoke(older, new object[] { like }));
 		}
 
 		[Fact]

@@ -83,15 +83,15 @@ namespace Quavito.Eva.Core.Persistence.Criterions
 		{
 			if ((queryElement is StringCriterion) && (_column == ((StringCriterion)queryElement)._column))
 			{
-				// Values count as different only when the operators are equal; any other case
-				// counts as equal.
+				// On the same column, values count as different only when the operators are equal.
 				if ((_fieldOperator == ((StringCriterion)queryElement)._fieldOperator) && (_criterionValue != ((StringCriterion)queryElement)._criterionValue))
 				{
 					return false;
 				}
+				return true;
 			}
 
-			return true;
+			return false;
 		}
 
 
