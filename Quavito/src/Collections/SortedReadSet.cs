@@ -545,8 +545,10 @@ namespace Quavito.Collections
 	            }
 	            else
 	            {
-		            // Without a comparer, new elements go to the end, so order is insertion order.
-		            _elements.Add(value);
+		            // Without a comparer, the elements' own IComparable order is kept.
+		            int index = _elements.BinarySearch(value);
+		            if (index < 0) index = ~index;
+		            _elements.Insert(index, value);
 	            }
             }
         }

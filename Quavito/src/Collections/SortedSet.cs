@@ -210,8 +210,8 @@ namespace Quavito.Collections
         {
             ArrayList newset = new ArrayList(this);
             newset.Sort();
-            // The result has no comparer, so later inserts into it are appended rather than kept
-            // in sorted order.
+            // The result has no comparer, so later inserts into it keep the elements' own
+            // IComparable order.
             return new SortedSet(newset);
         }
         #endregion

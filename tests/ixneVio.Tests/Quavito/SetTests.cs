@@ -39,6 +39,9 @@ namespace ixneVio.Tests.Framework
 			Assert.Equal(2, set.Count);
 			Assert.Equal(new object[] { "a", "b", "c" }, set.Union(new object[] { "b", "b" }).ToArray(typeof(object)));
 			Assert.Equal(new object[] { "a", "c" }, set.Intersection(new object[] { "c", "a", "c" }).ToArray(typeof(object)));
+			ISet plain = set.Sort();
+			plain.Insert("b");
+			Assert.Equal(new object[] { "a", "b", "c" }, plain.ToArray(typeof(object)));
 		}
 	}
 }
