@@ -94,8 +94,9 @@ namespace Quavito.Resources {
 
 		/// <summary>
 		/// Uses the simple assembly name, the part of FullName before the first comma, to build the
-		/// file name, tried first as "name.exe.config" and then as "name.dll.config". Returns false
-		/// when assembly is null, as it can be from GetEntryAssembly.
+		/// file name in the application's base directory, tried first as "name.exe.config" and then
+		/// as "name.dll.config". Returns false when assembly is null, as it can be from
+		/// GetEntryAssembly.
 		/// </summary>
 		private bool ReadConfig( Assembly assembly ) {
 			bool ok = false;
@@ -106,6 +107,7 @@ namespace Quavito.Resources {
 				if( pos >= 0 ) {
 					name = name.Substring( 0, pos );
 				}
+				name = Path.Combine( AppDomain.CurrentDomain.BaseDirectory, name );
 
 				ok = this.ReadConfig( name + ".exe.config" );
 
@@ -119,8 +121,8 @@ namespace Quavito.Resources {
 
 
 		/// <summary>
-		/// The path is relative, so it resolves against the current directory. Returns true once
-		/// any config has been read, including one read by an earlier call.
+		/// A relative path resolves against the current directory. Returns true once any config has
+		/// been read, including one read by an earlier call.
 		/// </summary>
 		private bool ReadConfig( string configFileName ) {
 			if( File.Exists( configFileName ) ) {

@@ -62,8 +62,43 @@ namespace ixneVio.Tests.Framework
 			}
 		}
 
+		/// <summary>
+		/// The resources section is read from the config beside the assembly in the application's
+		/// folder, whatever the current directory is.
+		/// </summary>
+		[Fact]
+		public void ContextReadsResourcesSectionFromTheApplicationFolder()
+		{
+			string name = typeof(ResourceTests).Assembly.GetName().Name;
+			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, name + ".dll.config"), "<configuration><resources><assemblyresource assembly='ixneVio.*' resourceassembly='" + name + "'>"
+				+ "<culture iso='de' basename='ixneVio.Tests.Quavito.Strings'/></assemblyresource></resources></configuration>");
+
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = dir;
+			AppDomain domain = AppDomain.CreateDomain("ResourceContext", null, setup);
+			try
+			{
+				ConfigResourceReader reader = (ConfigResourceReader)domain.CreateInstanceFromAndUnwrap(typeof(ConfigResourceReader).Assembly.Location, typeof(ConfigResourceReader).FullName);
+				Assert.Equal("Hallo {0}", reader.ReadByContext("de-DE"));
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+				Directory.Delete(dir, true);
+			}
+		}
+
 		public class ConfigResourceReader : MarshalByRefObject
 		{
+			public string ReadByContext(string culture)
+			{
+				ResourceContext context = new ResourceContext(typeof(ResourceTests));
+				context.Culture = new CultureInfo(culture);
+				return context.GetResourceString("Hello");
+			}
+
 			public string Read(string culture)
 			{
 				return new ResourceManager("ixneVio.Tests.Missing", typeof(ResourceTests).Assembly).GetString("Hello", new CultureInfo(culture));
