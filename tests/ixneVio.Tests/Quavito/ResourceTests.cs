@@ -49,17 +49,7 @@ namespace ixneVio.Tests.Framework
 			AppDomainSetup setup = new AppDomainSetup();
 			setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
 			setup.ConfigurationFile = configFile;
-			AppDomain domain = AppDomain.CreateDomain("ResourceConfig", null, setup);
-			try
-			{
-				ConfigResourceReader reader = (ConfigResourceReader)domain.CreateInstanceAndUnwrap(typeof(ConfigResourceReader).Assembly.FullName, typeof(ConfigResourceReader).FullName);
-				Assert.Equal("Hallo {0}", reader.Read("de-DE"));
-			}
-			finally
-			{
-				AppDomain.Unload(domain);
-				Directory.Delete(dir, true);
-			}
+			Assert.Equal("Hallo {0}", ReadInDomain(setup, dir, reader => reader.Read("de-DE")));
 		}
 
 		/// <summary>
@@ -77,11 +67,19 @@ namespace ixneVio.Tests.Framework
 
 			AppDomainSetup setup = new AppDomainSetup();
 			setup.ApplicationBase = dir;
-			AppDomain domain = AppDomain.CreateDomain("ResourceContext", null, setup);
+			Assert.Equal("Hallo {0}", ReadInDomain(setup, dir, reader => reader.ReadByContext("de-DE")));
+		}
+
+		/// <summary>
+		/// Reads through a ConfigResourceReader in a domain of the given set-up, then unloads the
+		/// domain and deletes the folder of its files.
+		/// </summary>
+		static string ReadInDomain(AppDomainSetup setup, string dir, Func<ConfigResourceReader, string> read)
+		{
+			AppDomain domain = AppDomain.CreateDomain("Resources", null, setup);
 			try
 			{
-				ConfigResourceReader reader = (ConfigResourceReader)domain.CreateInstanceFromAndUnwrap(typeof(ConfigResourceReader).Assembly.Location, typeof(ConfigResourceReader).FullName);
-				Assert.Equal("Hallo {0}", reader.ReadByContext("de-DE"));
+				return read((ConfigResourceReader)domain.CreateInstanceFromAndUnwrap(typeof(ConfigResourceReader).Assembly.Location, typeof(ConfigResourceReader).FullName));
 			}
 			finally
 			{
