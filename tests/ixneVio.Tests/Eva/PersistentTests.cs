@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using Finisar.SQLite;
 using Quavito.Collections;
@@ -104,6 +105,22 @@ namespace ixneVio.Tests.Eva
 		public string Name { get { return (string)_data["Name"]; } set { _data["Name"] = value; } }
 	}
 
+	[ManagedClass(Application = typeof(DbApp)), PersistentClass("Fee", typeof(Quavito.Goma.InstanceTable)), Table("Fee", typeof(Fee))]
+	public class Fee
+	{
+		[DataField] IData _data;
+		private Fee() {}
+
+		[ManagedField, PersistentField("Oid"), Column("Oid", Oid = true, Mandatory = true)]
+		public Guid Oid { get { return (Guid)_data["Oid"]; } set { _data["Oid"] = value; } }
+
+		[ManagedField, PersistentField("Amount", DefaultValue = "1.5", NullValue = "0.5"), Column("Amount")]
+		public double Amount { get { return (double)_data["Amount"]; } set { _data["Amount"] = value; } }
+
+		[ManagedField, PersistentField("Due", DefaultValue = "01/02/2024"), Column("Due")]
+		public DateTime Due { get { return (DateTime)_data["Due"]; } set { _data["Due"] = value; } }
+	}
+
 	/// <summary>Persistent classes over the SQLite adapter: the meta model from the attributes, criteria as SQL, loading of query results and relations.</summary>
 	public class PersistentTests : IDisposable
 	{
@@ -158,6 +175,26 @@ namespace ixneVio.Tests.Eva
 			Assert.Equal("abcde", internalClass.Fields["Name"].Validate("abcdefgh"));
 			internalClass.Fields["Name"].ColumnInfo.DimensionOne = 0;
 			Assert.Equal("abcdefgh", internalClass.Fields["Name"].Validate("abcdefgh"));
+		}
+
+		[Fact]
+		public void DefaultValuesWrittenInCodeReadTheSameInAnotherCulture()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Application app = new ApplicationSpace("Data Source=" + _file + ";Version=3", "culture", Persistence.EvaSqliteTests.Adapter).GetApplication(typeof(DbApp));
+				using (app.WriteTransaction())
+				{
+					Fee fee = (Fee)app.CreateInstance(typeof(Fee));
+					Assert.Equal(1.5, fee.Amount);
+					Assert.Equal(new DateTime(2024, 1, 2), fee.Due);
+				}
+				Assert.Equal(0.5, app.Context.Classes[typeof(Fee)].Fields["Amount"].NullValue);
+				app.Logout();
+			}
+			finally { CultureInfo.CurrentCulture = culture; }
 		}
 
 		[Fact]

@@ -1074,9 +1074,9 @@ namespace Quavito.Eva.Core.Persistence
 
 						if (persistentFieldAttribute.DefaultValue != null)
 						{
-							// TimeSpan defaults are parsed from their string form. DateTime
-							// defaults use the current culture, so the attribute string must match
-							// that culture's format.
+							// TimeSpan defaults are parsed from their string form. DateTime and
+							// other defaults are read in the invariant culture, as the attribute
+							// string is written in code.
 							if (metaField.Type.Name == "TimeSpan")
 							{
 								string ts = persistentFieldAttribute.DefaultValue as string;
@@ -1085,11 +1085,11 @@ namespace Quavito.Eva.Core.Persistence
 							else if (metaField.Type.Name == "DateTime")
 							{
 								string dt = persistentFieldAttribute.DefaultValue as string;
-								metaField.DefaultValue = DateTime.Parse ( dt, System.Globalization.CultureInfo.CurrentCulture );
+								metaField.DefaultValue = DateTime.Parse ( dt, System.Globalization.CultureInfo.InvariantCulture );
 							}
 							else
 							{
-								metaField.DefaultValue = Convert.ChangeType(persistentFieldAttribute.DefaultValue, metaField.Type, System.Globalization.CultureInfo.CurrentCulture);
+								metaField.DefaultValue = Convert.ChangeType(persistentFieldAttribute.DefaultValue, metaField.Type, System.Globalization.CultureInfo.InvariantCulture);
 							}
 						}
 
@@ -1102,7 +1102,7 @@ namespace Quavito.Eva.Core.Persistence
 							}
 							else
 							{
-								metaField.NullValue = Convert.ChangeType(persistentFieldAttribute.NullValue, metaField.Type);
+								metaField.NullValue = Convert.ChangeType(persistentFieldAttribute.NullValue, metaField.Type, System.Globalization.CultureInfo.InvariantCulture);
 							}
 						}
 						break;
