@@ -10,7 +10,7 @@ public class InstanceChangedEventArgs : InstanceEventArgs
 	/// element here.
 	/// </summary>
 	public InstanceChangedEventArgs(IMetaField field, object value,
-		ChangeType changeType, object instance) : base(instance)
+		ChangeType changeType, object instance) : base(field.MetaClass, instance)
 	{
 		_metaField = field;
 		_value = value;
