@@ -7,7 +7,7 @@ namespace Quavito.Eva.Core
 public class InstanceChangingEventArgs : InstanceEventArgs
 {
 	public InstanceChangingEventArgs(IMetaField field, object instance,
-		object currentValue, object newValue) : base(instance)
+		object currentValue, object newValue) : base(field.MetaClass, instance)
 	{
 		_metaField = field;
 		_currentValue = currentValue;
